@@ -1,0 +1,7 @@
+namespace Common.Business.Anl.ImportTool.Convert
+{
+    /// <summary>
+    /// Konvertierung Ende.
+    /// </summary>
+    public delegate void KonvertierungEndeEvent();
+}

@@ -1,0 +1,10 @@
+namespace Dorrinex.JobIntegration {
+    /// <summary>
+    /// Default is zero and is the value JobStartParam assigns.
+    /// </summary>
+    public enum ReportDateTimePrintMode {
+        Default,
+        Always,
+        Never
+    }
+}

@@ -1,0 +1,8 @@
+namespace WeldeVia.Definitions.Anl
+{
+    public enum InventurStatusEnum
+    {
+        Offen,
+        Abgeschlossen
+    }
+}

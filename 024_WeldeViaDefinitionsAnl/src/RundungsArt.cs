@@ -1,0 +1,11 @@
+namespace WeldeVia.Definitions.Anl
+{
+    public enum RundungsArt
+    {
+        Keine,
+        Kaufmaennisch,
+        Optimiert,
+        Aufrunden,
+        Abrunden
+    }
+}

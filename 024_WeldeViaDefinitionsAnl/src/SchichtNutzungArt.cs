@@ -1,0 +1,11 @@
+namespace WeldeVia.Definitions.Anl
+{
+    public enum SchichtNutzungArt
+    {
+        Keine,
+        Zweischichtig,
+        Dreischichtig,
+        Vierschichtig,
+        FreierZuschlag
+    }
+}
