@@ -2,10 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Dorrinex.Data;
-using Dorrinex.Data.Anl;
-using Dorrinex.Data.Anl.Tables;
-using Dorrinex.Business.FibuAnbindung;
 
 using Dorrinex.Diagnostics;
 
@@ -622,6 +618,12 @@ namespace Dorrinex.Business.Anl.FibuAnbindung
             Standard = 0,
             Individuell = 1,
             Mandant = 2,
+            Kombiniert = 3,
+            Kontenrahmen = Individuell,
+            KontenrahmenIndividuell = Individuell,
+            Mandantenspezifisch = Mandant,
+            Steuerung_Mandant = Mandant,
+            Steuerung_Kombiniert = Kombiniert,
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Dorrinex.Business.Base;
-using Dorrinex.Business.KoFi;
 using Dorrinex.Diagnostics;
 
 namespace Dorrinex.Business.Anl.FibuAnbindung

@@ -11,7 +11,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Scrolling;
 using DevExpress.XtraGrid.Views.Grid;
 using WeldeVia.Definitions;
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 
 using Dorrinex.Framework.Base;
 

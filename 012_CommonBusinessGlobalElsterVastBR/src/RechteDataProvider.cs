@@ -5,7 +5,7 @@ using System.Reflection;
 using Dorrinex.Configuration;
 using Dorrinex.Framework.Base.Trace;
 using WeldeVia.Definitions;
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 using WeldeVia.Definitions.Globals;
 using WeldeVia.Definitions.Library;
 using WeldeVia.Definitions.Mandant;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using WeldeVia.Definitions;
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 
 namespace Common.Business.Global.Elster.VdbVvw;
 /// <summary>

@@ -1,5 +1,5 @@
 using WeldeVia.Definitions;
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 using Static;
 using System;
 using System.Collections.Generic;

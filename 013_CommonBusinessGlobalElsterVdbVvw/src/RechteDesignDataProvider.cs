@@ -1,6 +1,6 @@
 using Common.UI.Global.Elster.VdbVvw;
 using WeldeVia.Definitions;
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 using System;
 using System.Collections;
 using System.Collections.Generic;

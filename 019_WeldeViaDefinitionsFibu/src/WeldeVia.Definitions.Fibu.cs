@@ -1,5 +1,4 @@
 using WeldeVia.Definitions;
-using WeldeVia.Definitions.Personal;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using WeldeVia.Business.Rechnungswesen.OnlineFibu.Definitions.DataObjects;
 using WeldeVia.Business.Rechnungswesen.OnlineFibu.Definitions.OnlineFibuEnums;
 using WeldeVia.Definitions;
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 using WeldeVia.Definitions.Fibu;
 
 namespace WeldeVia.Business.Rechnungswesen.OnlineFibu

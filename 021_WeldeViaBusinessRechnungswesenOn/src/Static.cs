@@ -1,7 +1,7 @@
 using WeldeVia.Business.Rechnungswesen.OnlineFibu.Definitions.DataObjects;
 using WeldeVia.Business.Rechnungswesen.OnlineFibu.Definitions.OnlineFibuEnums;
 using WeldeVia.Definitions;
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 
 namespace WeldeVia.Business.Rechnungswesen.OnlineFibu
 {

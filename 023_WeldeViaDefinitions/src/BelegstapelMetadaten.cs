@@ -1,5 +1,5 @@
 using System;
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 
 
 namespace WeldeVia.Definitions

@@ -1,5 +1,4 @@
 using System;
-using ResourceConnection.ResourceManager;
 
 namespace WeldeVia.Definitions
 {

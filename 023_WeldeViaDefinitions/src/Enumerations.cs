@@ -36,7 +36,8 @@ namespace WeldeVia.Definitions
         Anfangsbestand = 1,
         Soll = 2,
         Haben = 3,
-        Verkehrszahl = 4
+        Verkehrszahl = 4,
+        Saldo = 5
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 using System;
 
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 
 namespace WeldeVia.Definitions
 {

@@ -5,7 +5,7 @@ using System.IO;
 using System.Reflection;
 using Microsoft.Win32;
 
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 
 namespace WeldeVia.Definitions
 {

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using Dorrinex.Configuration;
 using Dorrinex.Diagnostics;
 using WeldeVia.Definitions;
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 
 namespace Common.Business.ReWe.ML.Business.Tools
 {

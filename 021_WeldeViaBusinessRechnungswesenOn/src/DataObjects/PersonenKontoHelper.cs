@@ -1,5 +1,5 @@
 using WeldeVia.Definitions;
-using WeldeVia.Definitions.Enums;
+using static WeldeVia.Definitions.Enums;
 using WeldeVia.Definitions.Fibu;
 using WeldeVia.Business.Rechnungswesen.OnlineFibu.Definitions.DataObjects;
 

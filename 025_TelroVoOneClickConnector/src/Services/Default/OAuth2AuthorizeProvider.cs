@@ -187,9 +187,9 @@ namespace TelroVo.OneClick.Connector.Services.Default
             };
         }
 
-        private Request BuildEndSessionRequest(Configuration configuration, string token)
+        private ProtocolRequest BuildEndSessionRequest(Configuration configuration, string token)
         {
-            var request = new Request()
+            var request = new ProtocolRequest()
             {
                 Address = string.Format("{0}", configuration.EndSessionEndpoint()),
                 ClientId = configuration.ClientId,

@@ -1,0 +1,11 @@
+using System;
+
+namespace Dorrinex.BusinessModel.Anl.AnlConnect
+{
+    /// <summary>
+    /// Kontext einer Änderungstransaktion (IAnlProject.GetContext, BeginUpdate).
+    /// </summary>
+    public interface IAnlTransactionContext : IDisposable
+    {
+    }
+}
