@@ -22,7 +22,28 @@ namespace Dorrinex.BusinessModel.Anl.AnlConnect
     IABBildung7g1,
     IABAufl7g2,
     IABAufl7g3,
-    IABEnde
+    IABEnde,
+    // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+    BildungKum = IABEnde,
+    AKHKKum = AKHKEnde,
+    TransferBildung = IABBeginn,
+    TransferAKHK = AKHKBeginn,
+    AufloesungsBetrag = IABAufl7g2,
+    AufloesungAKHK = AKHKAufl7g2,
+    RevDiffBildung = IABAufl7g3,
+    RevDiffAKHK = AKHKAufl7g3,
+    TransferAufloesungsBetrag = 100,
+    TransferAufloesungAKHK = 101
+  }
+
+  /// <summary>
+  /// Buchungsstatus einer Bewegung.
+  /// </summary>
+  public enum BewStatus
+  {
+    Unknown,
+    Validiert,
+    Storniert
   }
 
   /// <summary>
@@ -36,6 +57,9 @@ namespace Dorrinex.BusinessModel.Anl.AnlConnect
     Undefined = 0,
 
     Iab,
+    // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+    Anschaffung = Iab,
+    Storno = 100
   }
   
   /// <summary>
@@ -236,6 +260,10 @@ namespace Dorrinex.BusinessModel.Anl.AnlConnect
     /// </summary>
     int SetSanierungUmbuchungsWg(IWirtschaftsgut umbuchungsWirtschaftsgut);
     ulong? GetSanierungUmbuchungsWgId();
+    /// <summary>
+    /// Legt eine Bewegung an, z.B. den Storno zur Bewegung mit der laufenden Nummer stornoOriginalBelegLaufendeNummer.
+    /// </summary>
+    IBewegung CreateBewegung(DateTime date, BuSchl buchungsSchl, decimal betrag, BewStatus status, string buchungsText, ulong stornoOriginalBelegLaufendeNummer);
   }
 
   public interface IBewegung 
@@ -248,6 +276,10 @@ namespace Dorrinex.BusinessModel.Anl.AnlConnect
     /// </summary>
     /// <returns></returns>
     int Save();
+    /// <summary>
+    /// Löscht die Bewegung auch dann, wenn sie verbucht ist.
+    /// </summary>
+    int ForceDelete(int mode);
 
     ulong LfdNr { get; }
     /// <summary>

@@ -1,8 +1,6 @@
 using Dorrinex.BusinessModel.Anl.AnlConnect;
 using Dorrinex.Configuration;
-using Common.App.Anl.ImportTool.Model.Helper;
 using Common.App.Anl.ImportTool.Model.Protokoll;
-using Common.App.Anl.ImportTool.Model.Tools;
 using Common.Business.Anl.ImportTool;
 using Common.Business.Anl.ImportTool.Configuration;
 using Common.Business.Anl.ImportTool.Convert;
@@ -661,18 +659,18 @@ namespace Common.App.Anl.ImportTool.Model
 
                                 // Mandanten-Nummer
                                 ulong mandantenNr = 0;
-                                if (dataRow.GetValue(ref mandantenNr, "MDT_NR"))
+                                if (dataRow.GetValue(out mandantenNr, "MDT_NR"))
                                 {
                                     mandant.Number = mandantenNr;
                                 }
 
                                 ulong mandantenId = 0;
-                                if (dataRow.GetValue(ref mandantenId, "MDT_ID"))
+                                if (dataRow.GetValue(out mandantenId, "MDT_ID"))
                                 {
                                     mandant.ID = mandantenId;
                                 }
                                 // Mandanten-Name
-                                if (dataRow.GetValue(ref s, "MDT_NAME"))
+                                if (dataRow.GetValue(out s, "MDT_NAME"))
                                 {
                                     mandant.Name = s;
                                 }
@@ -680,7 +678,7 @@ namespace Common.App.Anl.ImportTool.Model
                                 // Berater-Nummer
 
                                 ulong beraterNummer = 0;
-                                if (dataRow.GetValue(ref beraterNummer, "MDT_BERATERNUMMER"))
+                                if (dataRow.GetValue(out beraterNummer, "MDT_BERATERNUMMER"))
                                 {
                                     mandant.BeraterNummer = beraterNummer;
                                 }

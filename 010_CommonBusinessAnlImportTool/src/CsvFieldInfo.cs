@@ -9,7 +9,7 @@ namespace Common.Business.Anl.ImportTool
         {
         }
 
-        public CsvFieldInfo(string fValue, bool tDelimiter)
+        public CsvFieldInfo(string fValue, bool tDelimiter = false)
         {
             FieldValue = fValue;
             TextDelimiter = tDelimiter;

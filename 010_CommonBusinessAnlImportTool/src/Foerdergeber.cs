@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Common.Business.Anl.ImportTool.Configuration;
 using Common.Business.Anl.ImportTool.Convert;
+using VistaDBDataType = Common.Business.Anl.ImportTool.Convert.KnownTypes;
 using Common.Business.Anl.ImportTool.Validation;
 using WeldeVia.Definitions.Anl;
 
@@ -120,7 +121,7 @@ namespace Common.Business.Anl.ImportTool
 				if (oFoerdergeber == null)
 				{
 					// A null object after this call leaves ret false and skips all setters.
-					verwaltung.CreateFoerdergeber((ulong)this.Nummer, ref oFoerdergeber);
+					verwaltung.CreateFoerdergeber((ulong)this.Nummer, out oFoerdergeber);
 				}
 				else if (!bOverwrite)
 				{
@@ -235,25 +236,25 @@ namespace Common.Business.Anl.ImportTool
 						// Every unwanted address field is passed as v2, and only the slot holding
 						// v1 decides which column is read. Argument order: Strasse, Land, Plz,
 						// Ort, Postfach, PlzPostfach, PlzGrossempf, matching SetAnschrift.
-						_tmpFoerdergeber.GetAnschrift(ref v2, ref v1, ref v2, ref v2, ref v2, ref v2, ref v2);
+						_tmpFoerdergeber.GetAnschrift(out v2, out v1, out v2, out v2, out v2, out v2, out v2);
 						break;
 					case "FOERDERGEBER_ORT":
-						_tmpFoerdergeber.GetAnschrift(ref v2, ref v2, ref v2, ref v1, ref v2, ref v2, ref v2);
+						_tmpFoerdergeber.GetAnschrift(out v2, out v2, out v2, out v1, out v2, out v2, out v2);
 						break;
 					case "FOERDERGEBER_PLZ":
-						_tmpFoerdergeber.GetAnschrift(ref v2, ref v2, ref v1, ref v2, ref v2, ref v2, ref v2);
+						_tmpFoerdergeber.GetAnschrift(out v2, out v2, out v1, out v2, out v2, out v2, out v2);
 						break;
 					case "FOERDERGEBER_PLZ_GROSSEMPF":
-						_tmpFoerdergeber.GetAnschrift(ref v2, ref v2, ref v2, ref v2, ref v2, ref v2, ref v1);
+						_tmpFoerdergeber.GetAnschrift(out v2, out v2, out v2, out v2, out v2, out v2, out v1);
 						break;
 					case "FOERDERGEBER_PLZ_POSTFACH":
-						_tmpFoerdergeber.GetAnschrift(ref v2, ref v2, ref v2, ref v2, ref v2, ref v1, ref v2);
+						_tmpFoerdergeber.GetAnschrift(out v2, out v2, out v2, out v2, out v2, out v1, out v2);
 						break;
 					case "FOERDERGEBER_POSTFACH":
-						_tmpFoerdergeber.GetAnschrift(ref v2, ref v2, ref v2, ref v2, ref v1, ref v2, ref v2);
+						_tmpFoerdergeber.GetAnschrift(out v2, out v2, out v2, out v2, out v1, out v2, out v2);
 						break;
 					case "FOERDERGEBER_STRASSE":
-						_tmpFoerdergeber.GetAnschrift(ref v1, ref v2, ref v2, ref v2, ref v2, ref v2, ref v2);
+						_tmpFoerdergeber.GetAnschrift(out v1, out v2, out v2, out v2, out v2, out v2, out v2);
 						break;
 					case "FOERDERGEBER_TELEFAX":
 						_tmpFoerdergeber.GetTelekommunikation(FoerdergeberTelekommunikationArt.Telefax, out v1, out v2);

@@ -1,3 +1,5 @@
+using Common.Business.Anl.ImportTool.Convert;
+using VistaDBDataType = Common.Business.Anl.ImportTool.Convert.KnownTypes;
 using Common.Business.Anl.ImportTool.Configuration;
 using WeldeVia.Definitions.Anl;
 

@@ -48,14 +48,14 @@ namespace Common.Business.Anl.ImportTool
 
         public IAnlProject GetAnlProject(IMandant mandant)
         {
-            return mandant.GetProject(ProjektSachgebiet.prSgAnl) as IAnlProject;
+            return mandant.GetProject(ProjektSachgebiet.prSgAnl, 0) as IAnlProject;
         }
 
         public IAnlProject GetAnlProject()
         {
             var mandant = GetMandant();
             if (mandant != null)
-                return mandant.GetProject(ProjektSachgebiet.prSgAnl) as IAnlProject;
+                return mandant.GetProject(ProjektSachgebiet.prSgAnl, 0) as IAnlProject;
 
             // Unlike the overload that takes a mandant, this overload throws when the Mandant
             // cannot be found.
@@ -64,7 +64,7 @@ namespace Common.Business.Anl.ImportTool
 
         public IFibuProject GetFibuProject(IMandant mandant)
         {
-            return mandant.GetProject(ProjektSachgebiet.prSgFibu) as IFibuProject;
+            return mandant.GetProject(ProjektSachgebiet.prSgFibu, 0) as IFibuProject;
         }
 
         public IWirtschaftsjahr GetCurrentFibuWJ()

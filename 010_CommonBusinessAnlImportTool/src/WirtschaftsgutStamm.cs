@@ -1,17 +1,15 @@
 using System;
 using System.Collections.Generic;
-using Common.Business.Anl.ImportTool.JsonTypes;
 using Common.Business.Anl.ImportTool.Configuration;
 using WeldeVia.Definitions.Anl;
 using Common.Business.Anl.ImportTool.Convert;
+using VistaDBType = Common.Business.Anl.ImportTool.Convert.KnownTypes;
 using Dorrinex.Diagnostics;
 using Common.Business.Anl.ImportTool.Properties;
 using Common.Business.Anl.ImportTool.Validation;
-using Dorrinex.EFormat;
-using Dorrinex.Helpers;
 using Common.Business.Anl.ImportTool.IndividualSoftwareHacks;
-using WeldeVia.Definitions.Text.Facility;
 using System.Globalization;
+using CompareOptions = Common.Business.Anl.ImportTool.Convert.CompareOptions;
 
 
 namespace Common.Business.Anl.ImportTool

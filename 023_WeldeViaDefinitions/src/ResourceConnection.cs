@@ -64,7 +64,9 @@ namespace WeldeVia.Definitions
         {
             DORRINEX,
             Akte,
-            SBS
+            SBS,
+            // Name, unter dem der Import (Common.Business.Anl.ImportTool) die Arbeitsplatz-Verbindung anspricht
+            ctWorkStation = DORRINEX
         }
         /// <summary>
         /// Must be set before the parameterless ConnectToLibrary overload is called, which throws

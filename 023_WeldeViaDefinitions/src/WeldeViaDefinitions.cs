@@ -1182,7 +1182,10 @@ namespace WeldeVia.Definitions
         Portal = 28,
         LSt = 17,
         BFW = 20,
-        Bewertung = 30
+        Bewertung = 30,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht
+        prSgAnl = Anl,
+        prSgFibu = Fibu
     }
 }
 #endregion

@@ -8,7 +8,11 @@ namespace WeldeVia.Definitions.Anl
         StilleReserven = 0,
         Zuschuss = 1,
         IndividuellerAKHKAbzug = 2,
-        InvestitionsAbzugsBetrag = 3
+        InvestitionsAbzugsBetrag = 3,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        IAB = InvestitionsAbzugsBetrag,
+        Individuell = IndividuellerAKHKAbzug,
+        StilleReserve = StilleReserven
     }
 
     public enum AKHKAbzugDarstellung
@@ -17,6 +21,9 @@ namespace WeldeVia.Definitions.Anl
         Abschreibung = 1,
         Zugang = 2,
         Abgang = 3,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        NichtDefiniert = Undefiniert,
+        Keine = Undefiniert
     }
 
     /// <summary>
@@ -80,13 +87,54 @@ namespace WeldeVia.Definitions.Anl
         GWGPool_Kein = 26,
         EigenheimAfA = 27,
         ArithmetischDegressiv = 28,
-        Sanierung7h7i = 29
+        Sanierung7h7i = 29,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        KeineAfa = keineAfAArt,
+        KeineAfaMitA0 = keineAfA,
+        Linear = linear,
+        LinearFreiProzent = linearFreierProzsatz,
+        DegrAutomatisch = degressivMitAutomUebergang,
+        Degressiv = degressiv,
+        LinearVoll = volleAfA,
+        LinearGebaeude1 = linGebAfA_3Prozent,
+        LinearGebaeude2 = linGebAfA_4Prozent,
+        LinearGebaeude3 = linGebAfA_2Prozent,
+        LinearGebaeude4 = linGebAfA_2_5Prozent,
+        DegrGebaeude1 = degGebAfA_1,
+        DegrGebaeude2 = degGebAfA_2,
+        DegrGebaeude3 = degGebAfA_3,
+        DegrGebaeude4 = degGebAfA_4,
+        DegrGebaeude5 = degGebAfA_5,
+        Manuell = manuell,
+        FestwertDegr = degressivFestwert,
+        FestwertLinear = linearFestwert,
+        LeistungsAfa = LeistungsAfA,
+        SubstanzAfa = SubstanzAfA,
+        Gwg = GWG_Zugangsjahr,
+        GWG = GWG_Zugangsjahr,
+        GwgPool = GWGPool_Aufloesung,
+        GWGPool = GWGPool_Aufloesung,
+        DegrManuell = 100,
+        GwgAbgangsfiktion = 101,
+        GWGAbgangsfiktion = GwgAbgangsfiktion,
+        GwgPoolAbgangsfiktion = 102,
+        GWGStandard = 103,
+        Menge = 104,
+        Custom = 105,
+        DegressivToLinear = 106,
+        Digital = 107,
+        NACHTRAEGLICHE_ANSCHAFFUNGSHERSTELLUNGSKOSTEN_UMBUCHUNG = 108
     }
 
     public enum AfAAusweis
     {
         direkt = 0,
         indirekt = 1,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        DIREKT = direkt,
+        INDIREKT = indirekt,
+        Netto = direkt,
+        Brutto = indirekt
     }
 
     /// <summary>
@@ -103,7 +151,11 @@ namespace WeldeVia.Definitions.Anl
         Undefiniert = 0,
         Monat = 1,
         Halbjahr = 2,
-        Jahr = 3
+        Jahr = 3,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        AFAVERTEILUNG_PRO_RATA_TEMPORIS = Monat,
+        AFAVERRECHNUNG_VEREINFACHUNGSREGEL = Halbjahr,
+        AFAVERTEILUNG_JAHRESREGEL = Jahr
     }
 
     /// <summary>
@@ -172,7 +224,70 @@ namespace WeldeVia.Definitions.Anl
         EBilanz_PlanmAfA,
         EBilanz_AusserplanmAfA,
         EBilanz_AfANichtZuordenbar,
-        Fremdkaptial_Zinsen
+        Fremdkaptial_Zinsen,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        AKHK_WJ = AKHK_Beginn,
+        AKHK_ZG = AKHK_Zugang,
+        AKHK_ABG = AKHK_Abgang,
+        AKHK_UMBUCH = AKHK_Umbuchung,
+        AKHK_WJ_ENDE = AKHK_Ende,
+        BW_WJ = Buchwert_Beginn,
+        BW_ZG = Buchwert_Zugang,
+        BUCHWERT = Buchwert_Ende,
+        EndBuchwert = Buchwert_Ende,
+        AfABuchwert = Buchwert_Abschreibung,
+        AFA_BETRAG_WJ_ABSCHR_BEGIN = AfA_Beginn,
+        AFA_BETRAG_ZG_NACH_BRUTTO = AfA_Zugang,
+        AfAZugang = AfA_Zugang,
+        AFA_BETRAG_ABG = AfA_Abgang,
+        AFA_BETRAG_UMBUCH = AfA_Umbuchung,
+        AFA_BETRAG_ZUSCHR = AfA_Zuschreibung,
+        AFA_BETRAG_WJ = AfA_Ende,
+        AfA = AfA_Ende,
+        AfAAbschluss = AfA_Ende,
+        AFA_MANUELL_ABSCHREIBUNGSBETRAG = AfA_Manuell,
+        SONDERAFA_ABSCHREIBUNG_BEGINN = SAfA_Beginn,
+        SONDERAFA_ABSCHREIBUNG_LFD_WJ = SAfA_LfdJahr,
+        SAfALfdWjAbschluss = SAfA_LfdJahr,
+        SAfAAbschluss = SAfA_Ende,
+        SONDERAFA_ABSCHREIBUNG_BR_BEGINN = SoPoSAfA_Beginn,
+        SONDERAFA_ABSCHREIBUNG_BR_LFD_WJ = SoPoSAfA_LfdJahr,
+        SONDERAFA_ABSCHREIBUNG_AUFL_WJ = SoPoSAfA_AuflLfdJahr,
+        SAfAAuflWJ = SoPoSAfA_AuflLfdJahr,
+        SONDERAFA_ABSCHREIBUNG_AUFL_WJ_MANUELL = SoPoSAfA_AuflLfdJahrManuell,
+        FESTWERT = Festwert,
+        SOPO_AKHK_ABZUEGE_WJ = SoPoAKHKAbzuege_Beginn,
+        SOPO_AKHK_ABZUEGE_ZG = SoPoAKHKAbzuege_Bildung,
+        SOPO_AKHK_ABZUEGE_ABG = SoPoAKHKAbzuege_Abgang,
+        SOPO_AKHK_ABZUEGE_UMBUCH = SoPoAKHKAbzuege_Umbuch,
+        SOPO_AKHK_ABZUEGE_AUFL = SoPoAKHKAbzuege_Aufloesung,
+        SOPO_AKHK_ABZUEGE_WJ_ENDE = SoPoAKHKAbzuege_Ende,
+        STILLE_RESERVEN_AKHK_WJ = StilleReserven_Beginn,
+        STILLE_RESERVEN_AKHK_ZG_KUM = SoPoStilleReserven_BildungBeginn,
+        STILLE_RESERVEN_BW_WJ = SoPoStilleReserven_NichtAufgelBeginn,
+        STILLE_RESERVEN_AUFL = SoPoStilleReserven_Aufloesung,
+        STILLE_RESERVEN_AUFL_MANUELL = SoPoStilleReserven_Aufloesung_Manuell,
+        ZUSCHUSS_AKHK_WJ = Zuschuss_Beginn,
+        ZUSCHUSS_AKHK_ZG_KUM = SoPoZuschuss_BildungBeginn,
+        ZUSCHUSS_BW_WJ = SoPoZuschuss_NichtAufgelBeginn,
+        ZUSCHUSS_AUFL = SoPoZuschuss_Aufloesung,
+        ZUSCHUSS_AUFL_MANUELL = SoPoZuschuss_Aufloesung_Manuell,
+        INDIVIDUELLER_AKHK_ABZUG_AKHK_WJ = IndivAKHKAbzug_Beginn,
+        INDIVIDUELLER_AKHK_ABZUG_AKHK_ZG_KUM = SoPoIndivAKHKAbzug_BildungBeginn,
+        INDIVIDUELLER_AKHK_ABZUG_BW_WJ = SoPoIndivAKHKAbzug_NichtAufgelBeginn,
+        INDIVIDUELLER_AKHK_ABZUG_AUFL = SoPoIndivAKHKAbzug_Aufloesung,
+        INDIVIDUELLER_AKHK_ABZUG_AUFL_MANUELL = SoPoIndivAKHKAbzug_Aufloesung_Manuell,
+        IAB_AKHK_WJ = IAB_Beginn,
+        IAB_AKHK_ZG_KUM = SoPoIAB_BildungBeginn,
+        IAB_BW_WJ = SoPoIAB_NichtAufgelBeginn,
+        IAB_AUFL = SoPoIAB_Aufloesung,
+        IAB_AUFL_MANUELL = SoPoIAB_Aufloesung_Manuell,
+        SonderAfAZugang = 100,
+        FoerderungAKHKBeginn = 101,
+        FoerderungAKHKEnde = 102,
+        FoerderungAufloesungBeginn = 103,
+        FoerderungAufloesungWj = 104,
+        FoerderungManuelleAufloesungWj = 105
     }
 
     /// <summary>
@@ -263,7 +378,41 @@ namespace WeldeVia.Definitions.Anl
         IABAufloesungJahr3 = 56,
         IABRueckgaengigmachungJahr1 = 57,
         IABRueckgaengigmachungJahr2 = 58,
-        IABRueckgaengigmachungJahr3 = 59
+        IABRueckgaengigmachungJahr3 = 59,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        Zugang = Vollzugang,
+        TeilZugang = Teilzugang,
+        VollAbgang = Vollabgang,
+        TeilAbgang = Teilabgang,
+        TeilUmbuchungAb = TeilumbuchungAb,
+        TeilUmbuchungZu = TeilumbuchungZu,
+        VollUmbuchungAb = VollumbuchungAb,
+        VollUmbuchungZu = VollumbuchungZu,
+        TeilWert = Betriebspruefung,
+        Abschreibung = TeilwertAfA,
+        AfAA = AfaA,
+        ZuschreibAfA = Zuschr,
+        ZuschreibSAfA = ZuschrSAfA,
+        Investitionsabzugsbetrag = InvestitionsabzugsBetrag,
+        IndividuellerAkHkAbzug = IndivAKHKAbzug,
+        GWGSofort = SofortGWG,
+        GWGPool = PoolGWG,
+        KeinGWG = Keine,
+        Foerderungswert = Foerderung,
+        KumulierteSonderAfAAufloesung = SoPoSAfA_Aufloesung,
+        DirekterZugang = 100,
+        Storno = 101,
+        Manuell = 102,
+        UmbuchungAb = 103,
+        UmbuchungZu = 104,
+        UmbuchungenInterntAb = 105,
+        UmbuchungenInterntZu = 106,
+        TeilUmbuchung = 107,
+        VollUmbuchung = 108,
+        AKHKDefault = 109,
+        AKHKEmissionsarm = 110,
+        AKHKAkustisch = 111,
+        AKHKGefahrstoffe = 112
     }
 
     /// <summary>
@@ -272,7 +421,9 @@ namespace WeldeVia.Definitions.Anl
     public enum FoerderArt
     {
         Oeffentlich = 0,
-        Sonstige
+        Sonstige,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        InAnspBeteiligteBetr = 100
     }
 
     /// <summary>
@@ -286,7 +437,10 @@ namespace WeldeVia.Definitions.Anl
         Telefax,
         Teletex,
         BTX,
-        DFUE
+        DFUE,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        Btx = BTX,
+        Dfue = DFUE
     }
 
     /// <summary>
@@ -300,7 +454,9 @@ namespace WeldeVia.Definitions.Anl
         RechtePatenteLizenzen = 5,
         NichtAbgeschrieben = 6,
         GWG = 8,
-        GWGMehrereJahre = 9
+        GWGMehrereJahre = 9,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        Gut_keine = Keine
     }
 
     /// <summary>

@@ -6,6 +6,10 @@ namespace WeldeVia.Definitions.Anl
         Zweischichtig,
         Dreischichtig,
         Vierschichtig,
-        FreierZuschlag
+        FreierZuschlag,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        Undefiniert = Keine,
+        SchichtNurEin25 = Zweischichtig,
+        SchichtNurEin50 = Dreischichtig
     }
 }

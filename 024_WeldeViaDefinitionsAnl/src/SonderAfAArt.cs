@@ -12,6 +12,13 @@ namespace WeldeVia.Definitions.Anl
         /// </summary>
         stattAfA, 
         zusAfA,
-        Par7g 
+        Par7g,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        KEINE = keinSAfAArt,
+        ANSTELLE_NORMAL_AFA = stattAfA,
+        ZUSAETZLICH_NORMAL_AFA = zusAfA,
+        G7 = Par7g,
+        BGB_MIETWOHNUNGSNEUBAU = 100,
+        CSCHEDULE_ELEKTRO_NUTZFAHRZEUGE = 101
     }
 }

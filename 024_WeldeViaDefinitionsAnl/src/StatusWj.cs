@@ -8,6 +8,9 @@ namespace WeldeVia.Definitions.Anl
         /// <summary>
         /// Kein means no fiscal year status is set.
         /// </summary>
-        Kein
+        Kein,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        Festgeschrieben = EndgueltigAbgeschlossen,
+        Inaktiv = 100
     }
 }

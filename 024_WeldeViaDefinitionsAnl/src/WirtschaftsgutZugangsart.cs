@@ -9,6 +9,8 @@ namespace WeldeVia.Definitions.Anl
         Teilzugang,
         Nachbelastung,
         Eigenfertigung,
-        Privatevermoegen
+        Privatevermoegen,
+        // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht; Werte ab 100 kennt nur er
+        WG_ZUGANGSART_KEINE = Keine
     }
 }

@@ -82,7 +82,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                         CustomDataFieldParameter afaVarParam = dCol.AssignedDataField.CustomDataFieldOptions.FindParamByDorrinexID("OPT_AFA_VARIANTE");
 
                         if (afaVarParam != null && afaVarParam.Value != null &&
-                            Convert.ToInt32(afaVarParam.Value) != 0)
+                            System.Convert.ToInt32(afaVarParam.Value) != 0)
                         {
                             afaVarCustomDataSet = true;
                         }

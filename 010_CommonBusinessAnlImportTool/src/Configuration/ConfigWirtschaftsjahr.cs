@@ -21,7 +21,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
             /// <summary>
             /// Wirtschaftsjahr ist abgeschlossen
             /// </summary>
-            Done = 2
+            Done = 2,
+            // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
+            Fertig = Done
         };
 
         #region XML-componenten

@@ -27,7 +27,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
             Percent,
             Boolean,
             Combo,
-            Double
+            Double,
+            // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
+            Bool = Boolean, Combobox = Combo, Decimal = Double
         }
 
         private object _value;

@@ -33,7 +33,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
 		public enum ModusEnum
 		{
 			Ersetzen = 1,
-			Addieren = 2
+			Addieren = 2,
+			// Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
+			Overwrite = Ersetzen, Add = Addieren
 		}
 
 		public string ColumnName { get; set; }

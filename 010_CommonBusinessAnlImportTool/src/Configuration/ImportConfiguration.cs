@@ -3,9 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using System.Collections.Generic;
-using RC.Definitions.Anl;
-using Dorrinex.BusinessModel.AnlConnect;
-
 namespace Common.Business.Anl.ImportTool.Configuration
 {
 	/// <summary>

@@ -43,6 +43,10 @@ namespace Common.Business.Anl.ImportTool.Configuration
             ODBCDataBase,
             FileSystemColDefined,
             ACFZipFile,
+            // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
+            None = Undefined, FILESYSTEM = FileSystem, MSSQL = SQLDataBase, SQL = SQLDataBase, ODBC = ODBCDataBase,
+            FileSystem_ColumnDefined = FileSystemColDefined, FileSystemColumnDefined = FileSystemColDefined, FILESYSTEM_COLUMN_DEFINED = FileSystemColDefined,
+            FILESYSTEMCOLSEPERATED = FileSystemColDefined, AsciiFileFix = FileSystemColDefined
         };
         public enum ConfigurationType
         {
@@ -50,6 +54,8 @@ namespace Common.Business.Anl.ImportTool.Configuration
             Base = 1,
             Individuell = 2,
             Mandant = 3,
+            // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
+            Unknown = Undefiniert, Standard = Base, Individual = Individuell
         };
 
         public enum FremdsystemTyp
@@ -453,7 +459,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             return 1; // no joined results found
         }
 
-        public List<ConfigAfAVariante> GetExternalAfAVarianten(bool bRefresh, MandantenFilterItem mandantenFilter, bool konfigurierteVariantenBehalten)
+        public List<ConfigAfAVariante> GetExternalAfAVarianten(bool bRefresh, MandantenFilterItem mandantenFilter = null, bool konfigurierteVariantenBehalten = true)
         {
             bool bReadData = bRefresh;
             if (ImportOptions.Variations == null)
@@ -630,7 +636,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
         /// <param name="zielMandantenNr">Zielmandant</param>
         /// <param name="weldeviaHelper">leer oder weldevia helper instance</param>
         /// <returns>List of WJs</returns>
-        public List<ConfigWirtschaftsjahr> GetWirtschaftsjahre(bool bRefresh, ulong zielMandantenNr, WeldeViaHelper weldeviaHelper)
+        public List<ConfigWirtschaftsjahr> GetWirtschaftsjahre(bool bRefresh, ulong zielMandantenNr, WeldeViaHelper weldeviaHelper = null)
         {
             return GetWirtschaftsjahre(bRefresh, false, null, zielMandantenNr, weldeviaHelper);
         }
@@ -693,7 +699,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                         IWeldeViaHelper helper = weldeviaHelper;
                         if (helper == null && zielMandantenNr > 0)
                         {
-                            helper = new WeldeViaHelper(Convert.ToUInt32(zielMandantenNr));
+                            helper = new WeldeViaHelper(System.Convert.ToUInt32(zielMandantenNr));
                         }
                         Dictionary<DateTime, ConfigWirtschaftsjahr> fibuWjDict = null;
                         if (zielMandantenNr > 0)
@@ -826,7 +832,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             IWeldeViaHelper helper = weldeviaHelper;
             if (helper == null)
             {
-                helper = new WeldeViaHelper(Convert.ToUInt32(zielMandantenNr));
+                helper = new WeldeViaHelper(System.Convert.ToUInt32(zielMandantenNr));
             }
             var softFibuWjDict = helper.GetSoftwareFibuWjDict(false);
             foreach (KeyValuePair<DateTime, ConfigWirtschaftsjahr> kvp in softFibuWjDict)
@@ -945,7 +951,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             // we have to save a second file for the cnsp! It won't be able to read encrypted xml-files
             if ((ConfigSourceType != SourceType.ACFZipFile) && (ConfigFremdsystemTyp == FremdsystemTyp.DorrinexCSV) && sFilePath.EndsWith("dorrinexcsv_noencryption.xml"))
             {
-                document[XML_ROOT][XML_NODE_SOURCE_TYPE].InnerText = Convert.ToInt32(SourceType.ACFZipFile).ToString();
+                document[XML_ROOT][XML_NODE_SOURCE_TYPE].InnerText = System.Convert.ToInt32(SourceType.ACFZipFile).ToString();
 
                 // The document is loaded again, so the second file is written by the matching
                 // configuration class.
@@ -985,12 +991,12 @@ namespace Common.Business.Anl.ImportTool.Configuration
         {
             // config type
             XmlElement eleConfigType = document.CreateElement(XML_NODE_CONFIG_TYPE);
-            eleConfigType.InnerText = Convert.ToInt32(ConfigType).ToString();
+            eleConfigType.InnerText = System.Convert.ToInt32(ConfigType).ToString();
             rootElement.AppendChild(eleConfigType);
 
             // source type
             XmlElement eleSourceType = document.CreateElement(XML_NODE_SOURCE_TYPE);
-            eleSourceType.InnerText = Convert.ToInt32(ConfigSourceType).ToString();
+            eleSourceType.InnerText = System.Convert.ToInt32(ConfigSourceType).ToString();
             rootElement.AppendChild(eleSourceType);
 
             // fremdsystem
@@ -1177,7 +1183,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                         // The numeric SourceType picks the concrete configuration class. A value
                         // with no case here leaves the configuration null, so nothing is loaded
                         // and an error is traced.
-                        switch ((SourceType)Convert.ToInt32(sourceTypeNode.InnerText))
+                        switch ((SourceType)System.Convert.ToInt32(sourceTypeNode.InnerText))
                         {
                             case SourceType.SQLDataBase:
                                 loadedConfiguration = new ImportConfigurationSQL(defaultDataFields);
@@ -1272,7 +1278,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             {
                 // A version text that is not numeric throws here. LoadConfiguration catches it and
                 // returns null.
-                Version = Convert.ToUInt64(versionNodeList[0].InnerText);
+                Version = System.Convert.ToUInt64(versionNodeList[0].InnerText);
             }
             // The standalone flag is read only for Mandant configurations.
             if (ConfigType == ConfigurationType.Mandant)
@@ -1433,7 +1439,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                 Dictionary<DateTime, ConfigWirtschaftsjahr> wjFibuDict = null;
                 if (ImportOptions.ZielMandant.HasValue)
                 {
-                    using (var weldeViaHelper = new WeldeViaHelper(Convert.ToUInt32(ImportOptions.ZielMandant.Value)))
+                    using (var weldeViaHelper = new WeldeViaHelper(System.Convert.ToUInt32(ImportOptions.ZielMandant.Value)))
                     {
                         wjFibuDict = weldeViaHelper.GetSoftwareFibuWjDict(false);
                     }

@@ -44,9 +44,9 @@ namespace Common.Business.Anl.ImportTool.Configuration {
 		public enum WjStatusVorbelegenEnum {Undefiniert = 0, AnzahlVorbelegen = 1, AusFibu = 2, LetztesBilanzJahrOffen = 3 };
 		public WjStatusVorbelegenEnum StatusVorbelegungsoption { get; set; }
 		public int AnzahlOffeneWirtschaftsjahre { get; set; }
-		public enum GWGAbgangsfiktionEnum {NichtDefiniert = -1, Keine = 0, Abgangsfiktion = 1}
+		public enum GWGAbgangsfiktionEnum {NichtDefiniert = -1, Keine = 0, Abgangsfiktion = 1, NICHT_GESETZT = NichtDefiniert, Ignorieren = Keine} // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
 		public ImportOptions.GWGAbgangsfiktionEnum GWGAbgangsfiktion { get; set; }
-		public enum AKHKAbzugDarstellung { NichtDefiniert = -1, Abschreibung = 0, Zugang = 1, Abgang = 2}
+		public enum AKHKAbzugDarstellung { NichtDefiniert = -1, Abschreibung = 0, Zugang = 1, Abgang = 2, NNICHT_GESETZT = NichtDefiniert} // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
 		public AKHKAbzugDarstellung DarstellungZuschuss { get; set; }
 		public ConfigAfAVariante.AfAAusweisMethode AfAAusweis { get; set; }
 		public enum AfAAusweisEnum {NichtDefiniert = -1, Direkt = 1, Indirekt = 2}
@@ -56,7 +56,8 @@ namespace Common.Business.Anl.ImportTool.Configuration {
 		public bool EnableKontoMapping { get; set; }
 		public string KontoMappingCsvFile { get; set; }
 
-		public enum WgNummerVergabeEnum {Undefiniert = 0, ChangeKontoPart = 1, Renumber = 2, Keep = 3 };
+		public enum WgNummerVergabeEnum {Undefiniert = 0, ChangeKontoPart = 1, Renumber = 2, Keep = 3,
+			KontoTeil = ChangeKontoPart, ANLAGEN_NUMMER = ChangeKontoPart, HochzaehlendeNummer = Renumber, ANLAGEN_NUMMER_NEU = Renumber, DateiNummer = Keep, BUCH_NR = Keep }; // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
 		public WgNummerVergabeEnum WgNummerVergabe { get; set; }
 
 		public bool EnableZusatzNummerVergabe { get; set; }
@@ -80,7 +81,9 @@ namespace Common.Business.Anl.ImportTool.Configuration {
 		}
 
 		public bool BuchungsStatusUebernehmen { get; set; }
-		public enum WirtschaftsgutImportModus {NeueWg = 0, NeueWgUndDifferenzen = 1, AlleWg = 2, Individuell = 3};
+		public enum WirtschaftsgutImportModus {NeueWg = 0, NeueWgUndDifferenzen = 1, AlleWg = 2, Individuell = 3,
+			OVERRIDE_NEW_OBJECTS = NeueWg, OVERRIDE_NEW_AND_CHANGED_OBJECTS = NeueWgUndDifferenzen, OVERRIDE_ALL_OBJECTS = AlleWg, USER_DEFINED = Individuell,
+			New = NeueWg, NewAndUpdate = NeueWgUndDifferenzen, BestehendeWirtschaftsgueterBeibehalten = NeueWg}; // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
 		public bool HasManualSettings { get; set; }
 
 		/// <summary>
@@ -325,7 +328,7 @@ namespace Common.Business.Anl.ImportTool.Configuration {
 
 				var statusVorbelegungNode = document.CreateElement(XML_NODE_STATUS_VORBELEGUNGSOPTION);
 				// Written as the numeric enum value, to match the integer parse in LoadFromXml.
-				statusVorbelegungNode.InnerText = Convert.ToInt32(StatusVorbelegungsoption).ToString();
+				statusVorbelegungNode.InnerText = System.Convert.ToInt32(StatusVorbelegungsoption).ToString();
 				rootElement.AppendChild(statusVorbelegungNode);
 
 				var anzahlOffeneWjNode = document.CreateElement(XML_NODE_ANZAHL_OFFENE_WIRTSCHAFTSJAHRE);
@@ -333,15 +336,15 @@ namespace Common.Business.Anl.ImportTool.Configuration {
 				rootElement.AppendChild(anzahlOffeneWjNode);
 
 				var gwgAbgangsfiktionNode = document.CreateElement(XML_NODE_GWG_ABGANGSFIKTION);
-				gwgAbgangsfiktionNode.InnerText = Convert.ToInt32(GWGAbgangsfiktion).ToString();
+				gwgAbgangsfiktionNode.InnerText = System.Convert.ToInt32(GWGAbgangsfiktion).ToString();
 				rootElement.AppendChild(gwgAbgangsfiktionNode);
 
 				var darstellungZuschussNode = document.CreateElement(XML_NODE_DARSTELLUNG_ZUSCHUSS);
-				darstellungZuschussNode.InnerText = Convert.ToInt32(DarstellungZuschuss).ToString();
+				darstellungZuschussNode.InnerText = System.Convert.ToInt32(DarstellungZuschuss).ToString();
 				rootElement.AppendChild(darstellungZuschussNode);
 
 				var afaAusweisNode = document.CreateElement(XML_NODE_AFA_AUSWEIS);
-				afaAusweisNode.InnerText = Convert.ToInt32(AfAAusweis).ToString();
+				afaAusweisNode.InnerText = System.Convert.ToInt32(AfAAusweis).ToString();
 				rootElement.AppendChild(afaAusweisNode);
 
 				var erinnerungswertNode = document.CreateElement(XML_NODE_ERINNERUNGSWERT);
@@ -363,7 +366,7 @@ namespace Common.Business.Anl.ImportTool.Configuration {
 		/// start equals the start of the accounting client's current fiscal year.
 		/// </summary>
 		public void RemoveAllWjExceptCurrentFibuWj() {
-			using (WeldeViaHelper weldeViaHelper = new WeldeViaHelper(Convert.ToUInt32(ZielMandant.Value))) {
+			using (WeldeViaHelper weldeViaHelper = new WeldeViaHelper(System.Convert.ToUInt32(ZielMandant.Value))) {
 				IWirtschaftsjahr currentFibuWj = weldeViaHelper.GetCurrentFibuWJ();
 				Wirtschaftsjahre.RemoveAll(wjIter => wjIter.Von != currentFibuWj.Beginn);
 			}

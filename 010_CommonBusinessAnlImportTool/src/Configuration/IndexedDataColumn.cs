@@ -8,9 +8,9 @@ namespace Common.Business.Anl.ImportTool.Configuration {
 		public int Index { get; set; }
 
 		/// <summary>
-		/// The column name is the index as text; tableName is not used.
+		/// The column name is the index as text.
 		/// </summary>
-		public IndexedDataColumn(int index, string tableName) : base(index.ToString()) {
+		public IndexedDataColumn(int index, string tableName) : base(index.ToString(), tableName) {
 			Index = index;
 		}
 	}

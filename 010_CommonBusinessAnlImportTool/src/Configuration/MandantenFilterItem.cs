@@ -11,7 +11,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
         public UInt64 MandantId { get; set; }
         public UInt64? BeraterNummer { get; set; }
 
-        public MandantenFilterItem(UInt64 nummer, UInt64 id, UInt64? beraterNummer)
+        public MandantenFilterItem(UInt64 nummer, UInt64 id, UInt64? beraterNummer = null)
         {
             MandantNummer = nummer;
             MandantId = id;

@@ -1,18 +1,13 @@
 using WeldeVia.Definitions;
-using WeldeVia.Definitions.Statistical;
 using Dorrinex.Diagnostics;
 using Dorrinex.Framework.Base;
-using Common.Business.Fibu.Access.AccountPlan;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Xml;
-using Dorrinex.BusinessModel.Base;
 using Dorrinex.Configuration;
-using AdditionalTypeInfo = WeldeVia.Definitions.Statistical.AdditionalTypeInfo;
 using Dorrinex.BusinessModel.Anl.AnlConnect;
-using WeldeVia.Definitions.Statistical.Hierarchies;
 using Common.Business.Anl.ImportTool.Configuration;
 
 namespace Common.Business.Anl.ImportTool.Configuration
@@ -471,7 +466,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
 
     public virtual bool LoadConfiguration(ImportConfigurationBase configuration, XmlNode fileNode)
     {
-      DefaultDataFields defaultDataFields = configuration.DefaultDataFields;
+      DataFields defaultDataFields = configuration.DefaultDataFields;
       foreach (XmlNode dataFieldNode in fileNode[XML_ELEMENT_DATAFIELDS].ChildNodes)
       {
         DataColumn dataColumn = null;

@@ -22,7 +22,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             FilePath = filePath;
             _csvSeparator = csvSeparator;
 
-            string[] filename = _filePath.Split('\\');
+            string[] filename = _filePath.Split('\\', '/');
 
             if (filename.Length > 0)
             {

@@ -19,10 +19,10 @@ namespace Common.Business.Anl.ImportTool.Configuration
         /// <param name="filePath"></param>
         public SourceFileColumnDefined(string filePath)
         {
-            // The file name is the text after the last backslash. A path without a backslash is
-            // used whole as the name.
+            // The file name is the text after the last backslash or slash. A path without either
+            // is used whole as the name.
             this.FilePath = filePath;
-            string[] filename = _filePath.Split('\\');
+            string[] filename = _filePath.Split('\\', '/');
 
             if (filename.Length > 0)
             {
@@ -236,7 +236,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                             }
                             else
                             {
-                                Dorrinex.Diagnostics.TraceHelper.AddError("Wert eines Filterkriteriums konnte nicht konvertiert werden.");
+                                TraceHelper.AddError("Wert eines Filterkriteriums konnte nicht konvertiert werden.");
                             }
                         }
                         else if (filter.ValueType == typeof(String))
@@ -246,7 +246,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                         }
                         else
                         {
-                            Dorrinex.Diagnostics.TraceHelper.AddError("Filtertyp nicht implementiert.");
+                            TraceHelper.AddError("Filtertyp nicht implementiert.");
                         }
                     }
                     else
@@ -442,7 +442,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                             }
                             else
                             {
-                                Dorrinex.Diagnostics.TraceHelper.AddError("Wert eines Filterkriteriums konnte nicht konvertiert werden.");
+                                TraceHelper.AddError("Wert eines Filterkriteriums konnte nicht konvertiert werden.");
                             }
                         }
                         else if (filter.ValueType == typeof(String))
@@ -452,7 +452,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                         }
                         else
                         {
-                            Dorrinex.Diagnostics.TraceHelper.AddError("Filtertyp nicht implementiert.");
+                            TraceHelper.AddError("Filtertyp nicht implementiert.");
                         }
                     }
                     else

@@ -278,7 +278,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                             }
                             else
                             {
-                                Dorrinex.Diagnostics.TraceHelper.AddError("Wert eines Filterkriteriums konnte nicht konvertiert werden.");
+                                TraceHelper.AddError("Wert eines Filterkriteriums konnte nicht konvertiert werden.");
                             }
                         }
                         else if (filter.ValueType == typeof(String))
@@ -288,7 +288,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                         }
                         else
                         {
-                            Dorrinex.Diagnostics.TraceHelper.AddError("Filtertyp nicht implementiert.");
+                            TraceHelper.AddError("Filtertyp nicht implementiert.");
                         }
                     }
                     else

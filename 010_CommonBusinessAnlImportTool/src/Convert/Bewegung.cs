@@ -6,6 +6,8 @@ using WeldeVia.Definitions.Anl;
 using System;
 using System.Collections.Generic;
 using IBewegung = WeldeVia.Definitions.Anl.IBewegung;
+using IAnlWirtschaftsjahr = WeldeVia.Definitions.Anl.IAnlWirtschaftsjahr;
+using IWirtschaftsgut = WeldeVia.Definitions.Anl.IWirtschaftsgut;
 
 namespace Common.Business.Anl.ImportTool.Convert
 {
@@ -376,7 +378,7 @@ namespace Common.Business.Anl.ImportTool.Convert
             }
             if (anlBewegung2 == null)
             {
-                bewegungenVerwaltung.CreateBewegung(BuchungTyp.Zugang, Datum.Value, ref anlBewegung2);
+                bewegungenVerwaltung.CreateBewegung(BuchungTyp.Zugang, Datum.Value, out anlBewegung2);
             }
             if (anlBewegung2 != null)
             {
@@ -633,7 +635,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                 // anlBewegung null.
                 if (festSchreiben)
                 {
-                    bewegungenVerwaltung.CreateBewegung(BuchungTyp.Vortrag, Datum.Value, ref anlBewegung2);
+                    bewegungenVerwaltung.CreateBewegung(BuchungTyp.Vortrag, Datum.Value, out anlBewegung2);
                 }
                 else
                 {
@@ -754,7 +756,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                         wg.SonderAfA.SetJahr(sonderAfA + sonderAfABetrag.Value, Datum.Value);
                         BewegungenFilter filter = new BewegungenFilter(wj.Beginn, wj.Ende);
                         IBewegungenVerwaltung bewegungenVerwaltung = wg.GetBewegungenVerwaltung(filter);
-                        bewegungenVerwaltung.CreateBewegung(BuchungTyp.SAfA, Datum.Value, sonderAfABetrag.Value, 0, 0, ref anlBewegung);
+                        bewegungenVerwaltung.CreateBewegung(BuchungTyp.SAfA, Datum.Value, sonderAfABetrag.Value, 0, 0, out anlBewegung);
                     }
                 }
             }
@@ -953,7 +955,7 @@ namespace Common.Business.Anl.ImportTool.Convert
 
                 // A return code of 0 means the movement was created. The amounts are then assigned
                 // again before the optional fields are applied.
-                if (bewegungenVerwaltung.CreateBewegung(buchSchl, Datum.Value, betragAKHK, betragAfA, betragSAfA, ref anlBewegung) == 0)
+                if (bewegungenVerwaltung.CreateBewegung(buchSchl, Datum.Value, betragAKHK, betragAfA, betragSAfA, out anlBewegung) == 0)
                 {
                     anlBewegung.BetragAKHK = betragAKHK;
                     anlBewegung.BetragAfA = betragAfA;
@@ -1100,13 +1102,13 @@ namespace Common.Business.Anl.ImportTool.Convert
                     decimal betragSAfA = default(decimal);
                     CalcBetraege(out betragAKHK, out betragAfA, out betragSAfA);
                     IBewegung anlBewegung = null;
-                    IBewegungenVerwaltung bewegungenVerwaltung = wg.GetBewegungenVerwaltung(null);
+                    IBewegungenVerwaltung bewegungenVerwaltung = wg.GetBewegungenVerwaltung(default);
                     // Transfer and master-data changes are made inside an update on the target
                     // asset. The cost allocation is still applied and committed even if
                     // CreateUmbuchung fails.
                     if (wgZu.BeginUpdate() == 0)
                     {
-                        if (bewegungenVerwaltung.CreateUmbuchung(this.ConvertStringToBuchungsTyp(this.BuSchl), Datum.Value, betragAKHK, betragAfA, wgZu, ref anlBewegung) == 0)
+                        if (bewegungenVerwaltung.CreateUmbuchung(this.ConvertStringToBuchungsTyp(this.BuSchl), Datum.Value, betragAKHK, betragAfA, wgZu, out anlBewegung) == 0)
                         {
                             result = true;
                             this.UpdateBewegung(anlBewegung, bewegungenVerwaltung, configuration.ImportOptions);
@@ -1193,8 +1195,8 @@ namespace Common.Business.Anl.ImportTool.Convert
                         }
                     }
                     IBewegung anlBewegung = null;
-                    IBewegungenVerwaltung bewegungenVerwaltung = wg.GetBewegungenVerwaltung(null);
-                    if (bewegungenVerwaltung.CreateUmbuchung(this.ConvertStringToBuchungsTyp(this.BuSchl), Datum.Value, betragAKHK, betragAfA, wgZu, ref anlBewegung) == 0)
+                    IBewegungenVerwaltung bewegungenVerwaltung = wg.GetBewegungenVerwaltung(default);
+                    if (bewegungenVerwaltung.CreateUmbuchung(this.ConvertStringToBuchungsTyp(this.BuSchl), Datum.Value, betragAKHK, betragAfA, wgZu, out anlBewegung) == 0)
                     {
                         anlBewegung.BuchungsText = BuchungsText;
 
@@ -1224,7 +1226,7 @@ namespace Common.Business.Anl.ImportTool.Convert
             BewegungenFilter filter = new BewegungenFilter(wj.Beginn, wj.Ende);
             IBewegungenVerwaltung bewegungenVerwaltung = wg.GetBewegungenVerwaltung(filter);
             // A missing date becomes DateTime's default value instead of throwing.
-            bewegungenVerwaltung.CreateBewegung(BuchungTyp.TeilWert, Datum.GetValueOrDefault(), betragAKHK, betragAfA, betragSAfA, ref anlBewegung2);
+            bewegungenVerwaltung.CreateBewegung(BuchungTyp.TeilWert, Datum.GetValueOrDefault(), betragAKHK, betragAfA, betragSAfA, out anlBewegung2);
             if (anlBewegung2 is IBewegungBetriebsPruefung)
             {
                 bool bewegungVeraendert = false;
@@ -1408,7 +1410,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                                     {
                                         fgNr = FoerdergeberNummer.Value;
                                     }
-                                    if (bewegungenVerwaltung.CreateFoerderung(Datum.Value, fgNr, ref anlBewegungFoerderung) == 0)
+                                    if (bewegungenVerwaltung.CreateFoerderung(Datum.Value, fgNr, out anlBewegungFoerderung) == 0)
                                     {
                                         anlBewegungFoerderung.BetragAKHK = 0;
                                         if (Betrag.HasValue)

@@ -8,7 +8,6 @@ using VistaDB.DDA;
 using VistaDB.DDLEngine;
 
 using Common.Business.Anl.ImportTool.Configuration;
-using Common.Business.Anl.ImportTool.Import;
 using Common.Business.Anl.ImportTool.Validation;
 using Dorrinex.Diagnostics;
 using IsolationLevel = VistaDB.DDA.IsolationLevel;

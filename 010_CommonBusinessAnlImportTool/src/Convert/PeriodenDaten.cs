@@ -7,6 +7,9 @@ using Common.Business.Anl.ImportTool.IndividualSoftwareHacks;
 using Common.Business.Anl.ImportTool.Properties;
 using Common.Business.Anl.ImportTool.Validation;
 using WeldeVia.Definitions.Anl;
+using IAnlWirtschaftsjahr = WeldeVia.Definitions.Anl.IAnlWirtschaftsjahr;
+using IWirtschaftsgut = WeldeVia.Definitions.Anl.IWirtschaftsgut;
+using IBewegung = WeldeVia.Definitions.Anl.IBewegung;
 
 namespace Common.Business.Anl.ImportTool.Convert
 {
@@ -449,7 +452,7 @@ namespace Common.Business.Anl.ImportTool.Convert
         /// </summary>
         IBewegungVortrag GetVortragsBewegung(IBewegungenVerwaltung bewegungenVerwaltung) {
             IBewegung bewVortrag = null;
-            foreach (var iter in bewegungenVerwaltung) {
+            foreach (IBewegung iter in bewegungenVerwaltung) {
                 if (iter.Typ == BuchungTyp.Vortrag) {
                     bewVortrag = iter;
                     break;
@@ -557,7 +560,7 @@ namespace Common.Business.Anl.ImportTool.Convert
 
                 if (IsFirstPerOnWirtschaftsgut(wgut, wirtschaftsjahr)) {
                     bool isDirectZugang = false;
-                    foreach (var iter in bewegungenVerwaltung) {
+                    foreach (IBewegung iter in bewegungenVerwaltung) {
                         if (iter.Typ == BuchungTyp.DirekterZugang) {
                             isDirectZugang = true;
                         }
@@ -565,11 +568,11 @@ namespace Common.Business.Anl.ImportTool.Convert
                     // When a direct addition already exists, bwZugang stays null and nothing is
                     // changed or saved.
                     if (!isDirectZugang) {
-                        bewegungenVerwaltung.CreateBewegung(BuchungTyp.DirekterZugang, wgut.GetAnschaffungsDatum(), ref bwZugang);
+                        bewegungenVerwaltung.CreateBewegung(BuchungTyp.DirekterZugang, wgut.GetAnschaffungsDatum(), out bwZugang);
                     }
                 }
                 else {
-                    bewegungenVerwaltung.CreateBewegung(BuchungTyp.Zugang, wirtschaftsjahr.Beginn, ref bwZugang);
+                    bewegungenVerwaltung.CreateBewegung(BuchungTyp.Zugang, wirtschaftsjahr.Beginn, out bwZugang);
                 }
                 if (bwZugang != null) {
                     if (AKHKZugang.HasValue) {
@@ -593,7 +596,7 @@ namespace Common.Business.Anl.ImportTool.Convert
         int ImportUmbuchung(IBewegungenVerwaltung bewegungenVerwaltung, IAnlWirtschaftsjahr wirtschaftsjahr, BuchungTyp typ, decimal betragAKHK, decimal betragAfA) {
             int retCode = -1;
             IBewegung bewUmbuch = null;
-            bewegungenVerwaltung.CreateBewegung (typ, wirtschaftsjahr.Ende, ref bewUmbuch);
+            bewegungenVerwaltung.CreateBewegung (typ, wirtschaftsjahr.Ende, out bewUmbuch);
             if (bewUmbuch != null) {
                 bewUmbuch.BetragAKHK = betragAKHK;
                 bewUmbuch.BetragAfA = betragAfA;
@@ -663,7 +666,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                 
             // Unlike GetVortragsBewegung, this does not break out of the loop, so the last Vortrag
             // booking wins.
-            foreach (var iter in bewegungenVerwaltung) {
+            foreach (IBewegung iter in bewegungenVerwaltung) {
                 if (iter.Typ == BuchungTyp.Vortrag) {
                     bewVortrag = iter as IBewegungVortrag;
                 }
@@ -1069,7 +1072,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                     bool vortragJahreswechsel = false;
 
                     // bestehende Werte holen
-                    wirtschaftsgut.GetAfAManuellSettings(ref modusBerechnung, ref vortragJahreswechsel, wirtschaftsjahr.Beginn);
+                    wirtschaftsgut.GetAfAManuellSettings(out modusBerechnung, out vortragJahreswechsel, wirtschaftsjahr.Beginn);
 
                     // ggf. Modus Berechnung ändern
                     if (!string.IsNullOrEmpty(AfAManuellModusBerechnung))
@@ -1227,7 +1230,7 @@ namespace Common.Business.Anl.ImportTool.Convert
             if (wg.GetWert(AnlWert.AKHK_UMBUCH, wj) != 0.0m) {
                 BewegungenFilter bewFilter = new BewegungenFilter(wj.Beginn, wj.Ende);
                 IBewegungenVerwaltung bewVw = wg.GetBewegungenVerwaltung(bewFilter);
-                foreach (var bew in bewVw) {
+                foreach (IBewegung bew in bewVw) {
                     if (abgang) {
                         if(bew.Typ == BuchungTyp.UmbuchungAb || bew.Typ == BuchungTyp.UmbuchungenInterntAb) {
                             betrag += bew.BetragAKHK;
@@ -1389,7 +1392,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                     }
                 case "PER_AFAART": {
                         AfAArt afaArt = WeldeVia.Definitions.Anl.AfAArt.KeineAfa;
-                        if (wg.GetAfAArt(wj.Beginn, ref afaArt) == 0) {
+                        if (wg.GetAfAArt(wj.Beginn, out afaArt) == 0) {
                             val = ConvertAfAArtToString(afaArt);
                             // If the import changed this value and recorded a note about it, a
                             // difference is reported as a warning instead of an error.
@@ -1400,8 +1403,8 @@ namespace Common.Business.Anl.ImportTool.Convert
                         break;
                     }
                 case "PER_RUNDUNG": {
-                        if (wg.GetAfAArt(wj.Beginn) != WeldeVia.Definitions.Anl.AfAArt.KeineAfa &&
-                            wg.GetAfAArt(wj.Beginn) != WeldeVia.Definitions.Anl.AfAArt.KeineAfaMitA0) {
+                        if (wg.GetAfAArt(wj.Beginn, out AfAArt rundungAfAArt) == 0 && rundungAfAArt != WeldeVia.Definitions.Anl.AfAArt.KeineAfa &&
+                            rundungAfAArt != WeldeVia.Definitions.Anl.AfAArt.KeineAfaMitA0) {
                             val =
                                 EnumToDorrinexIDConverter.RundungConverter.GetDorrinexID(
                                     (int)wg.GetRundung(wj.Beginn));
@@ -1695,7 +1698,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                 case "PER_SAFA_VOLUMEN_MANUELL": {
                         if (wg.SonderAfA != null) {
                             bool manuell = false;
-                            var mWert = wg.SonderAfA.GetVolumen(ref manuell);
+                            var mWert = wg.SonderAfA.GetVolumen(out manuell);
                             if (manuell) {
                                 val = mWert;
                             }
@@ -1720,7 +1723,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                 case "PER_AFA_MANUELL_MODUS_BERECHNUNG":
                     AfAManuellBerechnung tmpModusBerechnung = AfAManuellBerechnung.Abschreibungszeitraum;
                     bool tmpVortragJahreswechsel = false;
-                    if (wg.GetAfAManuellSettings(ref tmpModusBerechnung, ref tmpVortragJahreswechsel, wj.Beginn) == 0)
+                    if (wg.GetAfAManuellSettings(out tmpModusBerechnung, out tmpVortragJahreswechsel, wj.Beginn) == 0)
                     {
                         // Modus Berechnung
                         switch(tmpModusBerechnung)
@@ -1739,7 +1742,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                 case "PER_AFA_MANUELL_VORTRAG_JAHRESWECHSEL":
                     AfAManuellBerechnung tmpModusBerechnung2 = AfAManuellBerechnung.Abschreibungszeitraum;
                     bool tmpVortragJahreswechsel2 = false;
-                    if (wg.GetAfAManuellSettings(ref tmpModusBerechnung2, ref tmpVortragJahreswechsel2, wj.Beginn) == 0)
+                    if (wg.GetAfAManuellSettings(out tmpModusBerechnung2, out tmpVortragJahreswechsel2, wj.Beginn) == 0)
                     {
                         // Vortrag Jahreswechsel
                         if (tmpVortragJahreswechsel2)
@@ -1777,7 +1780,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                 case "PER_LEISTUNG_SUBSTANZ_AUTOM_WECHSEL_LINEAR":
                     retVal = false;
                     AfAArt leistungAfaArt = WeldeVia.Definitions.Anl.AfAArt.KeineAfa;
-                    wg.GetAfAArt(wj.Beginn, ref leistungAfaArt);
+                    wg.GetAfAArt(wj.Beginn, out leistungAfaArt);
                     // Performance and depletion settings are compared only for these methods. For
                     // every other method, the fields are skipped.
                     if (leistungAfaArt == WeldeVia.Definitions.Anl.AfAArt.SubstanzAfa || leistungAfaArt == WeldeVia.Definitions.Anl.AfAArt.LeistungsAfa || leistungAfaArt == WeldeVia.Definitions.Anl.AfAArt.Menge)

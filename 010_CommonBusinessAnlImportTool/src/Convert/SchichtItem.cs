@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Dorrinex.Sys.Win32.MessageBox;
 using Common.Business.Anl.ImportTool.Configuration;
 using Common.Business.Anl.ImportTool.Validation;
 using WeldeVia.Definitions.Anl;

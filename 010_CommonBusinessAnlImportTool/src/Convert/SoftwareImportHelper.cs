@@ -7,8 +7,6 @@ using Common.Business.Anl.ImportTool.Configuration;
 using Common.Business.Anl.ImportTool.Helper;
 using Common.Business.Anl.ImportTool.IndividualSoftwareHacks;
 using Common.Business.Anl.ImportTool.Validation;
-using Common.Business.Anl.ImportTool.Validation.Converter;
-using Common.Business.Anl.ImportTool.Validation.Helper;
 using Dorrinex.Configuration;
 using WeldeVia.Definitions;
 using WeldeVia.Definitions.Anl;
@@ -216,7 +214,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                 return;
 
             AfAArt afaArt = default(AfAArt);
-            if (wg.GetAfAArt(anlWj.Beginn, ref afaArt) != 0)
+            if (wg.GetAfAArt(anlWj.Beginn, out afaArt) != 0)
                 return;
 
             if (afaArt != AfAArt.Degressiv)
@@ -273,7 +271,7 @@ namespace Common.Business.Anl.ImportTool.Convert
 
             wg.GetUebergangDegressivToLinear(out DateTime uebergangDegressiv);
             AfAArt oldAfAArt = default(AfAArt);
-            wg.GetAfAArt(anlWj.Beginn, ref oldAfAArt);
+            wg.GetAfAArt(anlWj.Beginn, out oldAfAArt);
 
             AfAArt afASettode = AfAArt.Custom;
 
@@ -335,7 +333,7 @@ namespace Common.Business.Anl.ImportTool.Convert
             RundungsArt rundungNew = rundungOld;
 
             AfAArt oldAfAArt = AfAArt.Custom;
-            wg.GetAfAArt(anlWj.Beginn, ref oldAfAArt);
+            wg.GetAfAArt(anlWj.Beginn, out oldAfAArt);
 
             AfAArt newAfAArt = oldAfAArt;
 
@@ -355,14 +353,14 @@ namespace Common.Business.Anl.ImportTool.Convert
                 // The rounding modes are tried in this fixed order. A mode is kept only if it
                 // brings AfAZugang strictly closer to the supplied value, so on a tie the earlier
                 // mode wins.
-                foreach (RundungsArt rundung in new RundungsArt[] { RundungsArt.Abschluss, RundungsArt.Monat, RundungsArt.Keine, RundungsArt.Tag, RundungsArt.AbschlussZeitanteilig })
+                foreach (RundungsArt rundung in new RundungsArt[] { RundungsArt.Kaufmaennisch, RundungsArt.Optimiert, RundungsArt.Keine, RundungsArt.Aufrunden, RundungsArt.Abrunden })
                 {
                     newnutzdauer = wg.GetRestNutzdauer(anlWj);
 
                     // A degressive asset with zero remaining useful life is given one period for
                     // the test, so the calculation under each rounding mode yields a value. The
                     // original remaining life is put back after each try.
-                    if (wg.GetAfAArt(anlWj.Beginn, ref tmpAfaArt) == 0
+                    if (wg.GetAfAArt(anlWj.Beginn, out tmpAfaArt) == 0
                         && tmpAfaArt == AfAArt.Degressiv && wg.GetRestNutzdauer(anlWj) == 0)
                     {
                         wg.SetRestNutzdauer(1, anlWj);
@@ -378,7 +376,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                         rundungOld = rundung;
                         oldnutzdauer = wg.GetRestNutzdauer(anlWj);
                         oldAfASatz = wg.GetAfASatz(anlWj);
-                        wg.GetAfAArt(anlWj.Beginn, ref oldAfAArt);
+                        wg.GetAfAArt(anlWj.Beginn, out oldAfAArt);
 
                         afaZugangDorrinex = wg.GetWert(AnlWert.AfAZugang, anlWj);
                     }
@@ -396,7 +394,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                 if (!bFirstLoop)
                     break;
 
-                wg.GetAfAArt(anlWj.Beginn, ref currentAfAArt);
+                wg.GetAfAArt(anlWj.Beginn, out currentAfAArt);
 
                 // handling von Leistung/Degr/Linear
                 if (currentAfAArt != oldAfAArt)
@@ -459,7 +457,7 @@ namespace Common.Business.Anl.ImportTool.Convert
             // mit den Werten, die zur kleinsten Abweichung führen aktualisieren
             if (!bFirstLoop)
             {
-                wg.GetAfAArt(anlWj.Beginn, ref finalAfAArt);
+                wg.GetAfAArt(anlWj.Beginn, out finalAfAArt);
                 if (wg.GetRundung(anlWj.Beginn) != rundungOld || finalAfAArt != oldAfAArt
                     || wg.GetRestNutzdauer(anlWj) != oldnutzdauer
                     )
@@ -528,7 +526,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                     if (wert <= 1.0M)
                     {
                         AfAArt afaArt = default(AfAArt);
-                        wg.GetAfAArt(anlWj.Beginn, ref afaArt);
+                        wg.GetAfAArt(anlWj.Beginn, out afaArt);
                         // Low-value asset methods take the correction without further conditions.
                         if (afaArt == AfAArt.GWG 
                             || afaArt == AfAArt.GWGPool 
@@ -600,16 +598,16 @@ namespace Common.Business.Anl.ImportTool.Convert
                     IKostenStelle kostenstelle = null;
                     IKostVerwaltung verwaltung = anlWj.GetKostVerwaltung(kostKreis);
 
-                    verwaltung.FindKostenStelle(ref kostenstelle, ks.Nummer);
+                    verwaltung.FindKostenStelle(out kostenstelle, ks.Nummer);
 
                     if (kostenstelle == null)
                     {
-                        verwaltung.CreateKostenStelle(ref kostenstelle, ks.Nummer, ks.Bezeichnung);
+                        verwaltung.CreateKostenStelle(out kostenstelle, ks.Nummer, ks.Bezeichnung);
                     }
                     else if (!_bestehendeStammDatenBeibehalten)
                     {
                         verwaltung.DeleteKostenStelle(kostenstelle);
-                        verwaltung.CreateKostenStelle(ref kostenstelle, ks.Nummer, ks.Bezeichnung);
+                        verwaltung.CreateKostenStelle(out kostenstelle, ks.Nummer, ks.Bezeichnung);
                     }
                 }
             }
@@ -639,7 +637,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                     }
                     else if (standort == null)
                     {
-                        anlWj.StandortVerwaltung.CreateStandort(ref standort, sd.Nummer, sd.Bezeichnung);
+                        anlWj.StandortVerwaltung.CreateStandort(out standort, sd.Nummer, sd.Bezeichnung);
                         standort.SetParentStandort(sd.Ebene);
                     }
                 }
@@ -659,7 +657,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                 // The year and the reserve management come from the connection project, filtered
                 // to reserves dated in this year.
                 Dorrinex.BusinessModel.Anl.AnlConnect.IAnlWirtschaftsjahr wj = anlConnection.GetAnlProject().FindWj(wirtschaftsjahr.Von);
-                IABFilter iabFilter = new IABFilter();
+                Dorrinex.BusinessModel.Anl.AnlConnect.IABFilter iabFilter = new Dorrinex.BusinessModel.Anl.AnlConnect.IABFilter();
                 iabFilter.DateInWj = wirtschaftsjahr.Von;
                 IIabVerwaltung iabVerwaltung = anlConnection.GetAnlProject().GetIabVerwaltung(iabFilter);
 
@@ -983,7 +981,7 @@ namespace Common.Business.Anl.ImportTool.Convert
         private void RepairGWGMissingVollabgang(IWirtschaftsgut anlWg, DateTime wjVon, DateTime wjBis, List<Bewegung> bewegungen)
         {
             AfAArt resAfAArt = AfAArt.Custom;
-            if (anlWg.GetAfAArt(wjVon, ref resAfAArt) == 0)
+            if (anlWg.GetAfAArt(wjVon, out resAfAArt) == 0)
             {
                 if (resAfAArt == AfAArt.GWGAbgangsfiktion)
                 {
@@ -1079,7 +1077,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                         anlWgut = null;
                         return false;
                     }
-                    case ImportOptions.WirtschaftsgutImportModus.NeueWgAndAktualisierung:
+                    case ImportOptions.WirtschaftsgutImportModus.NeueWgUndDifferenzen:
                     case ImportOptions.WirtschaftsgutImportModus.Individuell:
                         break;
                     default: throw new NotImplementedException("Unbekannter Wg-Importmodus");
@@ -1156,11 +1154,11 @@ namespace Common.Business.Anl.ImportTool.Convert
 
                 if (wgStamm.IsAbgegangenesGWG(periodenDaten, wjVon))
                 {
-                    if (afaVarStamm != null && afaVarStamm.GetGWGInAuswertungen(_configuration) != GWGInAuswertungen.GWG)
+                    if (afaVarStamm != null && afaVarStamm.GetGWGInAuswertungen(_configuration) != ImportOptions.GWGAbgangsfiktionEnum.Keine)
                     {
                         bSetGWG = false;
                     }
-                    else if (_configuration.ImportOptions.GWGAbgangsfiktion != GWGAbgangsfiktion.GWG)
+                    else if (_configuration.ImportOptions.GWGAbgangsfiktion != ImportOptions.GWGAbgangsfiktionEnum.Keine)
                     {
                         bSetGWG = false;
                     }
@@ -1425,7 +1423,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                             switch (option)
                             {
                                 case ImportOptions.WirtschaftsgutImportModus.AlleWg:
-                                case ImportOptions.WirtschaftsgutImportModus.NeueWgAndAktualisierung:
+                                case ImportOptions.WirtschaftsgutImportModus.NeueWgUndDifferenzen:
 
                                     bPreventImport = false;
                                     break;
@@ -1487,7 +1485,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                             switch (option)
                             {
                                 case ImportOptions.WirtschaftsgutImportModus.AlleWg:
-                                case ImportOptions.WirtschaftsgutImportModus.NeueWgAndAktualisierung:
+                                case ImportOptions.WirtschaftsgutImportModus.NeueWgUndDifferenzen:
 
                                     bVerifyFoerderungen = true;
                                     break;
@@ -1861,7 +1859,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                                 IWirtschaftsgut currentWGObject = wj.WirtschaftsgutVerwaltung.FindWirtschaftsgut(uKonto, wgNummer, zusatzNummer, wg.BuchungsKreisOderVariante);
                                 if (currentWGObject == null)
                                 {
-                                    if (wj.WirtschaftsgutVerwaltung.CreateWirtschaftsgut(bew.UmbuchKonto.Value, wgNummer, zusatzNummer, wg.BuchungsKreisOderVariante, ref currentWGObject) == 0)
+                                    if (wj.WirtschaftsgutVerwaltung.CreateWirtschaftsgut(bew.UmbuchKonto.Value, wgNummer, zusatzNummer, wg.BuchungsKreisOderVariante, out currentWGObject) == 0)
                                     {
                                         AnzahlNeueWg++;
                                         
@@ -1920,7 +1918,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                         tgt.SetRestNutzdauer(src.GetRestNutzdauer(wj), wj);
                         tgt.SetErinnerungswert(src.GetErinnerungswert(wj.Beginn), wj.Beginn);
 
-                        if (src.GetAfAArt(wj.Beginn, ref afaArt) == 0)
+                        if (src.GetAfAArt(wj.Beginn, out afaArt) == 0)
                             tgt.SetAfAArt(afaArt, wj.Beginn);
 
                         tgt.SetAfASatz(src.GetAfASatz(wj), wj);
@@ -2349,7 +2347,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                     }
                 }
 
-                int resCode = wj.WirtschaftsgutVerwaltung.CreateWirtschaftsgut(fibuKonto, wgNummer, zusatzNummer, buchungsKreis, ref wg);
+                int resCode = wj.WirtschaftsgutVerwaltung.CreateWirtschaftsgut(fibuKonto, wgNummer, zusatzNummer, buchungsKreis, out wg);
                 if (resCode == 0)
                 {
                     // stimmen Nummern nicht überein -> im Protokoll vermerken

@@ -1,10 +1,5 @@
 using Dorrinex.Diagnostics;
 using Common.Business.Anl.ImportTool.Configuration;
-using Common.Business.Anl.ImportTool.DataBase.Constants;
-using Common.Business.Anl.ImportTool.DataBase.Interfaces;
-using Common.Business.Anl.ImportTool.Helpers;
-using Common.Business.Anl.ImportTool.Objects;
-using Common.Business.Anl.ImportTool.Objects.Interfaces;
 using System;
 
 namespace Common.Business.Anl.ImportTool.Convert

@@ -1,5 +1,3 @@
-using Common.Business.Anl.ImportTool.Objects.Interfaces;
-
 namespace Common.Business.Anl.ImportTool.Convert
 {
     /// <summary>
@@ -12,9 +10,14 @@ namespace Common.Business.Anl.ImportTool.Convert
         /// Defaults to a column that is written, readable from external data and treated as an
         /// error on difference.
         /// </summary>
-        public VistaDBCol(string dorrinexID, string objPropertyName, string type, int version)
+        public VistaDBCol(string dorrinexID, string objPropertyName, string type, int version = 1, bool bWriteToVistaDB = true)
         {
-            Init(dorrinexID, objPropertyName, type, version, true, true, ValidationTypeEnum.DifferenceCausesError);
+            Init(dorrinexID, objPropertyName, type, version, bWriteToVistaDB, true, ValidationTypeEnum.DifferenceCausesError);
+        }
+        public VistaDBCol(string dorrinexID, string objPropertyName, string type, bool nullable, bool bWriteToVistaDB = true)
+            : this(dorrinexID, objPropertyName, type, 1, bWriteToVistaDB)
+        {
+            Nullable = nullable;
         }
         public VistaDBCol(string dorrinexID, string objPropertyName, string type, int version, bool bWriteToVistaDB, bool canReadFromExternalData, ValidationTypeEnum validationType)
         {
@@ -24,7 +27,7 @@ namespace Common.Business.Anl.ImportTool.Convert
         /// The first argument becomes DorrinexID, so it also serves as ExternalDataColumnName. The
         /// list is only stored here.
         /// </summary>
-        public VistaDBCol(string vistaDbColName, string[] dorrinexIDList, string objPropertyName, string type, int version)
+        public VistaDBCol(string vistaDbColName, string[] dorrinexIDList, string objPropertyName, string type, int version = 1)
         {
             Init(vistaDbColName, objPropertyName, type, version, true, true, ValidationTypeEnum.DifferenceCausesError);
             this.DorrinexIDList = dorrinexIDList;
@@ -48,6 +51,7 @@ namespace Common.Business.Anl.ImportTool.Convert
         public int Version { get; set; }
 
         public bool CanWriteToVistaDB {  get; set; }
+        public bool Nullable { get; private set; }
         public string[] DorrinexIDList { get; private set; }
 
         public bool AllowReadFromExternalData {  get; private set; }

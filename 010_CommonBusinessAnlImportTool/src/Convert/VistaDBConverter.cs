@@ -6,15 +6,12 @@ using System.Text;
 using System.IO;
 using System.Xml;
 using Common.Business.Anl.ImportTool.Configuration;
-using Common.Business.Anl.ImportTool.Configuration.DataField;
+using static Common.Business.Anl.ImportTool.Configuration.DataField;
 using System.Threading;
 using System.Linq;
 using System.Data.Common;
-using Dorrinex.Books.Csv;
-using Common.General;
 using Common.Business.Anl.ImportTool.Convert.Protokoll;
-using Anl.BusinessModel.AnlConnect.Common;
-using Common.Business.Anl.ImportTool.Configuration.ImportOptions;
+using static Common.Business.Anl.ImportTool.Configuration.ImportOptions;
 using Ionic.Zip;
 using Common.Business.Anl.ImportTool.Helper;
 using Common.Business.Anl.ImportTool.IndividualSoftwareHacks;
@@ -883,8 +880,8 @@ namespace Common.Business.Anl.ImportTool.Convert {
                 case ImportConfigurationBase.SourceType.FileSystem:
                     currSourceType = "Datei";
                     break;
-                case ImportConfigurationBase.SourceType.DATSMDatabase:
-                case ImportConfigurationBase.SourceType.ESPSTDatabase:
+                case ImportConfigurationBase.SourceType.SQLDataBase:
+                case ImportConfigurationBase.SourceType.ODBCDataBase:
                     currSourceType = "Tabelle";
                     break;
             }

@@ -901,9 +901,9 @@ namespace Common.Business.Anl.ImportTool.Convert
         {
           int laenge = defaultLengthSachkonten; // wird als letzter Rettungsanker neu berechnet, danach kann keine Warnung gesetzt werden, falls bspw. 4000 als 6 Stellen existiert
 
-          if (laenge > wj.LaengeSachkonten)
+          if (laenge > (int)wj.LaengeSachkonten)
           {
-            var fac = 1.0 / Math.Pow(10, laenge - wj.LaengeSachkonten.Value);
+            var fac = 1.0 / Math.Pow(10, laenge - (int)wj.LaengeSachkonten.Value);
             // Done as a double division, so very large account numbers can lose precision before
             // the cast truncates.
             fibuKonto = (ulong)(fibuKonto * fac);
@@ -2545,7 +2545,7 @@ namespace Common.Business.Anl.ImportTool.Convert
       IEnumerable<IGrouping<Tuple<ulong?, ulong?, ulong?>, WirtschaftsgutStamm>> foundWgStamme = _wgDictByUniqueID.Values.GroupBy(wgStamm => Tuple.Create(wgStamm.FibuKonto, wgStamm.Nummer, wgStamm.ZusatzNummer)).Where(g => g.Count() > 0);
       TraceHelper.AddProtokollMessage(string.Format("{0} gelesene Wirtschaftsgüter", foundWgStamme.Count()), TraceHelper.BuchungsKreisOderVarianteKeine);
 
-      if (importHelper.WgImportModus == SoftwareImportHelper.WirtschaftsGutImportModusEnum.NurNeue)
+      if (importHelper.WgImportModus == Configuration.ImportOptions.WirtschaftsgutImportModus.NeueWg)
       {
         TraceHelper.AddProtokollMessage("Die Option 'Nur neue Wirtschaftsgüter importieren' ist aktiv", TraceHelper.BuchungsKreisOderVarianteKeine);
       }
@@ -2610,7 +2610,7 @@ namespace Common.Business.Anl.ImportTool.Convert
           }
           TraceHelper.AddProtokollMessage(String.Format("{0} Wirtschaftsgüter aktualisiert", importHelper.AnzahlUpdatedWg), varianteConfig.DorrinexNumber);
 
-          if ((importHelper.AnzahlUpdatedWg > 0) && (importHelper.WgImportModus == SoftwareImportHelper.WirtschaftsGutImportModusEnum.NurNeue))
+          if ((importHelper.AnzahlUpdatedWg > 0) && (importHelper.WgImportModus == Configuration.ImportOptions.WirtschaftsgutImportModus.NeueWg))
           {
             TraceHelper.AddError("Es wurden Wirtschaftsgüter aktualisiert, obwohl die Option 'Nur neue Wirtschaftsgüter importieren' aktiv ist");
           }

@@ -1,8 +1,5 @@
-using Common.Business.Anl.ImportTool.AnlToImport.Base;
-using Common.Business.Anl.ImportTool.AnlToImport.Base.Messages;
 using Common.Business.Anl.ImportTool.Configuration;
-using Common.Business.Anl.ImportTool.Configuration.AfAVarianten;
-using Common.Business.Anl.ImportTool.Configuration.ImportOptions;
+using static Common.Business.Anl.ImportTool.Configuration.ImportOptions;
 using Common.Business.Anl.ImportTool.Convert;
 using WeldeVia.Definitions;
 using WeldeVia.Definitions.Anl;

@@ -1,10 +1,6 @@
-using Common.Business.Anl.ImportTool.AnlToImport.Base;
 using Common.Business.Anl.ImportTool.Configuration;
-using Common.Business.Anl.ImportTool.Configuration.AfAVarianten;
-using Common.Business.Anl.ImportTool.Configuration.ImportOptions;
+using static Common.Business.Anl.ImportTool.Configuration.ImportOptions;
 using Common.Business.Anl.ImportTool.Convert;
-using Common.Business.Anl.ImportTool.Convert.Duplikate;
-using Common.Business.Anl.ImportTool.ExtensionMethods;
 using WeldeVia.Definitions;
 using WeldeVia.Definitions.Anl;
 using WeldeVia.Definitions.Fibu;

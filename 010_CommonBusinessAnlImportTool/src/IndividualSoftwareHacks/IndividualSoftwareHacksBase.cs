@@ -4,12 +4,14 @@ using System.Linq;
 
 using WeldeVia.Definitions.Anl;
 using Common.Business.Anl.ImportTool.Configuration;
-using Common.Business.Anl.ImportTool.Configuration.DataField;
-using Common.Business.Anl.ImportTool.Configuration.ImportOptions;
+using static Common.Business.Anl.ImportTool.Configuration.DataField;
+using static Common.Business.Anl.ImportTool.Configuration.ImportOptions;
 using Common.Business.Anl.ImportTool.Convert;
 
 using Dorrinex.BusinessModel.Anl.AnlConnect;
 using WeldeVia.Definitions.Fibu;
+using IAnlWirtschaftsjahr = WeldeVia.Definitions.Anl.IAnlWirtschaftsjahr;
+using AKHKAbzugDarstellung = Common.Business.Anl.ImportTool.Configuration.ImportOptions.AKHKAbzugDarstellung;
 
 
 namespace Common.Business.Anl.ImportTool.IndividualSoftwareHacks

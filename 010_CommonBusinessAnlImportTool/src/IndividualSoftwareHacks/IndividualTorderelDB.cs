@@ -1,10 +1,10 @@
 using Dorrinex.BusinessModel.Anl.AnlConnect;
 using Common.Business.Anl.ImportTool.Configuration;
-using Common.Business.Anl.ImportTool.Configuration.ImportOptions;
+using static Common.Business.Anl.ImportTool.Configuration.ImportOptions;
 using Common.Business.Anl.ImportTool.Convert;
-using Common.Business.Anl.ImportTool.Logging;
 using WeldeVia.Definitions.Anl;
 using WeldeVia.Definitions.Fibu;
+using IAnlWirtschaftsjahr = WeldeVia.Definitions.Anl.IAnlWirtschaftsjahr;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Common.Business.Anl.ImportTool.Configuration;
-using Common.Business.Anl.ImportTool.Configuration.ImportOptions;
+using static Common.Business.Anl.ImportTool.Configuration.ImportOptions;
 using Common.Business.Anl.ImportTool.Convert;
 
 using Common.Business.Anl.ImportTool.Properties;

@@ -4,6 +4,10 @@ using Common.Business.Anl.ImportTool.Convert;
 using Common.Business.Anl.ImportTool.IndividualSoftwareHacks;
 using WeldeVia.Definitions;
 using WeldeVia.Definitions.Anl;
+using IAnlProject = WeldeVia.Definitions.Anl.IAnlProject;
+using IAnlWirtschaftsjahr = WeldeVia.Definitions.Anl.IAnlWirtschaftsjahr;
+using IWirtschaftsgut = WeldeVia.Definitions.Anl.IWirtschaftsgut;
+using IWirtschaftsgutVerwaltung = WeldeVia.Definitions.Anl.IWirtschaftsgutVerwaltung;
 using System;
 using System.Collections.Generic;
 
@@ -228,7 +232,7 @@ namespace Common.Business.Anl.ImportTool.Validation
         {
             using (IAnlConnection anlConnection = AnlConnectionManager.CreateConnection())
             {
-                IAnlProject anlProject = anlConnection.GetAnlProject();
+                Dorrinex.BusinessModel.Anl.AnlConnect.IAnlProject anlProject = anlConnection.GetAnlProject();
                 IIabVerwaltung iabVerwaltung = anlProject?.GetIabVerwaltung(null);
                 // Unterscheide: Mit FremdID; Ohne FremdID, mit Guid; Ohne FremdID, ohne GUID
                 Dictionary<KeyValuePair<string, DateTime>, IIab> dictIABsMitFremdID = new Dictionary<KeyValuePair<string, DateTime>, IIab>();
@@ -736,7 +740,7 @@ namespace Common.Business.Anl.ImportTool.Validation
             // take it over and clean it up. The count drops once for every year and variant in
             // which this happens. The warning is added only once per UniqueID for the whole
             // report, through _gwgGefiltert.
-            if (wgStamm.IsAbgegangenesGWG(periodenDaten, anlWj.Beginn) && this._converter.Configuration.ImportOptions.GWGAbgangsfiktion != ImportOptionsConfiguration.GWGAbgangsfiktionEnum.UebernehmenUndFiktivBereinigen )
+            if (wgStamm.IsAbgegangenesGWG(periodenDaten, anlWj.Beginn) && this._converter.Configuration.ImportOptions.GWGAbgangsfiktion != ImportOptions.GWGAbgangsfiktionEnum.Abgangsfiktion )
             {
                 // Projekt 22383 - Abgänge.
                 // Ein GWG, das vor dem Wirtschaftsjahr abgegangen ist, soll überlesen werden

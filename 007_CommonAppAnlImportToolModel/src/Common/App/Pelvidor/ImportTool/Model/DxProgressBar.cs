@@ -1,7 +1,7 @@
-namespace Common.App.Pelvidor.ImportTool.Model
+namespace Common.App.Anl.ImportTool.Model
 {
     using System.Windows.Forms;
-    using Business.Pelvidor.ImportTool;
+    using Common.Business.Anl.ImportTool;
 
     using DevExpress.XtraBars;
     using DevExpress.XtraEditors.Repository;

@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using System.Xml;
+using Common.Business.Anl.ImportTool;
+using Common.Business.Anl.ImportTool.Configuration;
+using Common.Business.Anl.ImportTool.Convert;
+using VistaDB.Provider;
+using Xunit;
+
+namespace Dorrinex.Tests.ImportEngine
+{
+    /// <summary>
+    /// The import engine (010) on a CSV folder with two clients, called as the tool's Worker (007) does.
+    /// </summary>
+    public class ImportEngineTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "anlimport-" + Guid.NewGuid().ToString("N"));
+        private readonly XmlDocument _dataFields = new XmlDocument();
+
+        private class NoProgress : IProgress
+        {
+            public void SetCaption(string caption) { }
+            public void SetMax(int nMax) { }
+            public void Counter() { }
+            public void Hide() { }
+        }
+
+        public ImportEngineTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            _dataFields.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "import", "anl", "ImportTool", "AnlDataFields.xml"));
+            Directory.CreateDirectory(_dir);
+            File.WriteAllText(Path.Combine(_dir, "Anlagen.csv"), "1;480;1;Drucker;01.03.2020\n1;480;2;Regal;15.05.2020\n2;490;7;Bagger;01.07.2019\n");
+            File.WriteAllText(Path.Combine(_dir, "Bewegungen.csv"), "1;480;1;01.03.2020;BUSCHL_VOLLZUGANG;500,00\n2;490;7;01.07.2019;BUSCHL_VOLLZUGANG;90000,00\n");
+            File.WriteAllText(Path.Combine(_dir, "Werte.csv"), "1;480;1;500,00;5;AFAART_LINEAR\n1;480;2;300,00;10;AFAART_LINEAR\n2;490;7;90000,00;8;AFAART_LINEAR\n");
+            File.WriteAllText(Path.Combine(_dir, "Wirtschaftsjahre.csv"), "1;1;01.01.2020;31.12.2020\n2;1;01.01.2019;31.12.2019\n");
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        /// <summary>
+        /// The data field of each column of the (header-less) CSV files, by position; the reader adds an empty last column.
+        /// </summary>
+        private static readonly Dictionary<string, string[]> Columns = new Dictionary<string, string[]>
+        {
+            ["Anlagen.csv"] = new[] { "MDT_ID", "WG_FIBUKONTO", "WG_NUMMER", "WG_BEZEICHNUNG", "WG_ANSCHAFFUNGS_DATUM" },
+            ["Bewegungen.csv"] = new[] { "MDT_ID", "WG_FIBUKONTO", "WG_NUMMER", "BEW_DATUM", "BEW_SCHLUESSEL", "BEW_BETRAG" },
+            ["Werte.csv"] = new[] { "MDT_ID", "WG_FIBUKONTO", "WG_NUMMER", "PER_AKHK_BEGINN", "PER_NUTZUNGSDAUER_JAHRE", "PER_AFAART" },
+            ["Wirtschaftsjahre.csv"] = new[] { "MDT_ID", "WJ_ID", "WJ_VON", "WJ_BIS" },
+        };
+
+        /// <summary>
+        /// A CSV-folder configuration with the columns assigned to the catalogue's data fields.
+        /// </summary>
+        private ImportConfigurationFileSystem CreateConfiguration()
+        {
+            var configuration = new ImportConfigurationFileSystem(_dataFields)
+            {
+                ConfigType = ImportConfigurationBase.ConfigurationType.Base,
+                ConfigFremdsystemTyp = ImportConfigurationBase.FremdsystemTyp.Kein,
+                SourcePath = _dir
+            };
+            foreach (SourceFile file in configuration.SourceFileList)
+            {
+                foreach (IndexedDataColumn column in file.DataColumns)
+                {
+                    if (column.Index < Columns[file.Title].Length)
+                        column.AssignedDataField = configuration.DefaultDataFields.FindDataFieldByDorrinexID(Columns[file.Title][column.Index]);
+                }
+            }
+            return configuration;
+        }
+
+        private static List<string> Query(string vdbFile, string sql)
+        {
+            var result = new List<string>();
+            using (var connection = new VistaDBConnection("Data Source='" + vdbFile + "'"))
+            {
+                connection.Open();
+                VistaDBDataReader reader = new VistaDBCommand(sql, connection).ExecuteReader();
+                while (reader.Read())
+                {
+                    result.Add(reader[0].ToString());
+                }
+            }
+            return result;
+        }
+
+        [Fact]
+        public void ConfigurationSavesAndLoadsBackUnchanged()
+        {
+            string file = Path.Combine(_dir, "konfiguration.xml"), again = Path.Combine(_dir, "konfiguration2.xml");
+            CreateConfiguration().SaveConfiguration(file);
+
+            ImportConfigurationBase loaded = ImportConfigurationBase.LoadConfiguration(file, _dataFields, null, false);
+
+            Assert.IsType<ImportConfigurationFileSystem>(loaded);
+            loaded.SaveConfiguration(again);
+            Assert.Equal(File.ReadAllText(file), File.ReadAllText(again));
+            Assert.Contains("WG_BEZEICHNUNG", File.ReadAllText(again));
+        }
+
+        [Fact]
+        public void ValidatorReportsUnassignedRequiredField()
+        {
+            ImportConfigurationFileSystem configuration = CreateConfiguration();
+            ((DataColumn)configuration.SourceFileList.FindSourceFileByName("Anlagen.csv").DataColumns
+                .Find(column => column.DorrinexID == "WG_BEZEICHNUNG")).AssignedDataField = null;
+            TraceHelper.GetWarnings();
+
+            new ConfigValidator(configuration).ValidateAll();
+
+            Assert.Contains("Das Feld Bezeichnung (Wirtschaftsgut_Stammdaten) ist ein Pflichtfeld.", TraceHelper.GetWarnings());
+        }
+
+        [Fact]
+        public void ConvertWritesOneVdbPerClientAndReadVistaDBReadsItBack()
+        {
+            ImportConfigurationFileSystem configuration = CreateConfiguration();
+            foreach (ulong mandant in new ulong[] { 1, 2 })
+            {
+                configuration.MandantenFilter.Clear();
+                configuration.MandantenFilter.Add(new MandantenFilterItem(mandant, mandant, null));
+                new VistaDBConverter(Path.Combine(_dir, "mandant" + mandant + ".vdb5")).Convert(configuration, new NoProgress());
+            }
+
+            string vdb1 = Path.Combine(_dir, "mandant1.vdb5"), vdb2 = Path.Combine(_dir, "mandant2.vdb5");
+            Assert.Equal(new[] { "Drucker", "Regal" }, Query(vdb1, "SELECT WG_BEZEICHNUNG FROM WirtschaftsgutStamm ORDER BY WG_NUMMER"));
+            Assert.Equal(new[] { "Bagger" }, Query(vdb2, "SELECT WG_BEZEICHNUNG FROM WirtschaftsgutStamm"));
+            Assert.Equal(new DateTime(2019, 1, 1), DateTime.Parse(Query(vdb2, "SELECT WJ_VON FROM Wirtschaftsjahr")[0]));
+            Assert.Equal(500m, decimal.Parse(Query(vdb1, "SELECT BEW_BETRAG FROM Bewegung")[0]));
+
+            var converter = new VistaDBConverter(vdb1);
+            converter.ReadVistaDB(_dataFields, new NoProgress(), null);
+            string dta = Path.Combine(_dir, "mandant1.dta");
+            converter.ConvertToDorrinexDta(dta, converter.Configuration, new NoProgress());
+            Assert.Contains("Regal", File.ReadAllText(dta));
+            Assert.DoesNotContain("Bagger", File.ReadAllText(dta));
+        }
+
+        [Fact]
+        public void ConvertToDorrinexDtaWritesTheAssets()
+        {
+            string dta = Path.Combine(_dir, "Export.dta");
+
+            new VistaDBConverter("").ConvertToDorrinexDta(dta, CreateConfiguration(), new NoProgress());
+
+            string text = File.ReadAllText(dta);
+            Assert.Contains("Drucker", text);
+            Assert.Contains("Bagger", text);
+        }
+    }
+}
