@@ -182,6 +182,14 @@ namespace Common.App.Anl.ImportTool {
 			e.Handled = true;
 		}
 
+		/// <summary>
+		/// Draws the group's check box (13x13) vertically centred in r, left-aligned.
+		/// </summary>
+		private void DrawCheckBox(Graphics g, Rectangle r, bool Checked) {
+			var box = new Rectangle(r.X, r.Y + (r.Height - 13) / 2, 13, 13);
+			ControlPaint.DrawCheckBox(g, box, Checked ? ButtonState.Checked | ButtonState.Flat : ButtonState.Normal | ButtonState.Flat);
+		}
+
 		private List<BindMandant> GetMandanten(ulong berater) {
 			return (gridViewMandanten.DataSource as List<BindMandant>).FindAll(iter => iter.BeraterNummer.HasValue && iter.BeraterNummer.Value == berater);
 		}

@@ -11,7 +11,6 @@ namespace Common.App.Anl.ImportTool
     using System.Drawing;
     using System.Windows.Forms;
 
-    using Model= Common.App.Anl.ImportTool.Model;
 
     /// <summary>
     /// Grid editor for the conditions of one mapped data field. Each row is one condition, and the

@@ -31,7 +31,7 @@ namespace Dorrinex.Tests.Engine
             File.Copy(Path.Combine(data, "csv", "anlagen.csv"), Path.Combine(_dir, "csv", "anlagen.csv"));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "engine.xml"), Path.Combine(_dir, "engine.xml"));
             Environment.SetEnvironmentVariable("WELDEVIA_DATA", Path.Combine(_dir, "engine.xml"));
-            _dataFields.Load(Path.Combine(data, "AnlDataFields.xml"));
+            _dataFields.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "import", "anl", "ImportTool", "AnlDataFields.xml"));
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
         }
 
@@ -71,7 +71,7 @@ namespace Dorrinex.Tests.Engine
             converter.ImportToSoftware(false, false, new Fortschritt());
         }
 
-        /// <summary>Abweichungen der übergebenen Werte im Jahr 2024, Variante 1.</summary>
+        /// <summary>Abweichungen im Jahr 2024, Variante 1.</summary>
         private ValidationLineBase[] Abweichungen(out ValidationWjInfo jahr)
         {
             var converter = new VistaDBConverter(Vdb);
@@ -79,8 +79,7 @@ namespace Dorrinex.Tests.Engine
             var report = new ValidationReport(1);
             report.Analyze(converter, new Fortschritt());
             jahr = report.GetValidationVariante(1).GetWjInfo(new DateTime(2024, 1, 1));
-            return jahr.ExterneWg.Values.SelectMany(n => n.Values).SelectMany(z => z.Values).SelectMany(wg => wg.DiffLines)
-                .Where(d => d.GetValueExtern() != null).ToArray();
+            return jahr.ExterneWg.Values.SelectMany(n => n.Values).SelectMany(z => z.Values).SelectMany(wg => wg.DiffLines).ToArray();
         }
 
         [Fact]
@@ -105,7 +104,7 @@ namespace Dorrinex.Tests.Engine
             Konvertieren();
             Importieren();
 
-            Assert.Empty(Abweichungen(out var jahr));
+            Assert.Empty(Abweichungen(out var jahr).Select(d => $"{d.GetPruefFeld()}: {d.GetValueExtern()} / {d.GetValueSoftware()}"));
             Assert.Equal(2ul, jahr.AnzahlWgFremdsystem);
             Assert.Equal(2ul, jahr.AnzahlWgSoftware);
 
@@ -114,7 +113,7 @@ namespace Dorrinex.Tests.Engine
             Konvertieren();
 
             var abweichung = Assert.Single(Abweichungen(out _));
-            Assert.Equal("PER_BW_ENDE", abweichung.GetPruefFeld());
+            Assert.Equal(_dataFields.SelectSingleNode("//DataField[DorrinexID='PER_BW_ENDE']/Caption").InnerText, abweichung.GetPruefFeld());
             Assert.Equal(5500m, System.Convert.ToDecimal(abweichung.GetValueExtern()));
             Assert.Equal(6000m, System.Convert.ToDecimal(abweichung.GetValueSoftware()));
         }

@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using Dorrinex.Resources.ImageCollections;
-using Common.App.Anl.ImportTool.Annotations;
+using JetBrains.Annotations;
 using Common.App.Anl.ImportTool.Model;
 using Common.Business.Anl.ImportTool;
 using Common.Business.Anl.ImportTool.Configuration;

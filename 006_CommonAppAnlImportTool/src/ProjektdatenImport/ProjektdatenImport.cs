@@ -10,7 +10,7 @@ using Dorrinex.Sys.Win32;
 using Common.App.Anl.ImportTool.Model;
 using Common.Business.Anl.ImportTool;
 using Common.Business.Anl.ImportTool.Configuration;
-using Common.Business.Anl.ImportTool.Configuration.ImportOptions;
+using static Common.Business.Anl.ImportTool.Configuration.ImportOptions;
 using Common.Business.Anl.ImportTool.Convert;
 using Common.Business.Anl.ImportTool.IndividualSoftwareHacks;
 using DevExpress.XtraPrinting;
@@ -917,7 +917,7 @@ namespace Common.App.Anl.ImportTool.ProjektdatenImport
                     }
                     else
                     {
-                        bestehendeStammdatenDiffs = report.HatDifferenzen(checkOnlyField: true);
+                        bestehendeStammdatenDiffs = report.HatDifferenzen(ignoreWgTooMuchInDorrinex: true);
                     }
 
                     List<string> movementWarnings = _vorschauConverter.AnalyzeBewegungen();

@@ -5,7 +5,7 @@ namespace Common.App.Anl.ImportTool.ProjektdatenImport
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
-    using Common.Business.Anl.ImportTool.Configuration.ImportOptions;
+    using static Common.Business.Anl.ImportTool.Configuration.ImportOptions;
     using Common.App.Anl.ImportTool.Model;
     using DevExpress.Data;
     using DevExpress.XtraEditors;

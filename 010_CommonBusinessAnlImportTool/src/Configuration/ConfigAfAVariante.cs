@@ -8,7 +8,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
         public enum AfAAusweisMethode
         {
             direkteMethode,
-            indirekteMethode
+            indirekteMethode,
+            // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
+            DIREKTE_METHODE = direkteMethode, INDIREKTE_METHODE = indirekteMethode, NettoMethode = direkteMethode, BruttoMethode = indirekteMethode
         }
 
         private const String XML_ATT_DORRINEX_NUMBER = "NummerDorrinex";

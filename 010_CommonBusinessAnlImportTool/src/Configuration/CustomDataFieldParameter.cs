@@ -28,6 +28,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             Boolean,
             Combo,
             Double,
+            Date,
             // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
             Bool = Boolean, Combobox = Combo, Decimal = Double
         }

@@ -55,7 +55,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             Individuell = 2,
             Mandant = 3,
             // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
-            Unknown = Undefiniert, Standard = Base, Individual = Individuell
+            Unknown = Undefiniert, Standard = Base, Individual = Individuell, Saved = Individuell, MassConversion = Mandant
         };
 
         public enum FremdsystemTyp
@@ -67,7 +67,10 @@ namespace Common.Business.Anl.ImportTool.Configuration
             TorderelGDPdU = 4,
             Custom = 5,
             TorderelDB = 6,
-            Agenda = 7
+            Agenda = 7,
+            // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
+            Free = Custom, KeinSonstige = Kein, KeinEInternational = Kein,
+            DORRINEX_CSV = DorrinexCSV, Hmd3 = HmdReweHoch3, Torderel_GDPdU = TorderelGDPdU, Torderel = TorderelDB
         };
         #endregion enums
 

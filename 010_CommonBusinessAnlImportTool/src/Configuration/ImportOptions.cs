@@ -44,9 +44,9 @@ namespace Common.Business.Anl.ImportTool.Configuration {
 		public enum WjStatusVorbelegenEnum {Undefiniert = 0, AnzahlVorbelegen = 1, AusFibu = 2, LetztesBilanzJahrOffen = 3 };
 		public WjStatusVorbelegenEnum StatusVorbelegungsoption { get; set; }
 		public int AnzahlOffeneWirtschaftsjahre { get; set; }
-		public enum GWGAbgangsfiktionEnum {NichtDefiniert = -1, Keine = 0, Abgangsfiktion = 1, NICHT_GESETZT = NichtDefiniert, Ignorieren = Keine} // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
+		public enum GWGAbgangsfiktionEnum {NichtDefiniert = -1, Keine = 0, Abgangsfiktion = 1, NICHT_GESETZT = NichtDefiniert, Ignorieren = Keine, AlsAbgangBuchen = NichtDefiniert, AusbuchenOA = Abgangsfiktion} // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
 		public ImportOptions.GWGAbgangsfiktionEnum GWGAbgangsfiktion { get; set; }
-		public enum AKHKAbzugDarstellung { NichtDefiniert = -1, Abschreibung = 0, Zugang = 1, Abgang = 2, NNICHT_GESETZT = NichtDefiniert} // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
+		public enum AKHKAbzugDarstellung { NichtDefiniert = -1, Abschreibung = 0, Zugang = 1, Abgang = 2, NNICHT_GESETZT = NichtDefiniert, NichtDargestellt = NichtDefiniert, Aktiviert = Abschreibung, Passiviert = Zugang} // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
 		public AKHKAbzugDarstellung DarstellungZuschuss { get; set; }
 		public ConfigAfAVariante.AfAAusweisMethode AfAAusweis { get; set; }
 		public enum AfAAusweisEnum {NichtDefiniert = -1, Direkt = 1, Indirekt = 2}

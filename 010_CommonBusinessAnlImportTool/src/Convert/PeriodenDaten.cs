@@ -21,7 +21,7 @@ namespace Common.Business.Anl.ImportTool.Convert
         static readonly VistaDBCol[] _columns =
         {
             new VistaDBCol(PRIMARY_KEY, "AutoID", "BigInt NOT NULL IDENTITY (1, 1)", 1),      
-            new VistaDBCol("WG_ID", "UniqueWGId", "BigInt", nullable: true),
+            new VistaDBCol("WG_ID", "UniqueWGId", "BigInt", 1, true, false, VistaDBCol.ValidationTypeEnum.DifferenceCausesError),
             new VistaDBCol("AFAVAR_NUMMER", "Variante", "BigInt"),
             new VistaDBCol("WJ_ID", "WirtschaftsJahrID", "BigInt"),
             new VistaDBCol("PER_BEGIN_DATE", "PeriodenBeginn", "DateTime"),

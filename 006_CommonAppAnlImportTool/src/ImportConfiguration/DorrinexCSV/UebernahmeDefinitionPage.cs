@@ -52,7 +52,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.DorrinexCSV
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.IContainer components = null;
-        private Common.App.Anl.ImportTool.ImportConfiguration.DorrinexCSV.ViewAfAVarianten viewAfAVarianten;
+        private Common.App.Anl.ImportTool.ImportConfiguration.ViewAfAVarianten viewAfAVarianten;
         private DevExpress.XtraEditors.GroupControl groupControl1;
 
 		public UebernahmeDefinitionPage()
@@ -152,7 +152,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.DorrinexCSV
 		/// </summary>
 		private void InitializeComponent()
 		{
-            this.viewAfAVarianten = new Common.App.Anl.ImportTool.ImportConfiguration.DorrinexCSV.ViewAfAVarianten();
+            this.viewAfAVarianten = new Common.App.Anl.ImportTool.ImportConfiguration.ViewAfAVarianten();
             this.groupControl1 = new DevExpress.XtraEditors.GroupControl();
             ((System.ComponentModel.ISupportInitialize)(this.groupControl1)).BeginInit();
             this.groupControl1.SuspendLayout();
@@ -165,7 +165,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.DorrinexCSV
             this.viewAfAVarianten.Name = "viewAfAVarianten";
             this.viewAfAVarianten.Size = new System.Drawing.Size(531, 84);
             this.viewAfAVarianten.TabIndex = 0;
-            this.viewAfAVarianten.VerwendungsModus = Common.App.Anl.ImportTool.ImportConfiguration.DorrinexCSV.ViewAfAVarianten.Modus.ZuordnungEditieren;
+            this.viewAfAVarianten.VerwendungsModus = Common.App.Anl.ImportTool.ImportConfiguration.ViewAfAVarianten.Modus.ZuordnungEditieren;
             // 
             // groupControl1
             // 

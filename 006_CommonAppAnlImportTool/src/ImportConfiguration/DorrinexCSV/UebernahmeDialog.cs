@@ -537,7 +537,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.DorrinexCSV
             this.uebernahmeDefinitionPage.CurrentWorker.Configuration.ImportOptions.WjAbhDatenVortragen = checkEditVortragen.Checked;
             this.uebernahmeDefinitionPage.CurrentWorker.Configuration.ImportOptions.BuchungsStatusUebernehmen = checkEditBuchungsStatusUebernehmen.Checked;
 
-            List<ImportProtokoll> protokollListe = uebernahmeDefinitionPage.CurrentWorker.ImportData(false, false, _vdbFilePath, new AddProgressbar(), converter);
+            Model.Protokoll.BindImportProtokoll protokollListe = uebernahmeDefinitionPage.CurrentWorker.ImportData(false, false, _vdbFilePath, new AddProgressbar(), converter);
             ImportProtokollWriter.WriteImportProtokoll(protokollListe);
             this.Cursor = Cursors.Default;
 

@@ -1,5 +1,4 @@
 using Dorrinex.Framework.Base;
-using Common.App.Anl.ImportTool.TorderelGDPdU;
 using Common.App.Anl.ImportTool.ImportConfiguration.BindImportLodas;
 using Common.App.Anl.ImportTool.Model;
 using Common.Business.Anl.ImportTool.Configuration;
