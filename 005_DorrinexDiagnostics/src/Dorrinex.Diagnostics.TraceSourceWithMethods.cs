@@ -23,6 +23,20 @@ namespace Dorrinex.Diagnostics
             TraceSourceRegistry.Add(this);
         }
 
+        /// <summary>
+        /// Passes the message to the listeners as an Information event. Mono's System.dll is built
+        /// without TRACE, so its own TraceInformation does nothing there.
+        /// </summary>
+        public new void TraceInformation(string message)
+        {
+            TraceEvent(TraceEventType.Information, 0, message);
+        }
+
+        public new void TraceInformation(string format, params object[] args)
+        {
+            TraceEvent(TraceEventType.Information, 0, format, args);
+        }
+
         private BindingList<ActionInfo> _actionInfos = new BindingList<ActionInfo>();
 
         public BindingList<ActionInfo> ActionInfos

@@ -75,7 +75,7 @@ namespace Common.App.Anl.ImportTool
 
         public DlgNewImportConfig(Worker worker, Boolean bNewConfig)
         {
-            this.AddHelpId("HID_ANLAGENBUCHHALTUNG_IMPORTKONFIGURATION_ERSTELLEN");  // Hilfe ID!
+            Static.AddHelpId(this, "HID_ANLAGENBUCHHALTUNG_IMPORTKONFIGURATION_ERSTELLEN");  // Hilfe ID!
 
             _bNewConfig = bNewConfig;
             _worker = worker;

@@ -234,7 +234,7 @@ namespace Common.App.Anl.ImportTool
 			txtBtnEditRootPath.DataBindings.Clear();
 			txtBtnEditRootPath.DataBindings.Add("Text", _worker, "DirectBindSourceRootPath", true, DataSourceUpdateMode.OnPropertyChanged);
 			txtBtnEditRootPath.Visible = false;
-			if (config.SourceType == ImportConfigurationBase.SourceType.Tarifprogramm)
+			if (config.eSourceType == ImportConfigurationBase.SourceType.Tarifprogramm)
 			{
 				txtBtnEditRootPath.Visible = true;
 				bEnableRootPath = true;
@@ -1312,7 +1312,7 @@ namespace Common.App.Anl.ImportTool
 			BindSourceFile? sourceFileSearch = null;
 			// Searching from the current position or within the current table starts in the
 			// current file; otherwise in the first file of the list.
-			if ((eventArgs.SearchFromCurrentPosition) || (eventArgs.SearchArea == OnSearchEventArgs.SearchAreaEnum.ActualTable))
+			if ((eventArgs.SearchFromCurrentPosition) || (eventArgs.SearchArea == OnSearchEventArgs.SearchAreaEnum.CurrentTable))
 			{
 				sourceFileSearch = viewSourceItems.GetCurrentSourceFile();
 			}

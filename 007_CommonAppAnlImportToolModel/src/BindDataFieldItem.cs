@@ -91,9 +91,17 @@ namespace Common.App.Anl.ImportTool.Model
 
         public BindDataFieldConditionList DataFieldConditions => DataField == null ? null : new BindDataFieldConditionList(DataField);
 
+        /// <summary>
+        /// Wertzuordnungen des Datenfelds; bei einem Feld mit festen Werten werden die Werte seiner Spalte in der
+        /// Quelldatei, die noch keine Zuordnung haben, als leere Zuordnungen ergänzt.
+        /// </summary>
         public BindDataFieldMappingList GetDataFieldMappings(BindSourceFile sourceFile)
         {
-            return DataField == null ? null : new BindDataFieldMappingList(DataField);
+            if (DataField == null)
+                return null;
+            if (sourceFile != null && DataColumn != null && DataField.AvailableValueMappings != null)
+                DataField.ValueMappings.InitByExternalData(sourceFile.SourceFile, DataColumn);
+            return new BindDataFieldMappingList(DataField);
         }
 
         public void CopyFrom(BindDataFieldItem copyFrom)

@@ -84,7 +84,8 @@ namespace DevExpress.XtraBars
             if (image != null && !(link is ToolStripControlHost))
             {
                 link.Image = image;
-                bool showText = inMenu || PaintStyle == BarItemPaintStyle.Caption || PaintStyle == BarItemPaintStyle.CaptionGlyph || string.IsNullOrEmpty(_caption) == false && PaintStyle == BarItemPaintStyle.Standard && inMenu;
+                // The images are blank placeholders, so a captioned tool-bar button shows its caption beside the image.
+                bool showText = inMenu || PaintStyle == BarItemPaintStyle.Caption || PaintStyle == BarItemPaintStyle.CaptionGlyph || string.IsNullOrEmpty(_caption) == false;
                 link.DisplayStyle = PaintStyle == BarItemPaintStyle.Caption ? ToolStripItemDisplayStyle.Text : showText ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
                 if (link.DisplayStyle == ToolStripItemDisplayStyle.Image) link.ToolTipText = _caption.Replace("&&", "&");
             }

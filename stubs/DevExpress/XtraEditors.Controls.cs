@@ -61,8 +61,8 @@ namespace DevExpress.XtraEditors.Controls
     {
         bool _enabled = true;
         public RadioGroupItem(object value, string description) { Value = value; Description = description; }
-        internal object Value { get; }
-        internal string Description { get; }
+        public object Value { get; set; }
+        public string Description { get; set; }
         internal RadioGroupItemCollection Owner { get; set; }
         public bool Enabled { get => _enabled; set { _enabled = value; Owner?.OnItemChanged(); } }
         public override string ToString() => Description;

@@ -256,6 +256,7 @@ namespace DevExpress.XtraEditors
     public abstract class PopupBaseEdit : ButtonEdit
     {
         ToolStripDropDown _dropDown;
+        ToolStripDropDown _closedDropDown;
 
         internal PopupBaseEdit(RepositoryItemPopupBase properties) : base(properties)
         {
@@ -296,10 +297,14 @@ namespace DevExpress.XtraEditors
             var dropDown = _dropDown = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = true };
             dropDown.Items.Add(host);
             // the drop-down and its list are made anew for each opening and thrown away when it closes
+            // Mono's message loop may still hold a closed drop-down as keyboard capture until the next click, so a
+            // closed drop-down is disposed only with the next opening or with the editor.
+            _closedDropDown?.Dispose();
+            _closedDropDown = null;
             dropDown.Closed += (s, e) =>
             {
                 if (_dropDown == dropDown) _dropDown = null;
-                if (IsHandleCreated && !IsDisposed) BeginInvoke((Action)dropDown.Dispose); else dropDown.Dispose();
+                _closedDropDown = dropDown;
             };
             Properties.RaisePopup(this);
             _dropDown.Show(this, new Point(0, Height));
@@ -310,7 +315,7 @@ namespace DevExpress.XtraEditors
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing) { _dropDown?.Dispose(); _dropDown = null; }
+            if (disposing) { _dropDown?.Dispose(); _dropDown = null; _closedDropDown?.Dispose(); _closedDropDown = null; }
             base.Dispose(disposing);
         }
 
@@ -680,7 +685,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class GroupControl : GroupBox { }
+    public class GroupControl : GroupBox, System.ComponentModel.ISupportInitialize { public void BeginInit() { } public void EndInit() { } }
 
     /// <summary>Push button; the image comes from ImageOptions (image or index into an image list).</summary>
     public class SimpleButton : Button

@@ -221,7 +221,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 try
                 {
                     dgv.RowCount = 0;
-                    dgv.RowCount = _visible.Count + (HasNewItemRow ? 1 : 0);
+                    if (dgv.ColumnCount > 0) dgv.RowCount = _visible.Count + (HasNewItemRow ? 1 : 0);
                 }
                 finally { _syncingFocus = false; }
                 dgv.Invalidate();
@@ -444,7 +444,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         // ---------------------------------------------------------------- columns and focus
-        public GridColumn FocusedColumn { get => _focusedColumn; set => SetFocus(_focusedRowHandle, value, false); }
+        /// <summary>A column that is not (or no longer) one of the view's columns is not taken.</summary>
+        public GridColumn FocusedColumn { get => _focusedColumn; set { if (value == null || Columns.Contains(value)) SetFocus(_focusedRowHandle, value, false); } }
 
         public int TopRowIndex
         {
@@ -468,8 +469,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (IsUpdateLocked || Dgv == null) return;
             BuildColumns();
             _syncingFocus = true;
-            try { Dgv.RowCount = _visible.Count + (HasNewItemRow ? 1 : 0); } finally { _syncingFocus = false; }
-            var column = _focusedColumn != null && !_shownColumns.Contains(_focusedColumn) ? _shownColumns.FirstOrDefault() : _focusedColumn;
+            // A DataGridView without columns takes no rows.
+            try { Dgv.RowCount = Dgv.ColumnCount > 0 ? _visible.Count + (HasNewItemRow ? 1 : 0) : 0; } finally { _syncingFocus = false; }
+            // As in the real grid, a view with columns always has a focused column (the first one by default).
+            var column = _focusedColumn == null || !_shownColumns.Contains(_focusedColumn) ? _shownColumns.FirstOrDefault() : _focusedColumn;
             if (column != _focusedColumn) SetFocus(_focusedRowHandle, column, false); else ApplyFocusToGrid();
             Dgv.Invalidate();
         }

@@ -70,7 +70,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration
         /// <param name="wirtschaftsjahreAusFibu"></param>
         public void Init(Worker worker, ulong externereMandantenNummer, ulong zielMandantNr, bool wirtschaftsjahreAusFibu)
         {
-            List<BindWirtschaftsjahr> availableWirtschaftsjahre = worker.InitAvailableWirtschaftsjahre(externereMandantenNummer, !wirtschaftsjahreAusFibu, zielMandantNr, transferSpeicherungEnabled: true, transferAfaDatenEnabled: true);
+            List<BindWirtschaftsjahr> availableWirtschaftsjahre = worker.InitAvailableWirtschaftsjahre(externereMandantenNummer, !wirtschaftsjahreAusFibu, zielMandantNr, sortNeueZuerst: true, statusVorbelegen: true);
             int? uebernahmeAbWj = worker.Configuration.ImportOptions.UebernahmeAbWj;
             // Preselection runs only when UebernahmeAbWj is set and the configuration is not SOLL.
             // Otherwise the flags from the worker stay as they are.

@@ -10,7 +10,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
             direkteMethode,
             indirekteMethode,
             // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
-            DIREKTE_METHODE = direkteMethode, INDIREKTE_METHODE = indirekteMethode, NettoMethode = direkteMethode, BruttoMethode = indirekteMethode
+            DIREKTE_METHODE = direkteMethode, INDIREKTE_METHODE = indirekteMethode, NettoMethode = direkteMethode, BruttoMethode = indirekteMethode, Direkt = direkteMethode, Indirekt = indirekteMethode,
+            // Ausweisarten, die die Oberfläche nennt, dieser Stand aber nicht kennt
+            JAHRESRATE = 100, ERINNERUNGSWERT = 101
         }
 
         private const String XML_ATT_DORRINEX_NUMBER = "NummerDorrinex";

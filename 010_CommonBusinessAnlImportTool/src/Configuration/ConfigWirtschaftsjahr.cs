@@ -23,7 +23,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
             /// </summary>
             Done = 2,
             // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
-            Fertig = Done
+            Fertig = Done, Nachher = Open, Vorher = Done,
+            // Zustände, die die Oberfläche setzt oder abfragt, dieser Stand aber nicht vergibt
+            Neu = 0, Used = 3
         };
 
         #region XML-componenten
@@ -126,7 +128,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             att = wjNode.Attributes[XML_ATT_STATE];
             if (att != null)            
             {
-                // Non-numeric text throws. A number outside the enum, for example 3, is cast
+                // Non-numeric text throws. A number outside the enum, for example 5, is cast
                 // without a check and gives an undefined WjState.
                 State = (WjState)System.Convert.ToInt32(att.Value);
             }

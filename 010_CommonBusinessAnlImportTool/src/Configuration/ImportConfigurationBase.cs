@@ -46,7 +46,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
             // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
             None = Undefined, FILESYSTEM = FileSystem, MSSQL = SQLDataBase, SQL = SQLDataBase, ODBC = ODBCDataBase,
             FileSystem_ColumnDefined = FileSystemColDefined, FileSystemColumnDefined = FileSystemColDefined, FILESYSTEM_COLUMN_DEFINED = FileSystemColDefined,
-            FILESYSTEMCOLSEPERATED = FileSystemColDefined, AsciiFileFix = FileSystemColDefined
+            FILESYSTEMCOLSEPERATED = FileSystemColDefined, AsciiFileFix = FileSystemColDefined, SpreadsheetBound = FileSystem,
+            // Quellarten, die die Oberfläche nennt, dieser Stand aber nicht liest
+            Tarifprogramm = 100, Dorrinex = 101, TaxFolder = 102, XML = 103
         };
         public enum ConfigurationType
         {
@@ -55,7 +57,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
             Individuell = 2,
             Mandant = 3,
             // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
-            Unknown = Undefiniert, Standard = Base, Individual = Individuell, Saved = Individuell, MassConversion = Mandant
+            Unknown = Undefiniert, Standard = Base, Individual = Individuell, Saved = Individuell, MassConversion = Mandant,
+            // Stufe, die die Oberfläche nennt, dieser Stand aber nicht schreibt
+            SOLL = 100
         };
 
         public enum FremdsystemTyp
@@ -70,7 +74,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
             Agenda = 7,
             // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
             Free = Custom, KeinSonstige = Kein, KeinEInternational = Kein,
-            DORRINEX_CSV = DorrinexCSV, Hmd3 = HmdReweHoch3, Torderel_GDPdU = TorderelGDPdU, Torderel = TorderelDB
+            DORRINEX_CSV = DorrinexCSV, Hmd3 = HmdReweHoch3, Torderel_GDPdU = TorderelGDPdU, Torderel = TorderelDB,
+            // Fremdsysteme, die die Oberfläche nennt, dieser Stand aber nicht kennt
+            CSV = 100, MANAGEMENT_TOOL = 101
         };
         #endregion enums
 

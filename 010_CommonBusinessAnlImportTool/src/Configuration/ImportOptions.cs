@@ -57,7 +57,8 @@ namespace Common.Business.Anl.ImportTool.Configuration {
 		public string KontoMappingCsvFile { get; set; }
 
 		public enum WgNummerVergabeEnum {Undefiniert = 0, ChangeKontoPart = 1, Renumber = 2, Keep = 3,
-			KontoTeil = ChangeKontoPart, ANLAGEN_NUMMER = ChangeKontoPart, HochzaehlendeNummer = Renumber, ANLAGEN_NUMMER_NEU = Renumber, DateiNummer = Keep, BUCH_NR = Keep }; // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
+			KontoTeil = ChangeKontoPart, ANLAGEN_NUMMER = ChangeKontoPart, HochzaehlendeNummer = Renumber, ANLAGEN_NUMMER_NEU = Renumber, DateiNummer = Keep, BUCH_NR = Keep,
+			NummernumsetzungWennMoeglichSonstNeuNummern = 4 }; // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
 		public WgNummerVergabeEnum WgNummerVergabe { get; set; }
 
 		public bool EnableZusatzNummerVergabe { get; set; }
@@ -83,7 +84,9 @@ namespace Common.Business.Anl.ImportTool.Configuration {
 		public bool BuchungsStatusUebernehmen { get; set; }
 		public enum WirtschaftsgutImportModus {NeueWg = 0, NeueWgUndDifferenzen = 1, AlleWg = 2, Individuell = 3,
 			OVERRIDE_NEW_OBJECTS = NeueWg, OVERRIDE_NEW_AND_CHANGED_OBJECTS = NeueWgUndDifferenzen, OVERRIDE_ALL_OBJECTS = AlleWg, USER_DEFINED = Individuell,
-			New = NeueWg, NewAndUpdate = NeueWgUndDifferenzen, BestehendeWirtschaftsgueterBeibehalten = NeueWg}; // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
+			New = NeueWg, NewAndUpdate = NeueWgUndDifferenzen, BestehendeWirtschaftsgueterBeibehalten = NeueWg, BestehendeWirtschaftsgueterAktualisieren = NeueWgUndDifferenzen,
+			// Auswahlen der Prüfprotokoll-Listen, die die Oberfläche nennt, dieser Stand aber nicht vergibt
+			Update = 100, None = 101, AlleNeuenWgsImportieren = 102, AlleNeuenWgsNichtImportieren = 103, AlleGeaendertenWgsImportieren = 104, AlleGeaendertenWgsNichtImportieren = 105}; // Namen der Oberfläche (Common.App.Anl.ImportTool) für dieselben Werte
 		public bool HasManualSettings { get; set; }
 
 		/// <summary>

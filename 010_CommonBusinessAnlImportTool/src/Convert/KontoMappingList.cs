@@ -55,7 +55,8 @@ namespace Common.Business.Anl.ImportTool.Convert
 
         /// <summary>
         /// Neue Wirtschaftsgut-Nummer: ChangeKontoPart tauscht ein führendes altes Konto in der Nummer
-        /// gegen das neue, Renumber zählt je neuem Konto ab 1 hoch, sonst bleibt die Nummer.
+        /// gegen das neue, Renumber zählt je neuem Konto ab 1 hoch, NummernumsetzungWennMoeglichSonstNeuNummern tauscht
+        /// wie ChangeKontoPart und zählt hoch, wo das nicht geht; sonst bleibt die Nummer.
         /// </summary>
         public ulong ConvertWgNummer(ulong oldKonto, ulong newKonto, ulong oldNummer, ImportOptions.WgNummerVergabeEnum wgNummernVergabe)
         {
@@ -64,6 +65,9 @@ namespace Common.Business.Anl.ImportTool.Convert
                 case ImportOptions.WgNummerVergabeEnum.ChangeKontoPart:
                     string nummer = oldNummer.ToString(), konto = oldKonto.ToString();
                     return nummer.StartsWith(konto) && ulong.TryParse(newKonto + nummer.Substring(konto.Length), out ulong result) ? result : oldNummer;
+                case ImportOptions.WgNummerVergabeEnum.NummernumsetzungWennMoeglichSonstNeuNummern:
+                    ulong umgesetzt = ConvertWgNummer(oldKonto, newKonto, oldNummer, ImportOptions.WgNummerVergabeEnum.ChangeKontoPart);
+                    return umgesetzt != oldNummer || oldKonto == newKonto ? umgesetzt : ConvertWgNummer(oldKonto, newKonto, oldNummer, ImportOptions.WgNummerVergabeEnum.Renumber);
                 case ImportOptions.WgNummerVergabeEnum.Renumber:
                     _letzteNummer.TryGetValue(newKonto, out ulong letzte);
                     return _letzteNummer[newKonto] = letzte + 1;

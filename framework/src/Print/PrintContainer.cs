@@ -29,7 +29,8 @@ namespace Dorrinex.Print.PrintContainer
             using (var archive = new ZipArchive(stream, ZipArchiveMode.Create, true))
             {
                 var manifest = archive.CreateEntry(ManifestName);
-                using (var writer = XmlWriter.Create(manifest.Open(), new XmlWriterSettings { Indent = true }))
+                using (Stream manifestStream = manifest.Open())
+                using (var writer = XmlWriter.Create(manifestStream, new XmlWriterSettings { Indent = true }))
                 {
                     writer.WriteStartElement("PrintContainer");
                     writer.WriteElementString("Client", Properties.Client ?? "");
