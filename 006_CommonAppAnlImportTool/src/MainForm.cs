@@ -635,7 +635,7 @@ namespace Common.App.Anl.ImportTool
 				}
 
 				// VistaDb: aktueller Konvertierungsweg
-				string xmlFileName = _worker.Configuration!.ConfigFilePath.Split('\\').Last();
+				string xmlFileName = Path.GetFileName(_worker.Configuration!.ConfigFilePath);
                 // The output name follows the configuration file: a.xml becomes
                 // a.<VistaDbFileExtension> in the client directory.
                 xmlFileName = xmlFileName.Replace(".xml", "." + Worker.VistaDbFileExtension);

@@ -260,13 +260,13 @@ namespace Common.App.Anl.ImportTool
 
                             if (bShowChooseOtherFile || bShowStartColumnDefinition)
                             {
-                                contextMenuSourceItems.Show(c, e.Location);
                                 contextMenuSourceItems.Tag = sourceFile;
                                 // The indices follow the designer order: 0 is choose other file
                                 // and 1 is define columns. Reordering the menu items changes which
                                 // one gets hidden.
                                 contextMenuSourceItems.MenuItems[0].Visible = bShowChooseOtherFile;
                                 contextMenuSourceItems.MenuItems[1].Visible = bShowStartColumnDefinition;
+                                contextMenuSourceItems.Show(c, e.Location);
                             }
                         }
                     }
@@ -294,9 +294,7 @@ namespace Common.App.Anl.ImportTool
                     // A new file was selected, remove the old mapped files first from
                     // the file list.
                     // First check that the source file is not the already bind file.
-                    int nPos = openFileDialog.FileName.LastIndexOf('\\');
-                    nPos++;
-                    string newFileName = openFileDialog.FileName.Substring(nPos);
+                    string newFileName = System.IO.Path.GetFileName(openFileDialog.FileName);
                     // The match is exact and case-sensitive. An entry with that name but no user
                     // data is removed so the renamed entry does not appear twice, while one with
                     // user data blocks the change.

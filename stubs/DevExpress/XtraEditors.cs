@@ -511,11 +511,23 @@ namespace DevExpress.XtraEditors
 
         public event EventHandler SelectedIndexChanged;
 
+        int _selectedIndex = -1;
+
+        /// <summary>The chosen item; kept apart from EditValue, since items may share a value (e.g. all null).</summary>
         [Bindable(true)]
         public int SelectedIndex
         {
-            get => Properties.Items.GetItemIndexByValue(EditValue);
-            set => EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null;
+            get => _selectedIndex >= 0 && _selectedIndex < Properties.Items.Count && Equals(Properties.Items[_selectedIndex].Value, EditValue)
+                ? _selectedIndex : Properties.Items.GetItemIndexByValue(EditValue);
+            set
+            {
+                int index = value >= 0 && value < Properties.Items.Count ? value : -1;
+                object itemValue = index >= 0 ? Properties.Items[index].Value : null;
+                bool changed = index != SelectedIndex;
+                _selectedIndex = index;
+                if (!Equals(EditValue, itemValue)) EditValue = itemValue;
+                else if (changed) { SyncDisplay(); SelectedIndexChanged?.Invoke(this, EventArgs.Empty); }
+            }
         }
 
         protected override void OnEditValueChanged()

@@ -444,8 +444,17 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         // ---------------------------------------------------------------- columns and focus
-        /// <summary>A column that is not (or no longer) one of the view's columns is not taken.</summary>
-        public GridColumn FocusedColumn { get => _focusedColumn; set { if (value == null || Columns.Contains(value)) SetFocus(_focusedRowHandle, value, false); } }
+        /// <summary>A column that is no longer one of the view's columns (e.g. after PopulateColumns) stands for the
+        /// view's column of the same field; without one it is not taken.</summary>
+        public GridColumn FocusedColumn
+        {
+            get => _focusedColumn;
+            set
+            {
+                if (value != null && !Columns.Contains(value) && (value = Columns.ColumnByFieldName(value.FieldName)) == null) return;
+                SetFocus(_focusedRowHandle, value, false);
+            }
+        }
 
         public int TopRowIndex
         {

@@ -96,8 +96,15 @@ namespace DevExpress.XtraTab
             try
             {
                 SuspendLayout();
-                base.TabPages.Clear();
-                foreach (var p in wanted) base.TabPages.Add(p);
+                // Pages are put in place one by one and the surplus removed last, so the control never paints
+                // an empty page list (Mono's tab control fails on that).
+                for (int i = 0; i < wanted.Count; i++)
+                {
+                    if (i < base.TabPages.Count && base.TabPages[i] == wanted[i]) continue;
+                    if (base.TabPages.Contains(wanted[i])) base.TabPages.Remove(wanted[i]);
+                    base.TabPages.Insert(i, wanted[i]);
+                }
+                while (base.TabPages.Count > wanted.Count) base.TabPages.RemoveAt(base.TabPages.Count - 1);
                 if (selected != null && wanted.Contains(selected)) SelectedTab = selected;
                 ResumeLayout();
             }
