@@ -77,7 +77,7 @@ namespace Common.App.Anl.ImportTool
                 this.radioOptions.Properties.Items[2].Enabled = false;
             }
 
-            if (!itemToAssign.IsOptionAvailable(BindDataFieldItem.OPTION_MOVE_DATAFIELD_SET))
+            if (!itemToAssign.IsOptionAvailable(BindDataFieldItem.OPTION_ASSIGN_AS_ID_FIELD))
                 this.radioOptions.Properties.Items[0].Enabled = false;
             // Selects the first enabled option. The post-increment assigns i before incrementing,
             // so the index matches the item's position. If every option is disabled, nothing is

@@ -24,7 +24,8 @@ namespace Common.App.Anl.ImportTool.Model
 
         protected override object AddNewCore()
         {
-            var condition = new DataFieldCondition();
+            // Ohne Spalte steht der leere Eintrag der Spaltenauswahl, nicht null.
+            var condition = new DataFieldCondition { ColumnName = string.Empty };
             _dataField.ConditionList.Add(condition);
             var item = new BindDataFieldCondition(condition);
             Add(item);

@@ -58,7 +58,7 @@ namespace Common.App.Anl.ImportTool.Model {
                 cfgSQL.SQLConnection.SQLServerName = this.ServerName;
                 cfgSQL.SQLConnection.SQLUserName = this.UserName;
                 cfgSQL.SQLConnection.SQLPassword = this.Password;
-                cfgSQL.SQLConnection.SQLDataBaseName = this.DataBase;
+                cfgSQL.SQLConnection.SQLDataBaseName = this.DataBase ?? string.Empty;
             }
             return true;
         }

@@ -150,7 +150,7 @@ namespace Common.App.Anl.ImportTool.Model
         {
             if (nRowCount > _biggestRowCountLoaded)
             {
-                List<Common.Business.Anl.ImportTool.Configuration.DataRow> dataRows = _sourceItem.GetDataRows(_biggestRowCountLoaded, nRowCount, true);
+                List<Common.Business.Anl.ImportTool.Configuration.DataRow> dataRows = _sourceItem.GetDataRows(0, nRowCount, true);
                 if (dataRows != null)
                 {
                     object[] itemArray = Rows[0].ItemArray;

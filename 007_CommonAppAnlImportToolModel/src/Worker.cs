@@ -1297,6 +1297,14 @@ namespace Common.App.Anl.ImportTool.Model
             DxProgressBar progressBar = new DxProgressBar(parentControl, progressBarItem, repositoryItemProgressBar);
             VistaDBConverter converter = new VistaDBConverter(sImportVistaDbFile);
             converter.ReadVistaDB(_defaultDataFieldsDocument, progressBar, _config);
+            // Das Einzelplatz-Werkzeug gibt keinen Zielmandanten vor: es gilt der aktuelle Mandant der Anlagenbuchhaltung.
+            if (converter.Configuration != null && !converter.Configuration.ImportOptions.ZielMandant.HasValue)
+            {
+                using (IAnlConnection connection = AnlConnectionManager.CreateConnection())
+                {
+                    converter.Configuration.ImportOptions.ZielMandant = connection.GetAnlProject()?.GetMandantenNummer();
+                }
+            }
             converter.ImportToSoftwareThreaded(true, progressBar);
 
             return true;
@@ -1332,7 +1340,7 @@ namespace Common.App.Anl.ImportTool.Model
                 // CSV and column-defined sources whose file does not exist in the current
                 // directory block the conversion, as do files that reported a reading error.
                 List<SourceFile> fileList = Configuration.SourceFileList.GetUsedSourceItems().FindAll(fileIter => !string.IsNullOrEmpty(fileIter.ReadingErrorMessage)
-                    || ((fileIter is SourceFileCSV || fileIter is SourceFileColumnDefined) && !File.Exists(fileIter.Title)));
+                    || ((fileIter is SourceFileCSV || fileIter is SourceFileColumnDefined) && !fileIter.CanAccess()));
                 if (fileList.Count == 0)
                 {
                     // A second check covers every listed file, including unused ones, for reading

@@ -90,6 +90,14 @@ namespace DevExpress.XtraEditors
 
         protected override void OnCreateControl() { base.OnCreateControl(); SyncProperties(); SyncDisplay(); }
 
+        /// <summary>Mono binds DataBindings added before the editor had a parent only when its BindingContext
+        /// changes; the context inherited on creation is taken here, as the WinForms of .NET does.</summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (DataBindings.Count > 0 && BindingContext != null) OnBindingContextChanged(EventArgs.Empty);
+        }
+
         public bool DoValidate() { CommitText(); return true; }
         internal virtual void CommitText() { }
         internal virtual void SelectAll() { }
@@ -724,6 +732,15 @@ namespace DevExpress.XtraEditors
                 }
             }
             if (!string.IsNullOrEmpty(ToolTip)) new ToolTip().SetToolTip(this, ToolTip);
+        }
+
+        /// <summary>A low button (e.g. 19 px) gets no caption from the WinForms painter under Mono; it is drawn centred here.</summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (Image == null && TextRenderer.MeasureText(Text, Font).Height > Height - 8)
+                TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.NoClipping);
         }
     }
 

@@ -509,6 +509,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             _syncingFocus = true;
             try
             {
+                // Mono's grid keeps the old current cell's position through the rebuild and fails on it.
+                try { dgv.CurrentCell = null; } catch (InvalidOperationException) { }
                 dgv.RowCount = 0;
                 dgv.Columns.Clear();
                 foreach (var c in shown)
@@ -563,6 +565,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (Dgv == null) return;
             bool auto = OptionsView.ColumnAutoWidth;
+            // Captions and the auto-width option set after the grid was shown take effect here.
+            Dgv.AutoSizeColumnsMode = auto ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+            for (int i = 0; i < _shownColumns.Count && i < Dgv.ColumnCount; i++) Dgv.Columns[i].HeaderText = _shownColumns[i].GetCaption();
             foreach (var c in _shownColumns.ToList()) BestFitColumn(c);
             if (auto) foreach (DataGridViewColumn dc in Dgv.Columns) dc.FillWeight = Math.Max(1, ((GridColumn)dc.Tag).Width);
         }

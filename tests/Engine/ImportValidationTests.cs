@@ -4,19 +4,23 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
+using Common.App.Anl.ImportTool.Model;
 using Common.Business.Anl.ImportTool;
 using Common.Business.Anl.ImportTool.Configuration;
 using Common.Business.Anl.ImportTool.Convert;
-using Common.Business.Anl.ImportTool.Validation;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors.Repository;
 using Xunit;
 
 namespace Dorrinex.Tests.Engine
 {
     /// <summary>
-    /// Import of one client's .vdb5 into the engine and the validation against it, as the import
-    /// tool's Worker (ImportData, ValidateImport) runs them. The engine works on a copy of its seed data.
+    /// Import of one client's .vdb5 into the engine and the validation against it through the import
+    /// tool's Worker: ImportData as the "Import" button calls it, ValidateImport/GetBindValidationReport
+    /// as the check does. The engine works on a copy of its seed data.
     /// </summary>
     public class ImportValidationTests : IDisposable
     {
@@ -28,9 +32,11 @@ namespace Dorrinex.Tests.Engine
         {
             var data = Path.Combine(Path.GetDirectoryName(SourceFile()), "data");
             Directory.CreateDirectory(Path.Combine(_dir, "csv"));
+            Directory.CreateDirectory(Path.GetDirectoryName(Vdb));
             File.Copy(Path.Combine(data, "csv", "anlagen.csv"), Path.Combine(_dir, "csv", "anlagen.csv"));
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "engine.xml"), Path.Combine(_dir, "engine.xml"));
-            Environment.SetEnvironmentVariable("WELDEVIA_DATA", Path.Combine(_dir, "engine.xml"));
+            File.WriteAllText(KonfigurationsDatei, File.ReadAllText(Path.Combine(data, "Konfiguration.xml")).Replace("{QUELLE}", Path.Combine(_dir, "csv")));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "engine.xml"), Engine);
+            Environment.SetEnvironmentVariable("WELDEVIA_DATA", Engine);
             _dataFields.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "import", "anl", "ImportTool", "AnlDataFields.xml"));
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
         }
@@ -45,41 +51,44 @@ namespace Dorrinex.Tests.Engine
         private static string SourceFile([CallerFilePath] string path = null) => path;
 
         private string Vdb => Path.Combine(_dir, "1", "anlagen.vdb5");
+        private string KonfigurationsDatei => Path.Combine(_dir, "anlagen.xml");
+        private string Engine => Path.Combine(_dir, "engine.xml");
 
-        /// <summary>Die Konfiguration für Mandant 1 der Quelle, Ziel Mandant 1 der Anlagenbuchhaltung.</summary>
-        private ImportConfigurationBase Konfiguration()
-        {
-            var doc = new XmlDocument();
-            doc.LoadXml(File.ReadAllText(Path.Combine(Path.GetDirectoryName(SourceFile()), "data", "Konfiguration.xml"))
-                .Replace("{QUELLE}", Path.Combine(_dir, "csv")));
-            var config = ImportConfigurationBase.LoadConfigurationFromDocument(doc, _dataFields, null, false);
-            config.MandantenFilter.Add(new MandantenFilterItem(1, 1, null));
-            config.ImportOptions.ZielMandant = 1;
-            return config;
-        }
-
+        /// <summary>Konvertiert Mandant 1 der Quelle in die .vdb5.</summary>
         private void Konvertieren()
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(Vdb));
-            new VistaDBConverter(Vdb).Convert(Konfiguration(), new Fortschritt());
+            var doc = new XmlDocument();
+            doc.Load(KonfigurationsDatei);
+            var config = ImportConfigurationBase.LoadConfigurationFromDocument(doc, _dataFields, null, false);
+            config.MandantenFilter.Add(new MandantenFilterItem(1, 1, null));
+            new VistaDBConverter(Vdb).Convert(config, new Fortschritt());
         }
 
+        /// <summary>Der Knopf "Import": ImportData läuft im eigenen Thread; gewartet wird, bis die Engine ihre Daten gespeichert hat.</summary>
         private void Importieren()
         {
-            var converter = new VistaDBConverter(Vdb);
-            converter.ReadVistaDB(_dataFields, new Fortschritt(), Konfiguration());
-            converter.ImportToSoftware(false, false, new Fortschritt());
+            using (var form = new Form())
+            {
+                _ = form.Handle;
+                var vorher = File.GetLastWriteTimeUtc(Engine);
+                Assert.True(Worker.CreateNewWorkerInstance(_dataFields).ImportData(Vdb, new BarEditItem(), form, new RepositoryItemProgressBar()));
+                for (int i = 0; i < 300 && File.GetLastWriteTimeUtc(Engine) == vorher; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(100);
+                }
+                Thread.Sleep(300);
+            }
         }
 
-        /// <summary>Abweichungen im Jahr 2024, Variante 1.</summary>
-        private ValidationLineBase[] Abweichungen(out ValidationWjInfo jahr)
+        /// <summary>Die Prüfung: ValidateImport für Zielmandant 1, Bericht der AfA-Variante 1.</summary>
+        private BindValidationReport Pruefen()
         {
-            var converter = new VistaDBConverter(Vdb);
-            converter.ReadVistaDB(_dataFields, new Fortschritt(), Konfiguration());
-            var report = new ValidationReport(1);
-            report.Analyze(converter, new Fortschritt());
-            jahr = report.GetValidationVariante(1).GetWjInfo(new DateTime(2024, 1, 1));
-            return jahr.ExterneWg.Values.SelectMany(n => n.Values).SelectMany(z => z.Values).SelectMany(wg => wg.DiffLines).ToArray();
+            var worker = Worker.CreateNewWorkerInstance(_dataFields);
+            Assert.True(worker.LoadConfiguration(KonfigurationsDatei, false));
+            worker.Configuration.ImportOptions.ZielMandant = 1;
+            worker.ValidateImport(Vdb);
+            return worker.GetBindValidationReport(1);
         }
 
         [Fact]
@@ -88,7 +97,7 @@ namespace Dorrinex.Tests.Engine
             Konvertieren();
             Importieren();
 
-            var saetze = XDocument.Load(Path.Combine(_dir, "engine.xml")).Root.Elements("Satz").ToList();
+            var saetze = XDocument.Load(Engine).Root.Elements("Satz").ToList();
             string Wert(XElement satz, string name) => satz.Elements("W").FirstOrDefault(w => (string)w.Attribute("k") == name)?.Value;
             var anlagen = saetze.Where(s => (string)s.Attribute("Art") == "Wg").ToList();
             Assert.Equal(new[] { "PKW", "Regal" }, anlagen.Select(s => Wert(s, "Bezeichnung")).OrderBy(b => b));
@@ -104,7 +113,9 @@ namespace Dorrinex.Tests.Engine
             Konvertieren();
             Importieren();
 
-            Assert.Empty(Abweichungen(out var jahr).Select(d => $"{d.GetPruefFeld()}: {d.GetValueExtern()} / {d.GetValueSoftware()}"));
+            var bericht = Pruefen();
+            Assert.Empty(bericht.GetDiffLines().Select(d => $"{d.PruefFeld}: {d.ValueExtern} / {d.ValueSoftware}"));
+            var jahr = bericht.WjList.Single(wj => wj.Beginn == new DateTime(2024, 1, 1));
             Assert.Equal(2ul, jahr.AnzahlWgFremdsystem);
             Assert.Equal(2ul, jahr.AnzahlWgSoftware);
 
@@ -112,10 +123,26 @@ namespace Dorrinex.Tests.Engine
             File.WriteAllText(csv, File.ReadAllText(csv, System.Text.Encoding.Default).Replace("12000,00;6000,00", "12000,00;5500,00"), System.Text.Encoding.Default);
             Konvertieren();
 
-            var abweichung = Assert.Single(Abweichungen(out _));
-            Assert.Equal(_dataFields.SelectSingleNode("//DataField[DorrinexID='PER_BW_ENDE']/Caption").InnerText, abweichung.GetPruefFeld());
-            Assert.Equal(5500m, System.Convert.ToDecimal(abweichung.GetValueExtern()));
-            Assert.Equal(6000m, System.Convert.ToDecimal(abweichung.GetValueSoftware()));
+            var abweichung = Assert.Single(Pruefen().GetDiffLines());
+            Assert.Equal(_dataFields.SelectSingleNode("//DataField[DorrinexID='PER_BW_ENDE']/Caption").InnerText, abweichung.PruefFeld);
+            Assert.Equal(5500m, System.Convert.ToDecimal(abweichung.ValueExtern));
+            Assert.Equal(6000m, System.Convert.ToDecimal(abweichung.ValueSoftware));
+        }
+
+        [Fact]
+        public void ValidationChecksTheAssetsOfAVariantNamedInItsOwnColumn()
+        {
+            var csv = Path.Combine(_dir, "csv", "anlagen.csv");
+            var zeilen = File.ReadAllLines(csv);
+            File.WriteAllLines(csv, zeilen.Select((z, i) => z + (i == 0 ? ";AFAVAR_NUMMER" : ";1")));
+            File.WriteAllText(KonfigurationsDatei, File.ReadAllText(KonfigurationsDatei).Replace("ExterneID=\"0\"", "ExterneID=\"1\"").Replace("</DataFields>",
+                $"<DataField><DorrinexID>AFAVAR_NUMMER</DorrinexID><Group>Wirtschaftsgut_Daten AfA-Variante</Group><AssignedColumnIndex>{zeilen[0].Split(';').Length}</AssignedColumnIndex></DataField></DataFields>"));
+            Konvertieren();
+            Importieren();
+
+            var jahr = Pruefen().WjList.Single();
+            Assert.Equal(2ul, jahr.AnzahlWgFremdsystem);
+            Assert.Equal(2ul, jahr.AnzahlWgSoftware);
         }
 
         private class Fortschritt : IProgress

@@ -16,7 +16,7 @@ namespace Dorrinex.Tests.ImportTool
 {
     /// <summary>
     /// Program 1 (018): MainForm over the data-field catalogue beside the program, opened with a configuration as a
-    /// caller does through MainForm.ShowDialog(ref, ref). The list of available data fields holds the catalogue,
+    /// caller does through MainForm.ShowDialog(ref, ref). The list of available data fields holds the catalogue (outside expert mode without its expert fields),
     /// grouped by its groups, and marks the fields the configuration already uses.
     /// </summary>
     public class StartTests : IDisposable
@@ -48,7 +48,7 @@ namespace Dorrinex.Tests.ImportTool
             worker.SaveConfiguration(configFile);
             var catalogue = new XmlDocument();
             catalogue.Load(xmlPath);
-            var ids = catalogue.SelectNodes("//DataField/DorrinexID").Cast<XmlNode>().Select(n => n.InnerText).ToList();
+            var ids = catalogue.SelectNodes("//DataField[not(@ExpertMode='1')]/DorrinexID").Cast<XmlNode>().Select(n => n.InnerText).ToList();
             var groups = catalogue.SelectNodes("//DataField/Group").Cast<XmlNode>().Select(n => n.InnerText).Distinct().OrderBy(g => g).ToList();
 
             BindDataFieldItemList fields = null;

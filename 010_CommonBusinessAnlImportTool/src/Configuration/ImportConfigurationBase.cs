@@ -230,7 +230,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
 
                 foreach(SourceFile sourceFile in SourceFileList)
                 {
-                    foreach(DataColumn dataColumn in sourceFile.ConfiguredDataColumnList)
+                    foreach(DataColumn dataColumn in sourceFile.DataColumns)
                     {
                         // The first column that supplies an DorrinexID wins, after the source files
                         // have been sorted. Later duplicates are ignored, and the order of the
@@ -1011,8 +1011,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
             // fremdsystem
             XmlElement eleFremdsystemTyp = document.CreateElement(XML_NODE_FREMDSYSTEM_TYP);
             // The system type is stored by its enum name, not its number. Loading parses it back
-            // with Enum.Parse.
-            eleFremdsystemTyp.InnerText = ConfigFremdsystemTyp.ToString();
+            // with Enum.Parse. Of several names for one value the first declared one is written,
+            // not a name of the user interface.
+            eleFremdsystemTyp.InnerText = typeof(FremdsystemTyp).GetFields().FirstOrDefault(f => f.IsLiteral && (FremdsystemTyp)f.GetValue(null) == ConfigFremdsystemTyp)?.Name ?? ConfigFremdsystemTyp.ToString();
             rootElement.AppendChild(eleFremdsystemTyp);
 
             // standalone

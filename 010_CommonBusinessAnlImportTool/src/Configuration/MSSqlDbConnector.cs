@@ -39,7 +39,18 @@ namespace Common.Business.Anl.ImportTool.Configuration;
             List<string> serverNames = new List<string>();
             // The first column of the enumerator table is the server name. Instance names are in a
             // separate column, so named instances appear here only by host name.
-            DataTable sqlServers = System.Data.Sql.SqlDataSourceEnumerator.Instance.GetDataSources();
+            // Where the runtime cannot enumerate the network (Mono has no enumerator), the error is
+            // logged and the list stays empty, so the server name is typed in.
+            DataTable sqlServers;
+            try
+            {
+                sqlServers = System.Data.Sql.SqlDataSourceEnumerator.Instance.GetDataSources();
+            }
+            catch (NotImplementedException ex)
+            {
+                TraceHelper.AddError(ex.Message);
+                return serverNames;
+            }
             
             foreach (System.Data.DataRow row in sqlServers.Rows)
             {

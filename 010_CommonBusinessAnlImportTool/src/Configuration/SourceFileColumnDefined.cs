@@ -337,22 +337,25 @@ namespace Common.Business.Anl.ImportTool.Configuration
                 for (int i = 0; i < nCount && !csvFormatMismatchDetected; i++, iCsvLinesRead++)
                 {
                     String buffer = sr.ReadLine();
-                    // EndOfStream is checked after ReadLine, so the line just read when the stream
-                    // ends is not added to the rows.
-                    if (sr.EndOfStream)
+                    if (buffer == null)
                     {
-                        break; // allow last incomplete line
+                        break;
                     }
                     else
                     {
                         // The first line read fixes the expected length for fixed-width data. Any
-                        // later line with a different length stops reading.
+                        // later line with a different length stops reading; a last line of another
+                        // length is left out.
                         if (expectedLogLineLength < 0)
                         {
                             expectedLogLineLength = buffer.Length;
                         }
                         else if (buffer.Length != expectedLogLineLength)
                         {
+                            if (sr.EndOfStream)
+                            {
+                                break; // allow last incomplete line
+                            }
                             // Detection of log lines in which spaces were eaten away e.g. because owner invoked..\bin\Debug\exe-File
                             csvFormatMismatchDetected = true;
                             continue;
@@ -380,7 +383,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                             // remainder of the line.
                             if (DataColumns.LastOrDefault() == dataColumn)
                             {  // letzte Spalte berücksichtigt auch die restliche Zeichenanzahl
-                                int iCount = buffer.Length - 1 - iStart;
+                                int iCount = buffer.Length - iStart;
                                 newRow[dataColumn] = buffer.Substring(iStart, iCount);
                             }
                             else

@@ -478,7 +478,7 @@ namespace Common.Business.Anl.ImportTool.Validation
                                                     {
                                                         // Assets disposed of before the year start or
                                                         // acquired after the year end are skipped. An asset
-                                                        // with no variant belongs to every variant.
+                                                        // with no variant (null or 0, as the import reads it) belongs to every variant.
                                                         if (wgStamm.AbgangsDatum != null && wgStamm.AbgangsDatum.Value < jahr.Von)
                                                         {
                                                             continue;
@@ -489,7 +489,7 @@ namespace Common.Business.Anl.ImportTool.Validation
                                                             continue;
                                                         }
 
-                                                        if (wgStamm.Variante != null && wgStamm.Variante.Value != afaVariante.ExternalID)
+                                                        if (wgStamm.Variante != null && wgStamm.Variante.Value != 0 && wgStamm.Variante.Value != afaVariante.ExternalID)
                                                         {
                                                             continue;
                                                         }

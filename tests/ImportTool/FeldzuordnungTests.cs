@@ -1,0 +1,382 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Common.App.Anl.ImportTool;
+using Common.App.Anl.ImportTool.Model;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTab;
+using Xunit;
+
+namespace Dorrinex.Tests.ImportTool
+{
+    /// <summary>
+    /// Issue 6, item 3: data fields are assigned to the source columns in MainForm (lookup in the first row, drag and
+    /// drop, double-click, the dialog for a field in use, delete, move, row amount, refresh, another file, all file
+    /// types) and set up in the field settings panel; each result is saved and read back from the configuration.
+    /// The CSV folder of two clients is tests/Engine/data/csv, the configuration tests/Engine/data/Konfiguration.xml
+    /// with the assignment of WJ_BIS (column 3) left out, so column 3 is free.
+    /// </summary>
+    public class FeldzuordnungTests : IDisposable
+    {
+        private const int Frei = 3;
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "anl-feld-" + Guid.NewGuid().ToString("N"));
+        private readonly string _xmlPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "import", "anl", "ImportTool", "AnlDataFields.xml");
+        private readonly string _config;
+
+        public FeldzuordnungTests()
+        {
+            var data = Path.Combine(Path.GetDirectoryName(SourceFile()), "..", "Engine", "data");
+            Directory.CreateDirectory(Path.Combine(_dir, "csv"));
+            File.Copy(Path.Combine(data, "csv", "anlagen.csv"), Path.Combine(_dir, "csv", "anlagen.csv"));
+            File.WriteAllText(Path.Combine(_dir, "csv", "liesmich.txt"), "kein Datensatz");
+            _config = Path.Combine(_dir, "anlagen.xml");
+            var lines = File.ReadAllLines(Path.Combine(data, "Konfiguration.xml")).Where(l => !l.Contains("<DorrinexID>WJ_BIS<"));
+            File.WriteAllText(_config, string.Join("\n", lines).Replace("{QUELLE}", Path.Combine(_dir, "csv")));
+            Worker.SetCurrentWorkerInstance(Neu());
+            Worker.GetWorkerInstance().SaveConfiguration(_config);
+        }
+
+        public void Dispose() => Directory.Delete(_dir, true);
+
+        private static string SourceFile([CallerFilePath] string path = null) => path;
+
+        private static T Feld<T>(object o, string name) =>
+            (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+
+        private static object Rufe(object o, string name, params object[] args) =>
+            o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
+
+        private Worker Neu()
+        {
+            var worker = Worker.CreateNewWorkerInstance(_xmlPath);
+            Assert.True(worker.LoadConfiguration(_config, false));
+            return worker;
+        }
+
+        private static BindSourceFileDataTable Tabelle(Worker w) =>
+            w.SourceFiles.Single(f => f.Title == "anlagen.csv").GetDataTable(w, false);
+
+        private static string Spalte(Worker w, int index) => Tabelle(w).GetDataFieldItem(index).DorrinexID;
+
+        private static BindDataFieldItem Feld(Worker w, string id) => w.GetAvailableDataFields(w.ExpertMode).Single(f => f.DorrinexID == id);
+
+        /// <summary>Opens MainForm with the configuration as a caller does, runs the action, saves through the form's
+        /// worker and closes; returns the configuration read back.</summary>
+        private Worker MitMainForm(Action<MainForm, Worker, GridView> action)
+        {
+            Exception fehler = null;
+            var form = new MainForm(_xmlPath);
+            form.Shown += (s, e) => form.BeginInvoke((Action)(() =>
+            {
+                try
+                {
+                    var worker = Feld<Worker>(form, "_worker");
+                    var quellen = Feld<ViewSourceItems>(form, "viewSourceItems");
+                    quellen.SelectSourceFile(quellen.GetSourceFileList().Single(f => f.Title == "anlagen.csv"));
+                    action(form, worker, Feld<GridView>(form, "gridViewSourceDataMain"));
+                }
+                catch (Exception ex) { fehler = ex; }
+                finally { Feld<Worker>(form, "_worker").SaveConfiguration(_config); form.Close(); }
+            }));
+            string config = _config, root = Path.Combine(_dir, "csv");
+            form.ShowDialog(ref config, ref root);
+            if (fehler != null) throw new Exception(fehler.Message, fehler);
+            return Neu();
+        }
+
+        private static void Fokus(GridView view, int column)
+        {
+            view.FocusedColumn = view.Columns[column];
+            view.FocusedRowHandle = 0;
+        }
+
+        /// <summary>Opens the editor of the focused cell as a click into it does and sets its value.</summary>
+        private static void Editor(GridView view, object value)
+        {
+            typeof(GridView).GetMethod("ShowEditor", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, null);
+            view.ActiveEditor.EditValue = value;
+            view.CloseEditor();
+        }
+
+        [Fact]
+        public void NachschlagenInDerErstenZeileOrdnetDasFeldZu()
+        {
+            var gelesen = MitMainForm((form, w, view) =>
+            {
+                Fokus(view, Frei);
+                Editor(view, Feld(w, "WJ_BIS"));
+                Assert.True(Feld(w, "WJ_BIS").IsAlreadyAssignedAsTransferField);
+            });
+            Assert.Equal("WJ_BIS", Spalte(gelesen, Frei));
+        }
+
+        [Fact]
+        public void ZiehenAusDerFeldlisteOrdnetDerSpalteUnterDerMausZu()
+        {
+            var gelesen = MitMainForm((form, w, view) =>
+            {
+                var grid = Feld<GridControl>(form, "gridSourceData");
+                var dgv = (DataGridView)typeof(GridControl).GetProperty("Grid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid);
+                dgv.FirstDisplayedScrollingColumnIndex = Frei;
+                var zelle = dgv.GetCellDisplayRectangle(Frei, 2, false);
+                var ursprung = grid.Parent.PointToScreen(grid.Location);
+                var daten = new DataObject(typeof(BindDataFieldItem).FullName, Feld(w, "WJ_BIS"));
+                Rufe(form, "gridSourceData_DragDrop", grid, new DragEventArgs(daten, 0, ursprung.X + zelle.X + 3, ursprung.Y + zelle.Y + 3, DragDropEffects.Move, DragDropEffects.Move));
+                Assert.Equal(Frei, view.FocusedColumn.AbsoluteIndex);
+            });
+            Assert.Equal("WJ_BIS", Spalte(gelesen, Frei));
+        }
+
+        [Fact]
+        public void DoppelklickOrdnetZuUndSpringtBeiVerwendetemFeldZurSpalte()
+        {
+            var gelesen = MitMainForm((form, w, view) =>
+            {
+                var liste = Feld<GridView>(form, "gridViewAvailableDataFields");
+                var fields = (BindDataFieldItemList)liste.DataSource;
+                Fokus(view, Frei);
+                liste.FocusedRowHandle = liste.GetRowHandle(fields.FindIndex(f => f.DorrinexID == "WJ_BIS"));
+                Rufe(form, "gridViewAvailableDataFields_DoubleClick", liste, EventArgs.Empty);
+                Assert.True(Feld(w, "WJ_BIS").IsAlreadyAssignedAsTransferField);
+                Fokus(view, 0);
+                liste.FocusedRowHandle = liste.GetRowHandle(fields.FindIndex(f => f.DorrinexID == "WJ_BIS"));
+                Rufe(form, "gridViewAvailableDataFields_DoubleClick", liste, EventArgs.Empty);
+                Assert.Equal(Frei, view.FocusedColumn.AbsoluteIndex);
+            });
+            Assert.Equal("WJ_BIS", Spalte(gelesen, Frei));
+            Assert.Equal("MDT_ID", Spalte(gelesen, 0));
+        }
+
+        /// <summary>The form's path for a field that is already in use: FindAssignedDataField, the dialog, then the
+        /// copy goes into the free column.</summary>
+        private Worker Zuweisen(string id, int option, ulong afaVariante, out bool idOptionFrei)
+        {
+            var w = Neu();
+            Worker.SetCurrentWorkerInstance(w);
+            var neu = new BindDataFieldItem(Feld(w, id));
+            if (afaVariante != 0) neu.AfAVariante = afaVariante;
+            Assert.True(w.FindAssignedDataField(id, true, 1, out BindSourceFile datei, out BindDataFieldItem benutzt));
+            using (var dlg = new DlgAssignUsedDataField(w, datei, datei, neu, benutzt))
+            {
+                var radio = Feld<RadioGroup>(dlg, "radioOptions");
+                idOptionFrei = radio.Properties.Items[0].Enabled;
+                dlg.Shown += (s, e) => { radio.SelectedIndex = option; Feld<SimpleButton>(dlg, "btnOk").PerformClick(); };
+                Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+            }
+            Tabelle(w).SetDataFieldItem(Frei, neu);
+            w.SaveConfiguration(_config);
+            return Neu();
+        }
+
+        [Fact]
+        public void DialogFuegtAlsIdentifikationsfeldEin()
+        {
+            var gelesen = Zuweisen("MDT_ID", BindDataFieldItem.OPTION_ASSIGN_AS_ID_FIELD, 0, out bool idOptionFrei);
+            Assert.True(idOptionFrei);
+            Assert.Equal(1, Tabelle(gelesen).GetDataFieldItem(Frei).FieldUse);
+            Assert.Equal("MDT_ID", Spalte(gelesen, 0));
+        }
+
+        [Fact]
+        public void DialogVerschiebtDasUebernahmefeld()
+        {
+            var gelesen = Zuweisen("WG_NUMMER", BindDataFieldItem.OPTION_MOVE_DATAFIELD_SET, 0, out bool idOptionFrei);
+            Assert.False(idOptionFrei); // WG_NUMMER ist kein Identifikationsfeld
+            Assert.Equal("WG_NUMMER", Spalte(gelesen, Frei));
+            Assert.Equal(0, Tabelle(gelesen).GetDataFieldItem(Frei).FieldUse);
+            Assert.Equal("", Spalte(gelesen, 5));
+        }
+
+        [Fact]
+        public void DialogUebernimmtFuerAndereAfAVariante()
+        {
+            var gelesen = Zuweisen("PER_BW_ENDE", BindDataFieldItem.OPTION_ASSIGN_DATAFIELD_AS_OTHER_AFA_VARIANTE, 1, out _);
+            Assert.Equal("PER_BW_ENDE", Spalte(gelesen, Frei));
+            Assert.Equal(2ul, Tabelle(gelesen).GetDataFieldItem(Frei).AfAVariante);
+            Assert.Equal("PER_BW_ENDE", Spalte(gelesen, 11));
+        }
+
+        [Fact]
+        public void DatenfeldLoeschenEntferntDieZuordnung()
+        {
+            var gelesen = MitMainForm((form, w, view) =>
+            {
+                Fokus(view, 5);
+                Rufe(form, "btnDeleteDataField_ItemClick", null, null);
+            });
+            Assert.Equal("", Spalte(gelesen, 5));
+            Assert.Equal("WG_FIBUKONTO", Spalte(gelesen, 4));
+        }
+
+        [Fact]
+        public void SpaltenNachLinksUndRechtsVerschieben()
+        {
+            var gelesen = MitMainForm((form, w, view) =>
+            {
+                Fokus(view, Frei + 1);
+                Rufe(form, "btnMoveDataFieldsToLeft_ItemClick", null, null);
+                Assert.Equal("WG_FIBUKONTO", Spalte(w, Frei));
+                Assert.Equal(Frei, view.FocusedColumn.AbsoluteIndex);
+                Fokus(view, 1);
+                Rufe(form, "btnMoveDataFieldsToRight_ItemClick", null, null);
+            });
+            Assert.Equal(new[] { "MDT_ID", "", "WJ_ID", "WJ_VON", "WG_FIBUKONTO", "WG_NUMMER" }, Enumerable.Range(0, 6).Select(i => Spalte(gelesen, i)));
+        }
+
+        [Fact]
+        public void AnzahlDatensaetzeZeigtMehrZeilenVonVorn()
+        {
+            var csv = Path.Combine(_dir, "csv", "anlagen.csv");
+            var zeilen = File.ReadAllLines(csv).ToList();
+            File.WriteAllLines(csv, new[] { zeilen[0] }.Concat(Enumerable.Range(0, 4).SelectMany(i => zeilen.Skip(1))));
+            var rows = new List<int>();
+            string ersteZeile = null;
+            MitMainForm((form, w, view) =>
+            {
+                rows.Add(view.RowCount);
+                Feld<BarEditItem>(form, "barEditRowAmount").EditValue = 14;
+                rows.Add(view.RowCount);
+                ersteZeile = view.GetRowCellDisplayText(3, view.Columns[6]);
+            });
+            Assert.Equal(new[] { 2 + 10, 2 + 14 }, rows);
+            Assert.Equal("PKW", ersteZeile);
+        }
+
+        [Fact]
+        public void DateiAktualisierenLiestDieGeaenderteDateiUndBehaeltDieZuordnung()
+        {
+            var csv = Path.Combine(_dir, "csv", "anlagen.csv");
+            string text = null;
+            var gelesen = MitMainForm((form, w, view) =>
+            {
+                File.WriteAllText(csv, File.ReadAllText(csv).Replace("PKW", "Transporter"));
+                Rufe(form, "btnRefreshSourceFile_ItemClick", null, null);
+                text = view.GetRowCellDisplayText(3, view.Columns[6]);
+            });
+            Assert.Equal("Transporter", text);
+            Assert.Equal("WG_BEZEICHNUNG", Spalte(gelesen, 6));
+        }
+
+        [Fact]
+        public void AlleDateitypenAnzeigenZeigtAuchAndereDateien()
+        {
+            var sichtbar = new List<bool>();
+            MitMainForm((form, w, view) =>
+            {
+                var quellen = Feld<ViewSourceItems>(form, "viewSourceItems");
+                var liste = Feld<GridView>(quellen, "gridViewSourceItems");
+                int index = quellen.GetSourceFileList().FindIndex(f => f.Title == "liesmich.txt");
+                Func<bool> zu = () => liste.GetVisibleIndex(liste.GetRowHandle(index)) >= 0;
+                sichtbar.Add(zu());
+                Feld<CheckEdit>(quellen, "chkAllItems").Checked = true;
+                sichtbar.Add(zu());
+            });
+            Assert.Equal(new[] { false, true }, sichtbar);
+        }
+
+        [Fact]
+        public void AndereQuelldateiUebernimmtDieZuordnungen()
+        {
+            File.Move(Path.Combine(_dir, "csv", "anlagen.csv"), Path.Combine(_dir, "csv", "neu.csv"));
+            var w = Neu();
+            // as ViewSourceItems' "Andere Datei auswählen" on the configured file that is no longer found
+            var alt = w.SourceFiles.Single(f => f.HasUserData);
+            Assert.False(string.IsNullOrEmpty(alt.ErrorMessage));
+            w.DeleteSourceFileFromList(w.SourceFiles.Single(f => f.Title == "neu.csv"));
+            alt.Title = "neu.csv";
+            w.SaveConfiguration(_config);
+            var gelesen = Neu();
+            Assert.Equal("WG_BEZEICHNUNG", gelesen.SourceFiles.Single(f => f.Title == "neu.csv").GetDataTable(gelesen, false).GetDataFieldItem(6).DorrinexID);
+        }
+
+        private static DataFieldSettings Einstellungen(MainForm form, GridView view, int column)
+        {
+            Fokus(view, column);
+            return Feld<DataFieldSettings>(form, "dataFieldSettings");
+        }
+
+        [Fact]
+        public void BedingungenWerdenGespeichert()
+        {
+            var gelesen = MitMainForm((form, w, view) =>
+            {
+                var settings = Einstellungen(form, view, 9);
+                Assert.True(Feld<XtraTabPage>(settings, "pageBedingungen").PageVisible);
+                var grid = Feld<GridControl>(Feld<ViewDataFieldCondition>(settings, "viewDataFieldCondition"), "gridDataFieldConditions");
+                var bedingung = (BindDataFieldCondition)((BindDataFieldConditionList)grid.DataSource).AddNew();
+                bedingung.BindSpalte = "0";
+                bedingung.BindValue = "2";
+                bedingung.BindModus = BindDataFieldCondition.MODUS_ADDIEREN;
+                bedingung.BindTargetDorrinexID = w.GetDataFieldByDorrinexID("PER_AKHK_ABGAENGE");
+            });
+            var c = Tabelle(gelesen).GetDataFieldItem(9).DataField.ConditionList.Single();
+            Assert.Equal(("0", "2", "PER_AKHK_ABGAENGE"), (c.ColumnName, c.Value, c.TargetDorrinexID));
+            Assert.Equal(Common.Business.Anl.ImportTool.Configuration.DataFieldCondition.ModusEnum.Addieren, c.Modus);
+        }
+
+        [Fact]
+        public void VerknuepfungMitAndererDateiWirdGespeichert()
+        {
+            var gelesen = MitMainForm((form, w, view) =>
+            {
+                Fokus(view, Frei);
+                Editor(view, Feld(w, "GEN_CONNECTION"));
+                var settings = Feld<DataFieldSettings>(form, "dataFieldSettings");
+                Assert.True(Feld<XtraTabPage>(settings, "pageVerknuepfung").PageVisible);
+                var verknuepfung = Feld<ViewTableConnection>(settings, "viewTableConnection");
+                var quellen = Feld<ViewSourceItems>(verknuepfung, "viewSourceItems");
+                quellen.SelectSourceFile(quellen.GetSourceFileList().Single(f => f.Title == "liesmich.txt"));
+                quellen.SelectSourceFile(quellen.GetSourceFileList().Single(f => f.Title == "anlagen.csv"));
+                var spalten = Feld<CheckedListBoxControl>(verknuepfung, "listBoxDataFields");
+                spalten.SetItemChecked(spalten.FindString("5"), true);
+                Application.DoEvents();
+            });
+            var feld = Tabelle(gelesen).GetDataFieldItem(Frei);
+            Assert.Equal(("GEN_CONNECTION", "anlagen.csv", "5"), (feld.DorrinexID, feld.ConnectedSourceFile, feld.ConnectedColumnKey));
+        }
+
+        [Fact]
+        public void EigeneParameterWerdenGespeichert()
+        {
+            var gelesen = MitMainForm((form, w, view) =>
+            {
+                Fokus(view, Frei);
+                Editor(view, Feld(w, "WG_FREIES_FELD_VALUE"));
+                var settings = Feld<DataFieldSettings>(form, "dataFieldSettings");
+                var seite = Feld<XtraTabPage>(settings, "pageDatenfeldeinstellungen");
+                Assert.True(seite.PageVisible);
+                Feld<XtraTabControl>(settings, "tabControl").SelectedTabPage = seite;
+                var kategorie = Feld<System.Windows.Forms.Panel>(settings, "panelDatenfeldeinstellungen").Controls[0].Controls.OfType<TextEdit>().First();
+                kategorie.EditValue = "Fuhrpark";
+                kategorie.DataBindings[0].WriteValue();
+            });
+            var option = Tabelle(gelesen).GetDataFieldItem(Frei).DataField.CustomDataFieldOptions.FindParamByDorrinexID("OPT_FREIES_FELD_KATEGORIE");
+            Assert.Equal("Fuhrpark", option.Value?.ToString());
+        }
+
+        [Fact]
+        public void WertzuordnungWirdGespeichert()
+        {
+            var gelesen = MitMainForm((form, w, view) =>
+            {
+                Fokus(view, Frei);
+                Editor(view, Feld(w, "WG_ZUGANGSART"));
+                var settings = Feld<DataFieldSettings>(form, "dataFieldSettings");
+                Assert.True(Feld<XtraTabPage>(settings, "pageWertzuordnungen").PageVisible);
+                var mappings = Feld<GridView>(settings, "gridViewMappings");
+                mappings.FocusedColumn = mappings.Columns["Caption"];
+                mappings.FocusedRowHandle = mappings.GetRowHandle(((BindDataFieldMappingList)mappings.DataSource).FindIndex(m => m.ExternalValue == "31.12.2024"));
+                Editor(mappings, "Kauf");
+            });
+            var mapping = Tabelle(gelesen).GetDataFieldItem(Frei).DataField.ValueMappings.FindByExternalValue("31.12.2024");
+            Assert.Equal("WG_ZUGANGSART_KAUF", mapping?.DorrinexID);
+        }
+    }
+}
