@@ -653,6 +653,8 @@ namespace Common.App.Anl.ImportTool
 			}
 			else
 			{
+				// The filter narrowed to the last client is dropped, so a following DTA export reads all clients again.
+				_worker.Configuration.MandantenFilter.Clear();
 				_worker.Configuration.IsStandalone = false;
 				barStaticItemMandantProgress.Visibility = BarItemVisibility.Never;
 				var fehlerListe = _worker.GetFehlerProtokoll(true);

@@ -308,11 +308,17 @@ namespace Dorrinex.Tests.ImportTool
             var gelesen = MitMainForm((form, w, view) =>
             {
                 var settings = Einstellungen(form, view, 9);
-                Assert.True(Feld<XtraTabPage>(settings, "pageBedingungen").PageVisible);
+                var seite = Feld<XtraTabPage>(settings, "pageBedingungen");
+                Assert.True(seite.PageVisible);
+                Feld<XtraTabControl>(settings, "tabControl").SelectedTabPage = seite;
                 var grid = Feld<GridControl>(Feld<ViewDataFieldCondition>(settings, "viewDataFieldCondition"), "gridDataFieldConditions");
-                var bedingung = (BindDataFieldCondition)((BindDataFieldConditionList)grid.DataSource).AddNew();
+                var bedingungen = (GridView)grid.MainView;
+                // the value typed first into the new row, before a column is chosen
+                bedingungen.FocusedColumn = bedingungen.Columns["BindValue"];
+                bedingungen.FocusedRowHandle = int.MinValue + 1;
+                Editor(bedingungen, "2");
+                var bedingung = ((BindDataFieldConditionList)grid.DataSource).Single();
                 bedingung.BindSpalte = "0";
-                bedingung.BindValue = "2";
                 bedingung.BindModus = BindDataFieldCondition.MODUS_ADDIEREN;
                 bedingung.BindTargetDorrinexID = w.GetDataFieldByDorrinexID("PER_AKHK_ABGAENGE");
             });
