@@ -9,12 +9,9 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml;
 using Common.App.Anl.ImportTool;
 using Common.App.Anl.ImportTool.Model;
-using Common.Business.Anl.ImportTool;
 using Common.Business.Anl.ImportTool.Configuration;
-using Common.Business.Anl.ImportTool.Convert;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
@@ -129,6 +126,8 @@ namespace Dorrinex.Tests.ImportTool
             List<BindMandant> liste = null;
             var nachGruppenklick = new List<string>();
             var schritte = new List<string>();
+            string meldung = null;
+            int filterDanach = -1;
             InMainForm((form, worker) =>
             {
                 var dlg = new DlgPreImport(worker);
@@ -157,7 +156,7 @@ namespace Dorrinex.Tests.ImportTool
                 var auswahl = dlg.SelectedMandanten;
                 void Naechster(int pos)
                 {
-                    if (pos == auswahl.Count) { form.BeginInvoke((Action)(() => Schliessen(form, worker))); return; }
+                    if (pos == auswahl.Count) { form.BeginInvoke((Action)Abschluss); return; }
                     var mandant = auswahl[pos];
                     form.Invoke((Action)(() => Feld<BarStaticItem>(form, "barStaticItemMandantProgress").Caption = $"Konvertiere Mandant {pos + 1}/{auswahl.Count}"));
                     string dir = Path.Combine(dlg.SelectedPath, "Berater-" + mandant.BeraterNummer, mandant.Number.ToString(), "Anl");
@@ -171,12 +170,32 @@ namespace Dorrinex.Tests.ImportTool
                         Naechster(pos + 1);
                     });
                 }
+                // MainForm's last step (pos past the end) on the window's thread; its message box is read and closed
+                void Abschluss()
+                {
+                    var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
+                    {
+                        var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Visible);
+                        if (box == null) return;
+                        timer.Dispose();
+                        meldung = box.GetType().Name + " " + box.Text;
+                        box.Close();
+                    };
+                    timer.Start();
+                    typeof(MainForm).GetMethod("DoConvertNextMandant", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { auswahl, auswahl.Count, dlg.SelectedPath });
+                    filterDanach = worker.Configuration.MandantenFilter.Count;
+                    Schliessen(form, worker);
+                }
                 Naechster(0);
             });
 
             Assert.Equal(new[] { "1 Huber KG 7", "2 Maier GmbH 8" }, liste.Where(m => m.Number > 0).Select(m => $"{m.Number} {m.Name} {m.BeraterNummer}").OrderBy(n => n));
             Assert.Equal(new[] { "Maier GmbH" }, nachGruppenklick);
             Assert.Contains(schritte, z => z.StartsWith("Konvertiere Mandant 2/2 ") && !z.EndsWith(" 0"));
+            Assert.Equal("MessageBoxForm Konvertieren", meldung);
+            // the filter narrowed to the last client is dropped again, so a following DTA export reads all clients
+            Assert.Equal(0, filterDanach);
             foreach (var (berater, nr, name, anlagen) in new[] { ("7", "1", "Huber KG", new[] { "PKW", "Regal" }), ("8", "2", "Maier GmbH", new[] { "Gabelstapler", "Maschine" }) })
             {
                 string anl = Path.Combine(ziel, "Berater-" + berater, nr, "Anl");
