@@ -71,7 +71,9 @@ namespace DevExpress.XtraGrid
             _grid.CurrentCellChanged += (s, e) => View?.OnGridCurrentCellChanged();
             _grid.Scroll += (s, e) => View?.CheckTopRow();
             _grid.ColumnWidthChanged += (s, e) => { if (e.Column.Tag is Columns.GridColumn c && !_grid.Columns[e.Column.Index].FillWeight.Equals(0)) c.Width = e.Column.Width; };
-            _grid.MouseDown += (s, e) => { if (View != null) View.OnGridMouseDown(e); else _mainView?.RaiseMouseDown(e); OnMouseDown(e); };
+            // A clicked grid takes the focus (keys and mouse wheel go to it); Mono does not move it there by itself
+            // once a modal dialog (e.g. the file dialog) has closed.
+            _grid.MouseDown += (s, e) => { if (!_grid.ContainsFocus) _grid.Focus(); if (View != null) View.OnGridMouseDown(e); else _mainView?.RaiseMouseDown(e); OnMouseDown(e); };
             _grid.MouseMove += (s, e) => { _mainView?.RaiseMouseMove(DXMouseEventArgs.GetMouseArgs(e)); OnMouseMove(e); };
             _grid.MouseUp += (s, e) => { _mainView?.RaiseMouseUp(e); OnMouseUp(e); };
             _grid.MouseClick += (s, e) => { View?.OnGridMouseClick(e); OnMouseClick(e); };

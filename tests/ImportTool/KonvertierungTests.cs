@@ -173,10 +173,11 @@ namespace Dorrinex.Tests.ImportTool
                 // MainForm's last step (pos past the end) on the window's thread; its message box is read and closed
                 void Abschluss()
                 {
+                    var vorher = Application.OpenForms.Cast<Form>().ToList();
                     var timer = new System.Windows.Forms.Timer { Interval = 100 };
                     timer.Tick += (s, e) =>
                     {
-                        var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Visible);
+                        var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !vorher.Contains(f) && f.Visible);
                         if (box == null) return;
                         timer.Dispose();
                         meldung = box.GetType().Name + " " + box.Text;
