@@ -450,7 +450,7 @@ namespace Common.Business.Anl.ImportTool.IndividualSoftwareHacks
 			{
 				/* wenn wir das Ganze im Integrationsmodus haben, ist das Ganze viel einfacher,
 				 * da wir dann einfach die Wirtschaftsjahre durchreichen können */
-				result = IndividualSoftwareHacksBase.Instance.InitAvailableWirtschaftsjahre(
+				result = base.InitAvailableWirtschaftsjahre(
 					configuration,
 					externeMandantNr,
 					useExternalData,

@@ -105,6 +105,13 @@ namespace Dorrinex.Framework.Base
         public const string ContentView = "ContentView";
         public const string DefaultView = "DefaultView";
         public const string View = "View";
+        public const string FirstView = "FirstView";
+        public const string Active = "Active";
+        public const string ControlView = "ControlView";
+        public const string View1Panel = "View1Panel";
+        public const string Secondary = "Secondary";
+        public const string ExtraView = "ExtraView";
+        public const string WorkSpace = "WorkSpace";
     }
 
     public enum SaveMode

@@ -1,0 +1,26 @@
+// Stand-in for the product's desktop shell: start program (see Shell.cs).
+using System;
+using System.Windows.Forms;
+
+namespace Dorrinex.Shell
+{
+    internal static class Program
+    {
+        /// <summary>
+        /// Shell.exe link [link ...]: opens each dorrinex-net:// link in turn, then runs until the
+        /// last window is closed. Exit code 1 when a link could not be opened.
+        /// </summary>
+        [STAThread]
+        private static int Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Shell.Register();
+            bool opened = true;
+            foreach (string link in args)
+                opened &= Shell.HandleLink(link);
+            if (Application.OpenForms.Count > 0)
+                Application.Run();
+            return opened ? 0 : 1;
+        }
+    }
+}
