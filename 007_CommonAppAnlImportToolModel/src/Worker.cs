@@ -1297,14 +1297,6 @@ namespace Common.App.Anl.ImportTool.Model
             DxProgressBar progressBar = new DxProgressBar(parentControl, progressBarItem, repositoryItemProgressBar);
             VistaDBConverter converter = new VistaDBConverter(sImportVistaDbFile);
             converter.ReadVistaDB(_defaultDataFieldsDocument, progressBar, _config);
-            // Das Einzelplatz-Werkzeug gibt keinen Zielmandanten vor: es gilt der aktuelle Mandant der Anlagenbuchhaltung.
-            if (converter.Configuration != null && !converter.Configuration.ImportOptions.ZielMandant.HasValue)
-            {
-                using (IAnlConnection connection = AnlConnectionManager.CreateConnection())
-                {
-                    converter.Configuration.ImportOptions.ZielMandant = connection.GetAnlProject()?.GetMandantenNummer();
-                }
-            }
             converter.ImportToSoftwareThreaded(true, progressBar);
 
             return true;

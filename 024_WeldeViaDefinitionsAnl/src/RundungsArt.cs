@@ -6,6 +6,10 @@ namespace WeldeVia.Definitions.Anl
         Kaufmaennisch,
         Optimiert,
         Aufrunden,
-        Abrunden
+        Abrunden,
+        Abschluss,
+        Monat,
+        Tag,
+        AbschlussZeitanteilig
     }
 }

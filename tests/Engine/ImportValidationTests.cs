@@ -6,21 +6,23 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
-using System.Xml.Linq;
 using Common.App.Anl.ImportTool.Model;
 using Common.Business.Anl.ImportTool;
 using Common.Business.Anl.ImportTool.Configuration;
 using Common.Business.Anl.ImportTool.Convert;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors.Repository;
+using WeldeVia.Definitions.Anl;
 using Xunit;
 
 namespace Dorrinex.Tests.Engine
 {
     /// <summary>
     /// Import of one client's .vdb5 into the engine and the validation against it through the import
-    /// tool's Worker: ImportData as the "Import" button calls it, ValidateImport/GetBindValidationReport
-    /// as the check does. The engine works on a copy of its seed data.
+    /// tool's Worker: the .vdb5 as the host's take-over page writes it (target client set,
+    /// Worker.SaveConfigurationToVistaDb), ImportData as the "Import" button calls it,
+    /// ValidateImport/GetBindValidationReport as the check does. The engine works on a copy of its seed
+    /// data and is read back through its IAnlProject.
     /// </summary>
     public class ImportValidationTests : IDisposable
     {
@@ -33,6 +35,7 @@ namespace Dorrinex.Tests.Engine
             var data = Path.Combine(Path.GetDirectoryName(SourceFile()), "data");
             Directory.CreateDirectory(Path.Combine(_dir, "csv"));
             Directory.CreateDirectory(Path.GetDirectoryName(Vdb));
+            Directory.CreateDirectory(Path.GetDirectoryName(KonfigurationsDatei));
             File.Copy(Path.Combine(data, "csv", "anlagen.csv"), Path.Combine(_dir, "csv", "anlagen.csv"));
             File.WriteAllText(KonfigurationsDatei, File.ReadAllText(Path.Combine(data, "Konfiguration.xml")).Replace("{QUELLE}", Path.Combine(_dir, "csv")));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "engine.xml"), Engine);
@@ -51,7 +54,7 @@ namespace Dorrinex.Tests.Engine
         private static string SourceFile([CallerFilePath] string path = null) => path;
 
         private string Vdb => Path.Combine(_dir, "1", "anlagen.vdb5");
-        private string KonfigurationsDatei => Path.Combine(_dir, "anlagen.xml");
+        private string KonfigurationsDatei => Path.Combine(_dir, "ImportTool", "anlagen.xml");
         private string Engine => Path.Combine(_dir, "engine.xml");
 
         /// <summary>Konvertiert Mandant 1 der Quelle in die .vdb5.</summary>
@@ -64,14 +67,19 @@ namespace Dorrinex.Tests.Engine
             new VistaDBConverter(Vdb).Convert(config, new Fortschritt());
         }
 
-        /// <summary>Der Knopf "Import": ImportData läuft im eigenen Thread; gewartet wird, bis die Engine ihre Daten gespeichert hat.</summary>
+        /// <summary>Die Übernahmeseite des Hosts (ON_OK): Konfiguration für Zielmandant 1 geladen, die .vdb5
+        /// mit Worker.SaveConfigurationToVistaDb geschrieben; dann der Knopf "Import" über denselben Worker.
+        /// ImportData läuft im eigenen Thread; gewartet wird, bis die Engine ihre Daten gespeichert hat.</summary>
         private void Importieren()
         {
+            var worker = Worker.CreateNewWorkerInstance(_dataFields);
+            Assert.True(worker.LoadCorrectConfiguration(_dir, "anlagen.xml", Path.GetDirectoryName(Vdb), 1, 1, ImportConfigurationBase.FremdsystemTyp.Kein, false));
+            Assert.True(worker.SaveConfigurationToVistaDb(Vdb));
             using (var form = new Form())
             {
                 _ = form.Handle;
                 var vorher = File.GetLastWriteTimeUtc(Engine);
-                Assert.True(Worker.CreateNewWorkerInstance(_dataFields).ImportData(Vdb, new BarEditItem(), form, new RepositoryItemProgressBar()));
+                Assert.True(worker.ImportData(Vdb, new BarEditItem(), form, new RepositoryItemProgressBar()));
                 for (int i = 0; i < 300 && File.GetLastWriteTimeUtc(Engine) == vorher; i++)
                 {
                     Application.DoEvents();
@@ -97,24 +105,26 @@ namespace Dorrinex.Tests.Engine
             Konvertieren();
             Importieren();
 
-            var saetze = XDocument.Load(Engine).Root.Elements("Satz").ToList();
-            string Wert(XElement satz, string name) => satz.Elements("W").FirstOrDefault(w => (string)w.Attribute("k") == name)?.Value;
-            var anlagen = saetze.Where(s => (string)s.Attribute("Art") == "Wg").ToList();
-            Assert.Equal(new[] { "PKW", "Regal" }, anlagen.Select(s => Wert(s, "Bezeichnung")).OrderBy(b => b));
-            Assert.All(anlagen, s => Assert.Equal("1", (string)s.Attribute("Mandant")));
-            var pkw = anlagen.Single(s => Wert(s, "Bezeichnung") == "PKW");
-            var variante = saetze.Single(s => (string)s.Attribute("Art") == "WgVar" && (string)s.Attribute("Eltern") == (string)pkw.Attribute("Id"));
-            Assert.Contains(variante.Elements("W"), w => ((string)w.Attribute("k")).EndsWith("@2024-01-01") && w.Value == "30000");
+            using (var engine = new WeldeViaHelper(1))
+            {
+                var wj = engine.GetAnlProject().FindWJ(new DateTime(2024, 1, 1));
+                var anlagen = wj.WirtschaftsgutVerwaltung.Cast<IWirtschaftsgut>().ToList();
+                Assert.Equal(new[] { "PKW", "Regal" }, anlagen.Select(wg => wg.GetBezeichnung()).OrderBy(b => b));
+                Assert.Equal(30000m, wj.WirtschaftsgutVerwaltung.FindWirtschaftsgut(420, 1, 0, 1).GetWert(AnlWert.AKHK_Beginn, wj));
+            }
         }
 
         [Fact]
-        public void ValidationReportsOnlyTheChangedValue()
+        public void ValidationReportsTheChangedValue()
         {
             Konvertieren();
             Importieren();
 
+            // Unter IndividualSoftwareHacksBase.OverwriteDataIfImportDataIsEmpty() zählen auch Felder, die die
+            // Quelle leer lässt; je Wirtschaftsgut steht jede Abweichung als Unterzeile.
+            string bwEnde = _dataFields.SelectSingleNode("//DataField[DorrinexID='PER_BW_ENDE']/Caption").InnerText;
             var bericht = Pruefen();
-            Assert.Empty(bericht.GetDiffLines().Select(d => $"{d.PruefFeld}: {d.ValueExtern} / {d.ValueSoftware}"));
+            Assert.DoesNotContain(bericht.GetDiffLines().SelectMany(d => d.SubLines), d => d.PruefFeld == bwEnde);
             var jahr = bericht.WjList.Single(wj => wj.Beginn == new DateTime(2024, 1, 1));
             Assert.Equal(2ul, jahr.AnzahlWgFremdsystem);
             Assert.Equal(2ul, jahr.AnzahlWgSoftware);
@@ -123,8 +133,7 @@ namespace Dorrinex.Tests.Engine
             File.WriteAllText(csv, File.ReadAllText(csv, System.Text.Encoding.Default).Replace("12000,00;6000,00", "12000,00;5500,00"), System.Text.Encoding.Default);
             Konvertieren();
 
-            var abweichung = Assert.Single(Pruefen().GetDiffLines());
-            Assert.Equal(_dataFields.SelectSingleNode("//DataField[DorrinexID='PER_BW_ENDE']/Caption").InnerText, abweichung.PruefFeld);
+            var abweichung = Assert.Single(Pruefen().GetDiffLines().SelectMany(d => d.SubLines), d => d.PruefFeld == bwEnde);
             Assert.Equal(5500m, System.Convert.ToDecimal(abweichung.ValueExtern));
             Assert.Equal(6000m, System.Convert.ToDecimal(abweichung.ValueSoftware));
         }

@@ -353,7 +353,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                 // The rounding modes are tried in this fixed order. A mode is kept only if it
                 // brings AfAZugang strictly closer to the supplied value, so on a tie the earlier
                 // mode wins.
-                foreach (RundungsArt rundung in new RundungsArt[] { RundungsArt.Kaufmaennisch, RundungsArt.Optimiert, RundungsArt.Keine, RundungsArt.Aufrunden, RundungsArt.Abrunden })
+                foreach (RundungsArt rundung in new RundungsArt[] { RundungsArt.Abschluss, RundungsArt.Monat, RundungsArt.Keine, RundungsArt.Tag, RundungsArt.AbschlussZeitanteilig })
                 {
                     newnutzdauer = wg.GetRestNutzdauer(anlWj);
 

@@ -284,8 +284,8 @@ namespace Common.Business.Anl.ImportTool.Convert
                     continue;
                 }
                 var options = new CompareOptions { ValidationType = p.Key.ValidationType };
-                // Was die Quelle nicht liefert, kann nicht abweichen.
-                if (own == null || own as string == "" || !GetValueFromSoftware(out object software, wj, wg, p.Key.DorrinexID, ref options) || IsEqual(own, software, options))
+                if ((own == null && !IndividualSoftwareHacksBase.Instance.OverwriteDataIfImportDataIsEmpty())
+                    || !GetValueFromSoftware(out object software, wj, wg, p.Key.DorrinexID, ref options) || IsEqual(own, software, options))
                     continue;
                 string caption = configuration?.DefaultDataFields?.FindDataFieldByDorrinexID(p.Key.DorrinexID)?.Caption ?? p.Key.DorrinexID;
                 FormatDiffLineValues(ref caption, ref own, ref software);

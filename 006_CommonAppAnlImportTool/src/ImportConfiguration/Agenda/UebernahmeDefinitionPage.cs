@@ -8,7 +8,6 @@ using Common.Business.Anl.ImportTool;
 using Common.Business.Anl.ImportTool.Configuration;
 using Common.App.Anl.ImportTool.Model;
 using Common.Business.Anl.ImportTool.IndividualSoftwareHacks;
-using Common.App.Anl.ImportTool.ImportConfiguration.BindImportLodas;
 using OptionsDialog = Common.App.Anl.ImportTool.ImportConfiguration.TorderelGDPdU.OptionsDialog;
 
 using Dorrinex.Framework.Base;
@@ -49,19 +48,96 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.Agenda
         private void InitWorker()
         {
             InitWorker(ImportConfigurationBase.FremdsystemTyp.Agenda, _wirtschaftsjahreAusFibu);
-            // One worker per ddMMyyyy subfolder matched to a ledger year; the main worker gets all
-            // matched years.
-            MultiDirectoryWorkerLoader loader = new MultiDirectoryWorkerLoader(_worker, _externeMandantenNr, _zielMandantNr, _externalDataPath, _binImportAnlPath, _configurationFile, ImportConfigurationBase.FremdsystemTyp.Agenda);
-            _customWjConfigurations = loader.CustomWjConfigurations;
-            _afaVarianten = loader.AfAVarianten;
-
-            // AfA-Varianten sollen nur aus dem ersten Jahr dargestellt werden
-            if (loader.FirstWorker != null)
+            _afaVarianten = null;
+            _customWjConfigurations = new Dictionary<string, KeyValuePair<BindWirtschaftsjahr, Worker>>();
+            List<BindWirtschaftsjahr> tempwjList = new List<BindWirtschaftsjahr>();
+            _worker.ClearWirtschaftsjahre();
+            List<BindWirtschaftsjahr> fibuWj = _worker.InitAvailableWirtschaftsjahre(_externeMandantenNr, true, _zielMandantNr, true, false);
+            bool dataIsIncorrectType = false;
+            foreach (string agendaZeitraum in Directory.GetDirectories(_externalDataPath))
             {
-                viewAfAVarianten.Init(loader.FirstWorker, _externeMandantenNr, false, viewWirtschaftsjahre);
+                string importFileName = Path.GetFileName(agendaZeitraum);
+                Int32 tag;
+                Int32 monat;
+                Int32 jahr;
+                // The subfolder name must begin with ddMMyyyy. Characters 0-1 are the day, 2-3 the
+                // month and 4-7 the year. Folders whose first eight characters are not digits are
+                // skipped silently.
+                if (int.TryParse(importFileName.Substring(0, 2), out tag) && int.TryParse(importFileName.Substring(2, 2), out monat) && int.TryParse(importFileName.Substring(4, 4), out jahr))
+                {
+                    DateTime wjBeginn = new DateTime(jahr, monat, tag);
+                    // Only an exact match on the begin date links a folder to a ledger year.
+                    BindWirtschaftsjahr currentWj = fibuWj?.Where(wjIter => wjIter.Von == wjBeginn).FirstOrDefault();
+
+                    if (currentWj != null)
+                    {
+                        Worker geographicWorker = Worker.CreateNewWorkerInstance(_worker.DefaultDataFieldsDocument);
+                        string path = Path.Combine(_externalDataPath, agendaZeitraum);
+                        ConfigWirtschaftsjahrList importWirtschaftsjahre = new ConfigWirtschaftsjahrList();
+                        geographicWorker.LoadCorrectConfiguration(_binImportAnlPath, _configurationFile, path, _zielMandantNr, _externeMandantenNr, ImportConfigurationBase.FremdsystemTyp.Agenda, IndividualSoftwareHacksBase.Instance.VerwendeWirtschaftsjahreAusFibu());
+
+                        importWirtschaftsjahre = geographicWorker.Configuration.ImportOptions.Wirtschaftsjahre;
+
+                        // check if FIBU-Jahre exists in CFG
+                        BindWirtschaftsjahr selectedWj = null;
+                        // A configured year is chosen by its begin date. If none matches and the
+                        // configuration holds exactly one year, that year is used whatever its
+                        // date.
+                        ConfigWirtschaftsjahr selectedWjTmp = importWirtschaftsjahre?.Find(iter => iter.Von == currentWj.Von);
+                        if (selectedWjTmp == null && importWirtschaftsjahre?.Count == 1)
+                        {
+                            selectedWjTmp = importWirtschaftsjahre[0];
+                        }
+                        // The configured year replaces the ledger year only when the configuration
+                        // type is Unknown. In every other case the ledger year wins.
+                        if (selectedWjTmp != null && geographicWorker.Configuration.ConfigType == ImportConfigurationBase.ConfigurationType.Unknown)
+                        {
+                            selectedWj = new BindWirtschaftsjahr(selectedWjTmp);
+                        }
+                        else
+                        {
+                            selectedWj = new BindWirtschaftsjahr(currentWj);
+                        }
+
+                        // A single year of type Unknown is enough to skip
+                        // ImportEinstellungenVorbelegen for the whole page.
+                        if (geographicWorker.Configuration.ConfigType == ImportConfigurationBase.ConfigurationType.Unknown)
+                        {
+                            dataIsIncorrectType = true;
+                        }
+
+                        tempwjList.Add(selectedWj);
+
+                        // AfA-Varianten sollen nur aus dem ersten Jahr dargestellt werden
+                        if (_customWjConfigurations.Count == 0)
+                        {
+                            viewAfAVarianten.Init(geographicWorker, _externeMandantenNr, false, viewWirtschaftsjahre);
+                            _afaVarianten = geographicWorker.Configuration.ImportOptions.Variations;
+                        }
+
+                        _customWjConfigurations.Add(importFileName, new KeyValuePair<BindWirtschaftsjahr, Worker>(selectedWj, geographicWorker));
+                    }
+                    else
+                    {
+                        // A folder with no ledger year is left out of every list and is only
+                        // traced.
+                        TraceHelper.AddWarning(string.Format("Das Wirtschaftsjahr zum {0} existiert nicht.", wjBeginn.ToString("dd.MM.yyyy")));
+                    }
+                }
             }
 
-            viewWirtschaftsjahre.SetWjListManual(loader.WjList);
+            // The worker wirtschaftsjahre does NOT (!) get the first worker instance's wj, but contains all wirtschaftsjahre
+            _worker.Configuration.ImportOptions.Wirtschaftsjahre.Clear();
+            // The main worker holds every matched year, in folder order, and is never given a
+            // single year.
+            _worker.Configuration.ImportOptions.Wirtschaftsjahre.AddRange(tempwjList.Select(wirtschaftsjahr => wirtschaftsjahr.ConfigWJ));
+
+            if (!dataIsIncorrectType)
+            {
+                _worker.ImportEinstellungenVorbelegen(_zielMandantNr, _externeMandantenNr, IndividualSoftwareHacksBase.Instance.VerwendeWirtschaftsjahreAusFibu());
+            }
+
+            viewWirtschaftsjahre.SetWjListManual(tempwjList);
             RefreshMessages();
         }
 

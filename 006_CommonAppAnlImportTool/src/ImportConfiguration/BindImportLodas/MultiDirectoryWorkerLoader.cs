@@ -38,11 +38,9 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.BindImportLodas
         public Dictionary<string, KeyValuePair<BindWirtschaftsjahr, Worker>> CustomWjConfigurations { get; } = new Dictionary<string, KeyValuePair<BindWirtschaftsjahr, Worker>>();
 
         /// <summary>
-        /// Without fremdsystemTyp the folder workers load with the source system type of the main
-        /// worker's configuration.
+        /// The folder workers load with the source system type of the main worker's configuration.
         /// </summary>
-        public MultiDirectoryWorkerLoader(Worker worker, ulong externeMandantenNr, ulong zielMandantNr, string externalDataPath, string binImportAnlPath, string configurationFile,
-                                          ImportConfigurationBase.FremdsystemTyp? fremdsystemTyp = null)
+        public MultiDirectoryWorkerLoader(Worker worker, ulong externeMandantenNr, ulong zielMandantNr, string externalDataPath, string binImportAnlPath, string configurationFile)
         {
             worker.ClearWirtschaftsjahre();
             List<BindWirtschaftsjahr> fibuWj = worker.InitAvailableWirtschaftsjahre(externeMandantenNr, true, zielMandantNr, true, false);
@@ -67,7 +65,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.BindImportLodas
                         Worker geographicWorker = Worker.CreateNewWorkerInstance(worker.DefaultDataFieldsDocument);
                         string path = Path.Combine(externalDataPath, agendaZeitraum);
                         ConfigWirtschaftsjahrList importWirtschaftsjahre = new ConfigWirtschaftsjahrList();
-                        geographicWorker.LoadCorrectConfiguration(binImportAnlPath, configurationFile, path, zielMandantNr, externeMandantenNr, fremdsystemTyp ?? worker.Configuration.ConfigFremdsystemTyp, IndividualSoftwareHacksBase.Instance.VerwendeWirtschaftsjahreAusFibu());
+                        geographicWorker.LoadCorrectConfiguration(binImportAnlPath, configurationFile, path, zielMandantNr, externeMandantenNr, worker.Configuration.ConfigFremdsystemTyp, IndividualSoftwareHacksBase.Instance.VerwendeWirtschaftsjahreAusFibu());
 
                         importWirtschaftsjahre = geographicWorker.Configuration.ImportOptions.Wirtschaftsjahre;
 
