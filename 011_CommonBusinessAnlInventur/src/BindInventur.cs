@@ -16,6 +16,15 @@ namespace Common.Business.Anl.Inventur
 			VollabgangGUI = 3
 		}
 
+		/// <summary>
+		/// Status einer Inventur in der Inventurdatei der App
+		/// </summary>
+		public enum InventurStatusEnum
+		{
+			Offen,
+			Übermittelt
+		}
+
 		public DateTime WjBeginn { get; set; }
 
 		public List<BindInventurEntry> ErfassteWg { get; set; }
@@ -298,7 +307,7 @@ namespace Common.Business.Anl.Inventur
 									{
 										// The fields are set only when creation returns zero. The
 										// sub-number is always stored as zero here.
-										if (inv.CreateEintrag(ref invEntry) == 0)
+										if (inv.CreateEintrag(out invEntry) == 0)
 										{
 											invEntry.SetFibukonto(fiKonto);
 											invEntry.SetAnlagennummer(anlNummer);

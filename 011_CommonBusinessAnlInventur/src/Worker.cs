@@ -27,7 +27,7 @@ namespace Common.Business.Anl.Inventur
     public string MandantBezeichnung { get; private set; }
 
     private BoLibraryConnectionHelper _weldeviaHelper;
-    private IWirtschaftsjahr _aktFibuFibuWj = null;
+    private Dorrinex.Business.ReWe.Base.IWirtschaftsjahr _aktFibuFibuWj = null;
 
     public Worker(uint mandantNr)
     {
@@ -639,7 +639,7 @@ namespace Common.Business.Anl.Inventur
         IAnlInventur rconInventur = inventurVer.FindByAppUUID(importData.GUID);
         if(rconInventur == null)
         {
-          inventurVer.CreateInventur(ref rconInventur);
+          inventurVer.CreateInventur(out rconInventur);
         }
 
         if(rconInventur != null)
@@ -686,7 +686,7 @@ namespace Common.Business.Anl.Inventur
             var anlInventurEintrag = rconInventur.FindByKey(inventurDataEntry.ID);
             if(anlInventurEintrag == null)
             {
-              rconInventur.CreateEintrag(ref anlInventurEintrag);
+              rconInventur.CreateEintrag(out anlInventurEintrag);
             }
             else
             {
@@ -736,7 +736,7 @@ namespace Common.Business.Anl.Inventur
               var existent = rconWgListOhneEtikett.Where(iter => wgErfasst.InventurEntryKey == iter.GetInventurEintragKey()).FirstOrDefault();
               if(existent == null)
               {
-                rconInventur.CreateWgOhneEtikett(ref existent);
+                rconInventur.CreateWgOhneEtikett(out existent);
               }
 
               if(existent != null)

@@ -1185,7 +1185,9 @@ namespace WeldeVia.Definitions
         Bewertung = 30,
         // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht
         prSgAnl = Anl,
-        prSgFibu = Fibu
+        prSgFibu = Fibu,
+        // Name, unter dem die Inventur (Common.Business.Anl.Inventur) das Anl-Projekt anspricht
+        AnlagenBuchhaltung = Anl
     }
 }
 #endregion

@@ -133,5 +133,12 @@ namespace WeldeVia.Definitions.Anl
         /// </summary>
         /// <returns></returns>
         int DeleteInventur();
+
+        /// <summary>
+        /// Das verschlüsselte Passwort der Inventardateien (in der Standardinventur geführt)
+        /// </summary>
+        string GetEncryptedInventurFilePassword();
+
+        int SetEncryptedInventurFilePassword(string password);
     }
 }

@@ -3,6 +3,9 @@ namespace WeldeVia.Definitions.Anl
     public enum InventurEintragStatusEnum
     {
         Vorhanden, 
-        Verschrottet
+        Verschrottet,
+        NichtVorhanden,
+        Erfasst,
+        Mehrfachzuordnung
     }
 }

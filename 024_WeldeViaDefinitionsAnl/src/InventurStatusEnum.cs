@@ -3,6 +3,8 @@ namespace WeldeVia.Definitions.Anl
     public enum InventurStatusEnum
     {
         Offen,
-        Abgeschlossen
+        Abgeschlossen,
+        Interne,
+        Erfasst
     }
 }

@@ -59,6 +59,11 @@ namespace Dorrinex.Framework.Base
 
     public class ProgressEventArgs : EventArgs
     {
+        public ProgressEventArgs(string senderUri, string topic, string message)
+            : this(senderUri, topic, message, 0, 0)
+        {
+        }
+
         public ProgressEventArgs(string senderUri, string topic, string message, int current, int maxCount)
         {
             SenderUri = senderUri;
