@@ -179,7 +179,7 @@ namespace Common.Business.Anl.Inventur
 
 									if (wg != null)
 									{
-										forFind_nummer_wg.Remove(nummerKey);
+										forFind_nummer_wg.Remove(GenerateWgKey(wg.FibuKonto, wg.Nummer, wg.ZusatzNummer));
 									}
 
 								}

@@ -764,18 +764,18 @@ namespace Common.Business.Anl.Inventur
     /// <summary>
     /// Moves the file into a "Backup" subfolder next to it and appends the current ticks. For
     /// example, C:\Inv\a.inventur becomes C:\Inv\Backup\a.inventur_&lt;ticks&gt;. The path must
-    /// contain a backslash, otherwise Substring throws.
+    /// contain a directory separator, otherwise Substring throws.
     /// </summary>
     public void BackupFile(string filePath)
     {
-      int Pos = filePath.LastIndexOf("\\");
+      int Pos = filePath.LastIndexOf(Path.DirectorySeparatorChar);
       string path = filePath.Substring(0, Pos);
       path = Path.Combine(path, "Backup");
       if (!Directory.Exists(path))
       {
         Directory.CreateDirectory(path);
       }
-      string newFilePath = filePath.Insert(Pos + 1, "Backup\\");
+      string newFilePath = filePath.Insert(Pos + 1, "Backup" + Path.DirectorySeparatorChar);
       newFilePath += "_" + DateTime.Now.Ticks.ToString();
       File.Move(filePath, newFilePath);
 

@@ -62,7 +62,7 @@ namespace weldevia
         bool IProject.LoadMandant(IMandant mandant, int prj, int vj) => throw new NotSupportedException();
     }
 
-    public class AnlWj : IAnlWirtschaftsjahr
+    public partial class AnlWj : IAnlWirtschaftsjahr
     {
         private readonly Datenbestand _bestand;
 
@@ -94,7 +94,6 @@ namespace weldevia
         IAnlAuswertung IAnlWirtschaftsjahr.LoadAuswertung(AuswertungsParameter parameter) => throw new NotSupportedException();
         IAnlAfAVorschau IAnlWirtschaftsjahr.LoadAfAVorschau(AuswertungsParameter parameter) => throw new NotSupportedException();
         IAnlFibuZuordnungsVerwaltung IAnlWirtschaftsjahr.FibuZuordnungsVerwaltung => throw new NotSupportedException();
-        IAnlInventurVerwaltung IAnlWirtschaftsjahr.GetInventurVerwaltung() => throw new NotSupportedException();
     }
 
     /// <summary>
@@ -146,15 +145,16 @@ namespace weldevia
             return 0;
         }
 
+        /// <summary>Variante 0 meint das Wirtschaftsgut selbst (seine erste Variante); so sucht die Inventur.</summary>
         public IWirtschaftsgut FindWirtschaftsgut(ulong fibuKonto, ulong nummer, ulong zusatzNummer, uint kreisOderVariante)
         {
             return Alle().FirstOrDefault(w => w.FibuKonto == fibuKonto && w.Nummer == nummer && w.ZusatzNummer == zusatzNummer
-                && w.BuchungsKreisOderVariante == kreisOderVariante);
+                && (kreisOderVariante == 0 || w.BuchungsKreisOderVariante == kreisOderVariante));
         }
 
         public IWirtschaftsgut FindWirtschaftsgutByID(ulong wgId, uint kreisOderVariante)
         {
-            return Alle().FirstOrDefault(w => w.Id == wgId && w.BuchungsKreisOderVariante == kreisOderVariante);
+            return Alle().FirstOrDefault(w => w.Id == wgId && (kreisOderVariante == 0 || w.BuchungsKreisOderVariante == kreisOderVariante));
         }
 
         public int SetFilter(WirtschaftsgutFilter filter)

@@ -48,7 +48,7 @@ namespace weldevia
         IEnumerator IEnumerable.GetEnumerator() => throw new NotSupportedException();
     }
 
-    public class FibuWj : IWirtschaftsjahr
+    public partial class FibuWj : IWirtschaftsjahr
     {
         private readonly Satz _satz;
 
@@ -63,7 +63,6 @@ namespace weldevia
         public void Dispose() { }
 
         WirtschaftsjahrTyp IWirtschaftsjahr.Typ => throw new NotSupportedException();
-        IKontenrahmen IWirtschaftsjahr.GetKontenrahmen() => throw new NotSupportedException();
         int IWirtschaftsjahr.KRNummer => throw new NotSupportedException();
         bool IWirtschaftsjahr.EinnahmeUeberschuss => throw new NotSupportedException();
         AbcAnalyseEinstellung IWirtschaftsjahr.GetAbcAnalyseEinstellung() => throw new NotSupportedException();
@@ -80,7 +79,6 @@ namespace weldevia
         AuswSchemaInfos IWirtschaftsjahr.GetBwaSchema(string uIdAuswertung) => throw new NotSupportedException();
         List<AuswSchemaInfos> IWirtschaftsjahr.BwaSchemen(bool mandantenspezifisch) => throw new NotSupportedException();
         IBwaInfo IWirtschaftsjahr.LoadInfo(BwaInfoParameter parameter) => throw new NotSupportedException();
-        IKonto IWirtschaftsjahr.GetKonto(ulong ktoNr) => throw new NotSupportedException();
         IKonten IWirtschaftsjahr.GetDebitorkonten() => throw new NotSupportedException();
         IKonten IWirtschaftsjahr.GetKreditorkonten() => throw new NotSupportedException();
         IKonten IWirtschaftsjahr.GetSachkonten() => throw new NotSupportedException();
