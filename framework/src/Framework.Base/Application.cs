@@ -59,6 +59,11 @@ namespace Dorrinex.Framework.Base
 
     public class ProgressEventArgs : EventArgs
     {
+        public ProgressEventArgs(string senderUri, string topic, string message)
+            : this(senderUri, topic, message, 0, 0)
+        {
+        }
+
         public ProgressEventArgs(string senderUri, string topic, string message, int current, int maxCount)
         {
             SenderUri = senderUri;
@@ -105,6 +110,13 @@ namespace Dorrinex.Framework.Base
         public const string ContentView = "ContentView";
         public const string DefaultView = "DefaultView";
         public const string View = "View";
+        public const string FirstView = "FirstView";
+        public const string Active = "Active";
+        public const string ControlView = "ControlView";
+        public const string View1Panel = "View1Panel";
+        public const string Secondary = "Secondary";
+        public const string ExtraView = "ExtraView";
+        public const string WorkSpace = "WorkSpace";
     }
 
     public enum SaveMode
