@@ -3,7 +3,7 @@ using System.IO;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
-using OneClickExample;
+using Dorrinex.Examples.OneClick;
 using Portal;
 using TelroVo.OneClick.Connector;
 using TelroVo.OneClick.Connector.Model;

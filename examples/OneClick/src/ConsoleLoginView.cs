@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using TelroVo.OneClick.Connector.Model;
 using TelroVo.OneClick.Connector.Services;
 
-namespace OneClickExample
+namespace Dorrinex.Examples.OneClick
 {
     /// <summary>
     /// Dialog service and login view in one: asks for client number, user name and password until the validator

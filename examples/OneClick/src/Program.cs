@@ -10,7 +10,7 @@ using TelroVo.OneClick.Connector.Exceptions;
 using TelroVo.OneClick.Connector.Model;
 using TelroVo.OneClick.Connector.Services.Default;
 
-namespace OneClickExample
+namespace Dorrinex.Examples.OneClick
 {
     public static class Program
     {
