@@ -3,7 +3,6 @@
 // Signs in (typed login), calls a REST route, switches profile, signs in again from the stored token (refreshed
 // once it has expired) and signs out.
 using System;
-using System.Threading;
 using System.Threading.Tasks;
 using TelroVo.OneClick.Connector;
 using TelroVo.OneClick.Connector.Exceptions;
@@ -16,6 +15,11 @@ namespace Dorrinex.Examples.OneClick
     {
         public static int Main(string[] args)
         {
+            if (args.Length < 2)
+            {
+                Console.WriteLine("OneClick.exe <member id> <profile id> [seconds to wait before signing in again from the stored token]");
+                return 2;
+            }
             try
             {
                 RunAsync(Guid.Parse(args[0]), Guid.Parse(args[1]), args.Length > 2 ? int.Parse(args[2]) : 0).GetAwaiter().GetResult();
@@ -50,7 +54,7 @@ namespace Dorrinex.Examples.OneClick
 
             var stored = await tokenStore.ReadAsync(userId);
             Console.WriteLine($"Stored token valid until {stored.ExpiresOn:u}");
-            Thread.Sleep(TimeSpan.FromSeconds(wait));
+            await Task.Delay(TimeSpan.FromSeconds(wait));
             var again = factory.CreateClient(new Credentials { UserId = userId, ProfileId = profileId });
             Console.WriteLine($"Signed in again from the stored token: {await again.SignInAsync()}, valid until {(await tokenStore.ReadAsync(userId)).ExpiresOn:u}");
             Show(again.User);
