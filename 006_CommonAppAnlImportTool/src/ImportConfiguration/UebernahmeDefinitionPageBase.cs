@@ -279,6 +279,8 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration
                             _worker.Configuration.WirtschaftsjahreStatusVorbelegungAnwenden();
 
                             viewAfAVarianten.AfAVariantenVorbelegen();
+                            // RefreshView reads the variants from the configuration again.
+                            viewAfAVarianten.SaveData();
 
                             RefreshView();
                         }
