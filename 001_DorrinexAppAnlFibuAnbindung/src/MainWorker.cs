@@ -65,13 +65,13 @@ namespace Dorrinex.App.Anl.FibuAnbindung
         /// </summary>
         public ICollection<AnlFibuZuordnung> GetZuordnungen(string sEbene)
         {
-            if (sEbene.Equals(Resources.EBENE_KOMBINIERT))
+            if (sEbene.Equals(Properties.Resources.EBENE_KOMBINIERT))
                 return Manager.ZuordnungenKombiniert;
-            if (sEbene.Equals(Resources.EBENE_INDIVIDUELL))
+            if (sEbene.Equals(Properties.Resources.EBENE_INDIVIDUELL))
                 return Manager.ZuordnungenIndividuell;
-            if (sEbene.Equals(Resources.EBENE_MANDANT))
+            if (sEbene.Equals(Properties.Resources.EBENE_MANDANT))
                 return Manager.ZuordnungenMandant;
-            if (sEbene.Equals(Resources.EBENE_STANDARD))
+            if (sEbene.Equals(Properties.Resources.EBENE_STANDARD))
                 return Manager.ZuordnungenStandard;
 
             return Manager.ZuordnungenKombiniert;

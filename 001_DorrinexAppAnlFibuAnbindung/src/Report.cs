@@ -44,7 +44,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung
                             {
                                 using (mandantResource)
                                 {
-                                    KanzleistempelItem stempel = libResource.KanzleistempelContainer.GetStempel(KanzleistempelProjektEnum.ADDI_anl, Convert.ToUInt32(mandantNummer));
+                                    KanzleistempelItem stempel = libResource.KanzleistempelContainer.GetStempel(KanzleistempelProjektEnum.Anl, Convert.ToUInt32(mandantNummer));
 
                                     if (stempel != null)
                                     {

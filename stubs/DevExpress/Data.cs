@@ -18,7 +18,7 @@ namespace DevExpress.Drawing
     }
 
     /// <summary>A font description; ToFont gives the GDI+ font.</summary>
-    public class DXFont
+    public partial class DXFont
     {
         public DXFont(string name, float size) : this(name, size, DXFontStyle.Regular) { }
         public DXFont(string name, float size, DXFontStyle style) : this(name, size, style, DXGraphicsUnit.Point, null) { }

@@ -28,13 +28,13 @@ namespace DevExpress.XtraBars
     }
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
-    public class BarItemImageOptions
+    public partial class BarItemImageOptions
     {
         public int ImageIndex { get; set; } = -1;
     }
 
     /// <summary>A command shown by its links in bars and menus.</summary>
-    public abstract class BarItem : Component
+    public abstract partial class BarItem : Component
     {
         string _caption = "";
         BarItemVisibility _visibility;
@@ -108,10 +108,10 @@ namespace DevExpress.XtraBars
     public class BarButtonItem : BarItem { }
 
     /// <summary>Item with a checked state (check button / check menu item).</summary>
-    public class BarCheckItem : BarItem
+    public partial class BarCheckItem : BarItem
     {
         bool _checked;
-        bool Checked
+        public bool Checked
         {
             get => _checked;
             set
@@ -119,8 +119,11 @@ namespace DevExpress.XtraBars
                 if (_checked == value) return;
                 _checked = value;
                 foreach (var l in Links) { if (l is ToolStripButton b) b.Checked = value; else if (l is ToolStripMenuItem m) m.Checked = value; }
+                OnCheckedChanged();
             }
         }
+
+        partial void OnCheckedChanged();
 
         protected override ToolStripItem CreateLinkCore(bool inMenu)
         {
@@ -133,7 +136,7 @@ namespace DevExpress.XtraBars
     public class BarToggleSwitchItem : BarCheckItem { }
 
     /// <summary>Text in a bar (a label).</summary>
-    public class BarStaticItem : BarItem
+    public partial class BarStaticItem : BarItem
     {
         protected override ToolStripItem CreateLinkCore(bool inMenu)
         {
@@ -162,7 +165,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>Item hosting an editor made from Edit; its EditValue follows the editor.</summary>
-    public class BarEditItem : BarItem
+    public partial class BarEditItem : BarItem
     {
         object _editValue;
 
@@ -236,7 +239,7 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class LinkPersistInfo
+    public partial class LinkPersistInfo
     {
         public LinkPersistInfo(BarItem item) : this(item, false) { }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
@@ -249,7 +252,7 @@ namespace DevExpress.XtraBars
         public void AddRange(LinkPersistInfo[] links) { foreach (var l in links) Add(l); }
     }
 
-    public class OptionsBar
+    public partial class OptionsBar
     {
         public bool AllowQuickCustomization { get; set; } = true;
         public bool DisableCustomization { get; set; }
@@ -259,7 +262,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A bar of item links, docked by DockStyle or into a standalone dock control.</summary>
-    public class Bar
+    public partial class Bar
     {
         public string BarName { get; set; }
         public string Text { get; set; }
@@ -297,7 +300,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>Builds the bars into strips when initialisation ends (or the form's handle is made).</summary>
-    public class BarManager : Component, ISupportInitialize
+    public partial class BarManager : Component, ISupportInitialize
     {
         Control _form;
         bool _built;

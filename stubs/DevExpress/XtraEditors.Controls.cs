@@ -14,11 +14,11 @@ namespace DevExpress.XtraEditors.Controls
     public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
 
     /// <summary>A button shown at the right edge of a ButtonEdit.</summary>
-    public class EditorButton
+    public partial class EditorButton
     {
         public EditorButton() : this(ButtonPredefines.Ellipsis) { }
         public EditorButton(ButtonPredefines kind) { Kind = kind; }
-        internal ButtonPredefines Kind { get; }
+        public ButtonPredefines Kind { get; set; }
 
         internal string GlyphText
         {
@@ -86,10 +86,10 @@ namespace DevExpress.XtraEditors.Controls
     }
 
     /// <summary>Button arguments of ButtonClick / ButtonPressed.</summary>
-    public class ButtonPressedEventArgs : EventArgs
+    public partial class ButtonPressedEventArgs : EventArgs
     {
         public ButtonPressedEventArgs(EditorButton button) { Button = button; }
-        internal EditorButton Button { get; }
+        public EditorButton Button { get; }
     }
     public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
 
@@ -140,7 +140,7 @@ namespace DevExpress.XtraEditors.Mask
     public enum MaskType { None, DateTime, DateTimeAdvancingCaret, Numeric, RegEx, Regular, Simple, Custom }
 
     /// <summary>Input mask of a text editor; Numeric lets only numbers be typed.</summary>
-    public class MaskProperties
+    public partial class MaskProperties
     {
         public MaskType MaskType { get; set; }
         public string EditMask { get; set; } = "";

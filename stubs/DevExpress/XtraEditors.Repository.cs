@@ -84,7 +84,7 @@ namespace DevExpress.XtraEditors.Repository
         public void AddRange(RepositoryItem[] items) { foreach (var i in items) Add(i); }
     }
 
-    public class RepositoryItemTextEdit : RepositoryItem
+    public partial class RepositoryItemTextEdit : RepositoryItem
     {
         public MaskProperties Mask { get; private set; } = new MaskProperties();
         public char PasswordChar { get; set; }
@@ -169,7 +169,7 @@ namespace DevExpress.XtraEditors.Repository
         internal override BaseEdit CreateEditor() => new PopupContainerEdit((RepositoryItemPopupContainerEdit)CloneFor());
     }
 
-    public class RepositoryItemCheckEdit : RepositoryItem
+    public partial class RepositoryItemCheckEdit : RepositoryItem
     {
         public string Caption { get; set; } = "";
         public event EventHandler CheckedChanged;
@@ -207,7 +207,7 @@ namespace DevExpress.XtraEditors.Repository
         internal override BaseEdit CreateEditor() => new ProgressBarControl((RepositoryItemProgressBar)CloneFor());
     }
 
-    public class RepositoryItemPictureEdit : RepositoryItem
+    public partial class RepositoryItemPictureEdit : RepositoryItem
     {
         internal override BaseEdit CreateEditor() => new PictureEdit((RepositoryItemPictureEdit)CloneFor());
     }

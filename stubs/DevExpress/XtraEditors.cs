@@ -16,7 +16,7 @@ namespace DevExpress.XtraEditors
 {
     public class XtraForm : Form { }
 
-    public class XtraUserControl : UserControl { }
+    public partial class XtraUserControl : UserControl { }
 
     /// <summary>Something editors take their look from (a layout control).</summary>
     public interface IStyleController { }
@@ -100,7 +100,7 @@ namespace DevExpress.XtraEditors
 
         public bool DoValidate() { CommitText(); return true; }
         internal virtual void CommitText() { }
-        internal virtual void SelectAll() { }
+        public virtual void SelectAll() { }
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
@@ -179,7 +179,7 @@ namespace DevExpress.XtraEditors
         public override string Text { get => Box.Text; set => Box.Text = value ?? ""; }
 
         internal override void CommitText() { if (TextIsValue && !Updating) SetEditValue(ParseText(Box.Text)); }
-        internal override void SelectAll() => Box.SelectAll();
+        public override void SelectAll() => Box.SelectAll();
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Box.Focus(); }
     }
 
@@ -337,7 +337,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Text editor with a drop-down of Properties.Items.</summary>
-    public class ComboBoxEdit : PopupBaseEdit
+    public partial class ComboBoxEdit : PopupBaseEdit
     {
         public ComboBoxEdit() : this(new RepositoryItemComboBox()) { }
         internal ComboBoxEdit(RepositoryItemComboBox properties) : base(properties) { }
@@ -670,7 +670,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Text label; AutoSizeMode Vertical wraps the text and grows the height.</summary>
-    public class LabelControl : Label
+    public partial class LabelControl : Label
     {
         LabelAutoSizeMode _mode;
 

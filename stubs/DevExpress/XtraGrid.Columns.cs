@@ -17,24 +17,24 @@ namespace DevExpress.XtraGrid.Columns
 {
     public enum AutoFilterCondition { Default, Like, Equals, Contains, BeginsWith }
 
-    public class OptionsColumn
+    public partial class OptionsColumn
     {
         public bool AllowEdit { get; set; } = true;
         public bool ReadOnly { get; set; }
-        public bool AllowSort { get; set; } = true;
-        public bool AllowGroup { get; set; } = true;
+        public DefaultBoolean AllowSort { get; set; } = DefaultBoolean.Default;
+        public DefaultBoolean AllowGroup { get; set; } = DefaultBoolean.Default;
         public bool AllowSize { get; set; } = true;
         public bool FixedWidth { get; set; }
     }
 
-    public class OptionsColumnFilter
+    public partial class OptionsColumnFilter
     {
         public AutoFilterCondition AutoFilterCondition { get; set; }
         public bool AllowFilter { get; set; } = true;
     }
 
     /// <summary>A grid column: a property (FieldName) of the rows, shown when Visible at VisibleIndex.</summary>
-    public class GridColumn : Component
+    public partial class GridColumn : Component
     {
         bool _visible;
         int _visibleIndex = -1;
@@ -92,7 +92,7 @@ namespace DevExpress.XtraGrid.Columns
             set { _groupIndex = value; View?.OnDataLayoutChanged(); }
         }
 
-        internal ColumnSortOrder SortOrder
+        public ColumnSortOrder SortOrder
         {
             get => _sortOrder;
             set { _sortOrder = value; View?.OnDataLayoutChanged(); }
@@ -148,7 +148,7 @@ namespace DevExpress.XtraGrid.Columns
     }
 
     /// <summary>Sort columns in order; the first GroupCount of them group the rows.</summary>
-    public class GridColumnSortInfoCollection : System.Collections.ObjectModel.Collection<GridColumnSortInfo>
+    public partial class GridColumnSortInfoCollection : System.Collections.ObjectModel.Collection<GridColumnSortInfo>
     {
         readonly ColumnView _view;
         internal GridColumnSortInfoCollection(ColumnView view) { _view = view; }

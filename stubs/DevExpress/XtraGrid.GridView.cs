@@ -26,7 +26,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public enum GridMultiSelectMode { RowSelect, CellSelect }
     public enum NewItemRowPosition { None, Top, Bottom }
 
-    public class GridOptionsView
+    public partial class GridOptionsView
     {
         public bool ShowGroupPanel { get; set; } = true;
         public bool ShowAutoFilterRow { get; set; }
@@ -39,7 +39,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public NewItemRowPosition NewItemRowPosition { get; set; }
     }
 
-    public class GridOptionsBehavior
+    public partial class GridOptionsBehavior
     {
         public bool Editable { get; set; } = true;
         public bool ReadOnly { get; set; }
@@ -47,7 +47,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DefaultBoolean AllowDeleteRows { get; set; }
     }
 
-    public class GridOptionsSelection
+    public partial class GridOptionsSelection
     {
         public bool MultiSelect { get; set; }
         public GridMultiSelectMode MultiSelectMode { get; set; }
@@ -55,7 +55,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableAppearanceFocusedRow { get; set; } = true;
     }
 
-    public class GridOptionsCustomization
+    public partial class GridOptionsCustomization
     {
         public bool AllowColumnMoving { get; set; } = true;
         public bool AllowColumnResizing { get; set; } = true;
@@ -65,16 +65,16 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool AllowQuickHideColumns { get; set; } = true;
     }
 
-    public class GridOptionsFilter { public bool AllowFilterEditor { get; set; } = true; }
+    public partial class GridOptionsFilter { public bool AllowFilterEditor { get; set; } = true; }
     public class GridOptionsFind { public bool AllowFindPanel { get; set; } = true; }
-    public class GridOptionsMenu
+    public partial class GridOptionsMenu
     {
         public bool EnableColumnMenu { get; set; } = true;
         public bool EnableGroupPanelMenu { get; set; } = true;
         public bool EnableFooterMenu { get; set; } = true;
     }
 
-    public class GridViewAppearances
+    public partial class GridViewAppearances
     {
         public AppearanceObject EvenRow { get; } = new AppearanceObject();
         public AppearanceObject OddRow { get; } = new AppearanceObject();
@@ -91,7 +91,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     /// <summary>Tabular view. Row handles: data rows 0..n-1 in shown order, group rows -1, -2, ...; the
     /// visible index counts the rows on screen (group rows and rows of expanded groups).</summary>
-    public class GridView : ColumnView
+    public partial class GridView : ColumnView
     {
         sealed class GroupRow
         {
@@ -194,9 +194,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             foreach (PropertyDescriptor p in _props)
             {
                 if (!p.IsBrowsable) continue;
-                Columns.Add(new GridColumn { FieldName = p.Name, Caption = p.DisplayName, Name = "col" + p.Name, Visible = true, VisibleIndexCore = i++ });
+                var column = CreateColumn();
+                column.FieldName = p.Name; column.Caption = p.DisplayName; column.Name = "col" + p.Name; column.Visible = true; column.VisibleIndexCore = i++;
+                Columns.Add(column);
             }
         }
+
+        internal virtual GridColumn CreateColumn() => new GridColumn();
 
         object GetListValue(int listIndex, GridColumn column)
         {
@@ -290,7 +294,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             object v1 = GetListValue(r1, col), v2 = GetListValue(r2, col);
             if (col.SortMode == ColumnSortMode.Custom && CustomColumnSort != null)
             {
-                var e = new CustomColumnSortEventArgs(col, _list[r1], _list[r2]);
+                var e = new CustomColumnSortEventArgs(col, _list[r1], _list[r2]) { ValueOf = row => GetListValue(_list.IndexOf(row), col) };
                 CustomColumnSort(this, e);
                 if (e.Handled) return e.Result;
             }
@@ -350,13 +354,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int FocusedRowHandle { get => _focusedRowHandle; set => SetFocus(value, _focusedColumn, false); }
         public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 ? rowHandle < _dataRows.Count : GetGroup(rowHandle) != null;
         public bool IsGroupRow(int rowHandle) => GetGroup(rowHandle) != null;
-        internal bool IsDataRow(int rowHandle) => rowHandle >= 0 && rowHandle < _dataRows.Count;
+        public bool IsDataRow(int rowHandle) => rowHandle >= 0 && rowHandle < _dataRows.Count;
         public int GetVisibleIndex(int rowHandle) => _visibleIndexOf.TryGetValue(rowHandle, out int i) ? i : -1;
         public int GetDataSourceRowIndex(int rowHandle) => rowHandle >= 0 && rowHandle < _dataRows.Count ? _dataRows[rowHandle] : -1;
         public int GetRowHandle(int dataSourceIndex) { int h = _dataRows.IndexOf(dataSourceIndex); return h >= 0 ? h : GridControl.InvalidRowHandle; }
         public object GetRow(int rowHandle) { int i = GetDataSourceRowIndex(rowHandle); return i >= 0 ? _list[i] : null; }
-        internal object GetFocusedRow() => GetRow(_focusedRowHandle);
-        internal object GetRowCellValue(int rowHandle, GridColumn column) => GetListValue(GetDataSourceRowIndex(rowHandle), column);
+        public object GetFocusedRow() => GetRow(_focusedRowHandle);
+        public object GetRowCellValue(int rowHandle, GridColumn column) => GetListValue(GetDataSourceRowIndex(rowHandle), column);
         public object GetGroupRowValue(int rowHandle) => GetGroup(rowHandle)?.Value;
         public int GetFocusedDataSourceRowIndex() => GetDataSourceRowIndex(_focusedRowHandle);
 
@@ -384,7 +388,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             return g.Children.Count > 0 ? g.Children[childIndex] : g.First + childIndex;
         }
 
-        internal bool GetRowExpanded(int rowHandle) { var g = GetGroup(rowHandle); return g != null && _expanded.Contains(g.Key); }
+        public bool GetRowExpanded(int rowHandle) { var g = GetGroup(rowHandle); return g != null && _expanded.Contains(g.Key); }
 
         public void SetRowExpanded(int rowHandle, bool expanded)
         {
@@ -576,6 +580,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             int prevRow = _focusedRowHandle;
             var prevCol = _focusedColumn;
+            if (rowHandle != prevRow && !RaiseBeforeLeaveRow(prevRow)) { ApplyFocusToGrid(); return; }
             if (rowHandle != prevRow || column != prevCol) CloseEditor();
             _focusedRowHandle = rowHandle;
             _focusedColumn = column;
@@ -706,6 +711,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (!column.AppearanceCell.BackColor.IsEmpty) appearance.BackColor = column.AppearanceCell.BackColor;
             appearance.TextOptions.HAlignment = column.AppearanceCell.TextOptions.HAlignment;
             if (appearance.TextOptions.HAlignment == HorzAlignment.Default && IsNumber(value)) appearance.TextOptions.HAlignment = HorzAlignment.Far;
+            RaiseRowCellStyle(handle, column, appearance);
             bool focusedRow = handle == _focusedRowHandle && Dgv.Focused | Dgv.ContainsFocus;
             bool focusedCell = focusedRow && column == _focusedColumn;
             if (focusedRow && OptionsSelection.EnableAppearanceFocusedRow && FocusRectStyle != DrawFocusRectStyle.None)
@@ -774,7 +780,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             info.Cache = cache;
             var appearance = info.Appearance;
             using (var brush = new SolidBrush(appearance.BackColor)) g.FillRectangle(brush, rowBounds);
-            var painter = new GridGroupRowPainter();
+            var painter = new DevExpress.XtraGrid.Drawing.GridGroupRowPainter();
             var args = new RowObjectCustomDrawEventArgs(cache, painter, info, appearance, info.RowHandle);
             CustomDrawGroupRow?.Invoke(this, args);
             if (!args.Handled) painter.DrawObject(info);
@@ -829,7 +835,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (e.Button == MouseButtons.Left && hit.HitTest == GridHitTest.RowGroupButton)
                 SetRowExpanded(hit.RowHandle, !GetRowExpanded(hit.RowHandle));
             else if (e.Button == MouseButtons.Left && hit.HitTest == GridHitTest.Column && hit.Column != null
-                     && OptionsCustomization.AllowSort && hit.Column.OptionsColumn.AllowSort && e.Clicks == 1)
+                     && OptionsCustomization.AllowSort && hit.Column.OptionsColumn.AllowSort != DefaultBoolean.False && e.Clicks == 1)
                 ToggleSort(hit.Column);
         }
 

@@ -162,7 +162,7 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
 
-    public class CustomColumnSortEventArgs : EventArgs
+    public partial class CustomColumnSortEventArgs : EventArgs
     {
         internal CustomColumnSortEventArgs(GridColumn column, object rowObject1, object rowObject2)
         { Column = column; RowObject1 = rowObject1; RowObject2 = rowObject2; }
@@ -244,7 +244,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public List<IndentInfo> Lines { get; } = new List<IndentInfo>();
     }
 
-    public class GridCellInfo
+    public partial class GridCellInfo
     {
         public GridRowInfo RowInfo { get; } = new GridRowInfo();
     }

@@ -23,7 +23,7 @@ namespace DevExpress.XtraGrid
         public System.Windows.Forms.Padding Margin { get; set; }
     }
 
-    public class GridControl : UserControl, ISupportInitialize
+    public partial class GridControl : UserControl, ISupportInitialize
     {
         internal const int InvalidRowHandle = int.MinValue;
         internal const int NewItemRowHandle = int.MinValue + 1;

@@ -14,6 +14,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
   using Properties;
   using WeldeVia.Definitions;
   using WeldeVia.Definitions.Fibu;
+  using IWirtschaftsjahr = WeldeVia.Definitions.Fibu.IWirtschaftsjahr;
   using weldevia;
 
   /// <PRE>
@@ -204,8 +205,8 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
 
         using (boLibrary.Lock())
         {
-          WeldeVia.Definitions.IMandant conMandant = boLibrary.GetMandant(mandantNummer);
-          IFibuProject fibuProject = conMandant.GetProject(ProjektSachgebiet.Finanzbuchhaltung) as IFibuProject;
+          WeldeVia.Definitions.IMandant conMandant = boLibrary.GetMandant(mandantNummer, false);
+          IFibuProject fibuProject = conMandant.GetProject(ProjektSachgebiet.Fibu, 0) as IFibuProject;
           IWirtschaftsjahr fibuWJ = null;
           // Without a finance project no fiscal year is known, and the automatic circle choice for
           // -1 is skipped.

@@ -691,7 +691,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
 							if (imMandant != null)
 							{
 								// geschäftsjahr ermitteln
-								var abProject = imMandant.GetProject(WeldeVia.Definitions.ProjektSachgebiet.ANLAGENBUCHHALTUNG, 0) as WeldeVia.Definitions.Anl.IAnlProject;
+								var abProject = imMandant.GetProject(WeldeVia.Definitions.ProjektSachgebiet.Anl, 0) as WeldeVia.Definitions.Anl.IAnlProject;
 								if (abProject != null)
 								{
 									// The fixed status comes from the fiscal year that contains
@@ -701,7 +701,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
 									var abWj = abProject.FindWJ(dateTime);
 									if (abWj != null)
 									{
-										_bFestgeschrieben = abWj.Status == WeldeVia.Definitions.Anl.StatusWj.STATUS_WJ_FESTGESCHRIEBEN;
+										_bFestgeschrieben = abWj.Status == WeldeVia.Definitions.Anl.StatusWj.EndgueltigAbgeschlossen;
 									}
 									else
 									{

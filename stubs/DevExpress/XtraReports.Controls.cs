@@ -1,0 +1,95 @@
+// Stand-in for the XtraReports picture box, control styles, the container of a WinForms control (drawn
+// into the PDF as a picture of the control) and the print preview, which writes the report as a PDF
+// file and hands it to the system's viewer.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using DevExpress.XtraPrinting;
+
+namespace DevExpress.XtraPrinting
+{
+    public enum ImageSizeMode { Normal, StretchImage, AutoSize, ZoomImage, CenterImage, Squeeze, Tile }
+}
+
+namespace DevExpress.XtraReports.UI
+{
+    public class XRPictureBox : XRControl
+    {
+        public Image Image { get; set; }
+        public ImageSizeMode Sizing { get; set; }
+
+        internal override float Layout(PdfRenderer r, float x, float y, List<DrawItem> items, HashSet<XRControl> hidden)
+        {
+            if (Image != null)
+                items.Add(new DrawItem { Bounds = new RectangleF(x, y, WidthF, HeightF), Image = Image });
+            return HeightF;
+        }
+    }
+
+    /// <summary>A WinForms control printed as its picture (report units are 1/100 inch, screen pixels 1/96).</summary>
+    public class WinControlContainer : XRControl
+    {
+        public Control WinControl { get; set; }
+        public Point Location { get => new Point((int)LocationFloat.X, (int)LocationFloat.Y); set => LocationFloat = new Utils.PointFloat(value.X, value.Y); }
+        public Size Size { get => Size.Round(SizeF); set => SizeF = value; }
+
+        internal override float Layout(PdfRenderer r, float x, float y, List<DrawItem> items, HashSet<XRControl> hidden)
+        {
+            if (WinControl == null || WinControl.Width <= 0 || WinControl.Height <= 0)
+                return HeightF;
+            var bitmap = new Bitmap(WinControl.Width, WinControl.Height);
+            WinControl.DrawToBitmap(bitmap, new Rectangle(Point.Empty, WinControl.Size));
+            float width = WidthF, height = WidthF * bitmap.Height / bitmap.Width;
+            items.Add(new DrawItem { Bounds = new RectangleF(x, y, width, height), Image = bitmap });
+            return height;
+        }
+    }
+
+    public partial class XRPageInfo
+    {
+        /// <summary>Text with {0} for the page number and {1} for the number of pages.</summary>
+        public string Format { get => Text; set => Text = value; }
+    }
+
+    public class XRControlStyle
+    {
+        public string Name { get; set; }
+        public Color ForeColor { get; set; }
+        public Color BackColor { get; set; }
+        public PaddingInfo Padding { get; set; }
+    }
+
+    public class XRControlStyleSheet : System.Collections.ObjectModel.Collection<XRControlStyle>
+    {
+        public void AddRange(XRControlStyle[] styles) { foreach (var s in styles) Add(s); }
+    }
+
+    public partial class XtraReport
+    {
+        public XRControlStyleSheet StyleSheet { get; } = new XRControlStyleSheet();
+
+        /// <summary>The file the last preview was written to.</summary>
+        public static string LastPreviewFile { get; private set; }
+
+        /// <summary>Writes the report as a PDF into the temporary folder and opens it in the system's viewer.</summary>
+        public void ShowPreviewDialog()
+        {
+            string name = string.IsNullOrEmpty(DisplayName) ? GetType().Name : DisplayName;
+            string path = Path.Combine(Path.GetTempPath(), name + "-" + DateTime.Now.ToString("yyyyMMdd-HHmmss") + ".pdf");
+            ExportToPdf(path, new PdfExportOptions());
+            LastPreviewFile = path;
+            Console.WriteLine("Druckvorschau: " + path);
+            try
+            {
+                Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+            }
+            catch (Exception)
+            {
+                // no viewer on this machine: the file stays for the user
+            }
+        }
+    }
+}
