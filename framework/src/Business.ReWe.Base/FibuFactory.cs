@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Dorrinex.Business.ReWe.Base
 {
@@ -19,6 +20,33 @@ namespace Dorrinex.Business.ReWe.Base
     public interface IFibu : IDisposable
     {
         IWirtschaftsjahr GetAktuellesWirtschaftsjahr(int mandantNr);
+
+        /// <summary>Kontensuche; 0, wenn ein Konto gewählt wurde (von/bis/Bezeichnung tragen dann die Auswahl).</summary>
+        int StarteKontensuchdialog(IntPtr owner, DateTime datum, KontenBereich bereich, ref double kontoVon, ref string bezeichnung, ref double kontoBis);
+
+        /// <summary>Die Konten von..bis des Mandanten im Wirtschaftsjahr zum Datum.</summary>
+        IList<FibuKonto> SelectKonten(int mandant, DateTime datum, double kontoVon, double kontoBis);
+    }
+
+    public enum KontenBereich
+    {
+        Finanzbuchhaltung,
+        Anlagenbuchhaltung
+    }
+
+    public enum Kontentyp
+    {
+        Sachkonto,
+        Anlagen,
+        Debitor,
+        Kreditor
+    }
+
+    public class FibuKonto
+    {
+        public double Nummer { get; set; }
+        public string Bezeichnung { get; set; }
+        public Kontentyp KontenTyp { get; set; }
     }
 
     /// <summary>
