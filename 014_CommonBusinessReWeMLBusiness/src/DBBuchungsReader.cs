@@ -6,6 +6,7 @@ namespace Common.Business.ReWe.ML.Business
    using Common.Business.Global.QueueWatcher;
    using Common.Business.ReWe.ML.Business.DbAccess;
    using Common.Business.ReWe.ML.Business.Model;
+   using Common.Business.ReWe.ML.Business.Tools;
    using WeldeVia.Definitions;
    using WeldeVia.Definitions.Fibu;
 
@@ -23,7 +24,7 @@ namespace Common.Business.ReWe.ML.Business
       /// <param name="clientNumber">actual client</param>
       /// <param name="officeClient"><c>true</c> for normal clients, <c>false</c> for offices</param>
       /// <param name="target">The target.</param>
-      public DBBuchungsReader(IBOLibrary boLibrary, long clientNumber, bool officeClient, Target target)
+      public DBBuchungsReader(IBOLibrary boLibrary, long clientNumber, bool officeClient, Target target = null)
       {
          _boLibrary = boLibrary;
          _clientNumber = clientNumber;

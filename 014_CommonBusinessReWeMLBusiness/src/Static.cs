@@ -2,9 +2,10 @@ namespace Common.Business.ReWe.ML.Business
 {
    using System;
    using System.Diagnostics;
+   using System.Linq;
    using Dorrinex.Diagnostics;
    using Common.Business.Global.QueueWatcher;
-   using Common.Business.Global.QueueWatcher.Workflow;
+   using Common.Business.ReWe.ML.Business.Tools;
 
    /// <summary>
    /// Tracing or trace exception.
@@ -22,10 +23,8 @@ namespace Common.Business.ReWe.ML.Business
       /// <param name="text">The text to write to the trace source.</param>
       /// <param name="target">The target for which a response is to be calculated (optional).</param>
       /// <param name="workFile">The workfile (optional).</param>
-      internal static void TraceInformation(string text, Target target = null, WorkFile workFile = null)
+      internal static void TraceInformation(this string text, Target target = null, WorkFile workFile = null)
       {
-         // Must be called directly from a public Trace method so that frame 2 of the stack is the
-         // method that asked for the trace.
          string method = GetCallingFunction();
          string targetString = target?.ToString() ?? "";
          string workFilePath = workFile?.CurrentFilePath ?? "";
@@ -40,7 +39,7 @@ namespace Common.Business.ReWe.ML.Business
       /// <param name="text">The text to write to the trace source.</param>
       /// <param name="target">The target for which a response is to be calculated (optional).</param>
       /// <param name="workFile">The workfile (optional).</param>
-      internal static void TraceWarning(string text, Target target = null, WorkFile workFile = null)
+      internal static void TraceWarning(this string text, Target target = null, WorkFile workFile = null)
       {
          string method = GetCallingFunction();
          string targetString = target?.ToString() ?? "";
@@ -55,7 +54,7 @@ namespace Common.Business.ReWe.ML.Business
       /// <param name="text">The text to write to the trace source.</param>
       /// <param name="target">The target for which a response is to be calculated (optional).</param>
       /// <param name="workFile">The workfile (optional).</param>
-      internal static void TraceError(string text, Target target = null, WorkFile workFile = null)
+      internal static void TraceError(this string text, Target target = null, WorkFile workFile = null)
       {
          string method = GetCallingFunction();
          string targetString = target?.ToString() ?? "";
@@ -70,7 +69,7 @@ namespace Common.Business.ReWe.ML.Business
       /// <param name="e">The exception to write to the trace source.</param>
       /// <param name="target">The target for which a response is to be calculated (optional).</param>
       /// <param name="workFile">The workfile (optional).</param>
-      internal static void TraceError(Exception e, Target target = null, WorkFile workFile = null)
+      internal static void TraceError(this Exception e, Target target = null, WorkFile workFile = null)
       {
          string method = GetCallingFunction();
          string targetString = target?.ToString() ?? "";
@@ -79,6 +78,12 @@ namespace Common.Business.ReWe.ML.Business
          Console.WriteLine($"Error: {e}");
       }
 
+      internal static void TraceWarning(this string text, WorkFile workFile) => TraceWarning(text, null, workFile);
+
+      internal static void TraceError(this string text, WorkFile workFile) => TraceError(text, null, workFile);
+
+      internal static void TraceError(this Exception e, WorkFile workFile) => TraceError(e, null, workFile);
+
       /// <summary>
       /// Get the calling function.
       /// </summary>
@@ -86,9 +91,8 @@ namespace Common.Business.ReWe.ML.Business
       private static string GetCallingFunction()
       {
          StackTrace stackTrace = new StackTrace();
-         // Frame 0 is this method and frame 1 the Trace method, so frame 2 is its caller; inlining
-         // or an extra wrapper shifts the name reported.
-         System.Reflection.MethodBase callingMethod = stackTrace.GetFrame(2)?.GetMethod();
+         // The first frame outside this class is the method that asked for the trace.
+         System.Reflection.MethodBase callingMethod = stackTrace.GetFrames()?.Select(f => f.GetMethod()).FirstOrDefault(m => m?.DeclaringType != typeof(Static));
          return callingMethod != null ? $"{callingMethod.DeclaringType}.{callingMethod.Name}" : "";
       }
    }

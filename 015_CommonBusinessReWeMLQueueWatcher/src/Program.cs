@@ -6,7 +6,7 @@ namespace Common.Business.ReWe.ML.QueueWatcher
     using System.IO;
     using System.Reflection;
     using System.Threading;
-    using Business.Tools;
+    using Common.Business.ReWe.ML.Business.Tools;
 
     internal class Program {
 		private static TimedWorkerStarter _workerStarter;
@@ -18,7 +18,7 @@ namespace Common.Business.ReWe.ML.QueueWatcher
 				// The builder call is made only for its side effect of setting
 				// CommandLineArguments.Instance, which every later step reads; invalid arguments
 				// end the run with -1 before any logging is redirected.
-				_ = new CommandLineArguments.Builder().SetArguments(args).Build();
+				new CommandLineArguments.Builder().SetArguments(args).Build();
 			} catch (ArgumentException ae) {
 				Static.TraceError(ae);
 

@@ -4,7 +4,7 @@ namespace Common.Business.ReWe.ML.QueueWatcher
     using System.Diagnostics;
     using System.Reflection;
 
-    using Business.Tools;
+    using Common.Business.ReWe.ML.Business.Tools;
 
     internal static class Static {
 		/// <summary>

@@ -64,5 +64,13 @@ namespace WeldeVia.Definitions.Fibu
         /// Evaluation circles available for the given target topic.
         /// </summary>
         List<Auswertungskreis> GetAuswertungskreise(TargetTopic topic);
+        /// <summary>
+        /// Die Belegverwaltung des Projekts.
+        /// </summary>
+        IFibuDokumentVerwaltung GetFibuDokumentVerwaltung();
+        /// <summary>
+        /// Alle Buchungen zum Beleg der Buchung mit dieser Guid (die Buchung selbst eingeschlossen).
+        /// </summary>
+        List<IBuchung> GetBuchungenForBeleg(Guid buchungsGuid);
     }
 }

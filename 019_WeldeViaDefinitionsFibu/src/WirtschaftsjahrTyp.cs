@@ -16,6 +16,10 @@ namespace WeldeVia.Definitions.Fibu
         /// 
         /// im Bilanz-/Bwa-/Kkevergleich = VorjahresJahr
         /// </summary>
-        Planjahr
+        Planjahr,
+        /// <summary>
+        /// das Jahr der Eröffnungsbilanz
+        /// </summary>
+        ErföfnungsBilanz
     }
 }

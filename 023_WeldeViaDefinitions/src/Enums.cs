@@ -542,7 +542,8 @@ namespace WeldeVia.Definitions
         {
             Normal,
             DisabledAuthentication,
-            BbsExeExclusive
+            BbsExeExclusive,
+            ReadOnly
         };
 
         public enum BilMog_BilanzierungsArt

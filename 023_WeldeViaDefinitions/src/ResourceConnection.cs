@@ -66,7 +66,10 @@ namespace WeldeVia.Definitions
             Akte,
             SBS,
             // Name, unter dem der Import (Common.Business.Anl.ImportTool) die Arbeitsplatz-Verbindung anspricht
-            ctWorkStation = DORRINEX
+            ctWorkStation = DORRINEX,
+            // Namen, unter denen der ML-Warteschlangendienst (Common.Business.ReWe.ML.Business) die Verbindungen anspricht
+            Dorrinex = DORRINEX,
+            Tsenit = Akte
         }
         /// <summary>
         /// Must be set before the parameterless ConnectToLibrary overload is called, which throws

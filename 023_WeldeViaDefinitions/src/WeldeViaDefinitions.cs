@@ -979,7 +979,8 @@ namespace WeldeVia.Definitions
     public enum Implementierung
     {
         DORRINEX = 0,
-        Akte = 1
+        Akte = 1,
+        Dorrinex = DORRINEX
     }
 
     public enum KanzleistempelTypeEnum

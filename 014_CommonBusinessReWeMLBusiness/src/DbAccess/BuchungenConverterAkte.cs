@@ -5,9 +5,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Common.Business.Global.QueueWatcher;
-using Common.Business.Global.QueueWatcher.Workflow;
 using Common.Business.ReWe.ML.Business.Model;
-using Common.Business.ReWe.ML.Business.Mapping;
 
 namespace Common.Business.ReWe.ML.Business.DbAccess
 {
@@ -115,7 +113,7 @@ namespace Common.Business.ReWe.ML.Business.DbAccess
                 ulong sachNr = 0;
                 foreach (var buchung in dbBuchungen)
                 {
-                    foreach (var detail in buchung)
+                    foreach (IBuchungsDetail detail in buchung)
                     {
                         if (detail.IsBrutto())
                         {
@@ -163,7 +161,7 @@ namespace Common.Business.ReWe.ML.Business.DbAccess
             Buchung result = null;
 
             // Throws when the first booking has no booking guid.
-            Guid beleg = dbBuchungen.First().GetCreateBuchungsGuid(throwErrorOnNull: true);
+            Guid beleg = dbBuchungen.First().GetCreateBuchungsGuid(true);
 
             var details = GetKostenWareneinsatzBuchungsdetails(wj, dbBuchungen, bruttoKontoNr);
             if (details.Count > 0)
@@ -232,7 +230,7 @@ namespace Common.Business.ReWe.ML.Business.DbAccess
             Buchungsdetail firstBruttoBuchungsdetail = null;
             foreach (var myBuchung in dbBuchungen)
             {
-                foreach (var dbBuchungsDetail in myBuchung)
+                foreach (IBuchungsDetail dbBuchungsDetail in myBuchung)
                 {
                     if (dbBuchungsDetail.IsBrutto())
                     {

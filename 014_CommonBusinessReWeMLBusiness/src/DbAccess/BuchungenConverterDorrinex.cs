@@ -5,9 +5,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Common.Business.Global.QueueWatcher;
-using Common.Business.Global.QueueWatcher.Workflow;
 using Common.Business.ReWe.ML.Business.Model;
-using Common.Business.ReWe.ML.Business.Mapping;
 
 namespace Common.Business.ReWe.ML.Business.DbAccess
 {

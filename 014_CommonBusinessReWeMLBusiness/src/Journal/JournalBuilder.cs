@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Common.Business.ReWe.ML.Business.Tools;
 using Dorrinex.Framework.Base;
 using WeldeVia.Definitions;
 using WeldeVia.Definitions.Fibu;

@@ -17,8 +17,8 @@ namespace Common.Business.ReWe.ML.Business.Prediction
 			DtoBuchungsMapper dtoBuchungsMapper = null;
 			switch (sourceType)
 			{
-				case Implementierung.Invoicepilot:
-				case Implementierung.Docrallye:
+				case Implementierung.DORRINEX:
+				case Implementierung.Akte:
 					dtoBuchungsMapper = new DtoBuchungsMapperEinfachBuchungOrBruttoAtb();
 					break;
 			}

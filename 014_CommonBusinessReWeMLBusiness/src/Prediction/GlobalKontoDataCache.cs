@@ -3,7 +3,6 @@ using Common.Business.Global.QueueWatcher;
 using Common.Business.ReWe.ML.Business.Tools;
 using WeldeVia.Definitions;
 using WeldeVia.Definitions.Fibu;
-using TraceSystem;
 
 namespace Common.Business.ReWe.ML.Business.Prediction
 {

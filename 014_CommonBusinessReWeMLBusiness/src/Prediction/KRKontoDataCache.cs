@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using WeldeVia.Definitions.Fibu;
-using TraceSystem;
 
 namespace Common.Business.ReWe.ML.Business.Prediction
 {
@@ -33,7 +32,7 @@ namespace Common.Business.ReWe.ML.Business.Prediction
             // Accounts are read as of today's date on first use and never refreshed while this
             // instance lives.
             var sachkonten = _kontenRahmen.GetSachKonten(System.DateTime.Today);
-            foreach (var konto in sachkonten)
+            foreach (IKRKonto konto in sachkonten)
             {
                 if (!string.IsNullOrWhiteSpace(konto.KtoTaxonomyID) && !_krSachkontenKtoTaxDict.ContainsKey(konto.KtoTaxonomyID))
                 {

@@ -4,7 +4,6 @@ using Common.Business.ReWe.ML.Business.Model;
 using Common.Business.ReWe.ML.Business.Tools;
 using WeldeVia.Definitions;
 using WeldeVia.Definitions.Fibu;
-using TraceSystem;
 
 namespace Common.Business.ReWe.ML.Business.Prediction
 {
@@ -95,7 +94,7 @@ namespace Common.Business.ReWe.ML.Business.Prediction
                     var lwj = fibuProject.GetLastWJ();
                     if (lwj != null)
                     {
-                        foreach (var konto in lwj.GetSachkonten())
+                        foreach (IKonto konto in lwj.GetSachkonten())
                         {
                             var sachKonto = konto.GetSachKonto();
                             // First account wins per taxonomy; later duplicates are dropped
@@ -134,7 +133,7 @@ namespace Common.Business.ReWe.ML.Business.Prediction
                     var lwj = fibuProject.GetLastWJ();
                     if (lwj != null)
                     {
-                        foreach (var konto in lwj.GetDebitorkonten())
+                        foreach (IKonto konto in lwj.GetDebitorkonten())
                         {
                             if (!string.IsNullOrWhiteSpace(konto.UStId))
                             {
@@ -212,7 +211,7 @@ namespace Common.Business.ReWe.ML.Business.Prediction
                     var lwj = fibuProject.GetLastWJ();
                     if (lwj != null)
                     {
-                        foreach (var konto in lwj.GetKreditorkonten())
+                        foreach (IKonto konto in lwj.GetKreditorkonten())
                         {
                             if (!string.IsNullOrWhiteSpace(konto.UStId))
                             {

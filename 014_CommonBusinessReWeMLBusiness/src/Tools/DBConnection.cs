@@ -177,7 +177,7 @@ namespace Common.Business.ReWe.ML.Business.Tools
         /// <summary>
         /// Best-effort logging only; any failure while reading the error message is swallowed.
         /// </summary>
-        public static void TryTraceOnPremiseErrors(IBOLibrary boLibrary, WorkFile workFile = null)
+        public static void TryTraceOnPremiseErrors(IBOLibrary boLibrary, Common.Business.Global.QueueWatcher.Target target = null)
         {
             try
             {
@@ -187,7 +187,7 @@ namespace Common.Business.ReWe.ML.Business.Tools
                     if (messageProcessing != null)
                     {
                         var error = messageProcessing.GetErrorMessage();
-                        if (!string.IsNullOrEmpty(error)) { error.TraceError(workFile); }
+                        if (!string.IsNullOrEmpty(error)) { error.TraceError(target); }
                     }
                 }
             }

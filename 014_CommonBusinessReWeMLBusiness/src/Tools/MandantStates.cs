@@ -112,7 +112,7 @@ namespace Common.Business.ReWe.ML.Business.Tools
 
          // Adds any newly available system with default state, so files from older runs are
          // brought up to date; existing entries are kept.
-         MachineLearningSystem[] machineLearningSystems = Tools.GetAvailableMachineLearningSystems();
+         var machineLearningSystems = Tools.GetAvailableMachineLearningSystems();
          foreach (MachineLearningSystem machineLearningSystem in machineLearningSystems)
          {
             State systemState = GetSystemState( machineLearningSystem );

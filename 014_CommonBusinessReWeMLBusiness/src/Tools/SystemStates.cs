@@ -74,7 +74,7 @@ namespace Common.Business.ReWe.ML.Business.Tools
 
       private void CompleteSystemStates()
       {
-         MachineLearningSystem[] machineLearningSystems = Tools.GetAvailableMachineLearningSystems();
+         var machineLearningSystems = Tools.GetAvailableMachineLearningSystems();
          foreach (MachineLearningSystem machineLearningSystem in machineLearningSystems)
          {
             State systemState = _cachedSystemStates.GetSystemState( machineLearningSystem );

@@ -135,6 +135,6 @@ namespace Common.Business.ReWe.ML.Business.Tools
             catch (Exception e) { e.TraceError(this); return false; }
         }
 
-        public enum State { ToUpload, Uploading, Uploaded, ToDownload, Downloading, Downloaded }
+        public enum State { ToUpload, Uploading, Uploaded, ToDownload, Downloading, Downloaded, Ignored }
     }
 }

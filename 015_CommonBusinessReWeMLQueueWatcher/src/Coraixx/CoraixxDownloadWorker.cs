@@ -4,7 +4,7 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx
     using System.Collections.Generic;
     using System.IO;
 
-    using Business.Tools;
+    using Common.Business.ReWe.ML.Business.Tools;
 
     internal class CoraixxDownloadWorker : IWorker {
 		private bool _cancel;
@@ -29,24 +29,24 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx
 		}
 
 		/// <summary>
-		/// Creates the per-client state folders doExecuteCheckup, doDownloading and doDownloaded if
+		/// Creates the per-client state folders ToDownload, Downloading and Downloaded if
 		/// missing; a missing client folder leaves the previous client's folders in the fields.
 		/// </summary>
 		private void InitDirs(DirectoryInfo parentDir) {
 			if (parentDir.Exists) {
-				string path = Path.Combine(parentDir.FullName, WorkFile.State.doExecuteCheckup.ToString());
+				string path = Path.Combine(parentDir.FullName, WorkFile.State.ToDownload.ToString());
 				_dirToDownload = new DirectoryInfo(path);
 
 				if (!_dirToDownload.Exists)
 					_dirToDownload.Create();
 
-				path = Path.Combine(parentDir.FullName, WorkFile.State.doDownloading.ToString());
+				path = Path.Combine(parentDir.FullName, WorkFile.State.Downloading.ToString());
 				_dirDownloading = new DirectoryInfo(path);
 
 				if (!_dirDownloading.Exists)
 					_dirDownloading.Create();
 
-				path = Path.Combine(parentDir.FullName, WorkFile.State.doDownloaded.ToString());
+				path = Path.Combine(parentDir.FullName, WorkFile.State.Downloaded.ToString());
 				_dirDownloaded = new DirectoryInfo(path);
 
 				if (!_dirDownloaded.Exists)

@@ -15,7 +15,7 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx
    /// </summary>
    internal class Webservice : IDisposable
    {
-      private static readonly string BASE_URL = "https://ml-tenant.example";
+      private static string BASE_URL => Properties.Settings.Default.CoraixxBaseUrl;
       private string _subDir;
       private HttpClient _client = new HttpClient();
 

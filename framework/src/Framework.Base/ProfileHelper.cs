@@ -12,7 +12,10 @@ namespace Dorrinex.Framework.Base
         TYASOFT,
         FileOut,
         Register,
-        User
+        User,
+        Root,
+        Client,
+        Directory
     }
 
     /// <summary>
@@ -32,6 +35,9 @@ namespace Dorrinex.Framework.Base
         public ModuleNumber Module { get; }
         public int Mandant { get; }
         public string Name { get; }
+
+        /// <summary>Name des Mandanten- oder Bereichsordners (Client: der Mandant, z. B. "K42").</summary>
+        public string ContextName { get; set; }
     }
 
     /// <summary>

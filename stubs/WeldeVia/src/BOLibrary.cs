@@ -11,7 +11,7 @@ using static WeldeVia.Definitions.Enums;
 
 namespace weldevia
 {
-    public class BOLibrary : IBOLibrary
+    public partial class BOLibrary : IBOLibrary
     {
         private Datenbestand _bestand;
         private Kontext _kontext;
@@ -56,13 +56,11 @@ namespace weldevia
 
         bool IBOLibrary.IsEmbedded() => throw new NotSupportedException();
         string IBOLibrary.RootPath => throw new NotSupportedException();
-        string IBOLibrary.DataPath => throw new NotSupportedException();
         string IBOLibrary.CMSPath => throw new NotSupportedException();
         IMandanten IBOLibrary.GetMandanten(bool kanzlei) => throw new NotSupportedException();
         IMandant IBOLibrary.GetMandantById(int id) => throw new NotSupportedException();
         IGlobalProjectDataFactory IBOLibrary.GetGlobalProjectData(ProjektSachgebiet projekt, int veranlagungsjahr) => throw new NotSupportedException();
         IGlobalDataFactory IBOLibrary.GetGlobalDataFactory() => throw new NotSupportedException();
-        Implementierung IBOLibrary.SourceType => throw new NotSupportedException();
         IKanzleistempelContainer IBOLibrary.KanzleistempelContainer => throw new NotSupportedException();
         ISystemMessages IBOLibrary.GetSystemMessages() => throw new NotSupportedException();
         IKanzlei IBOLibrary.GetKanzlei(uint Nr) => throw new NotSupportedException();

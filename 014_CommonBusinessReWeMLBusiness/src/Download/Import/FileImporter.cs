@@ -54,7 +54,7 @@ namespace Common.Business.ReWe.ML.Business.Download.Import
                     IMandant mandant = library.GetMandant(MandantIdent.MandantenNr, MandantIdent.IsKanzleiMandant);
                     if (mandant != null)
                     {
-                        IProject project = mandant.GetProject(ProjektSachgebiet.Fibu);
+                        IProject project = mandant.GetProject(ProjektSachgebiet.Fibu, 0);
                         if (project != null && !project.IsAbstract)
                         {
                             IFibuProject fibuProject = project as IFibuProject;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Common.Business.ReWe.ML.Business.DbAccess;
-using Common.Business.ReWe.ML.Business.Model.Buchungskonto;
+using static Common.Business.ReWe.ML.Business.Model.Buchungskonto;
 
 namespace Common.Business.ReWe.ML.Business.Download.Model
 {

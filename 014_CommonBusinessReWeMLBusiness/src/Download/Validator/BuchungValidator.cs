@@ -7,7 +7,6 @@ using Common.Business.Global.QueueWatcher;
 using Common.Business.ReWe.ML.Business.DbAccess;
 using Common.Business.ReWe.ML.Business.Model;
 using Common.Business.ReWe.ML.Business.Tools;
-using Common.Business.ReWe.ML.Business.Validator;
 using WeldeVia.Definitions;
 using WeldeVia.Definitions.Fibu;
 
@@ -90,7 +89,7 @@ namespace Common.Business.ReWe.ML.Business.Download.Validator
             }
             if (FibuProject == null)
             {
-                var project = _mandant.GetProject(ProjektSachgebiet.Fibu);
+                var project = _mandant.GetProject(ProjektSachgebiet.Fibu, 0);
                 // Abstract or non-Fibu projects leave FibuProject null, and every validation then
                 // returns false.
                 if (project != null && !project.IsAbstract)

@@ -25,7 +25,7 @@ namespace Common.Business.ReWe.ML.Business.Download.Validator
         /// messages from earlier calls are cleared first. Both lists must hold at least one
         /// element, because First() throws on an empty list.
         /// </summary>
-        internal override bool CompareBuchungen(List<Model.Buchung> predictedBuchungen, List<IBuchung> stbBuchungen)
+        internal override bool CompareBuchungen(List<Business.Model.Buchung> predictedBuchungen, List<IBuchung> stbBuchungen)
         {
             bool isValid = true;
 
@@ -43,9 +43,9 @@ namespace Common.Business.ReWe.ML.Business.Download.Validator
             // date message is recorded.
             if (wirtschaftsjahr != null)
             {
-                Model.Buchung existingStbBuchung = BuchungenConverter.ConvertBuchungen(wirtschaftsjahr, stbBuchungen);
+                Business.Model.Buchung existingStbBuchung = BuchungenConverter.ConvertBuchungen(wirtschaftsjahr, stbBuchungen);
 
-                Model.Buchung predictedBuchung = predictedBuchungen.First();
+                Business.Model.Buchung predictedBuchung = predictedBuchungen.First();
                 if (predictedBuchung != null && existingStbBuchung != null)
                 {
                     // Only the calendar date counts. A different time of day is not a difference.
@@ -168,7 +168,7 @@ namespace Common.Business.ReWe.ML.Business.Download.Validator
                                     // signed amount must be equal and reversed lines are not
                                     // swapped. A proposed line already marked IsValid is skipped,
                                     // so each proposed line pairs with at most one posted line.
-                                    if (predictedKontierung.ValidationState == BuchungsdetailValidationState.ValidationStates.IsInvalid && IsKontoNrEqual(existingStbKontierung, predictedKontierung) && IsGegenKontoNrEqual(existingStbKontierung, predictedKontierung))
+                                    if (predictedKontierung.ValidationState != BuchungsdetailValidationState.ValidationStates.IsValid && IsKontoNrEqual(existingStbKontierung, predictedKontierung) && IsGegenKontoNrEqual(existingStbKontierung, predictedKontierung))
                                     {
                                         // Because of &&, the document number is checked only when
                                         // the accounts and amount already match. A mismatch there

@@ -1,0 +1,184 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Common.Business.ReWe.ML.Business.Statistic;
+using Common.Business.ReWe.ML.Business.Tools;
+using Coraixx;
+using Xunit;
+
+namespace Dorrinex.Tests.MLQueue
+{
+    /// <summary>
+    /// The ML booking queue on client 30 of the engine stand-in: the booking engine's journal call
+    /// (CppCallNetApi.JournalOneBuchung) and the queue service (015's Main) against stubs/Coraixx.
+    /// The profile root (%APPDATA%\DORRINEX, under Mono $XDG_CONFIG_HOME) and the engine data are copies in a temp folder.
+    /// </summary>
+    public class QueueServiceTests : IDisposable
+    {
+        private const uint Mandant = 30;
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "ml-queue-" + Guid.NewGuid().ToString("N"));
+        private readonly string _xdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+
+        public QueueServiceTests()
+        {
+            Directory.CreateDirectory(_dir);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "engine.xml"), Path.Combine(_dir, "engine.xml"));
+            Environment.SetEnvironmentVariable("WELDEVIA_DATA", Path.Combine(_dir, "engine.xml"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "appdata"));
+            Environment.SetEnvironmentVariable("APPDATA", Path.Combine(_dir, "appdata"));
+            MandantStates.GetMandantStates(new MandantIdent(Mandant, false)).ClearCache();
+            SystemStates.GetSystemStates().ClearCache();
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("WELDEVIA_DATA", null);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _xdg);
+            Environment.SetEnvironmentVariable("APPDATA", null);
+            MandantStates.GetMandantStates(new MandantIdent(Mandant, false)).ClearCache();
+            SystemStates.GetSystemStates().ClearCache();
+            try { Directory.Delete(_dir, true); } catch (IOException) { }
+        }
+
+        private static Guid BuchungsId(int satzId) => Guid.Parse("3a1f0c2e-7b44-4c1d-9e30-00000000" + satzId);
+
+        private string Queue => Path.Combine(_dir, "appdata", "DORRINEX", "OfficeProfile", "6", "0", "MachineLearning");
+
+        private string[] Dateien(string zustand)
+        {
+            string ordner = Path.Combine(Queue, "1", Mandant.ToString(), zustand);
+            return Directory.Exists(ordner) ? Directory.GetFiles(ordner).Select(Path.GetFileName).OrderBy(n => n).ToArray() : new string[0];
+        }
+
+        /// <summary>Switches the client's transfer as the dashboard saves it and makes the engine's journal call per booking.</summary>
+        private static string Journalisieren(MandantSupplyState supply, MandantPhase phase, params int[] satzIds)
+        {
+            var states = MandantStates.GetMandantStates(new MandantIdent(Mandant, false));
+            var state = states.GetSystemState(MachineLearningSystem.Coraixx);
+            state.SupplyState = supply;
+            state.MandantPhase = phase;
+            state.SupplySinceWjBeginn = new DateTime(2024, 1, 1);
+            states.Write();
+            string errorMessage = "";
+            foreach (int satzId in satzIds)
+            {
+                string errors = "", warnings = "", logFile = "";
+                new CppCallNetApi().JournalOneBuchung($"Mandant={Mandant};Kanzleimandant=false;WJBeginn={new DateTime(2024, 1, 1):d};BuchungsId={BuchungsId(satzId)}",
+                    ref errors, ref warnings, ref errorMessage, ref logFile);
+            }
+            return errorMessage;
+        }
+
+        [Fact]
+        public void JournalOneBuchung_schreibt_Auftraege_nach_Phase_des_Mandanten()
+        {
+            Journalisieren(MandantSupplyState.NotSupplied, MandantPhase.Learn, 3010);
+            Assert.Empty(Dateien("ToUpload"));
+
+            Journalisieren(MandantSupplyState.Active, MandantPhase.Learn, 3010);
+            Journalisieren(MandantSupplyState.Active, MandantPhase.PredictAndValidate, 3019);
+            Assert.Equal(new[] { BuchungsId(3010) + ".learn", BuchungsId(3019) + ".learn", BuchungsId(3019) + ".predict" }, Dateien("ToUpload"));
+            Assert.Contains("\"MandantenNr\": 30", File.ReadAllText(Path.Combine(Queue, "1", "30", "ToUpload", BuchungsId(3010) + ".learn")));
+
+            string errors = "", warnings = "", errorMessage = "", logFile = "";
+            new CppCallNetApi().JournalOneBuchung("Mandant=30;WJBeginn=01.01.2024", ref errors, ref warnings, ref errorMessage, ref logFile);
+            Assert.Equal("Der JournalOneBuchung wurde unvollständig initialisiert!", errorMessage);
+        }
+
+        [Fact]
+        public void Dienst_laedt_hoch_laedt_Vorhersage_herunter_validiert_und_schreibt_Statistiken()
+        {
+            int port;
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (var server = new CoraixxServer(port, "mlqueue", "geheim"))
+            {
+                server.Start();
+                var program = typeof(Common.Business.ReWe.ML.QueueWatcher.Coraixx.Model.DocumentStatusResponse).Assembly;
+                var settings = (ApplicationSettingsBase)program.GetType("Common.Business.ReWe.ML.QueueWatcher.Properties.Settings").GetProperty("Default").GetValue(null);
+                settings["CoraixxBaseUrl"] = server.BaseUrl;
+                settings["CoraixxAPIUser"] = "mlqueue";
+                settings["CoraixxAPIPW"] = "geheim";
+                settings["CoraixxWebDirName"] = "share";
+                settings["CoraixxWebDirPW"] = "share";
+                settings["QueueInterval"] = 1;
+
+                Journalisieren(MandantSupplyState.Active, MandantPhase.Learn, 3010, 3013, 3016);
+                Journalisieren(MandantSupplyState.Active, MandantPhase.PredictAndValidate, 3019);
+
+                // The service runs until a line is typed: that line comes once the prediction is downloaded.
+                string downloaded = Path.Combine(Queue, "1", "30", "Downloaded", BuchungsId(3019) + ".txt.predict");
+                var stdin = Console.In;
+                Console.SetIn(new WartendeEingabe(() => File.Exists(downloaded)));
+                int rc;
+                try
+                {
+                    rc = (int)program.EntryPoint.Invoke(null, new object[] { new[] { "/clienttype:dorrinex", "/appdata:DataPath=" + _dir, "/target:1", "/id1:test", "/dir:" + Queue } });
+                }
+                finally
+                {
+                    Console.SetIn(stdin);
+                }
+
+                Assert.Equal(0, rc);
+                Assert.Equal(4, server.GelernteBuchungen);
+                Assert.Contains(BuchungsId(3019) + ".txt", server.Dokumentnamen);
+                Assert.Equal(new[] { 3010, 3013, 3016, 3019 }.Select(id => BuchungsId(id) + ".learn").Concat(new[] { BuchungsId(3019) + ".predict" }).OrderBy(n => n), Dateien("Uploaded"));
+                Assert.Equal(new[] { BuchungsId(3019) + ".txt.predict" }, Dateien("Downloaded"));
+                Assert.Empty(Dateien("ToUpload").Concat(Dateien("ToDownload")).Concat(Dateien("Downloading")));
+                var monat = StatisticAccess.ReadMandantStatistics(MachineLearningSystem.Coraixx, new MandantIdent(Mandant, false)).MonthlyQualities.Single();
+                Assert.Equal(new DateTime(2024, 6, 1), monat.MonthYear);
+                Assert.Equal(1u, monat.SuccessfullyValidatedMlBuchungen);
+                Assert.Equal(0u, monat.IncorrectValidatedMlBuchungen);
+                Assert.Equal(1u, StatisticAccess.ReadSystemStatistics(MachineLearningSystem.Coraixx).MonthlyQualities.Single().SuccessfullyValidatedMlBuchungen);
+            }
+        }
+
+        [Fact]
+        public void Dienst_endet_mit_minus_eins_ohne_Pflichtargument()
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Common.Business.ReWe.ML.QueueWatcher.exe");
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            var start = new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + "/clienttype:dorrinex /appdata:DataPath=" + _dir + " /id1:test")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardInput = true
+            };
+            using (var process = Process.Start(start))
+            {
+                string ausgabe = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                Assert.Equal(-1 & 0xFF, process.ExitCode & 0xFF);
+                Assert.Contains("Missing command line argument 'target'", ausgabe);
+            }
+        }
+
+        /// <summary>Standard input whose first line comes once the condition holds (at most after two minutes).</summary>
+        private sealed class WartendeEingabe : TextReader
+        {
+            private readonly Func<bool> _bedingung;
+
+            public WartendeEingabe(Func<bool> bedingung)
+            {
+                _bedingung = bedingung;
+            }
+
+            public override string ReadLine()
+            {
+                var ende = DateTime.Now.AddMinutes(2);
+                while (!_bedingung() && DateTime.Now < ende)
+                    Thread.Sleep(200);
+                Thread.Sleep(500);
+                return "exit";
+            }
+        }
+    }
+}
