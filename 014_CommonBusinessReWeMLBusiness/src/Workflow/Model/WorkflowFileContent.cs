@@ -73,7 +73,7 @@ namespace Common.Business.ReWe.ML.Business.Workflow.Model
                 var schemaGenerator = new JsonSchemaGenerator();
                 var schema          = schemaGenerator.Generate(typeof(T));
 
-                var reader = new JsonValidatingReader(new JsonTextReader(new StringReader(json)))
+                var reader = new JsonValidatingReader(new JsonTextReader(new StringReader(json)) { DateFormatString = "dd.MM.yyyy" })
                 {
                     Schema = schema
                 };
