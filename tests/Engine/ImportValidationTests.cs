@@ -99,7 +99,9 @@ namespace Dorrinex.Tests.Engine
 
             var saetze = XDocument.Load(Engine).Root.Elements("Satz").ToList();
             string Wert(XElement satz, string name) => satz.Elements("W").FirstOrDefault(w => (string)w.Attribute("k") == name)?.Value;
-            var anlagen = saetze.Where(s => (string)s.Attribute("Art") == "Wg").ToList();
+            // Only the records the import added: the seed data holds assets of other clients too.
+            var seed = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "engine.xml")).Root.Elements("Satz").Select(s => (string)s.Attribute("Id")).ToList();
+            var anlagen = saetze.Where(s => (string)s.Attribute("Art") == "Wg" && !seed.Contains((string)s.Attribute("Id"))).ToList();
             Assert.Equal(new[] { "PKW", "Regal" }, anlagen.Select(s => Wert(s, "Bezeichnung")).OrderBy(b => b));
             Assert.All(anlagen, s => Assert.Equal("1", (string)s.Attribute("Mandant")));
             var pkw = anlagen.Single(s => Wert(s, "Bezeichnung") == "PKW");
