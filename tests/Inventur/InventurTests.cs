@@ -56,7 +56,7 @@ namespace Dorrinex.Tests.Inventur
         /// A count of 2024: 420-1 in location 1 (booked: 2), 420-2 with another inventory number,
         /// 490-1 with 8 pieces (booked: 10), 490-2 not counted, and one item without label.
         /// </summary>
-        private string Zaehlung(string passwort)
+        private string Zaehlung(string passwort, string ordner = null)
         {
             var erfasst = new DateTime(2024, 6, 28);
             var inventur = new DataInventur
@@ -73,7 +73,7 @@ namespace Dorrinex.Tests.Inventur
                 WgOhneEtikett = new List<DataWirtschaftsgut> { new DataWirtschaftsgut(null, default) { Kurzbezeichnung = "Notebook", Standortnummer = 1, InventurEntryKey = 4 } },
             };
             Schluessel(passwort).EncryptStringToString(JsonConvert.SerializeObject(inventur), out string text);
-            var datei = Path.Combine(_dir, passwort + ".inventur");
+            var datei = Path.Combine(ordner ?? _dir, (ordner == null ? passwort : "portal") + ".inventur");
             File.WriteAllText(datei, text);
             return datei;
         }
@@ -174,6 +174,23 @@ namespace Dorrinex.Tests.Inventur
             Assert.Equal("Inventur Demo GmbH", (string)vorlage["MandantBezeichnung"]);
             Assert.Equal(4, vorlage["WgListe"].Count());
             Assert.Equal(3, vorlage["StandortListe"].Count());
+        }
+
+        [Fact]
+        public void PortalFilesAreListedImportedAndMovedToTheBackupFolder()
+        {
+            var ordner = Path.Combine(_dir, "40", "Anl", "Inventur");
+            Directory.CreateDirectory(ordner);
+            var datei = Zaehlung("<PORTAL_DEFAULT_PASSWORD>", ordner);
+
+            var neu = _worker.CheckNewPortalFiles().Result;
+
+            Assert.Equal("Alle Standorte", neu.Single().StandortBezeichnung);
+            Assert.False(neu.Single().BereitsVorhanden);
+            _worker.ImportInventuren(neu);
+            Assert.Equal(2, _worker.GetInventurFilterItems().Count);
+            Assert.False(File.Exists(datei));
+            Assert.StartsWith("portal.inventur_", Path.GetFileName(Directory.GetFiles(Path.Combine(ordner, "Backup")).Single()));
         }
 
         [Fact]
