@@ -1,12 +1,6 @@
 using Dorrinex.Configuration;
-using Dorrinex.Framework.Base.Trace;
 using WeldeVia.Definitions;
 using static WeldeVia.Definitions.Enums;
-using WeldeVia.Definitions.Globals;
-using WeldeVia.Definitions.Library;
-using WeldeVia.Definitions.Mandant;
-using WeldeVia.Definitions.Mandanten;
-using WeldeVia.Definitions.Subsystem.KindDaten;
 using System;
 using System.Collections.Generic;
 

@@ -3,13 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Dorrinex.Configuration;
-using Dorrinex.Framework.Base.Trace;
 using WeldeVia.Definitions;
 using static WeldeVia.Definitions.Enums;
-using WeldeVia.Definitions.Globals;
-using WeldeVia.Definitions.Library;
-using WeldeVia.Definitions.Mandant;
-using WeldeVia.Definitions.Subsystem.Toolbox;
 
 namespace Common.Business.Global.Elster.VastBRM
 {

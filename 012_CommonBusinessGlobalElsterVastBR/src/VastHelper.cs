@@ -10,7 +10,7 @@ namespace Common.Business.Global.Elster.VastBRM {
     using Dorrinex.Configuration;
     using Dorrinex.Framework.Base;
     using WeldeVia.Definitions;
-    using WeldeVia.Definitions.Enums;
+    using static WeldeVia.Definitions.Enums;
 
     using ResourceConnection = WeldeVia.Definitions.ResourceConnection;
 

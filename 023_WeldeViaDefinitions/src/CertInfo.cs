@@ -50,6 +50,7 @@ namespace WeldeVia.Definitions
                 dictSmartCardDrivers.Add(SmartCardId.SMARTCARD_ID_STB_KAMMER, "dvccsap11002.dll");
                 dictSmartCardDrivers.Add(SmartCardId.SMARTCARD_ID_TELESEC, "siqp11.dll");
                 dictSmartCardDrivers.Add(SmartCardId.SMARTCARD_ID_TELESEC_PKS, "P11TCOS3Elster.dll");
+                dictSmartCardDrivers.Add(SmartCardId.SMARTCARD_ID_NONE, "");
             }
             #endregion
         }

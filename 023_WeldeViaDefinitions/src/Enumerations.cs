@@ -132,7 +132,9 @@ namespace WeldeVia.Definitions
         STEUERKONTENABFRAGE = 0x04, // Zertifikate für Steuerkontenabfrage
         LOHNSTEUERBESCHEINIGUNG = 0x08, // Zertifikate für Lohnsteuerbecheinigung
         EBILANZ = 0x10, //Zertifikate für eBilanz
-        BESCHEIDABHOLUNG = 0x20 // Zertifikat für Bescheidabholung
+        BESCHEIDABHOLUNG = 0x20, // Zertifikat für Bescheidabholung
+        Elstbank = 0x40, // Zertifikate für den Belegabruf (VaSt)
+        DoNotDisplayInScheduler = 0x80 // nicht im Scheduler anzeigen
         , VAST = 0x40 // Zertifikat für Vast
     };
 
@@ -205,7 +207,19 @@ namespace WeldeVia.Definitions
         Ignoriert = 5,
         Abgelaufen = 6,
         Widerrufen = 7,
-        Veraltet = 8
+        Veraltet = 8,
+        Unknown = -1,
+        // Namen, unter denen die ELSTER-Teile (Common.*.Global.Elster) die Werte ansprechen
+        Nichtbeantragt = Nicht_Beantragt,
+        offen = Offen,
+        Gestellt = Offen,
+        genehmigt = Genehmigt,
+        Freigegeben = Genehmigt,
+        storniert = Storniert,
+        ignoriert = Ignoriert,
+        abgelaufen = Abgelaufen,
+        widerrufen = Widerrufen,
+        veraltet = Veraltet
     }
     
     public enum Aenderungstyp {

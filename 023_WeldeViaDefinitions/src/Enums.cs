@@ -500,7 +500,13 @@ namespace WeldeVia.Definitions
             GesetzlicherVertreter,
             GesetzlicherVertreterPerson,
             GesetzlicherVertreterFirma,
-            Sonstige
+            Sonstige,
+            Kanzlei,
+            // Namen, unter denen die ELSTER-Teile (Common.Business.Global.Elster) die Karten ansprechen
+            Mandant = Kontakt,
+            Steuerpflichtiger = Kontakt,
+            Ehefrau = Ehegatte,
+            CoSteuerpflichtiger = Ehegatte
         }
         public enum KommunikationsTyp
         {
@@ -536,7 +542,13 @@ namespace WeldeVia.Definitions
             Ehegatte = 15,
             LST = 16,
             LstGewerblich = 17,
-            Steuerpflichtiger = 18
+            Steuerpflichtiger = 18,
+            EStSondervorauszahlungenVorauszahlungen = 19,
+            // Namen, unter denen die ELSTER-Teile (Common.Business.Global.Elster) die Werte ansprechen
+            NichtDefiniert = Alle,
+            ESt = Einkommensteuer,
+            KESt = Steuerpflichtiger,
+            KraftfahrzeugSteuer = Ehegatte
         }
         public enum OpenMode
         {

@@ -24,7 +24,7 @@ namespace WeldeVia.Definitions
         /// </summary>
         ///<param name="param">Liste von Filterkriterien</param>
         /// <returns>Zertifikatsinformationen</returns>
-        IList<CertInfo> GetCertInfos(IDictionary<String, String> param);
+        IList<CertInfo> GetCertInfos(IDictionary<String, String> param = null);
 
         /// <summary>
         /// Handler for Elster transmission and key management.

@@ -36,7 +36,7 @@ namespace WeldeVia.Definitions
         /// Die Mandantendaten in eine Klasse kapseln, um mit dieser statt einer Factory weiter zu arbeiten.
         /// </summary>
         /// <returns>IMandantenDaten, oder null im Fehlerfall</returns>
-        IMandantenDaten GetMandantenInterface(DateTime? dateTime);
+        IMandantenDaten GetMandantenInterface(DateTime? dateTime = null);
 
         /// <summary>
         /// Holt die Auswertungskreise des Mandanten

@@ -17,7 +17,8 @@ namespace WeldeVia.Definitions
         public enum Richtung
         {
             Eingang,
-            Ausgang
+            Ausgang,
+            eingang = Eingang
         }
 
         public string ClientId { get; set; }

@@ -66,7 +66,11 @@ namespace WeldeVia.Definitions
             Akte,
             SBS,
             // Name, unter dem der Import (Common.Business.Anl.ImportTool) die Arbeitsplatz-Verbindung anspricht
-            ctWorkStation = DORRINEX
+            ctWorkStation = DORRINEX,
+            // Namen, unter denen die ELSTER-Sichten (Common.App.Global.Elster) die Verbindung ansprechen
+            LocalConnection = DORRINEX,
+            WebConnection = Akte,
+            MehrfachRest = SBS
         }
         /// <summary>
         /// Must be set before the parameterless ConnectToLibrary overload is called, which throws
@@ -113,6 +117,8 @@ namespace WeldeVia.Definitions
 
             // Thrown for any process name without a known prefix, so callers running outside the
             // three hosts must set CurrentConnectionType themselves.
+            if (CurrentConnectionType.HasValue)
+                return CurrentConnectionType.Value;
             throw new ApplicationException("WeldeVia: ResourceConnection.ConnectionType konnte nicht bestimmt werden.");
         }
 
@@ -167,6 +173,11 @@ namespace WeldeVia.Definitions
         /// <summary>
         /// Zugriff auf eine Connectionliste.
         /// </summary>
+        public static IBOLibrary ConnectToLibrary(ConnectionType type)
+        {
+            return ConnectToLibrary(type, "", "");
+        }
+
         public static IBOLibrary ConnectToLibrary(ConnectionType type, string user, string pwd)
         {
             return ConnectToLibrary(type, user, pwd, new DatabaseInformation(), OpenMode.Normal);

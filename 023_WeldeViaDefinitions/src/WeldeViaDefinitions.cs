@@ -345,7 +345,7 @@ namespace WeldeVia.Definitions
         /// </summary>
         int AbholungPOZ(IList<AbholungAttribute> abholungAttribute, ref string returnXML, ref IList<string> fehler, CertInfo certificate);
         int AbrufRechteListe(ref string returnXML, ref IList<string> fehler, int nOptions, CertInfo certInfo);
-        int Beleganzeige(IEnumerable<IVastRecht> antraege, int veranlagungsJahr);
+        int Beleganzeige(IEnumerable<IVastRecht> antraege, int veranlagungsJahr, Dictionary<string, string> variablen = null);
         int UebertragungVastBRM(IEnumerable<IVastRecht> antraege, ref IList<string> fehler, int options, CertInfo certificate, string datenart);
     }
 }
@@ -1070,7 +1070,9 @@ namespace WeldeVia.Definitions
         SMARTCARD_ID_TORDEREL_MIDENTITY = 12,
         SMARTCARD_ID_STB_KAMMER = 13,
         SMARTCARD_ID_TELESEC_PKS = 14,
-        SMARTCARD_ID_SPARKASSENCARD = 15
+        SMARTCARD_ID_SPARKASSENCARD = 15,
+        // Name, unter dem der VaSt-BRM (Common.App.Global.Elster.VastBRM) "keine Karte" anspricht
+        Unknown = SMARTCARD_ID_NONE
     }
 
     /// <summary>
@@ -1185,7 +1187,9 @@ namespace WeldeVia.Definitions
         Bewertung = 30,
         // Namen, unter denen der Import (Common.Business.Anl.ImportTool) die Werte anspricht
         prSgAnl = Anl,
-        prSgFibu = Fibu
+        prSgFibu = Fibu,
+        // Name, unter dem der VaSt-BRM (Common.Business.Global.Elster.VastBRM) Postkorbeinträge ablegt
+        Steuerverwaltung = Global
     }
 }
 #endregion

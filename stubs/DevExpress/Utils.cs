@@ -44,7 +44,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>Colours, font and text alignment of a visual element.</summary>
-    public class AppearanceObject
+    public partial class AppearanceObject
     {
         public Font Font { get; set; }
         public Color ForeColor { get; set; }

@@ -34,7 +34,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A command shown by its links in bars and menus.</summary>
-    public abstract class BarItem : Component
+    public abstract partial class BarItem : Component
     {
         string _caption = "";
         BarItemVisibility _visibility;
@@ -111,7 +111,7 @@ namespace DevExpress.XtraBars
     public class BarCheckItem : BarItem
     {
         bool _checked;
-        bool Checked
+        public bool Checked
         {
             get => _checked;
             set
@@ -162,7 +162,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>Item hosting an editor made from Edit; its EditValue follows the editor.</summary>
-    public class BarEditItem : BarItem
+    public partial class BarEditItem : BarItem
     {
         object _editValue;
 
@@ -192,6 +192,7 @@ namespace DevExpress.XtraBars
             editor.SetEditValueSilently(_editValue);
             editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
             editor.Click += (s, e) => OnClick();
+            editor.Enter += (s, e) => ShowingEditor?.Invoke(this, new ItemCancelEventArgs(this));
             var panel = new EditHost(editor, EditWidth, EditHeight);
             var host = new ToolStripControlHost(panel) { AutoSize = false, Size = panel.Size, Margin = new System.Windows.Forms.Padding(1, 1, 1, 1) };
             panel.SizeChanged += (s, e) => host.Size = panel.Size;
@@ -236,7 +237,7 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class LinkPersistInfo
+    public partial class LinkPersistInfo
     {
         public LinkPersistInfo(BarItem item) : this(item, false) { }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
@@ -249,7 +250,7 @@ namespace DevExpress.XtraBars
         public void AddRange(LinkPersistInfo[] links) { foreach (var l in links) Add(l); }
     }
 
-    public class OptionsBar
+    public partial class OptionsBar
     {
         public bool AllowQuickCustomization { get; set; } = true;
         public bool DisableCustomization { get; set; }
@@ -297,7 +298,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>Builds the bars into strips when initialisation ends (or the form's handle is made).</summary>
-    public class BarManager : Component, ISupportInitialize
+    public partial class BarManager : Component, ISupportInitialize
     {
         Control _form;
         bool _built;

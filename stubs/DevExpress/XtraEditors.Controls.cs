@@ -169,5 +169,5 @@ namespace DevExpress.XtraEditors.Mask
 namespace DevExpress.XtraEditors.DXErrorProvider
 {
     /// <summary>Error icons next to controls, the WinForms ErrorProvider (the code only imports the namespace).</summary>
-    public class DXErrorProvider : ErrorProvider { }
+    public partial class DXErrorProvider : ErrorProvider { }
 }

@@ -128,19 +128,19 @@ namespace DevExpress.XtraEditors.Repository
     }
 
     /// <summary>Lookup settings: the rows of DataSource; the value is the chosen row, its text the row's text.</summary>
-    public class RepositoryItemLookUpEditBase : RepositoryItemPopupBase
+    public partial class RepositoryItemLookUpEditBase : RepositoryItemPopupBase
     {
         public object DataSource { get; set; }
 
         internal IList GetRows() => DataSource == null ? null : ListBindingHelper.GetList(DataSource) as IList;
-        internal object GetRowValue(object row) => row;
+        internal object GetRowValue(object row) => MemberValue(row, ValueMember);
 
         internal object FindRowByValue(object value)
         {
             var rows = GetRows();
             if (rows == null || value == null) return null;
             foreach (var row in rows)
-                if (Equals(row, value)) return row;
+                if (Equals(GetRowValue(row), value)) return row;
             return null;
         }
     }
@@ -196,7 +196,7 @@ namespace DevExpress.XtraEditors.Repository
         }
     }
 
-    public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
+    public partial class RepositoryItemSpinEdit : RepositoryItemButtonEdit
     {
         internal override BaseEdit CreateEditor() => new SpinEdit((RepositoryItemSpinEdit)CloneFor());
     }

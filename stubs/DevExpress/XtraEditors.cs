@@ -394,6 +394,7 @@ namespace DevExpress.XtraEditors
             var rows = Properties.GetRows();
             var list = new ListBox { IntegralHeight = false, BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
             if (rows != null) foreach (var row in rows) list.Items.Add(row);
+            list.DisplayMember = Properties.DisplayMember ?? "";
             list.Height = Math.Max(1, Math.Min(list.Items.Count, Properties.DropDownRows)) * list.ItemHeight + 4;
             list.MouseClick += (s, e) => { if (list.SelectedItem != null) AcceptRow(list.SelectedItem); };
             list.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter && list.SelectedItem != null) AcceptRow(list.SelectedItem); };
@@ -624,6 +625,7 @@ namespace DevExpress.XtraEditors
             var mask = Properties.Mask.EditMask ?? "";
             _box.DecimalPlaces = mask.Length > 1 && int.TryParse(mask.Substring(1), out int places) ? places : 0;
             _box.ReadOnly = Properties.ReadOnly;
+            if (Properties.MaxValue > Properties.MinValue) { _box.Minimum = Properties.MinValue; _box.Maximum = Properties.MaxValue; }
         }
 
         internal override void CommitText() { _box.Validate(); }

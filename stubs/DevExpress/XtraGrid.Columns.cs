@@ -34,7 +34,7 @@ namespace DevExpress.XtraGrid.Columns
     }
 
     /// <summary>A grid column: a property (FieldName) of the rows, shown when Visible at VisibleIndex.</summary>
-    public class GridColumn : Component
+    public partial class GridColumn : Component
     {
         bool _visible;
         int _visibleIndex = -1;

@@ -91,7 +91,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     /// <summary>Tabular view. Row handles: data rows 0..n-1 in shown order, group rows -1, -2, ...; the
     /// visible index counts the rows on screen (group rows and rows of expanded groups).</summary>
-    public class GridView : ColumnView
+    public partial class GridView : ColumnView
     {
         sealed class GroupRow
         {
@@ -202,6 +202,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (_list == null || listIndex < 0 || listIndex >= _list.Count || column == null) return null;
             var row = _list[listIndex];
+            if (IsUnbound(column)) return GetUnboundValue(listIndex, column);
             var p = _props?.Find(column.FieldName, false) ?? (row == null ? null : TypeDescriptor.GetProperties(row).Find(column.FieldName, false));
             var v = p?.GetValue(row);
             return v == DBNull.Value ? null : v;
@@ -244,6 +245,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     CustomRowFilter(this, e);
                     if (e.Handled && !e.Visible) continue;
                 }
+                if (!PassesActiveFilter(i)) continue;
                 rows.Add(i);
             }
 
@@ -355,7 +357,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int GetDataSourceRowIndex(int rowHandle) => rowHandle >= 0 && rowHandle < _dataRows.Count ? _dataRows[rowHandle] : -1;
         public int GetRowHandle(int dataSourceIndex) { int h = _dataRows.IndexOf(dataSourceIndex); return h >= 0 ? h : GridControl.InvalidRowHandle; }
         public object GetRow(int rowHandle) { int i = GetDataSourceRowIndex(rowHandle); return i >= 0 ? _list[i] : null; }
-        internal object GetFocusedRow() => GetRow(_focusedRowHandle);
+        public object GetFocusedRow() => GetRow(_focusedRowHandle);
         internal object GetRowCellValue(int rowHandle, GridColumn column) => GetListValue(GetDataSourceRowIndex(rowHandle), column);
         public object GetGroupRowValue(int rowHandle) => GetGroup(rowHandle)?.Value;
         public int GetFocusedDataSourceRowIndex() => GetDataSourceRowIndex(_focusedRowHandle);
@@ -497,6 +499,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             bool same = shown.Count == _shownColumns.Count && shown.SequenceEqual(_shownColumns) && dgv.Columns.Count == shown.Count;
             _shownColumns = shown;
             dgv.RowHeadersVisible = OptionsView.ShowIndicator;
+            dgv.MultiSelect = OptionsSelection.MultiSelect;
             dgv.RowHeadersWidth = 24;
             dgv.AllowUserToResizeColumns = OptionsCustomization.AllowColumnResizing;
             dgv.AllowUserToOrderColumns = false;
@@ -701,6 +704,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             var appearance = new AppearanceObject();
             if (OptionsView.EnableAppearanceOddRow && e.RowIndex % 2 == 1 && !Appearance.OddRow.BackColor.IsEmpty) appearance.BackColor = Appearance.OddRow.BackColor;
             if (OptionsView.EnableAppearanceEvenRow && e.RowIndex % 2 == 0 && !Appearance.EvenRow.BackColor.IsEmpty) appearance.BackColor = Appearance.EvenRow.BackColor;
+            ApplyRowStyles(handle, column, value, appearance);
             if (column.AppearanceCell.Font != null) appearance.Font = column.AppearanceCell.Font;
             if (!column.AppearanceCell.ForeColor.IsEmpty) appearance.ForeColor = column.AppearanceCell.ForeColor;
             if (!column.AppearanceCell.BackColor.IsEmpty) appearance.BackColor = column.AppearanceCell.BackColor;

@@ -75,7 +75,7 @@ namespace DevExpress.XtraGrid
             // once a modal dialog (e.g. the file dialog) has closed.
             _grid.MouseDown += (s, e) => { if (!_grid.ContainsFocus) _grid.Focus(); if (View != null) View.OnGridMouseDown(e); else _mainView?.RaiseMouseDown(e); OnMouseDown(e); };
             _grid.MouseMove += (s, e) => { _mainView?.RaiseMouseMove(DXMouseEventArgs.GetMouseArgs(e)); OnMouseMove(e); };
-            _grid.MouseUp += (s, e) => { _mainView?.RaiseMouseUp(e); OnMouseUp(e); };
+            _grid.MouseUp += (s, e) => { _mainView?.RaiseMouseUp(e); View?.OnGridMouseUp(e); OnMouseUp(e); };
             _grid.MouseClick += (s, e) => { View?.OnGridMouseClick(e); OnMouseClick(e); };
             _grid.Click += (s, e) => { _mainView?.RaiseClick(); OnClick(e); };
             _grid.MouseDoubleClick += (s, e) => View?.OnGridMouseDoubleClick(e);

@@ -6,7 +6,7 @@ namespace Dorrinex.Configuration
     /// <summary>
     /// Lokale Einstellungen aus INI-Dateien im Ordner %APPDATA%\DORRINEX (z.B. todebug.ini).
     /// </summary>
-    public static class IniAccess
+    public static partial class IniAccess
     {
         public static int GetLokalenWert(string section, string key, int defaultValue, string iniFile, bool global = false)
         {

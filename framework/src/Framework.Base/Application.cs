@@ -11,7 +11,7 @@ namespace Dorrinex.Framework.Base
         public static IApplication Application { get; set; } = new DefaultApplication();
     }
 
-    public interface IApplication
+    public partial interface IApplication
     {
         string UserName { get; }
         event EventHandler<ChangeEventArgs<int>> NumberChanging;
@@ -27,7 +27,7 @@ namespace Dorrinex.Framework.Base
     /// Die Anwendung eines eigenständigen Programms: Fortschritt und benannte Objekte im Prozess;
     /// Verweise führt der Link-Handler des Rahmens aus, ohne ihn werden sie nicht geöffnet.
     /// </summary>
-    public class DefaultApplication : IApplication
+    public partial class DefaultApplication : IApplication
     {
         private readonly Dictionary<Guid, object> _namedObjects = new Dictionary<Guid, object>();
 
@@ -43,7 +43,7 @@ namespace Dorrinex.Framework.Base
         public object GetNamedObject(Guid id) => _namedObjects.TryGetValue(id, out object value) ? value : null;
     }
 
-    public class ChangeEventArgs<T> : EventArgs
+    public partial class ChangeEventArgs<T> : EventArgs
     {
         public ChangeEventArgs(string senderUri, string topic, T value)
         {
@@ -97,7 +97,7 @@ namespace Dorrinex.Framework.Base
     /// <summary>
     /// Namen der Bereiche, in denen das Rahmenprogramm eine Sicht zeigt.
     /// </summary>
-    public static class ViewNames
+    public static partial class ViewNames
     {
         public const string Dialog = "Dialog";
         public const string DIALOG = Dialog;

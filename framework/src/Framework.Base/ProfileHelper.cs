@@ -12,7 +12,9 @@ namespace Dorrinex.Framework.Base
         TYASOFT,
         FileOut,
         Register,
-        User
+        User,
+        DataFile,
+        ApplicationLocal
     }
 
     /// <summary>

@@ -6,7 +6,7 @@ namespace Dorrinex.Sys.Win32
     /// <summary>
     /// Liest Werte aus einer INI-Datei ([Abschnitt], Schlüssel=Wert; Groß-/Kleinschreibung egal).
     /// </summary>
-    public class IniFile
+    public partial class IniFile
     {
         private readonly string _path;
 
