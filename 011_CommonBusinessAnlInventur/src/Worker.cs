@@ -27,7 +27,7 @@ namespace Common.Business.Anl.Inventur
     public string MandantBezeichnung { get; private set; }
 
     private BoLibraryConnectionHelper _weldeviaHelper;
-    private IWirtschaftsjahr _aktFibuFibuWj = null;
+    private Dorrinex.Business.ReWe.Base.IWirtschaftsjahr _aktFibuFibuWj = null;
 
     public Worker(uint mandantNr)
     {
@@ -639,7 +639,7 @@ namespace Common.Business.Anl.Inventur
         IAnlInventur rconInventur = inventurVer.FindByAppUUID(importData.GUID);
         if(rconInventur == null)
         {
-          inventurVer.CreateInventur(ref rconInventur);
+          inventurVer.CreateInventur(out rconInventur);
         }
 
         if(rconInventur != null)
@@ -686,7 +686,7 @@ namespace Common.Business.Anl.Inventur
             var anlInventurEintrag = rconInventur.FindByKey(inventurDataEntry.ID);
             if(anlInventurEintrag == null)
             {
-              rconInventur.CreateEintrag(ref anlInventurEintrag);
+              rconInventur.CreateEintrag(out anlInventurEintrag);
             }
             else
             {
@@ -736,7 +736,7 @@ namespace Common.Business.Anl.Inventur
               var existent = rconWgListOhneEtikett.Where(iter => wgErfasst.InventurEntryKey == iter.GetInventurEintragKey()).FirstOrDefault();
               if(existent == null)
               {
-                rconInventur.CreateWgOhneEtikett(ref existent);
+                rconInventur.CreateWgOhneEtikett(out existent);
               }
 
               if(existent != null)
@@ -764,18 +764,18 @@ namespace Common.Business.Anl.Inventur
     /// <summary>
     /// Moves the file into a "Backup" subfolder next to it and appends the current ticks. For
     /// example, C:\Inv\a.inventur becomes C:\Inv\Backup\a.inventur_&lt;ticks&gt;. The path must
-    /// contain a backslash, otherwise Substring throws.
+    /// contain a directory separator, otherwise Substring throws.
     /// </summary>
     public void BackupFile(string filePath)
     {
-      int Pos = filePath.LastIndexOf("\\");
+      int Pos = filePath.LastIndexOf(Path.DirectorySeparatorChar);
       string path = filePath.Substring(0, Pos);
       path = Path.Combine(path, "Backup");
       if (!Directory.Exists(path))
       {
         Directory.CreateDirectory(path);
       }
-      string newFilePath = filePath.Insert(Pos + 1, "Backup\\");
+      string newFilePath = filePath.Insert(Pos + 1, "Backup" + Path.DirectorySeparatorChar);
       newFilePath += "_" + DateTime.Now.Ticks.ToString();
       File.Move(filePath, newFilePath);
 

@@ -1189,7 +1189,9 @@ namespace WeldeVia.Definitions
         prSgAnl = Anl,
         prSgFibu = Fibu,
         // Name, unter dem der VaSt-BRM (Common.Business.Global.Elster.VastBRM) Postkorbeinträge ablegt
-        Steuerverwaltung = Global
+        Steuerverwaltung = Global,
+        // Name, unter dem die Inventur (Common.Business.Anl.Inventur) das Anl-Projekt anspricht
+        AnlagenBuchhaltung = Anl
     }
 }
 #endregion

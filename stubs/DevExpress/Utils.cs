@@ -36,7 +36,7 @@ namespace DevExpress.Utils
         public WordWrap WordWrap { get; set; }
     }
 
-    public class AppearanceOptions
+    public partial class AppearanceOptions
     {
         public bool UseFont { get; set; }
         public bool UseBackColor { get; set; }

@@ -1,21 +1,8 @@
-// Stand-in for DevExpress.XtraBars sub menus, the bar look controller and the editor-showing event of bar edit items.
-using System;
+// Stand-in for the editor-showing event of DevExpress bar edit items and the grid menu namespace.
 using System.ComponentModel;
 
 namespace DevExpress.XtraBars
 {
-    /// <summary>Sub menu of a bar: a drop-down of its links.</summary>
-    public class BarSubItem : BarLinkContainerItem { }
-
-    /// <summary>Shared look of the bars; the stand-in draws the strips in the system look.</summary>
-    public partial class BarAndDockingController : Component, ISupportInitialize
-    {
-        public BarAndDockingController() { }
-        public BarAndDockingController(IContainer container) { container?.Add(this); }
-        public void BeginInit() { }
-        public void EndInit() { }
-    }
-
     public class ItemCancelEventArgs : CancelEventArgs
     {
         public ItemCancelEventArgs(BarItem item) { Item = item; }

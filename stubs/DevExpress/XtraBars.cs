@@ -28,7 +28,7 @@ namespace DevExpress.XtraBars
     }
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
-    public class BarItemImageOptions
+    public partial class BarItemImageOptions
     {
         public int ImageIndex { get; set; } = -1;
     }
@@ -108,7 +108,7 @@ namespace DevExpress.XtraBars
     public class BarButtonItem : BarItem { }
 
     /// <summary>Item with a checked state (check button / check menu item).</summary>
-    public class BarCheckItem : BarItem
+    public partial class BarCheckItem : BarItem
     {
         bool _checked;
         public bool Checked
@@ -119,8 +119,11 @@ namespace DevExpress.XtraBars
                 if (_checked == value) return;
                 _checked = value;
                 foreach (var l in Links) { if (l is ToolStripButton b) b.Checked = value; else if (l is ToolStripMenuItem m) m.Checked = value; }
+                OnCheckedChanged();
             }
         }
+
+        partial void OnCheckedChanged();
 
         protected override ToolStripItem CreateLinkCore(bool inMenu)
         {
@@ -133,7 +136,7 @@ namespace DevExpress.XtraBars
     public class BarToggleSwitchItem : BarCheckItem { }
 
     /// <summary>Text in a bar (a label).</summary>
-    public class BarStaticItem : BarItem
+    public partial class BarStaticItem : BarItem
     {
         protected override ToolStripItem CreateLinkCore(bool inMenu)
         {
@@ -260,7 +263,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A bar of item links, docked by DockStyle or into a standalone dock control.</summary>
-    public class Bar
+    public partial class Bar
     {
         public string BarName { get; set; }
         public string Text { get; set; }

@@ -55,31 +55,12 @@ namespace DevExpress.XtraEditors.Repository
 
 namespace DevExpress.Utils
 {
-    public class BaseToolTipItem
+    public partial class ToolTipItem
     {
-        public string Text { get; set; }
         public DefaultBoolean AllowHtmlText { get; set; }
-        public int LeftIndent { get; set; }
     }
 
-    public class ToolTipItem : BaseToolTipItem { }
-    public class ToolTipTitleItem : BaseToolTipItem { }
-    public class ToolTipSeparatorItem : BaseToolTipItem { }
-
-    public class ToolTipItemCollection : Collection<BaseToolTipItem> { }
-
-    /// <summary>Tool tip of several items; the stand-in shows their texts one per line.</summary>
-    public class SuperToolTip
-    {
-        public ToolTipItemCollection Items { get; } = new ToolTipItemCollection();
-        public override string ToString() => string.Join(Environment.NewLine, Items.Where(i => !string.IsNullOrEmpty(i.Text)).Select(i => i.Text));
-    }
-
-    public partial class AppearanceObject
-    {
-        /// <summary>Second colour of a gradient; the stand-in fills with BackColor alone.</summary>
-        public Color BackColor2 { get; set; }
-    }
+    public class ToolTipSeparatorItem : ToolTipItem { }
 }
 
 namespace DevExpress.Data
@@ -107,42 +88,14 @@ namespace DevExpress.XtraBars.Docking2010.Views
 
 namespace DevExpress.XtraBars
 {
-    public enum BarLinkUserDefines { None = 0, Caption = 1, PaintStyle = 2, Width = 4 }
-
     public partial class LinkPersistInfo
     {
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, BarItemPaintStyle paintStyle) : this(item, false) { }
     }
 
-    public partial class BarItem
-    {
-        DevExpress.Utils.SuperToolTip _superTip;
-
-        /// <summary>Tool tip of the item's links.</summary>
-        public DevExpress.Utils.SuperToolTip SuperTip
-        {
-            get => _superTip;
-            set { _superTip = value; foreach (var l in Links) l.ToolTipText = value?.ToString(); }
-        }
-    }
-
     public partial class BarEditItem
     {
         public event ItemCancelEventHandler ShowingEditor;
-    }
-
-    public partial class OptionsBar
-    {
-        public bool DisableClose { get; set; }
-    }
-
-    public partial class BarManager
-    {
-        public object LargeImages { get; set; }
-        public BarAndDockingController Controller { get; set; }
-        public bool AllowQuickCustomization { get; set; } = true;
-        public bool AllowMoveBarOnToolbar { get; set; } = true;
-        public bool AllowCustomization { get; set; } = true;
     }
 
     public partial class BarAndDockingController

@@ -37,24 +37,11 @@ namespace DevExpress.XtraGrid.Columns
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public class RowStyleEventArgs : EventArgs
+    public partial class RowStyleEventArgs
     {
-        internal RowStyleEventArgs(int rowHandle, AppearanceObject appearance) { RowHandle = rowHandle; Appearance = appearance; }
-        public int RowHandle { get; }
-        public AppearanceObject Appearance { get; }
+        /// <summary>The row's colours win over the even/odd row colours (the stand-in always lets them).</summary>
         public bool HighPriority { get; set; }
     }
-    public delegate void RowStyleEventHandler(object sender, RowStyleEventArgs e);
-
-    public class RowCellStyleEventArgs : EventArgs
-    {
-        internal RowCellStyleEventArgs(int rowHandle, GridColumn column, object cellValue, AppearanceObject appearance) { RowHandle = rowHandle; Column = column; CellValue = cellValue; Appearance = appearance; }
-        public int RowHandle { get; }
-        public GridColumn Column { get; }
-        public object CellValue { get; }
-        public AppearanceObject Appearance { get; }
-    }
-    public delegate void RowCellStyleEventHandler(object sender, RowCellStyleEventArgs e);
 
     public class PopupMenuShowingEventArgs : EventArgs
     {
@@ -69,8 +56,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         string _activeFilterString = "";
 
-        public event RowStyleEventHandler RowStyle;
-        public event RowCellStyleEventHandler RowCellStyle;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event CustomColumnDataEventHandler CustomUnboundColumnData;
 
@@ -105,15 +90,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             var e = new CustomColumnDataEventArgs(column, listIndex, _list[listIndex]);
             CustomUnboundColumnData?.Invoke(this, e);
             return e.Value;
-        }
-
-        internal void ApplyRowStyles(int rowHandle, GridColumn column, object value, AppearanceObject appearance)
-        {
-            var row = new AppearanceObject();
-            RowStyle?.Invoke(this, new RowStyleEventArgs(rowHandle, row));
-            if (!row.BackColor.IsEmpty) appearance.BackColor = row.BackColor;
-            if (!row.ForeColor.IsEmpty) appearance.ForeColor = row.ForeColor;
-            RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(rowHandle, column, value, appearance));
         }
 
         internal void OnGridMouseUp(MouseEventArgs e)
