@@ -396,9 +396,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             return e.Allow;
         }
 
-        /// <summary>Handles of the selected rows: the focused one.</summary>
-        public int[] GetSelectedRows() => IsValidRowHandle(FocusedRowHandle) ? new[] { FocusedRowHandle } : new int[0];
-
         /// <summary>Group level of a group row (0 = top); data rows lie one below the deepest group.</summary>
         public int GetRowLevel(int rowHandle)
         {

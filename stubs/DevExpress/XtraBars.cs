@@ -195,6 +195,7 @@ namespace DevExpress.XtraBars
             editor.SetEditValueSilently(_editValue);
             editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
             editor.Click += (s, e) => OnClick();
+            editor.Enter += (s, e) => ShowingEditor?.Invoke(this, new ItemCancelEventArgs(this));
             var panel = new EditHost(editor, EditWidth, EditHeight);
             var host = new ToolStripControlHost(panel) { AutoSize = false, Size = panel.Size, Margin = new System.Windows.Forms.Padding(1, 1, 1, 1) };
             panel.SizeChanged += (s, e) => host.Size = panel.Size;

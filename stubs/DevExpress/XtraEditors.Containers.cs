@@ -116,7 +116,7 @@ namespace DevExpress.XtraBars
         public Size DefaultLargeGlyphSize { get; set; }
     }
 
-    public class BarAndDockingController : System.ComponentModel.Component, System.ComponentModel.ISupportInitialize
+    public partial class BarAndDockingController : System.ComponentModel.Component, System.ComponentModel.ISupportInitialize
     {
         public BarAndDockingController() { }
         public BarAndDockingController(System.ComponentModel.IContainer container) { container.Add(this); }
@@ -135,7 +135,7 @@ namespace DevExpress.Utils
         public override string ToString() => string.Join(System.Environment.NewLine, System.Linq.Enumerable.Select(Items, i => i.Text));
     }
 
-    public class ToolTipItem
+    public partial class ToolTipItem
     {
         public string Text { get; set; }
         public int LeftIndent { get; set; }
