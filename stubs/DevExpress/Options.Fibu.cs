@@ -384,6 +384,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         void RaiseRowCellStyle(int rowHandle, GridColumn column, AppearanceObject appearance)
         {
+            if (appearance.Font == null) appearance.Font = GridControl?.Font ?? Control.DefaultFont;
             RowStyle?.Invoke(this, new RowStyleEventArgs(rowHandle, appearance));
             RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(rowHandle, column, appearance));
         }

@@ -359,6 +359,8 @@ namespace DevExpress.XtraBars
                 {
                     dock.Height = dock.Controls.OfType<ToolStrip>().Sum(s => s.PreferredSize.Height);
                     if (bar.DockStyle == BarDockStyle.Left || bar.DockStyle == BarDockStyle.Right) dock.Width = strip.PreferredSize.Width;
+                    // a multi-line bar wraps its links when the window narrows: the dock grows with it
+                    else if (bar.OptionsBar.MultiLine) strip.SizeChanged += (s, e) => dock.Height = dock.Controls.OfType<ToolStrip>().Sum(t => t.Height);
                 }
             }
             _built = true;

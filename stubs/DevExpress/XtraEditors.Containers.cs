@@ -23,8 +23,9 @@ namespace DevExpress.XtraEditors
     /// SplitterPosition is the size of Panel1.</summary>
     public class SplitContainerControl : Control, System.ComponentModel.ISupportInitialize
     {
-        readonly SplitContainer _split = new SplitContainer { Dock = DockStyle.Fill };
+        readonly SplitContainer _split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
         SplitPanelVisibility _visibility;
+        int _position;
 
         public SplitContainerControl()
         {
@@ -33,6 +34,7 @@ namespace DevExpress.XtraEditors
             _split.Panel1.Controls.Add(Panel1);
             _split.Panel2.Controls.Add(Panel2);
             Controls.Add(_split);
+            _split.SizeChanged += (s, e) => ApplyPosition();
         }
 
         public SplitGroupPanel Panel1 { get; }
@@ -45,14 +47,17 @@ namespace DevExpress.XtraEditors
             set => _split.Orientation = value ? Orientation.Vertical : Orientation.Horizontal;
         }
 
+        /// <summary>Size of Panel1; kept until the container is large enough to show it.</summary>
         public int SplitterPosition
         {
             get => _split.SplitterDistance;
-            set
-            {
-                int size = Horizontal ? _split.Width : _split.Height;
-                if (value > 0 && (size <= 0 || value < size)) _split.SplitterDistance = value;
-            }
+            set { _position = value; ApplyPosition(); }
+        }
+
+        void ApplyPosition()
+        {
+            int size = Horizontal ? _split.Width : _split.Height;
+            if (_position > 0 && _position < size - _split.SplitterWidth && _split.SplitterDistance != _position) _split.SplitterDistance = _position;
         }
 
         public SplitPanelVisibility PanelVisibility

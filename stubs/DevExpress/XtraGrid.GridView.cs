@@ -232,7 +232,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             int handle = focusedList >= 0 ? _dataRows.IndexOf(focusedList) : -1;
             if (handle < 0 && _focusedRowHandle >= 0 && _focusedRowHandle < _dataRows.Count) handle = _focusedRowHandle;
-            if (handle < 0 && _visible.Count > 0) handle = _visible[0];
+            if (handle < 0) handle = _visible.Count > 0 ? _visible[0] : GridControl.InvalidRowHandle;
             SetFocus(handle, _focusedColumn ?? _shownColumns.FirstOrDefault(), true);
         }
 

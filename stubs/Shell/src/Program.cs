@@ -7,7 +7,7 @@ namespace Dorrinex.Shell
     internal static class Program
     {
         /// <summary>
-        /// Shell.exe link [link ...]: opens each dorrinex-net:// link in turn, then runs until the
+        /// Shell.exe [--mandant=N] link [link ...]: sets the current client, opens each dorrinex-net:// link in turn, then runs until the
         /// last window is closed. Exit code 1 when a link could not be opened.
         /// </summary>
         [STAThread]
@@ -16,8 +16,13 @@ namespace Dorrinex.Shell
             Application.EnableVisualStyles();
             Shell.Register();
             bool opened = true;
+            // The host works with one client at a time and reaches the engine as DORRINEX.
+            WeldeVia.Definitions.ResourceConnection.CurrentConnectionType ??= WeldeVia.Definitions.ResourceConnection.ConnectionType.DORRINEX;
             foreach (string link in args)
-                opened &= Shell.HandleLink(link);
+                if (link.StartsWith("--mandant=", StringComparison.Ordinal))
+                    Dorrinex.Business.Global.Base.MandantFactory.CurrentMandantNr = uint.Parse(link.Substring("--mandant=".Length));
+                else
+                    opened &= Shell.HandleLink(link);
             if (Application.OpenForms.Count > 0)
                 Application.Run();
             return opened ? 0 : 1;

@@ -11,7 +11,7 @@ using static WeldeVia.Definitions.Enums;
 
 namespace weldevia
 {
-    public class BOLibrary : IBOLibrary
+    public partial class BOLibrary : IBOLibrary
     {
         private Datenbestand _bestand;
         private Kontext _kontext;
@@ -63,7 +63,6 @@ namespace weldevia
         IGlobalProjectDataFactory IBOLibrary.GetGlobalProjectData(ProjektSachgebiet projekt, int veranlagungsjahr) => throw new NotSupportedException();
         IGlobalDataFactory IBOLibrary.GetGlobalDataFactory() => throw new NotSupportedException();
         Implementierung IBOLibrary.SourceType => throw new NotSupportedException();
-        IKanzleistempelContainer IBOLibrary.KanzleistempelContainer => throw new NotSupportedException();
         ISystemMessages IBOLibrary.GetSystemMessages() => throw new NotSupportedException();
         IKanzlei IBOLibrary.GetKanzlei(uint Nr) => throw new NotSupportedException();
         Mitarbeiter IBOLibrary.GetMitarbeiter(uint KanzleiNr, uint MitarbeiterNr) => throw new NotSupportedException();
@@ -88,7 +87,7 @@ namespace weldevia
         public void Dispose() { }
     }
 
-    public class Mandant : IMandant
+    public partial class Mandant : IMandant
     {
         private readonly Datenbestand _bestand;
         private readonly Satz _satz;
@@ -119,7 +118,6 @@ namespace weldevia
         }
 
         IWuerfel IMandant.GetWuerfel() => throw new NotSupportedException();
-        IMandantenDaten IMandant.GetMandantenInterface(DateTime? dateTime) => throw new NotSupportedException();
         List<Auswertungskreis> IMandant.LoadAuswertungskreise() => throw new NotSupportedException();
         Auswertungskreis IMandant.GetAuswertungskreisSteuerbilanz(DateTime dateTime) => throw new NotSupportedException();
         Auswertungskreis IMandant.GetAuswertungskreisHandelsbilanz(DateTime dateTime) => throw new NotSupportedException();
