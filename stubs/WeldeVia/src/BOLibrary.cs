@@ -59,7 +59,6 @@ namespace weldevia
         string IBOLibrary.CMSPath => throw new NotSupportedException();
         IMandant IBOLibrary.GetMandantById(int id) => throw new NotSupportedException();
         IGlobalProjectDataFactory IBOLibrary.GetGlobalProjectData(ProjektSachgebiet projekt, int veranlagungsjahr) => throw new NotSupportedException();
-        IKanzleistempelContainer IBOLibrary.KanzleistempelContainer => throw new NotSupportedException();
         IKanzlei IBOLibrary.GetKanzlei(uint Nr) => throw new NotSupportedException();
         Mitarbeiter IBOLibrary.GetMitarbeiter(uint KanzleiNr, uint MitarbeiterNr) => throw new NotSupportedException();
         IPortalMessageProcessing IBOLibrary.GetPortalMessageProcessing() => throw new NotSupportedException();

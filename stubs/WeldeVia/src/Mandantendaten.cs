@@ -158,13 +158,18 @@ namespace weldevia
         public string SteuerIdentnummer { get => _satz["SteuerId"] ?? ""; set => _satz["SteuerId"] = value; }
         public string Bezeichnung { get => _satz["Bezeichnung"] ?? Name; set => _satz["Bezeichnung"] = value; }
 
+        public List<Adresse> Adresse
+        {
+            get => new List<Adresse> { new Adresse { Strasse = _satz["Strasse"], Plz = _satz["Plz"], Ort = _satz["Ort"] } };
+            set => throw new NotSupportedException();
+        }
+
         public void Dispose() { }
 
         string IKontakt.TypBeschreibung { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name2 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name3 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name4 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
-        List<Adresse> IKontakt.Adresse { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         List<Kommunikation> IKontakt.Kommunikation { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
     }
 }
