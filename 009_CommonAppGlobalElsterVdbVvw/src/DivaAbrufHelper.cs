@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Common.Business.Global.Elster.ElsterVdb;
-using Common.Business.Global.Elster.ElsterVdb.Contracts;
 using Common.UI.Global.Elster;
 using DevExpress.Data;
+using Common.Business.Global.Elster.VdbVvw;
 using DevExpress.XtraSplashScreen;
 using WeldeVia.Definitions;
 
@@ -18,6 +17,42 @@ namespace Common.App.Global.Elster.VdbVvw
         public DivaAbrufHelper()
         {
             _RechteDataProvider = new RechteDataProvider();
+        }
+
+        /// <summary>
+        /// Fetches the DIVA receipts the tax authority holds for the persons of the transferred authorisations with
+        /// the chosen ELSTER certificate and shows the answer lines.
+        /// </summary>
+        public void GetDivaDaten()
+        {
+            using (var helper = new VdbVvwHelper())
+            {
+                _CertInfos = helper.SelectCert(Dorrinex.Framework.Base.ApplicationFactory.Application.UserName, CertScope.Elstbank);
+                if (_CertInfos.Count == 0)
+                {
+                    MessageBox.Show("Es wurden keine Zertifikate gefunden! Bitte legen sie in der Elster-Verwaltung ein entsprechendes Zertifikat an!", "Keine Zertifikate vorhanden", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
+                CertInfo certificate = _CertInfos[0];
+                if (_CertInfos.Count > 1)
+                    using (var dialog = new ZertifikatsAuswahlDialog(_CertInfos))
+                    {
+                        if (dialog.ShowDialog() != DialogResult.OK)
+                            return;
+                        certificate = dialog.Certificate;
+                    }
+                var abholung = _RechteDataProvider.LoadVdbVvwRechte(new Dictionary<string, string>())
+                    .Where(r => r.AuthorisationId != 0 && !string.IsNullOrEmpty(r.SteuerId))
+                    .Select(r => new AbholungAttribute { MandantNr = r.MandantNr, Idnr = r.SteuerId, Belegart = "DIVA", PeriodOfAssessment = (System.DateTime.Now.Year - 1).ToString() })
+                    .ToList();
+                Notify("DIVA-Belege werden abgeholt");
+                IList<string> fehler = new List<string>();
+                string returnXml = null;
+                using (IBOLibrary boLib = ResourceConnection.ConnectToLibrary(ResourceConnection.DetectConnectionType(), "", ""))
+                using (IVast vast = boLib.GetGlobalDataFactory().GetVast())
+                    vast.AbholungPOZ(abholung, ref returnXml, ref fehler, certificate);
+                WerteFehlerlisteAus(fehler.Where(f => !f.StartsWith("0;")).ToList());
+            }
         }
 
         private void Notify(string text)

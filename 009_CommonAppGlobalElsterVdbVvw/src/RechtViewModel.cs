@@ -10,9 +10,10 @@ namespace Common.App.Global.Elster.VdbVvw
   using System.Xml.Serialization;
   using Common.Business.Global.Elster.VdbVvw;
   using Common.UI.Global.Elster;
+  using Common.UI.Global.Elster.VdbVvw;
   using DevExpress.XtraEditors.DXErrorProvider;
   using Dorrinex.Diagnostics;
-  using Dorrinex.Windows.DX.Bindings;
+  using Dorrinex.Framework.Base;
   using WeldeVia.Definitions;
 
   internal class RechtViewModel : ViewModelBase, IDXDataErrorInfo, IDisposable

@@ -17,7 +17,7 @@ namespace Common.App.Global.Elster.VdbVvw
   using DevExpress.XtraGrid.Views.Grid;
   using DevExpress.XtraGrid.Views.Grid.ViewInfo;
   using WeldeVia.Definitions;
-  using WeldeVia.Definitions.Enums;
+  using static WeldeVia.Definitions.Enums;
 
   /// <summary>
   ///     Klasse des Users Controls VDB Vollmachten

@@ -8,7 +8,6 @@ using Common.UI.Global.Elster;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Scrolling;
 using DevExpress.XtraGrid.Views.Grid;
 using WeldeVia.Definitions;
 using static WeldeVia.Definitions.Enums;

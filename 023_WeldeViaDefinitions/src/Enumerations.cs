@@ -219,7 +219,30 @@ namespace WeldeVia.Definitions
         ignoriert = Ignoriert,
         abgelaufen = Abgelaufen,
         widerrufen = Widerrufen,
-        veraltet = Veraltet
+        veraltet = Veraltet,
+        // Stände der VDB-Vollmachten, unter denen die Vollmachtsverwalter-Teile (Common.*.Global.Elster.VdbVvw) sie ansprechen
+        NichtGenutzt = 9,
+        EingeschraenkteNutzung = 10,
+        InPruefung = 11,
+        KeinAntrag = Unknown,
+        NichtBeantragt = Nicht_Beantragt,
+        NochNichtUebertragen = Nicht_Beantragt,
+        Neuanlage = Nicht_Beantragt,
+        AntragVorbereitend = Nicht_Beantragt,
+        keine = Nicht_Beantragt,
+        Beantragt = Offen,
+        Neu = Offen,
+        lief = Offen,
+        Fertiggestellt = Genehmigt,
+        AntragAktiv = Genehmigt,
+        ok = Genehmigt,
+        AntragAbgelehnt = Abgelehnt,
+        fehl = Abgelehnt,
+        Geloescht = Storniert,
+        OKGeloescht = Storniert,
+        nicht = NichtGenutzt,
+        limit = EingeschraenkteNutzung,
+        tung = InPruefung
     }
     
     public enum Aenderungstyp {

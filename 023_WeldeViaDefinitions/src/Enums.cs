@@ -364,6 +364,16 @@ namespace WeldeVia.Definitions
 
 			[Description("Mandanttyp ist Firma und Privatmandant")]
 			TypPrivatFirma = 3,
+			// Namen, unter denen die Vollmachtsverwalter-Teile (Common.*.Global.Elster.VdbVvw) die Typen ansprechen
+			Private = TypPrivat,
+			Privatperson = TypPrivat,
+			Company = TypFirma,
+			Firma = TypFirma,
+			PrivateAndCompany = TypPrivatFirma,
+			Pers = TypPrivat,
+			PersonenMandant = TypPrivat,
+			PrivatpersonMitDimRubrik = TypPrivatFirma,
+			Authorisiertervertreter = 4,
 		}
 
         /// <summary>
@@ -482,7 +492,25 @@ namespace WeldeVia.Definitions
             SonstigeKreditanstalt = 41,
             VersorgungsVerkehrsHafenbetrieb = 42,
             Gebietskoerperschaft = 43,
-            Religionsgesellschaft = 44
+            Religionsgesellschaft = 44,
+            // Formen und Namen, unter denen die Vollmachtsverwalter-Teile (Common.Business.Global.Elster.VdbVvw) sie ansprechen
+            Holding = 45,
+            Brennereigenossenschaft = 46,
+            KleinGartenbaugesellschaft = 47,
+            WoodmansCooperationPlan = 48,
+            GemeinnuetzigeKGaA = 49,
+            KG_mit_OHG_als_Komplementaer = 50,
+            KG_mit_GbR_als_Komplementaer = 51,
+            KG_Zugewinngemeinschaft = 52,
+            KG_Guetergemeinschaft = 53,
+            Oeffentliche_Gesellschaft_oG = 54,
+            Unbekannt = Keine,
+            Verein = Vereine,
+            Anstalt = AnstaltDesOeffentlichenRechts,
+            EingetrageneOriginaerGenossenschaft = Genossenschaften,
+            Kg = KG,
+            Kg_co_KG = GmbHCoKG,
+            GmbH_und_Co_KG = GmbHCoKG
         };
         /// <summary>
         /// Only Kontakt has an explicit value. The rest count up implicitly: Person is 1 and
@@ -506,7 +534,13 @@ namespace WeldeVia.Definitions
             Mandant = Kontakt,
             Steuerpflichtiger = Kontakt,
             Ehefrau = Ehegatte,
-            CoSteuerpflichtiger = Ehegatte
+            CoSteuerpflichtiger = Ehegatte,
+            // Namen, unter denen die Vollmachtsverwalter-Teile (Common.Business.Global.Elster.VdbVvw) die Karten ansprechen
+            Anschrift = Kontakt,
+            Hauptkontakt = Kontakt,
+            Stpfl = Kontakt,
+            Ehepartner = Ehegatte,
+            Partner = Ehegatte
         }
         public enum KommunikationsTyp
         {
@@ -548,7 +582,40 @@ namespace WeldeVia.Definitions
             NichtDefiniert = Alle,
             ESt = Einkommensteuer,
             KESt = Steuerpflichtiger,
-            KraftfahrzeugSteuer = Ehegatte
+            KraftfahrzeugSteuer = Ehegatte,
+            // Steuerarten der Vollmachtsdatenbank, unter denen die Vollmachtsverwalter-Teile (Common.Business.Global.Elster.VdbVvw) sie ansprechen
+            ESt_Lohnsteuer = 20,
+            ESt_VZ = 21,
+            ESt_Veranlagung = 22,
+            GewSt_MessbescheidEinzel = 23,
+            GewSt_MessbescheidGruppe = 24,
+            GewSt_Vorauszahlung = 25,
+            GewSt_Steuerabrechnung = 26,
+            Gewst_Zerlegung = 27,
+            KSt_VZ = 28,
+            KSt_Steuerabrechnung = 29,
+            KSt_Veranlagung = 30,
+            Zerlegungsstamm = 31,
+            Zerlegungshoehe = 32,
+            Erhebung_Gestundet_ER = 33,
+            Gewerblichkeit = 34,
+            vEWst = 35,
+            vEWstLand = 36,
+            Sonstige = 37,
+            Feststellung = 38,
+            Bauabzugsteuer = 39,
+            Versicherungsteuer = 40,
+            Energiesteuer = 41,
+            Stromsteuer = 42,
+            Schenkungsteuer = 43,
+            Grunderwerbsteuer = 44,
+            Grundsteuer = 45,
+            Kirchensteuer = 46,
+            Leer = Alle,
+            Lohnsteuer = LST,
+            Kapitalertragsteuer = KapSt,
+            EinkommensteuerEhegatte = Ehegatte,
+            Kraftfahrzeugsteuer = KraftfahrzeugSteuer
         }
         public enum OpenMode
         {

@@ -67,6 +67,11 @@ namespace WeldeVia.Definitions
         }
 
         /// <summary>
+        /// Die eigenen Steuernummern des Kontakts (z. B. des Ehegatten) je Finanzamt; null, wenn er keine hat.
+        /// </summary>
+        List<SteuernummerFinanzamt> SteuernummerFinanzamtListe { get; }
+
+        /// <summary>
         /// Tells whether the contact is a company.
         /// </summary>
         bool IsFirma{ get; }
@@ -88,6 +93,10 @@ namespace WeldeVia.Definitions
         /// </summary>
         string Bezeichnung { get; set; }
 
+        /// <summary>
+        /// Die vollständige Firmenbezeichnung.
+        /// </summary>
+        string LangBezeichnung { get; }
     }
 
     /// <summary>

@@ -17,5 +17,10 @@ namespace WeldeVia.Definitions
 		public String FinanzamtsName { set; get; }
 
 		public String Steuernummer { set; get; }
+
+		/// <summary>
+		/// Der Mandant hat die Abfrage des Steuerkontos zu dieser Steuernummer genehmigt.
+		/// </summary>
+		public bool IsSteuerkontoabfrage { set; get; }
 	}
 }

@@ -347,6 +347,14 @@ namespace WeldeVia.Definitions
         int AbrufRechteListe(ref string returnXML, ref IList<string> fehler, int nOptions, CertInfo certInfo);
         int Beleganzeige(IEnumerable<IVastRecht> antraege, int veranlagungsJahr, Dictionary<string, string> variablen = null);
         int UebertragungVastBRM(IEnumerable<IVastRecht> antraege, ref IList<string> fehler, int options, CertInfo certificate, string datenart);
+        /// <summary>
+        /// Tax-account (Steuerkonto) transmissions of the authorisation manager: request or cancel
+        /// (datenart "StKtoAntrag"/"StKtoStorno"), status list, account fetch and display.
+        /// </summary>
+        int UebertragungStKtoBRM(IEnumerable<IVdbVvwRecht> antraege, ref IList<string> fehler, CertInfo certificate, string datenart);
+        int AbrufStKtoRechteListe(IEnumerable<IVdbVvwRecht> antraege, ref IList<string> fehler, CertInfo certificate);
+        int AbholungStKto(IEnumerable<IVdbVvwRecht> antraege, ref IList<string> fehler, CertInfo certificate);
+        int BeleganzeigeStKto(IEnumerable<IVdbVvwRecht> antraege, Dictionary<string, string> variablen);
     }
 }
 #endregion

@@ -17,6 +17,13 @@ namespace Dorrinex.ModelSystem.Contracts.Core
     }
 
     /// <summary>
+    /// Der Picker-Anbieter des Modellsystems, unter dem der Vollmachtsverwalter (Common.App.Global.Elster.VdbVvw) ihn anspricht.
+    /// </summary>
+    public interface IModelSystemObjectPickerProvider : IObjectPickerProvider
+    {
+    }
+
+    /// <summary>
     /// Auswahldialog über eine Liste von Objekten, deren Werte unter Mitgliedsnamen abgefragt werden.
     /// </summary>
     public class ObjectPicker
@@ -89,7 +96,7 @@ namespace Dorrinex.ModelSystem.Runtime.Core
             return new MandantPickerProvider() as T;
         }
 
-        private sealed class MandantPickerProvider : IObjectPickerProvider
+        private sealed class MandantPickerProvider : IModelSystemObjectPickerProvider
         {
             public IEnumerable<string> PickerNames => new[] { "MandantKanzlei" };
 

@@ -97,7 +97,7 @@ namespace weldevia
     /// <summary>
     /// Ein Konto; Sachkonten mit Taxonomie, Personenkonten mit Anschrift, USt-IdNr., Steuernummer und IBANs.
     /// </summary>
-    public class FibuKonto : IKonto, ISachKonto, IPersKonto, IKontakt
+    public partial class FibuKonto : IKonto, ISachKonto, IPersKonto, IKontakt
     {
         private readonly Datenbestand _bestand;
         private readonly Satz _satz;

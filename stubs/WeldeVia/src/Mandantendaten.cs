@@ -100,6 +100,7 @@ namespace weldevia
                 FinanzamtsNr = s.Get("FinanzamtsNr", 0),
                 FinanzamtsName = s["FinanzamtsName"],
                 Steuernummer = s["Steuernummer"] ?? "",
+                IsSteuerkontoabfrage = s.Get("IsSteuerkontoabfrage", false),
             }).ToList();
         }
 
@@ -129,7 +130,7 @@ namespace weldevia
     }
 
     /// <summary>Eine Kontaktkarte: Person (Name, Vorname, Titel, Geburtstag, SteuerId) oder Firma (Bezeichnung).</summary>
-    public class Kontakt : IKontakt, IKontaktPerson, IKontaktFirma
+    public partial class Kontakt : IKontakt, IKontaktPerson, IKontaktFirma
     {
         private readonly Datenbestand _bestand;
         private readonly Satz _satz;

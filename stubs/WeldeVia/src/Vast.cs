@@ -17,7 +17,7 @@ using WeldeVia.Definitions;
 
 namespace weldevia
 {
-    public class GlobalDataFactory : IGlobalDataFactory
+    public partial class GlobalDataFactory : IGlobalDataFactory
     {
         private readonly Datenbestand _bestand;
 
@@ -183,7 +183,7 @@ namespace weldevia
     /// <summary>
     /// Die VaSt-Übermittlungen an ELSTER. Antwortzeilen "Code;Text (Ticket)", 0 = OK.
     /// </summary>
-    public class Vast : IVast
+    public partial class Vast : IVast
     {
         private readonly Datenbestand _bestand;
 
