@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
 using Dorrinex.Framework.Base;
 using WeldeVia.Definitions;
 using static WeldeVia.Definitions.Enums;
@@ -75,6 +76,8 @@ namespace Common.Business.Global.Elster.VdbVvw
 
         private int Uebertragung(IEnumerable<IVdbVvwRecht> antraege, string datenart)
         {
+            if (!ZertifikatGewaehlt())
+                return -97;
             IList<string> fehler = new List<string>();
             int ret = MitVast(vast => vast.UebertragungStKtoBRM(antraege, ref fehler, Certificate, datenart));
             Melden(datenart == "StKtoAntrag" ? "Steuerkontoabfrage beantragen" : "Steuerkontoabfrage stornieren", fehler);
@@ -83,6 +86,8 @@ namespace Common.Business.Global.Elster.VdbVvw
 
         public int AbholungPOZ(IEnumerable<IVdbVvwRecht> antraege)
         {
+            if (!ZertifikatGewaehlt())
+                return -97;
             IList<string> fehler = new List<string>();
             int ret = MitVast(vast => vast.AbholungStKto(antraege, ref fehler, Certificate));
             Melden("Steuerkontoabruf", fehler);
@@ -91,6 +96,8 @@ namespace Common.Business.Global.Elster.VdbVvw
 
         public int AbrufRechteListe(IEnumerable<IVdbVvwRecht> antraege)
         {
+            if (!ZertifikatGewaehlt())
+                return -97;
             IList<string> fehler = new List<string>();
             int ret = MitVast(vast => vast.AbrufStKtoRechteListe(antraege, ref fehler, Certificate));
             Melden("Status der Steuerkontoabfrage", fehler);
@@ -98,6 +105,23 @@ namespace Common.Business.Global.Elster.VdbVvw
         }
 
         public int Beleganzeige(IEnumerable<IVdbVvwRecht> antraege, Dictionary<string, string> variablen) => MitVast(vast => vast.BeleganzeigeStKto(antraege, variablen));
+
+        /// <summary>The ELSTER certificate for the transmissions: the only one of the user, else the one chosen.</summary>
+        private bool ZertifikatGewaehlt()
+        {
+            if (Certificate != null)
+                return true;
+            var zertifikate = SelectCert(ApplicationFactory.Application.UserName, CertScope.Elstbank);
+            if (zertifikate.Count == 0)
+                MessageBox.Show("Es wurden keine Zertifikate gefunden! Bitte legen sie in der Elster-Verwaltung ein entsprechendes Zertifikat an!", "Keine Zertifikate vorhanden", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            else if (zertifikate.Count == 1)
+                Certificate = zertifikate[0];
+            else
+                using (var dialog = new Common.UI.Global.Elster.ZertifikatsAuswahlDialog(zertifikate))
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                        Certificate = dialog.Certificate;
+            return Certificate != null;
+        }
 
         private static void Melden(string caption, IList<string> zeilen)
         {

@@ -83,6 +83,18 @@ namespace Dorrinex.Tests.Vdb
 
         protected static Action<Form> Ergebnis(DialogResult ergebnis) => form => form.DialogResult = ergebnis;
 
+        protected static T Finden<T>(Control control, Func<T, bool> passt) where T : Control =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Alle(c))).OfType<T>().First(passt);
+
+        private static IEnumerable<Control> Alle(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Alle(c)));
+
+        /// <summary>Types the path into the file dialog and accepts it.</summary>
+        protected static Action<Form> Datei(string pfad) => form =>
+        {
+            Finden<ComboBox>(form, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = pfad;
+            Finden<Button>(form, b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Speichern").PerformClick();
+        };
+
         private void Beantworten()
         {
             var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !_beantwortet.Contains(f));
@@ -142,6 +154,15 @@ namespace Dorrinex.Tests.Vdb
         {
             using (var provider = new RechteDataProvider())
                 return provider.LoadVdbVvwRechte(new Dictionary<string, string> { { "mandant", mandantNr.ToString() } }).ToList();
+        }
+
+        /// <summary>Opens the view for the client, adds it (the persons of a client, the company of a firm) and transfers it to the VDB.</summary>
+        protected VdbVvwControl Uebertragen(string mandantNr)
+        {
+            var view = Oeffnen("Vollmachtsverwalter", mandantNr);
+            Klicken(view, "barButtonItemAdd");
+            Klicken(view, "barButtonItemUebertragungStammdatenVDB");
+            return view;
         }
 
         /// <summary>An authorisation entered in the VDB by another of its users.</summary>

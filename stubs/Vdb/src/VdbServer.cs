@@ -162,6 +162,9 @@ namespace Vdb
         /// </summary>
         private static JObject Uebertragen(JObject vollmacht)
         {
+            // a value left empty is kept as none
+            foreach (var feld in vollmacht.Properties().Where(p => p.Value.Type == JTokenType.String && (string)p.Value == "").ToList())
+                feld.Value = JValue.CreateNull();
             bool unterschrieben = !string.IsNullOrEmpty((string)vollmacht["signature_date"]);
             vollmacht["transfer_status"] = unterschrieben ? "transfer_on" : "transfer_off";
             vollmacht["transfer_date"] = unterschrieben ? DateTime.Today.ToString("yyyy-MM-dd") : null;
