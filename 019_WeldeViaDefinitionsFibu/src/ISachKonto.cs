@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace WeldeVia.Definitions.Fibu
 {
@@ -39,5 +40,10 @@ namespace WeldeVia.Definitions.Fibu
         /// Ist dieses Konto ein Kassenkonto (bspw. 1600 bzw. 1000)?
         /// </summary>
         bool IsKassenkonto();
+
+        /// <summary>
+        /// Unterkonten des Kontos; Unterkonto 0 steht für das Konto selbst.
+        /// </summary>
+        IEnumerable<Unterkonto> GetUnterkonten();
     }
 }

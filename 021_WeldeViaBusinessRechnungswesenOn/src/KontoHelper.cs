@@ -1,5 +1,6 @@
 using WeldeVia.Business.Rechnungswesen.OnlineFibu.Definitions.DataObjects;
 using WeldeVia.Business.Rechnungswesen.OnlineFibu.Definitions;
+using OnlineFibuEnums = WeldeVia.Business.Rechnungswesen.OnlineFibu.Definitions.OnlineFibuEnums;
 using WeldeVia.Definitions.Fibu;
 using System;
 
@@ -48,27 +49,27 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu
                                                                    KontoBilanzBereich bereich,
                                                                    string ktoTaxonomie)
         {
-            var sachkontoart = OnlineFibuEnums.SachkontoArten.Allgemein;
+            var sachkontoart = OnlineFibuEnums.SachkontoArten.None;
 
             if (kontoArt != KontoArt.SachKonto)
-                return OnlineFibuEnums.SachkontoArten.Allgemein;
+                return OnlineFibuEnums.SachkontoArten.None;
 
             switch (bereich)
             {
-                case KontoBilanzBereich.Ergebnis:
-                    sachkontoart = OnlineFibuEnums.SachkontoArten.BetriebsErgebnis;
+                case KontoBilanzBereich.Aufwand:
+                    sachkontoart = OnlineFibuEnums.SachkontoArten.Aufwand;
                     break;
-                case KontoBilanzBereich.GuV:
-                    sachkontoart = OnlineFibuEnums.SachkontoArten.Report;
+                case KontoBilanzBereich.Ertrag:
+                    sachkontoart = OnlineFibuEnums.SachkontoArten.Ertrag;
                     break;
                 case KontoBilanzBereich.Bilanz:
                     // The bank check runs after the cash check, so a key matching both ends up as
-                    // bank statements.
-                    sachkontoart = OnlineFibuEnums.SachkontoArten.Habilitation; //Hierbei handelt es sich um Bankkonten bzw. Kassenkonten
+                    // bank.
+                    sachkontoart = OnlineFibuEnums.SachkontoArten.Bestand; //Hierbei handelt es sich um Bankkonten bzw. Kassenkonten
                     if (ktoTaxonomie.StartsWith($"{Const.KtoTaxonomieKasse}.") || ktoTaxonomie == Const.KtoTaxonomieKasse)
-                        sachkontoart = OnlineFibuEnums.SachkontoArten.Abgleichung;
+                        sachkontoart = OnlineFibuEnums.SachkontoArten.Kasse;
                     if (ktoTaxonomie.StartsWith($"{Const.KtoTaxonomieBank}.") || ktoTaxonomie == Const.KtoTaxonomieBank)
-                        sachkontoart = OnlineFibuEnums.SachkontoArten.Kontoauszuege;
+                        sachkontoart = OnlineFibuEnums.SachkontoArten.Bank;
                     break;
             }
 
@@ -83,7 +84,7 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu
             var sachKto = konto.GetSachKonto();
 
             if (sachKto == null)
-                return OnlineFibuEnums.SachkontoArten.Allgemein;
+                return OnlineFibuEnums.SachkontoArten.None;
 
             return BuildUpSachkontoArt(konto.KontoArt,
                                        sachKto.BilanzBereich,
@@ -104,12 +105,12 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu
         {
             switch (kontoart)
             {
-                case (KontoArt.UebkeinKonto):
-                    return OnlineFibuEnums.KontoArten.Unzulaessig;
                 case (KontoArt.SachKonto):
                     return OnlineFibuEnums.KontoArten.Sachkonto;
-                case (KontoArt.PersKonto):
-                    return OnlineFibuEnums.KontoArten.Personenkonto;
+                case (KontoArt.DebitorKonto):
+                    return OnlineFibuEnums.KontoArten.Kunde;
+                case (KontoArt.KreditorKonto):
+                    return OnlineFibuEnums.KontoArten.Lieferant;
                 default:
                     return OnlineFibuEnums.KontoArten.Sachkonto;
             }

@@ -12,7 +12,7 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu
         public OnlineFibu(IBOLibrary boLibrary, uint mandantNr, bool isKanzlei, int veranlagungsJahr)
         {
             _Mandant = boLibrary.GetMandant(mandantNr, isKanzlei);
-            IProject project = _Mandant.GetProject(ProjektSachgebiet.Buchhaltung, veranlagungsJahr);
+            IProject project = _Mandant.GetProject(ProjektSachgebiet.Fibu, veranlagungsJahr);
             if (project != null)
             {
                 // A non-abstract project that is not a fiscal project makes the cast throw instead
@@ -24,7 +24,7 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu
         public OnlineFibu(IMandant mandant, int veranlagungsJahr)
         {
             _Mandant = mandant;
-            IProject project = _Mandant.GetProject(ProjektSachgebiet.Buchhaltung, veranlagungsJahr);
+            IProject project = _Mandant.GetProject(ProjektSachgebiet.Fibu, veranlagungsJahr);
             _FibuProject = project == null || project.IsAbstract ? null : (IFibuProject)project;
         }
 

@@ -232,11 +232,11 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu
 
             //Hauptadresse, bzw Postadresse
             Adresse anschrift = kontakt.Adresse.Find(adr => adr.AdressTyp ==
-                                                            AdressTyp.HauptAdresse);
+                                                            AdressTyp.Hausanschrift);
             // Main address first, postal address as fallback; other address types are never
             // chosen.
             if (anschrift == null)
-                anschrift = kontakt.Adresse.Find(adr => adr.AdressTyp == AdressTyp.PostAdresse);
+                anschrift = kontakt.Adresse.Find(adr => adr.AdressTyp == AdressTyp.Postanschrift);
 
             //Hauptkommunikation
             telefon = kontakt.Kommunikation.Find(komm => komm.Typ == KommunikationsTyp.Telefon && komm.Bevorzugt);
@@ -255,7 +255,7 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu
         /// </summary>
         private IWirtschaftsjahr Wirtschaftsjahr(IMandant mandant, DateTime date)
         {
-            var fib = (IFibuProject)mandant.GetProject(ProjektSachgebiet.Rechnungswesen, date.Year);
+            var fib = (IFibuProject)mandant.GetProject(ProjektSachgebiet.Fibu, date.Year);
             if (fib == null) return null;
             try
             {

@@ -9,7 +9,7 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu
     {
         /// <summary>
         /// Maps the internal address type onto the export type; any type other than main or postal
-        /// becomes Unbekannt. Null input gives null.
+        /// becomes None. Null input gives null.
         /// </summary>
         internal static Anschrift GetAnschrift(Adresse adresse)
         {
@@ -18,14 +18,14 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu
             AnschriftTyp adrTyp;
             switch (adresse.AdressTyp)
             {
-                case AdressTyp.HauptAdresse:
-                    adrTyp = AnschriftTyp.Hauptadresse;
+                case AdressTyp.Hausanschrift:
+                    adrTyp = AnschriftTyp.Hausanschrift;
                     break;
-                case AdressTyp.PostAdresse:
-                    adrTyp = AnschriftTyp.Postadresse;
+                case AdressTyp.Postanschrift:
+                    adrTyp = AnschriftTyp.Postanschrift;
                     break;
                 default:
-                    adrTyp = AnschriftTyp.Unbekannt;
+                    adrTyp = AnschriftTyp.None;
                     break;
             }
 

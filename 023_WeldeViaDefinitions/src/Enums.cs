@@ -34,7 +34,8 @@ namespace WeldeVia.Definitions
             Hausanschrift,
             Postanschrift,
             Korrespondenz,
-            Rechnungsanschrift
+            Rechnungsanschrift,
+            Lieferanschrift
         }
 
         /// <summary>
@@ -500,7 +501,9 @@ namespace WeldeVia.Definitions
             GesetzlicherVertreter,
             GesetzlicherVertreterPerson,
             GesetzlicherVertreterFirma,
-            Sonstige
+            Sonstige,
+            Geschaeftspartner,
+            Hauptprofil
         }
         public enum KommunikationsTyp
         {

@@ -65,6 +65,7 @@ namespace WeldeVia.Definitions
             DORRINEX,
             Akte,
             SBS,
+            Client,
             // Name, unter dem der Import (Common.Business.Anl.ImportTool) die Arbeitsplatz-Verbindung anspricht
             ctWorkStation = DORRINEX
         }

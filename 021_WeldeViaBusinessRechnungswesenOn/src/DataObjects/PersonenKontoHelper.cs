@@ -33,10 +33,10 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu.DataObjects
             _PersonenKonto.EMail = BuildUpKommunikation(perskonto);
             // Only these four payment types count as direct debit; every other Zahlungsart,
             // including any added later, leaves the flag false.
-            _PersonenKonto.LastschriftVerfahren = (perskonto.Zahlungsart == Zahlungsart.Lastschrift)
-                                    || (perskonto.Zahlungsart == Zahlungsart.Abbuchung)
-                                    || (perskonto.Zahlungsart == Zahlungsart.SEPA_Lastschrift)
-                                    || (perskonto.Zahlungsart == Zahlungsart.Festschrift);
+            _PersonenKonto.LastschriftVerfahren = (perskonto.Zahlungsart == Zahlungsart.Einzugsermaechtigungsverfahren)
+                                    || (perskonto.Zahlungsart == Zahlungsart.Abbuchungsauftragsverfahren)
+                                    || (perskonto.Zahlungsart == Zahlungsart.SEPABasislastschrift)
+                                    || (perskonto.Zahlungsart == Zahlungsart.SEPAFirmenlastschrift);
         }
 
         private void BuildUpBankverbindung(IPersKonto perskonto)
@@ -69,7 +69,7 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu.DataObjects
 
             // Only the first e-mail entry is used; a missing contact, list or entry yields an
             // empty string rather than null.
-            Kommunikation eMail = kontakt.Kommunikation.Find(kom => kom.Typ == KommunikationsTyp.EMail);
+            Kommunikation eMail = kontakt.Kommunikation.Find(kom => kom.Typ == KommunikationsTyp.Email);
             if (eMail == null)
                 return string.Empty;
 
@@ -86,8 +86,8 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu.DataObjects
                 return null;
 
             // Find returns only the first address of each type.
-            Adresse rechnunsAdresse = kontakt.Adresse.Find(adr => adr.AdressTyp == AdressTyp.Rechnungsadresse);
-            Adresse lieferAdresse = kontakt.Adresse.Find(adr => adr.AdressTyp == AdressTyp.Lieferadresse);
+            Adresse rechnunsAdresse = kontakt.Adresse.Find(adr => adr.AdressTyp == AdressTyp.Rechnungsanschrift);
+            Adresse lieferAdresse = kontakt.Adresse.Find(adr => adr.AdressTyp == AdressTyp.Lieferanschrift);
 
             // A delivery address is used only when no billing address exists; with neither, null
             // is passed to Static.GetAnschrift.
