@@ -47,10 +47,11 @@ namespace weldevia
 
         public IMandant GetMandant(uint mandnr, bool kanzlei)
         {
-            var satz = _bestand.Alle("Mandant", mandnr).FirstOrDefault();
+            var satz = _bestand.Alle(kanzlei ? "Kanzlei" : "Mandant", mandnr).FirstOrDefault();
             if (satz == null)
                 return null;
-            _bestand.AktuellerMandant = mandnr;
+            if (!kanzlei)
+                _bestand.AktuellerMandant = mandnr;
             return new Mandant(_bestand, satz);
         }
 
@@ -88,7 +89,7 @@ namespace weldevia
         public void Dispose() { }
     }
 
-    public class Mandant : IMandant
+    public partial class Mandant : IMandant
     {
         private readonly Datenbestand _bestand;
         private readonly Satz _satz;
@@ -102,7 +103,7 @@ namespace weldevia
         public uint MandantNr => (uint)_satz.Mandant;
         public int MandantId => (int)_satz.Id;
         public string GetKurzbezeichnung() => _satz["Kurzbezeichnung"];
-        public bool IsKanzlei() => false;
+        public bool IsKanzlei() => _satz.Art == "Kanzlei";
         public void Dispose() { }
 
         public IProject GetProject(ProjektSachgebiet projekt, int veranlagungsjahr)
@@ -113,13 +114,14 @@ namespace weldevia
                     return _bestand.Alle("FibuWj", _satz.Mandant).Any() ? new FibuProjekt(_bestand, _satz.Mandant) : null;
                 case ProjektSachgebiet.Anl:
                     return _bestand.Alle("AnlWj", _satz.Mandant).Any() ? new AnlProjekt(_bestand, _satz.Mandant) : null;
+                case ProjektSachgebiet.Controlling:
+                    return _bestand.Alle("Kostkreis", _satz.Mandant).Any() ? new ControllingProjekt(_bestand, _satz.Mandant) : null;
                 default:
                     return null;
             }
         }
 
         IWuerfel IMandant.GetWuerfel() => throw new NotSupportedException();
-        IMandantenDaten IMandant.GetMandantenInterface(DateTime? dateTime) => throw new NotSupportedException();
         List<Auswertungskreis> IMandant.LoadAuswertungskreise() => throw new NotSupportedException();
         Auswertungskreis IMandant.GetAuswertungskreisSteuerbilanz(DateTime dateTime) => throw new NotSupportedException();
         Auswertungskreis IMandant.GetAuswertungskreisHandelsbilanz(DateTime dateTime) => throw new NotSupportedException();

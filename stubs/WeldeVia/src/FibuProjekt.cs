@@ -9,7 +9,7 @@ using WeldeVia.Definitions.Fibu;
 
 namespace weldevia
 {
-    public class FibuProjekt : IFibuProject
+    public partial class FibuProjekt : IFibuProject
     {
         private readonly Datenbestand _bestand;
         private readonly ulong _mandant;
@@ -20,7 +20,7 @@ namespace weldevia
             _mandant = mandant;
         }
 
-        private List<FibuWj> Jahre => _bestand.Alle("FibuWj", _mandant).Select(s => new FibuWj(s)).OrderBy(w => w.Beginn).ToList();
+        private List<FibuWj> Jahre => _bestand.Alle("FibuWj", _mandant).Select(s => new FibuWj(_bestand, s)).OrderBy(w => w.Beginn).ToList();
 
         public int AnzahlWJ => Jahre.Count;
         public IWirtschaftsjahr GetWJAt(int pos) => pos >= 0 && pos < AnzahlWJ ? Jahre[pos] : null;
@@ -31,15 +31,12 @@ namespace weldevia
 
         public void Dispose() { }
 
-        IWirtschaftsjahr IFibuProject.GetLastWJ() => throw new NotSupportedException();
-        IWirtschaftsjahr IFibuProject.GetLastWJFuerVeranlagungsjahr(int jahr) => throw new NotSupportedException();
         UStVersteuerungsart IFibuProject.GetUStVersteuerungsart(DateTime gueltigAm) => throw new NotSupportedException();
         IBuchungsImport IFibuProject.GetBuchungsImport() => throw new NotSupportedException();
         IOPs IFibuProject.GetOPs() => throw new NotSupportedException();
         IOPRinge IFibuProject.GetOPRinge() => throw new NotSupportedException();
         IFibuActionJournalManager IFibuProject.GetFibuActionJournalManager() => throw new NotSupportedException();
         List<Auswertungskreis> IFibuProject.GetAuswertungskreise(TargetTopic topic) => throw new NotSupportedException();
-        bool IProject.IsAbstract => throw new NotSupportedException();
         string IProject.ProjektName => throw new NotSupportedException();
         string IProject.ProjektKuerzel => throw new NotSupportedException();
         ProjektSachgebiet IProject.ProjectID => throw new NotSupportedException();
@@ -48,7 +45,7 @@ namespace weldevia
         IEnumerator IEnumerable.GetEnumerator() => throw new NotSupportedException();
     }
 
-    public class FibuWj : IWirtschaftsjahr
+    public partial class FibuWj : IWirtschaftsjahr
     {
         private readonly Satz _satz;
 
@@ -63,8 +60,6 @@ namespace weldevia
         public void Dispose() { }
 
         WirtschaftsjahrTyp IWirtschaftsjahr.Typ => throw new NotSupportedException();
-        IKontenrahmen IWirtschaftsjahr.GetKontenrahmen() => throw new NotSupportedException();
-        int IWirtschaftsjahr.KRNummer => throw new NotSupportedException();
         bool IWirtschaftsjahr.EinnahmeUeberschuss => throw new NotSupportedException();
         AbcAnalyseEinstellung IWirtschaftsjahr.GetAbcAnalyseEinstellung() => throw new NotSupportedException();
         State IWirtschaftsjahr.LandUndForstwirtschaft => throw new NotSupportedException();
@@ -81,10 +76,6 @@ namespace weldevia
         List<AuswSchemaInfos> IWirtschaftsjahr.BwaSchemen(bool mandantenspezifisch) => throw new NotSupportedException();
         IBwaInfo IWirtschaftsjahr.LoadInfo(BwaInfoParameter parameter) => throw new NotSupportedException();
         IKonto IWirtschaftsjahr.GetKonto(ulong ktoNr) => throw new NotSupportedException();
-        IKonten IWirtschaftsjahr.GetDebitorkonten() => throw new NotSupportedException();
-        IKonten IWirtschaftsjahr.GetKreditorkonten() => throw new NotSupportedException();
-        IKonten IWirtschaftsjahr.GetSachkonten() => throw new NotSupportedException();
-        IKontoSuche IWirtschaftsjahr.GetKontoSuche() => throw new NotSupportedException();
         IBuchungen IWirtschaftsjahr.GetBuchungen() => throw new NotSupportedException();
         bool IWirtschaftsjahr.HasOPVerwaltung() => throw new NotSupportedException();
         List<ulong> IWirtschaftsjahr.GetKontonummernViaTaxonomie(string taxonomie, Kontenpool pool) => throw new NotSupportedException();
