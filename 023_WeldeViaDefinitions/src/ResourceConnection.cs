@@ -67,7 +67,10 @@ namespace WeldeVia.Definitions
             SBS,
             Client,
             // Name, unter dem der Import (Common.Business.Anl.ImportTool) die Arbeitsplatz-Verbindung anspricht
-            ctWorkStation = DORRINEX
+            ctWorkStation = DORRINEX,
+            // Namen, unter denen der ML-Warteschlangendienst (Common.Business.ReWe.ML.Business) die Verbindungen anspricht
+            Dorrinex = DORRINEX,
+            Tsenit = Akte
         }
         /// <summary>
         /// Must be set before the parameterless ConnectToLibrary overload is called, which throws

@@ -1,131 +1,80 @@
-// Stand-in for the engine's accounts of a bookkeeping fiscal year: chart of accounts (IKontenrahmen,
-// IKRKonto), the client's ledger, debtor and creditor accounts (IKonto with its ledger and person
-// views), sub-accounts, payment terms and the account search, over the records of Datenbestand.
-// Balances are summed from the year's bookings. Members no job calls throw NotSupportedException.
+// Stand-in for what the engine holds beside the accounts and bookings of FibuBuchungen.cs for the
+// online-bookkeeping export: the chart of accounts (records "Kontenrahmen" with their "KRKonto"),
+// the account search, and the accounts' ledger and person data: opening balance per fiscal year
+// ("AB@<Beginn>"), balances and postings from the year's bookings, sub-accounts ("Unterkonto" records),
+// tax rate, collective accounts, payment terms ("Zahlungskondition" records), payment type, contact
+// persons ("Kontakt" records) and debtor/creditor data. Members no job calls throw NotSupportedException.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using WeldeVia.Definitions;
 using WeldeVia.Definitions.Fibu;
+using Enums = WeldeVia.Definitions.Enums;
 
 namespace weldevia
 {
     public partial class FibuProjekt
     {
-        public bool IsAbstract => false;
-        public IWirtschaftsjahr GetLastWJ() => Jahre.LastOrDefault();
-
         /// <summary>Das letzte Jahr, das im Veranlagungsjahr endet.</summary>
         public IWirtschaftsjahr GetLastWJFuerVeranlagungsjahr(int jahr) => Jahre.LastOrDefault(w => w.Ende.Year == jahr);
     }
 
     public partial class FibuWj
     {
-        private readonly Datenbestand _bestand;
-
-        public FibuWj(Datenbestand bestand, Satz satz) : this(satz)
-        {
-            _bestand = bestand;
-        }
-
-        internal Satz Satz => _satz;
         public int KRNummer => _satz.Get<int>("KRNummer");
 
         public IKontenrahmen GetKontenrahmen()
         {
-            var satz = _bestand.Saetze.FirstOrDefault(s => s.Art == "Kontenrahmen" && s.Get<int>("Nummer") == KRNummer);
-            return satz == null ? null : new Kontenrahmen(satz, _bestand.Kinder("KRKonto", satz));
+            var satz = Bestand.Saetze.FirstOrDefault(s => s.Art == "Kontenrahmen" && s.Get<int>("Nummer") == KRNummer);
+            return satz == null ? null : new Kontenrahmen(satz, Bestand.Kinder("KRKonto", satz));
         }
 
-        /// <summary>Die Konten (Sätze "Konto") gelten für alle Jahre des Mandanten.</summary>
-        private List<Konto> Konten => _bestand.Alle("Konto", _satz.Mandant).Select(s => new Konto(_bestand, s, this)).OrderBy(k => k.Nummer).ToList();
+        public IKontoSuche GetKontoSuche() => new KontoSuche(Bestand.Alle("FibuKonto", _satz.Mandant).Select(s => new FibuKonto(Bestand, s, this)).OrderBy(k => k.Nummer));
 
-        /// <summary>Die Buchungen dieses Jahres.</summary>
-        internal List<Buchung> Buchungen => _bestand.Kinder("Buchung", _satz).Select(s => new Buchung(s)).ToList();
-
-        public IKonten GetSachkonten() => new Konten(Konten.Where(k => k.KontoArt == KontoArt.SachKonto));
-        public IKonten GetDebitorkonten() => new Konten(Konten.Where(k => k.KontoArt == KontoArt.DebitorKonto));
-        public IKonten GetKreditorkonten() => new Konten(Konten.Where(k => k.KontoArt == KontoArt.KreditorKonto));
-        public IKontoSuche GetKontoSuche() => new KontoSuche(Konten);
+        /// <summary>Die Buchungszeilen des Jahres.</summary>
+        internal IEnumerable<FibuBuchungsDetail> Buchungszeilen => Bestand.Kinder("FibuBuchung", _satz)
+            .SelectMany(s => new FibuBuchung(Bestand, s).Cast<FibuBuchungsDetail>());
     }
 
-    /// <summary>Werte, die Konten des Kontenrahmens und des Mandanten gemeinsam haben.</summary>
-    public abstract class KontoSatz
+    /// <summary>Nummer und Taxonomie, nach denen die Kontensuche filtert.</summary>
+    internal interface ISuchKonto
     {
-        protected readonly Satz _satz;
+        ulong Nummer { get; }
+        string KtoTaxonomyID { get; }
+    }
 
-        protected KontoSatz(Satz satz)
-        {
-            _satz = satz;
-        }
+    public partial class FibuKonto : ISuchKonto, IKontaktFirma, IKontaktPerson
+    {
+        private FibuWj Wj => (FibuWj)_wj;
 
-        public ulong Nummer => _satz.Get<ulong>("Nummer");
-        public string Langbezeichnung => _satz["Bezeichnung"];
-        public KontoArt KontoArt => _satz.Get("KontoArt", KontoArt.SachKonto);
-        public string KtoTaxonomyID => _satz["Taxonomie"] ?? string.Empty;
+        public DateTime? LetzteStammdatenAenderungAm => _satz.Get<DateTime?>("Geaendert");
         public KontoBilanzBereich BilanzBereich => _satz.Get<KontoBilanzBereich>("BilanzBereich");
         public bool HasSteuerautomatik() => _satz.Get<bool>("Steuerautomatik");
+        public Steuersatz? GetSteuersatz(DateTime gueltigAm) => KRKonto.Steuersatz(_satz);
         public bool IsKundenVerdichtungskonto() => _satz["Verdichtung"] == "Kunden";
         public bool IsLieferantenVerdichtungskonto() => _satz["Verdichtung"] == "Lieferanten";
-
-        public Steuersatz? GetSteuersatz(DateTime gueltigAm)
-        {
-            var satz = _satz.Get<decimal?>("Steuersatz");
-            return satz == null ? (Steuersatz?)null : new Steuersatz(satz.Value, _satz.Get("Steuerart", Steuersatz.Steuerart.Undefiniert), 0);
-        }
-
-        public void Dispose() { }
-    }
-
-    /// <summary>
-    /// Ein Konto des Mandanten: Sachkonto (Taxonomie, BilanzBereich, Steuersatz, Verdichtung, Unterkonten) oder
-    /// Personenkonto (Kontakt, Ansprechpartner, Bankverbindungen, Zahlungsart, Zahlungskondition, Mahnen,
-    /// KundenNrBeimLieferanten). Der Anfangsbestand steht je Jahr unter "AB@Beginn".
-    /// </summary>
-    public class Konto : KontoSatz, IKonto, ISachKonto, IPersKonto
-    {
-        private readonly Datenbestand _bestand;
-        private readonly FibuWj _wj;
-
-        public Konto(Datenbestand bestand, Satz satz, FibuWj wj) : base(satz)
-        {
-            _bestand = bestand;
-            _wj = wj;
-        }
-
-        public ISachKonto GetSachKonto() => KontoArt == KontoArt.SachKonto ? this : null;
-        public IPersKonto GetPersKonto() => KontoArt == KontoArt.SachKonto ? null : this;
-        public DateTime? LetzteStammdatenAenderungAm => _satz.Get<DateTime?>("Geaendert");
-        public string UStId => _satz["UStId"];
-
-        /// <summary>Die Buchungszeilen dieses Kontos im Jahr; Haben negativ.</summary>
-        private List<BuchungsDetail> Details => _wj.Buchungen.SelectMany(b => b.Details).Where(d => d.KontoNr == Nummer).ToList();
-
-        private decimal Summe(Func<int, bool> periode) => Details.Where(d => periode(d.Buchung.Periode)).Sum(d => d.Betrag);
-
-        /// <summary>Bestand zu Beginn der Periode: Anfangsbestand des Jahres und die Buchungen der Perioden davor.</summary>
-        public decimal AB(int periode, bool einzeln) => _satz.Get<decimal>(Satz.JeJahr("AB", _wj.Beginn)) + Summe(p => p < periode);
-
-        /// <summary>Einzeln die Buchungen der Periode, sonst der Bestand an ihrem Ende.</summary>
-        public decimal Saldo(int periode, bool einzeln) => einzeln ? Summe(p => p == periode) : AB(periode, false) + Summe(p => p == periode);
-
-        public IKontierungen GetKontierungen() => new Kontierungen(Details);
 
         public IEnumerable<Unterkonto> GetUnterkonten()
         {
             return _bestand.Kinder("Unterkonto", _satz).Select(s => new Unterkonto { UnterkontoNummer = s.Get<ulong>("Nummer"), Bezeichnung = s["Bezeichnung"] }).ToList();
         }
 
-        public IKontakt GetKontakt()
-        {
-            var satz = _bestand.Kinder("Kontakt", _satz).FirstOrDefault(s => s["Rolle"] != "Ansprechpartner");
-            return satz == null ? null : new Kontakt(_bestand, satz);
-        }
+        /// <summary>Die Buchungszeilen dieses Kontos im Jahr; Haben negativ.</summary>
+        private List<FibuBuchungsDetail> Details => Wj.Buchungszeilen.Where(d => d.KontoNr == Nummer).ToList();
 
-        public List<IKontakt> Ansprechpartner => _bestand.Kinder("Kontakt", _satz).Where(s => s["Rolle"] == "Ansprechpartner").Select(s => (IKontakt)new Kontakt(_bestand, s)).ToList();
-        public List<Bankverbindung> Bankverbindungen => Kontakt.Bankverbindungen(_bestand, _satz);
+        private decimal Summe(Func<int, bool> periode) => Details.Where(d => periode(d.Buchung.Periode)).Sum(d => d.Betrag);
+
+        /// <summary>Bestand zu Beginn der Periode: Anfangsbestand des Jahres und die Buchungen der Perioden davor.</summary>
+        public decimal AB(int periode, bool einzeln) => _satz.Get<decimal>(Satz.JeJahr("AB", Wj.Beginn)) + Summe(p => p < periode);
+
+        /// <summary>Einzeln die Buchungen der Periode, sonst der Bestand an ihrem Ende.</summary>
+        public decimal Saldo(int periode, bool einzeln) => einzeln ? Summe(p => p == periode) : AB(periode, false) + Summe(p => p == periode);
+
+        public IKontierungen GetKontierungen() => new Kontierungen(Details);
+
         public Enums.Zahlungsart Zahlungsart => _satz.Get("Zahlungsart", Enums.Zahlungsart.keineVordefinierteZahlungsart);
+        public List<IKontakt> Ansprechpartner => _bestand.Kinder("Kontakt", _satz).Select(s => (IKontakt)new Kontakt(_bestand, s)).ToList();
 
         public IZahlungsKondition GetZahlungsKondition()
         {
@@ -136,27 +85,56 @@ namespace weldevia
         public DebitorDaten GetDebitorDaten() => KontoArt == KontoArt.DebitorKonto ? new DebitorDaten { KannGemahntWerden = _satz.Get<bool>("Mahnen") } : null;
         public KreditorDaten GetKreditorDaten() => KontoArt == KontoArt.KreditorKonto ? new KreditorDaten { KundenNrBeimLieferanten = _satz["KundenNrBeimLieferanten"] ?? string.Empty } : null;
 
-        string IKonto.Kurzbezeichnung => throw new NotSupportedException();
-        Guid IKonto.GetCreateKontoGuid(bool createIfNotExist) => throw new NotSupportedException();
-        IWirtschaftsjahr IKonto.GetWJ() => throw new NotSupportedException();
-        DateTime IKonto.KontenanlageAm => throw new NotSupportedException();
-        decimal IKonto.Soll(int periode, bool einzeln) => throw new NotSupportedException();
-        decimal IKonto.Haben(int periode, bool einzeln) => throw new NotSupportedException();
-        decimal IKonto.AB(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
-        decimal IKonto.Soll(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
-        decimal IKonto.Haben(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
-        decimal IKonto.Saldo(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
-        bool IKonto.Vortrag => throw new NotSupportedException();
-        KontoBilanzBereichV2 ISachKonto.GetBilanzBereichSimple() => throw new NotSupportedException();
-        KontoBilanzBereichV2 ISachKonto.GetBilanzBereichConsiderEUER() => throw new NotSupportedException();
-        bool ISachKonto.IsFinanzkonto() => throw new NotSupportedException();
-        bool ISachKonto.IsSteuerkonto() => throw new NotSupportedException();
-        bool ISachKonto.IsKassenkonto() => throw new NotSupportedException();
-        string IPersKonto.Kundennummer => throw new NotSupportedException();
-        string IPersKonto.Steuernummer => throw new NotSupportedException();
-        ulong IPersKonto.VerdichtungsKontoNr => throw new NotSupportedException();
-        decimal IPersKonto.KreditLimit => throw new NotSupportedException();
-        SortierSchl IPersKonto.GetSortierSchl(int index) => throw new NotSupportedException();
+        /// <summary>Als Kontakt: eine Person, wenn ein Nachname eingetragen ist, sonst eine Firma.</summary>
+        public bool IsPerson => _satz["Nachname"] != null;
+        public bool IsFirma => !IsPerson;
+        public IKontaktFirma FirmenDaten => IsFirma ? this : null;
+        public IKontaktPerson PersonDaten => IsPerson ? this : null;
+
+        public List<Kommunikation> Kommunikation
+        {
+            get
+            {
+                return new[] { Enums.KommunikationsTyp.Telefon, Enums.KommunikationsTyp.Email }.Where(t => _satz[t.ToString()] != null)
+                    .Select(t => new Kommunikation(t.ToString(), _satz[t.ToString()], null, null, t, true, Enums.Steuerart.Alle)).ToList();
+            }
+            set { throw new NotSupportedException(); }
+        }
+
+        string IKontaktFirma.Bezeichnung
+        {
+            get { return Kurzbezeichnung; }
+            set { throw new NotSupportedException(); }
+        }
+
+        string IKontaktPerson.Name
+        {
+            get { return _satz["Nachname"]; }
+            set { throw new NotSupportedException(); }
+        }
+
+        string IKontaktPerson.Vorname
+        {
+            get { return _satz["Vorname"]; }
+            set { throw new NotSupportedException(); }
+        }
+
+        string IKontaktPerson.Anrede
+        {
+            get { return _satz["Anrede"]; }
+            set { throw new NotSupportedException(); }
+        }
+
+        string IKontaktPerson.Titel { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        string IKontaktPerson.AkadGrad { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        DateTime? IKontaktPerson.Geburtstag { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        string IKontaktPerson.eTIN { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        string IKontaktPerson.SteuerIdentnummer { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+    }
+
+    public partial class FibuBuchung
+    {
+        public int BuchungskreisNr => Satz.Get<int>("Buchungskreis");
     }
 
     public class ZahlungsKondition : IZahlungsKondition
@@ -179,21 +157,6 @@ namespace weldevia
         int IZahlungsKondition.SkontoTage2 => throw new NotSupportedException();
         decimal IZahlungsKondition.SkontoProzent3 => throw new NotSupportedException();
         int IZahlungsKondition.SkontoTage3 => throw new NotSupportedException();
-    }
-
-    public class Konten : IKonten
-    {
-        private readonly List<Konto> _konten;
-
-        public Konten(IEnumerable<Konto> konten)
-        {
-            _konten = konten.ToList();
-        }
-
-        public IEnumerator GetEnumerator() => _konten.GetEnumerator();
-        public void Dispose() { }
-
-        IKonto IKonten.GetKonto(ulong kontonr) => throw new NotSupportedException();
     }
 
     /// <summary>Kontenrahmen (Satz "Kontenrahmen" mit Nummer, UrsprungsKontenrahmenNr) mit seinen Konten (Sätze "KRKonto").</summary>
@@ -224,13 +187,33 @@ namespace weldevia
         List<Gruppensumme> IKontenrahmen.GetGruppensummen() => throw new NotSupportedException();
     }
 
-    public class KRKonto : KontoSatz, IKRKonto
+    public class KRKonto : IKRKonto, ISuchKonto
     {
-        public KRKonto(Satz satz) : base(satz)
+        private readonly Satz _satz;
+
+        public KRKonto(Satz satz)
         {
+            _satz = satz;
         }
 
+        /// <summary>Steuersatz (Prozent) und Steuerart eines Kontos; ohne Steuersatz null.</summary>
+        internal static Steuersatz? Steuersatz(Satz satz)
+        {
+            var prozent = satz.Get<decimal?>("Steuersatz");
+            return prozent == null ? (Steuersatz?)null : new Steuersatz(prozent.Value, satz.Get("Steuerart", WeldeVia.Definitions.Fibu.Steuersatz.Steuerart.Undefiniert), 0);
+        }
+
+        public ulong Nummer => _satz.Get<ulong>("Nummer");
+        public string Langbezeichnung => _satz["Bezeichnung"];
+        public KontoArt KontoArt => _satz.Get("KontoArt", KontoArt.SachKonto);
+        public string KtoTaxonomyID => _satz["Taxonomie"] ?? string.Empty;
+        public KontoBilanzBereich BilanzBereich => _satz.Get<KontoBilanzBereich>("BilanzBereich");
+        public bool HasSteuerautomatik() => _satz.Get<bool>("Steuerautomatik");
+        public Steuersatz? GetSteuersatz(DateTime gueltigAm) => Steuersatz(_satz);
+        public bool IsKundenVerdichtungskonto() => _satz["Verdichtung"] == "Kunden";
+        public bool IsLieferantenVerdichtungskonto() => _satz["Verdichtung"] == "Lieferanten";
         public DateTime GueltigBis => _satz.Get("GueltigBis", DateTime.MaxValue);
+        public void Dispose() { }
 
         string IKRKonto.Kurzbezeichnung => throw new NotSupportedException();
     }
@@ -241,10 +224,10 @@ namespace weldevia
     /// </summary>
     public class KontoSuche : IKontoSuche, IKRKontoSuche
     {
-        private readonly List<KontoSatz> _konten;
-        private Func<KontoSatz, bool> _filter = k => true;
+        private readonly List<ISuchKonto> _konten;
+        private Func<ISuchKonto, bool> _filter = k => true;
 
-        public KontoSuche(IEnumerable<KontoSatz> konten)
+        internal KontoSuche(IEnumerable<ISuchKonto> konten)
         {
             _konten = konten.ToList();
         }
@@ -260,7 +243,7 @@ namespace weldevia
             return Setze(k => kontenbereiche.Any(b => b.KontoVon <= k.Nummer && k.Nummer <= b.KontoBis));
         }
 
-        private int Setze(Func<KontoSatz, bool> filter)
+        private int Setze(Func<ISuchKonto, bool> filter)
         {
             _filter = filter;
             return _konten.Count(filter);
@@ -271,5 +254,26 @@ namespace weldevia
 
         int IKontoSuche.SetFilter(KontoBilanzBereich bilanzBereich) => throw new NotSupportedException();
         int IKRKontoSuche.SetFilter(KontoBilanzBereich bilanzBereich) => throw new NotSupportedException();
+    }
+
+    /// <summary>Buchungszeilen eines Kontos; SetFilter beschränkt sie auf eine Periode.</summary>
+    public class Kontierungen : IKontierungen
+    {
+        private readonly List<FibuBuchungsDetail> _details;
+        private Func<FibuBuchungsDetail, bool> _filter = d => true;
+
+        public Kontierungen(IEnumerable<FibuBuchungsDetail> details)
+        {
+            _details = details.ToList();
+        }
+
+        public int SetFilter(int periode)
+        {
+            _filter = d => d.Buchung.Periode == periode;
+            return _details.Count(_filter);
+        }
+
+        public IEnumerator GetEnumerator() => _details.Where(_filter).GetEnumerator();
+        public void Dispose() { }
     }
 }

@@ -20,7 +20,7 @@ namespace weldevia
             _mandant = mandant;
         }
 
-        private List<FibuWj> Jahre => _bestand.Alle("FibuWj", _mandant).Select(s => new FibuWj(_bestand, s)).OrderBy(w => w.Beginn).ToList();
+        private List<FibuWj> Jahre => _bestand.Alle("FibuWj", _mandant).Select(s => new FibuWj(s) { Bestand = _bestand }).OrderBy(w => w.Beginn).ToList();
 
         public int AnzahlWJ => Jahre.Count;
         public IWirtschaftsjahr GetWJAt(int pos) => pos >= 0 && pos < AnzahlWJ ? Jahre[pos] : null;
@@ -59,7 +59,6 @@ namespace weldevia
         public int AktuellePeriode => _satz.Get<int>("AktuellePeriode", 1);
         public void Dispose() { }
 
-        WirtschaftsjahrTyp IWirtschaftsjahr.Typ => throw new NotSupportedException();
         bool IWirtschaftsjahr.EinnahmeUeberschuss => throw new NotSupportedException();
         AbcAnalyseEinstellung IWirtschaftsjahr.GetAbcAnalyseEinstellung() => throw new NotSupportedException();
         State IWirtschaftsjahr.LandUndForstwirtschaft => throw new NotSupportedException();
@@ -75,8 +74,6 @@ namespace weldevia
         AuswSchemaInfos IWirtschaftsjahr.GetBwaSchema(string uIdAuswertung) => throw new NotSupportedException();
         List<AuswSchemaInfos> IWirtschaftsjahr.BwaSchemen(bool mandantenspezifisch) => throw new NotSupportedException();
         IBwaInfo IWirtschaftsjahr.LoadInfo(BwaInfoParameter parameter) => throw new NotSupportedException();
-        IKonto IWirtschaftsjahr.GetKonto(ulong ktoNr) => throw new NotSupportedException();
-        IBuchungen IWirtschaftsjahr.GetBuchungen() => throw new NotSupportedException();
         bool IWirtschaftsjahr.HasOPVerwaltung() => throw new NotSupportedException();
         List<ulong> IWirtschaftsjahr.GetKontonummernViaTaxonomie(string taxonomie, Kontenpool pool) => throw new NotSupportedException();
         IKumulierung IWirtschaftsjahr.GetKumulierung(KumulierungsInfoParameter parameter) => throw new NotSupportedException();
