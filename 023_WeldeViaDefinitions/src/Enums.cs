@@ -502,8 +502,14 @@ namespace WeldeVia.Definitions
             GesetzlicherVertreterPerson,
             GesetzlicherVertreterFirma,
             Sonstige,
+            Kanzlei,
             Geschaeftspartner,
-            Hauptprofil
+            Hauptprofil,
+            // Namen, unter denen die ELSTER-Teile (Common.Business.Global.Elster) die Karten ansprechen
+            Mandant = Kontakt,
+            Steuerpflichtiger = Kontakt,
+            Ehefrau = Ehegatte,
+            CoSteuerpflichtiger = Ehegatte
         }
         public enum KommunikationsTyp
         {
@@ -539,7 +545,13 @@ namespace WeldeVia.Definitions
             Ehegatte = 15,
             LST = 16,
             LstGewerblich = 17,
-            Steuerpflichtiger = 18
+            Steuerpflichtiger = 18,
+            EStSondervorauszahlungenVorauszahlungen = 19,
+            // Namen, unter denen die ELSTER-Teile (Common.Business.Global.Elster) die Werte ansprechen
+            NichtDefiniert = Alle,
+            ESt = Einkommensteuer,
+            KESt = Steuerpflichtiger,
+            KraftfahrzeugSteuer = Ehegatte
         }
         public enum OpenMode
         {

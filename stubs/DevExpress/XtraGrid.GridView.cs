@@ -206,6 +206,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (_list == null || listIndex < 0 || listIndex >= _list.Count || column == null) return null;
             var row = _list[listIndex];
+            if (IsUnbound(column)) return GetUnboundValue(listIndex, column);
             var p = _props?.Find(column.FieldName, false) ?? (row == null ? null : TypeDescriptor.GetProperties(row).Find(column.FieldName, false));
             var v = p?.GetValue(row);
             return v == DBNull.Value ? null : v;
@@ -232,7 +233,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             int handle = focusedList >= 0 ? _dataRows.IndexOf(focusedList) : -1;
             if (handle < 0 && _focusedRowHandle >= 0 && _focusedRowHandle < _dataRows.Count) handle = _focusedRowHandle;
-            if (handle < 0 && _visible.Count > 0) handle = _visible[0];
+            if (handle < 0) handle = _visible.Count > 0 ? _visible[0] : GridControl.InvalidRowHandle;
             SetFocus(handle, _focusedColumn ?? _shownColumns.FirstOrDefault(), true);
         }
 
@@ -248,6 +249,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     CustomRowFilter(this, e);
                     if (e.Handled && !e.Visible) continue;
                 }
+                if (!PassesActiveFilter(i)) continue;
                 rows.Add(i);
             }
 
@@ -501,6 +503,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             bool same = shown.Count == _shownColumns.Count && shown.SequenceEqual(_shownColumns) && dgv.Columns.Count == shown.Count;
             _shownColumns = shown;
             dgv.RowHeadersVisible = OptionsView.ShowIndicator;
+            dgv.MultiSelect = OptionsSelection.MultiSelect;
             dgv.RowHeadersWidth = 24;
             dgv.AllowUserToResizeColumns = OptionsCustomization.AllowColumnResizing;
             dgv.AllowUserToOrderColumns = false;

@@ -91,7 +91,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public AppearanceObject Appearance { get; }
     }
 
-    public class RowStyleEventArgs : EventArgs
+    public partial class RowStyleEventArgs : EventArgs
     {
         public RowStyleEventArgs(int rowHandle, AppearanceObject appearance) { RowHandle = rowHandle; Appearance = appearance; }
         public int RowHandle { get; }

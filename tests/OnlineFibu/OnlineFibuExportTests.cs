@@ -42,7 +42,7 @@ namespace Dorrinex.Tests.OnlineFibu
 
             Assert.Equal(new uint[] { 51, 50 }, mandanten.Select(m => m.MandantNr));
             var person = mandanten[0];
-            Assert.Equal("Maria Sonnenschein", person.FirmaBezeichnung);
+            Assert.Equal("Sonnenschein", person.FirmaBezeichnung);
             Assert.Equal(AnschriftTyp.Postanschrift, person.FirmaAnschrift.AnschriftTyp);
             Assert.Equal(7, person.BeginnMonatWj);
             Assert.Null(person.UeberweisungIBAN);

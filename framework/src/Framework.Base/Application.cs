@@ -12,7 +12,7 @@ namespace Dorrinex.Framework.Base
         public static IApplication Application { get; set; } = new DefaultApplication();
     }
 
-    public interface IApplication
+    public partial interface IApplication
     {
         string UserName { get; }
         event EventHandler<ChangeEventArgs<int>> NumberChanging;
@@ -36,7 +36,7 @@ namespace Dorrinex.Framework.Base
     /// Die Anwendung eines eigenständigen Programms: Fortschritt und benannte Objekte im Prozess;
     /// Verweise führt der Link-Handler des Rahmens aus, ohne ihn werden sie nicht geöffnet.
     /// </summary>
-    public class DefaultApplication : IApplication
+    public partial class DefaultApplication : IApplication
     {
         private readonly Dictionary<Guid, object> _namedObjects = new Dictionary<Guid, object>();
 
@@ -65,7 +65,7 @@ namespace Dorrinex.Framework.Base
         public object GetNamedObject(Guid id) => _namedObjects.TryGetValue(id, out object value) ? value : null;
     }
 
-    public class ChangeEventArgs<T> : EventArgs
+    public partial class ChangeEventArgs<T> : EventArgs
     {
         public ChangeEventArgs(string senderUri, string topic, T value)
         {

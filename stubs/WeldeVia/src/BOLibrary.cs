@@ -47,7 +47,7 @@ namespace weldevia
 
         public IMandant GetMandant(uint mandnr, bool kanzlei)
         {
-            var satz = _bestand.Alle(kanzlei ? "Kanzlei" : "Mandant", mandnr).FirstOrDefault();
+            var satz = _bestand.Alle("Mandant", mandnr).FirstOrDefault(s => s.Get("Kanzlei", false) == kanzlei);
             if (satz == null)
                 return null;
             if (!kanzlei)
@@ -58,12 +58,8 @@ namespace weldevia
         bool IBOLibrary.IsEmbedded() => throw new NotSupportedException();
         string IBOLibrary.RootPath => throw new NotSupportedException();
         string IBOLibrary.CMSPath => throw new NotSupportedException();
-        IMandanten IBOLibrary.GetMandanten(bool kanzlei) => throw new NotSupportedException();
         IMandant IBOLibrary.GetMandantById(int id) => throw new NotSupportedException();
         IGlobalProjectDataFactory IBOLibrary.GetGlobalProjectData(ProjektSachgebiet projekt, int veranlagungsjahr) => throw new NotSupportedException();
-        IGlobalDataFactory IBOLibrary.GetGlobalDataFactory() => throw new NotSupportedException();
-        IKanzleistempelContainer IBOLibrary.KanzleistempelContainer => throw new NotSupportedException();
-        ISystemMessages IBOLibrary.GetSystemMessages() => throw new NotSupportedException();
         IKanzlei IBOLibrary.GetKanzlei(uint Nr) => throw new NotSupportedException();
         Mitarbeiter IBOLibrary.GetMitarbeiter(uint KanzleiNr, uint MitarbeiterNr) => throw new NotSupportedException();
         IPortalMessageProcessing IBOLibrary.GetPortalMessageProcessing() => throw new NotSupportedException();
@@ -101,7 +97,7 @@ namespace weldevia
         public uint MandantNr => (uint)_satz.Mandant;
         public int MandantId => (int)_satz.Id;
         public string GetKurzbezeichnung() => _satz["Kurzbezeichnung"];
-        public bool IsKanzlei() => _satz.Art == "Kanzlei";
+        public bool IsKanzlei() => _satz.Get("Kanzlei", false);
         public void Dispose() { }
 
         public IProject GetProject(ProjektSachgebiet projekt, int veranlagungsjahr)

@@ -123,7 +123,7 @@ namespace weldevia
         public string KtoTaxonomyID => _satz["Taxonomie"] ?? string.Empty;
 
         public string Steuernummer => _satz["Steuernummer"];
-        public List<Bankverbindung> Bankverbindungen => Kontakt.Bankverbindungen(_bestand, _satz).Concat((_satz["IBAN"] ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
+        public List<Bankverbindung> Bankverbindungen => Bankdaten.Von(_bestand, _satz).Concat((_satz["IBAN"] ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
             .Select(iban => new Bankverbindung { IBAN = iban, FibuKontoNr = Nummer })).ToList();
         public IKontakt GetKontakt() => this;
 

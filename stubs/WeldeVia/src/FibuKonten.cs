@@ -3,7 +3,7 @@
 // the account search, and the accounts' ledger and person data: opening balance per fiscal year
 // ("AB@<Beginn>"), balances and postings from the year's bookings, sub-accounts ("Unterkonto" records),
 // tax rate, collective accounts, payment terms ("Zahlungskondition" records), payment type, contact
-// persons ("Kontakt" records) and debtor/creditor data. Members no job calls throw NotSupportedException.
+// persons ("Ansprechpartner" records) and debtor/creditor data. Members no job calls throw NotSupportedException.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -74,7 +74,7 @@ namespace weldevia
         public IKontierungen GetKontierungen() => new Kontierungen(Details);
 
         public Enums.Zahlungsart Zahlungsart => _satz.Get("Zahlungsart", Enums.Zahlungsart.keineVordefinierteZahlungsart);
-        public List<IKontakt> Ansprechpartner => _bestand.Kinder("Kontakt", _satz).Select(s => (IKontakt)new Kontakt(_bestand, s)).ToList();
+        public List<IKontakt> Ansprechpartner => _bestand.Kinder("Ansprechpartner", _satz).Select(s => (IKontakt)new Kontakt(_bestand, s)).ToList();
 
         public IZahlungsKondition GetZahlungsKondition()
         {
@@ -93,11 +93,7 @@ namespace weldevia
 
         public List<Kommunikation> Kommunikation
         {
-            get
-            {
-                return new[] { Enums.KommunikationsTyp.Telefon, Enums.KommunikationsTyp.Email }.Where(t => _satz[t.ToString()] != null)
-                    .Select(t => new Kommunikation(t.ToString(), _satz[t.ToString()], null, null, t, true, Enums.Steuerart.Alle)).ToList();
-            }
+            get { return Bankdaten.Kommunikation(_satz); }
             set { throw new NotSupportedException(); }
         }
 
