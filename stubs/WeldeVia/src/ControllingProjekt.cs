@@ -2,7 +2,6 @@
 // (records "Kostkreis" with Nummer; 1 cost centres, 2 cost units) and their cost centres (records
 // "Kostenstelle" with Nummer, Bezeichnung, optional GueltigAb/GueltigBis).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using WeldeVia.Definitions;
