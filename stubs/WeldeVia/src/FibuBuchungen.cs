@@ -50,11 +50,11 @@ namespace weldevia
 
         public WirtschaftsjahrTyp Typ => _satz.Get("Typ", WirtschaftsjahrTyp.Istjahr);
 
-        private IEnumerable<FibuKonto> Konten(KontoArt art) => Bestand.Alle("FibuKonto", _satz.Mandant)
-            .Select(s => new FibuKonto(Bestand, s, this)).Where(k => k.KontoArt == art);
+        /// <summary>Stammsatz ("FibuKonto") eines Kontos des Mandanten, falls es einen gibt.</summary>
+        private Satz KontoStamm(ulong ktoNr) => Bestand.Alle("FibuKonto", _satz.Mandant).FirstOrDefault(s => s.Get<ulong>("Nummer") == ktoNr);
 
-        public IKonto GetKonto(ulong ktoNr) => Bestand.Alle("FibuKonto", _satz.Mandant)
-            .Where(s => s.Get<ulong>("Nummer") == ktoNr).Select(s => new FibuKonto(Bestand, s, this)).FirstOrDefault();
+        private IEnumerable<FibuKonto> Konten(KontoArt art) => Bestand.Alle("FibuKonto", _satz.Mandant)
+            .Select(s => new FibuKonto(this, s)).Where(k => k.KontoArt == art);
 
         public IKonten GetSachkonten() => new KontenListe(Konten(KontoArt.SachKonto));
         public IKonten GetKreditorkonten() => new KontenListe(Konten(KontoArt.KreditorKonto));
@@ -95,58 +95,39 @@ namespace weldevia
     }
 
     /// <summary>
-    /// Ein Konto; Sachkonten mit Taxonomie, Personenkonten mit Anschrift, USt-IdNr., Steuernummer und IBANs.
+    /// Ein Konto mit Stammsatz ("FibuKonto" des Mandanten): Sachkonten mit Taxonomie, Personenkonten mit
+    /// Anschrift, USt-IdNr., Steuernummer und IBANs. Ohne Stammsatz ist es ein Sachkonto ohne Taxonomie.
     /// </summary>
-    public class FibuKonto : IKonto, ISachKonto, IPersKonto, IKontakt
+    public partial class FibuKonto : ISachKonto, IPersKonto, IKontakt
     {
-        private readonly Datenbestand _bestand;
-        private readonly Satz _satz;
-        private readonly IWirtschaftsjahr _wj;
+        private readonly Satz _stamm;
 
-        public FibuKonto(Datenbestand bestand, Satz satz, IWirtschaftsjahr wj)
+        public FibuKonto(FibuWj wj, Satz stamm) : this(wj, stamm.Get<ulong>("Nummer"), stamm["Kurzbezeichnung"])
         {
-            _bestand = bestand;
-            _satz = satz;
-            _wj = wj;
+            _stamm = stamm;
         }
 
-        public ulong Nummer => _satz.Get<ulong>("Nummer");
-        public string Kurzbezeichnung => _satz["Kurzbezeichnung"];
-        public string Langbezeichnung => _satz["Kurzbezeichnung"];
-        public KontoArt KontoArt => _satz.Get("KontoArt", KontoArt.SachKonto);
-        public string UStId => _satz["UStId"];
+        private string Wert(string name) => _stamm?[name];
+
+        public KontoArt KontoArt => _stamm?.Get("KontoArt", KontoArt.SachKonto) ?? KontoArt.SachKonto;
+        public string UStId => Wert("UStId");
         public ISachKonto GetSachKonto() => KontoArt == KontoArt.SachKonto ? this : null;
         public IPersKonto GetPersKonto() => KontoArt == KontoArt.SachKonto ? null : this;
-        public IWirtschaftsjahr GetWJ() => _wj;
-        public void Dispose() { }
 
-        public string KtoTaxonomyID => _satz["Taxonomie"];
+        public string KtoTaxonomyID => Wert("Taxonomie");
 
-        public string Steuernummer => _satz["Steuernummer"];
-        public List<Bankverbindung> Bankverbindungen => (_satz["IBAN"] ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
+        public string Steuernummer => Wert("Steuernummer");
+        public List<Bankverbindung> Bankverbindungen => (Wert("IBAN") ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
             .Select(iban => new Bankverbindung { IBAN = iban, FibuKontoNr = Nummer }).ToList();
         public IKontakt GetKontakt() => this;
 
-        public string Name { get => Kurzbezeichnung; set => _satz["Kurzbezeichnung"] = value; }
+        public string Name { get => Kurzbezeichnung; set => throw new NotSupportedException(); }
         public List<Adresse> Adresse
         {
-            get => new List<Adresse> { new Adresse { Strasse = _satz["Strasse"], Plz = _satz["Plz"], Ort = _satz["Ort"] } };
+            get => new List<Adresse> { new Adresse { Strasse = Wert("Strasse"), Plz = Wert("Plz"), Ort = Wert("Ort") } };
             set => throw new NotSupportedException();
         }
 
-        Guid IKonto.GetCreateKontoGuid(bool createIfNotExist) => throw new NotSupportedException();
-        DateTime? IKonto.LetzteStammdatenAenderungAm => throw new NotSupportedException();
-        DateTime IKonto.KontenanlageAm => throw new NotSupportedException();
-        decimal IKonto.AB(int periode, bool einzeln) => throw new NotSupportedException();
-        decimal IKonto.Soll(int periode, bool einzeln) => throw new NotSupportedException();
-        decimal IKonto.Haben(int periode, bool einzeln) => throw new NotSupportedException();
-        decimal IKonto.Saldo(int periode, bool einzeln) => throw new NotSupportedException();
-        decimal IKonto.AB(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
-        decimal IKonto.Soll(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
-        decimal IKonto.Haben(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
-        decimal IKonto.Saldo(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
-        IKontierungen IKonto.GetKontierungen() => throw new NotSupportedException();
-        bool IKonto.Vortrag => throw new NotSupportedException();
         KontoBilanzBereich ISachKonto.BilanzBereich => throw new NotSupportedException();
         KontoBilanzBereichV2 ISachKonto.GetBilanzBereichSimple() => throw new NotSupportedException();
         KontoBilanzBereichV2 ISachKonto.GetBilanzBereichConsiderEUER() => throw new NotSupportedException();

@@ -60,7 +60,6 @@ namespace weldevia
         public int AktuellePeriode => _satz.Get<int>("AktuellePeriode", 1);
         public void Dispose() { }
 
-        IKontenrahmen IWirtschaftsjahr.GetKontenrahmen() => throw new NotSupportedException();
         int IWirtschaftsjahr.KRNummer => throw new NotSupportedException();
         bool IWirtschaftsjahr.EinnahmeUeberschuss => throw new NotSupportedException();
         AbcAnalyseEinstellung IWirtschaftsjahr.GetAbcAnalyseEinstellung() => throw new NotSupportedException();
