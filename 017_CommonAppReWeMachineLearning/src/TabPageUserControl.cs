@@ -48,15 +48,15 @@ namespace Common.App.ReWe.MachineLearning
 				textEditSupplySinceWjBeginn.Text = $"{state.SupplySinceWjBeginn:dd.MM.yyyy}";
 				switch (state.SupplyState)
 				{
-					case MandantSupplyState.Inaktiv:
+					case MandantSupplyState.NotSupplied:
 						toggleSwitchMandantState.IsOn = false;
 						toggleSwitchMandantState.Properties.OffText = "Aus";
 						break;
-					case MandantSupplyState.Aktiv:
+					case MandantSupplyState.Active:
 						toggleSwitchMandantState.IsOn = true;
 						toggleSwitchMandantState.Properties.OffText = "Aktiv";
 						break;
-					case MandantSupplyState.Ausgeschaltet:
+					case MandantSupplyState.Inactive:
 						toggleSwitchMandantState.IsOn = false;
 						toggleSwitchMandantState.Properties.OffText = "Inaktiv";
 						break;
@@ -87,13 +87,13 @@ namespace Common.App.ReWe.MachineLearning
 		{
 			switch (supplyState)
 			{
-				case MandantSupplyState.Inaktiv:
+				case MandantSupplyState.NotSupplied:
 					toggleSwitchMandantState.Properties.OffText = "Aus";
 					break;
-				case MandantSupplyState.Aktiv:
+				case MandantSupplyState.Active:
 					toggleSwitchMandantState.Properties.OffText = "Aktiv";
 					break;
-				case MandantSupplyState.Ausgeschaltet:
+				case MandantSupplyState.Inactive:
 					toggleSwitchMandantState.Properties.OffText = "Inaktiv";
 					break;
 				default:
@@ -112,9 +112,9 @@ namespace Common.App.ReWe.MachineLearning
 			possibleMlPhaseEnumeration.ForEach(t => { comboBoxMandantPhase.Properties.Items.Add(t.Item2); });
 
 			comboBoxMandantPhase.SelectedItem =
-				Tools.GetMachineLearningSystemPhase(mandantPhase, SystemPhase.Bebuchung);
+				Tools.GetMachineLearningSystemPhase(mandantPhase, SystemPhase.PredictAndBook);
 			comboBoxMandantPhase.ToolTip =
-				Tools.GetMachineLearningSystemPhaseVerbose(mandantPhase, SystemPhase.Bebuchung);
+				Tools.GetMachineLearningSystemPhaseVerbose(mandantPhase, SystemPhase.PredictAndBook);
 			// Only enable if entries are available.
 			comboBoxMandantPhase.Enabled = possibleMlPhaseEnumeration.Count != 0;
 		}
@@ -183,17 +183,17 @@ namespace Common.App.ReWe.MachineLearning
 					{
 						switch (state.SupplyState)
 						{
-							case MandantSupplyState.Inaktiv:
+							case MandantSupplyState.NotSupplied:
 								if (toggleSwitch.IsOn)
 								{
 									if (DialogResult.Yes == MessageBox.Show("Sollen die Buchungen ab dem " + textEditSupplySinceWjBeginn.Text + " an das Machine-Learning-System übertragen werden?\r\nDies kann in Abhängigkeit der Buchungszahl einige Zeit in Anspruch nehmen.", "Machine-Learning-Dashboard", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
 									{
-										// The state is set to Aktiv/Normalbetrieb before the
+										// The state is set to Active/Learn before the
 										// builder runs, because the builder receives
 										// MandantStates. It is written only after the complete
 										// journal has been built, on the UI thread.
-										state.SupplyState = MandantSupplyState.Aktiv;
-										state.MandantPhase = MandantPhase.Normalbetrieb;
+										state.SupplyState = MandantSupplyState.Active;
+										state.MandantPhase = MandantPhase.Learn;
 										var properties = new JournalBuilder.Properties
 											{ MandantIdent = MandantIdent, SystemStates = SystemStates, MandantStates = MandantStates };
 										var journalBuilderTask =
@@ -213,18 +213,18 @@ namespace Common.App.ReWe.MachineLearning
 								}
 
 								break;
-							case MandantSupplyState.Aktiv:
+							case MandantSupplyState.Active:
 								if (toggleSwitch.IsOn == false)
 								{
-									state.SupplyState = MandantSupplyState.Ausgeschaltet;
+									state.SupplyState = MandantSupplyState.Inactive;
 									MandantStates.Write();
 								}
 
 								break;
-							case MandantSupplyState.Ausgeschaltet:
+							case MandantSupplyState.Inactive:
 								if (toggleSwitch.IsOn)
 								{
-									state.SupplyState = MandantSupplyState.Aktiv;
+									state.SupplyState = MandantSupplyState.Active;
 									MandantStates.Write();
 								}
 

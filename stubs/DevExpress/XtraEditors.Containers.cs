@@ -8,6 +8,7 @@ using DevExpress.XtraEditors.Controls;
 namespace DevExpress.XtraEditors
 {
     public enum SplitPanelVisibility { Both, Panel1, Panel2 }
+    public enum SplitFixedPanel { None, Panel1, Panel2 }
 
     public class PanelControl : Panel, System.ComponentModel.ISupportInitialize
     {
@@ -50,9 +51,34 @@ namespace DevExpress.XtraEditors
             get => _split.SplitterDistance;
             set
             {
-                int size = Horizontal ? _split.Width : _split.Height;
-                if (value > 0 && (size <= 0 || value < size)) _split.SplitterDistance = value;
+                _wantedPosition = value;
+                ApplySplitterPosition();
             }
+        }
+
+        int _wantedPosition;
+
+        /// <summary>A position set while the splitter is still smaller (layout suspended) is applied once it fits.</summary>
+        void ApplySplitterPosition()
+        {
+            int size = Horizontal ? _split.Width : _split.Height;
+            if (_wantedPosition > 0 && size > 0 && _wantedPosition < size)
+            {
+                _split.SplitterDistance = _wantedPosition;
+                _wantedPosition = 0;
+            }
+        }
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            ApplySplitterPosition();
+        }
+
+        public SplitFixedPanel FixedPanel
+        {
+            get => (SplitFixedPanel)_split.FixedPanel;
+            set => _split.FixedPanel = (FixedPanel)value;
         }
 
         public SplitPanelVisibility PanelVisibility

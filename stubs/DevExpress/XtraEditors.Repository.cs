@@ -181,6 +181,7 @@ namespace DevExpress.XtraEditors.Repository
     {
         public string OnText { get; set; } = "On";
         public string OffText { get; set; } = "Off";
+        public string NullText { get; set; }
         internal override BaseEdit CreateEditor() => new ToggleSwitch((RepositoryItemToggleSwitch)CloneFor());
     }
 

@@ -37,6 +37,9 @@ namespace DevExpress.XtraEditors
     public class BaseControl : Control
     {
         public IStyleController StyleController { get; set; }
+        /// <summary>Shown as the control's tool tip when set.</summary>
+        public string ToolTip { get => _toolTip; set { _toolTip = value; new ToolTip().SetToolTip(this, value); } }
+        string _toolTip;
     }
 
     public class BaseEdit : BaseControl
@@ -499,6 +502,9 @@ namespace DevExpress.XtraEditors
         public ToggleSwitch() : this(new RepositoryItemToggleSwitch()) { }
         internal ToggleSwitch(RepositoryItemToggleSwitch properties) : base(properties) { }
         public new RepositoryItemToggleSwitch Properties => (RepositoryItemToggleSwitch)PropertiesCore;
+        public bool IsOn { get => Checked; set => Checked = value; }
+        public event EventHandler Toggled;
+        protected override void OnEditValueChanged() { base.OnEditValueChanged(); Box.Text = Checked ? Properties.OnText : Properties.OffText; Toggled?.Invoke(this, EventArgs.Empty); }
         protected override void SyncDisplay() { base.SyncDisplay(); Box.Text = Checked ? Properties.OnText : Properties.OffText; }
         protected override void SyncProperties() { base.SyncProperties(); Box.Text = Checked ? Properties.OnText : Properties.OffText; }
     }

@@ -39,7 +39,25 @@ namespace Dorrinex.Shell
             if (!(ApplicationFactory.Application is DefaultApplication application))
                 ApplicationFactory.Application = application = new DefaultApplication();
             application.LinkHandler = HandleLink;
+            application.CloseLinkHandler = CloseLink;
+            // The shell is the engine's host process: its connection type is the one the product's own process has.
+            WeldeVia.Definitions.ResourceConnection.CurrentConnectionType ??= WeldeVia.Definitions.ResourceConnection.ConnectionType.DORRINEX;
         }
+
+        /// <summary>Closes the open view whose constructor carries the Navigation Uri <paramref name="link"/>.</summary>
+        public static void CloseLink(string link)
+        {
+            foreach (Control view in Views.Values.OfType<Control>().ToList())
+                if (view.GetType().GetConstructors().Any(c => Navigation(c, link) != null))
+                    view.FindForm()?.Close();
+        }
+
+        /// <summary>The host's change of client (topic "mandant") or date (e.g. "fiscalyear"), raised to the open views.</summary>
+        public static void RaiseNumberChanged(int number) =>
+            (ApplicationFactory.Application as DefaultApplication)?.OnRaiseNumberChanged(null, new ChangeEventArgs<int>(Scheme + "Shell", "name://Dorrinex.Framework.Base/mandant", number));
+
+        public static void RaiseDateTimeChanged(DateTime date) =>
+            (ApplicationFactory.Application as DefaultApplication)?.OnRaiseDateTimeChanged(null, new ChangeEventArgs<DateTime>(Scheme + "Shell", "name://Dorrinex.Framework.Base/fiscalyear", date));
 
         public static bool HandleLink(string link)
         {
@@ -208,6 +226,13 @@ namespace Dorrinex.Shell
             ClientSize = new System.Drawing.Size(Math.Max(view.Width, 400), view.Height + 40);
             view.Dock = DockStyle.Fill;
             Controls.Add(view);
+            // The host's client and fiscal-year selection, as far as the views see it: a change is raised to them.
+            var menu = new MenuStrip { Dock = DockStyle.Top };
+            var rahmen = new ToolStripMenuItem("Rahmen");
+            rahmen.DropDownItems.Add("Mandant wechseln", null, (s, e) => Shell.RaiseNumberChanged(0));
+            rahmen.DropDownItems.Add("Wirtschaftsjahr wechseln", null, (s, e) => Shell.RaiseDateTimeChanged(DateTime.Today));
+            menu.Items.Add(rahmen);
+            Controls.Add(menu);
             if (Shell.Subscribes(view, Shell.CppEventTopic))
             {
                 var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };

@@ -29,6 +29,11 @@ namespace weldevia
 
         public IFibuDokumentVerwaltung GetFibuDokumentVerwaltung() => new Belegverwaltung(_bestand, _mandant);
 
+        /// <summary>The fiscal years, oldest first.</summary>
+        public IEnumerator GetEnumerator() => Jahre.GetEnumerator();
+
+        public IBuchungsImport GetBuchungsImport() => new BuchungsImport(_bestand, this);
+
         /// <summary>
         /// Die Buchung mit der Guid und alle anderen Buchungen des Mandanten mit demselben (ersten) Beleglink.
         /// </summary>
@@ -47,6 +52,7 @@ namespace weldevia
     public partial class FibuWj
     {
         internal Datenbestand Bestand;
+        internal ulong Id => _satz.Id;
 
         public WirtschaftsjahrTyp Typ => _satz.Get("Typ", WirtschaftsjahrTyp.Istjahr);
 

@@ -33,7 +33,6 @@ namespace weldevia
 
         IWirtschaftsjahr IFibuProject.GetLastWJFuerVeranlagungsjahr(int jahr) => throw new NotSupportedException();
         UStVersteuerungsart IFibuProject.GetUStVersteuerungsart(DateTime gueltigAm) => throw new NotSupportedException();
-        IBuchungsImport IFibuProject.GetBuchungsImport() => throw new NotSupportedException();
         IOPs IFibuProject.GetOPs() => throw new NotSupportedException();
         IOPRinge IFibuProject.GetOPRinge() => throw new NotSupportedException();
         IFibuActionJournalManager IFibuProject.GetFibuActionJournalManager() => throw new NotSupportedException();
@@ -43,7 +42,6 @@ namespace weldevia
         ProjektSachgebiet IProject.ProjectID => throw new NotSupportedException();
         int IProject.Veranlagungsjahr => throw new NotSupportedException();
         bool IProject.LoadMandant(IMandant mandant, int prj, int vj) => throw new NotSupportedException();
-        IEnumerator IEnumerable.GetEnumerator() => throw new NotSupportedException();
     }
 
     public partial class FibuWj : IWirtschaftsjahr

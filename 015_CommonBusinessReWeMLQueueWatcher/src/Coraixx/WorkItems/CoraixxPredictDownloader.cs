@@ -182,6 +182,14 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx.WorkItems
                     PredictionsValidator validator = new PredictionsValidator(_dBConnection, MachineLearningSystem.Coraixx);
                     validator.Process(_predictionResults);
                     Static.TraceInformation($"Processing of {_predictionResults.Count} entries finished");
+                    // The details are kept in the client's profile (<client>\1\Downloaded\<guid>.json), where
+                    // the dashboard validates or imports them again.
+                    foreach (var results in _predictionResults)
+                    {
+                        string downloadedPath = Tools.GetMandantDownloadedPath(results.Key, MachineLearningSystem.Coraixx);
+                        System.IO.Directory.CreateDirectory(downloadedPath);
+                        results.Value.ForEach(result => System.IO.File.WriteAllText(System.IO.Path.Combine(downloadedPath, result.Item1 + ".json"), result.Item2));
+                    }
 
                     ret = true;
 
