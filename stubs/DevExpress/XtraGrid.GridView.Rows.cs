@@ -78,7 +78,9 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (!m.Success) continue;
                 var column = Columns.ColumnByFieldName(m.Groups["f"].Value) ?? new GridColumn { FieldName = m.Groups["f"].Value };
                 var value = GetListValue(listIndex, column);
-                if (!string.Equals(Convert.ToString(value), m.Groups["t"].Value, StringComparison.OrdinalIgnoreCase)) return false;
+                // An enum value matches under each of its names (aliases share a value).
+                var names = value is Enum e ? Enum.GetNames(e.GetType()).Where(n => Equals(Enum.Parse(e.GetType(), n), value)) : new[] { Convert.ToString(value) };
+                if (!names.Any(n => string.Equals(n, m.Groups["t"].Value, StringComparison.OrdinalIgnoreCase))) return false;
             }
             return true;
         }
