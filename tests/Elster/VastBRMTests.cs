@@ -90,7 +90,7 @@ namespace Dorrinex.Tests.Elster
                 if (dialog == null)
                     return;
                 vorher.Add(dialog);
-                titel.Add(dialog.Text);
+                titel.Add(dialog is FehlerDialog ? "Fehler: " + dialog.Text : dialog.Text);
                 if (antwort == null || !antwort(dialog))
                 {
                     // Mono's message box buttons carry no DialogResult: they are found by their text.
@@ -154,11 +154,23 @@ namespace Dorrinex.Tests.Elster
         [Fact]
         public void Hinzufuegen_legt_Steuerpflichtigen_und_Ehegatten_an_und_meldet_fehlende_IdNr()
         {
-            var control = Oeffnen("20");
-            Klicken(control, "barButtonItemAdd_ItemClick");
-            var ohneId = Oeffnen("22");
-            Assert.Equal(new[] { "Vast Rechte hinzufügen" }, Klicken(ohneId, "barButtonItemAdd_ItemClick"));
+            // without a fixed client the picker "MandantKanzlei" offers the engine's clients
+            var control = Oeffnen();
+            var meldungen = new List<string>();
+            Assert.Equal(new[] { "Mandanten / Kanzleien auswählen", "Fehler: Vast Rechte hinzufügen" }, Klicken(control, "barButtonItemAdd_ItemClick", dialog =>
+            {
+                if (dialog is FehlerDialog)
+                    meldungen.AddRange(Alle(dialog).OfType<ListBox>().Single().Items.Cast<string>());
+                var liste = Alle(dialog).OfType<CheckedListBox>().SingleOrDefault();
+                if (liste == null)
+                    return false;
+                for (int i = 0; i < liste.Items.Count; i++)
+                    liste.SetItemChecked(i, liste.Items[i].ToString().StartsWith("20 ") || liste.Items[i].ToString().StartsWith("22 "));
+                Alle(dialog).OfType<Button>().Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+                return true;
+            }));
 
+            Assert.Equal(new[] { "Der Steuerpflichtige Ohneid, Dieter der Mandantennummer 22 hat keine Steueridentnummer. Es wurde kein Antrag erstellt." }, meldungen);
             var rechte = Rechte(Oeffnen("20"));
             Assert.Equal(new[] { "20 Dr. Muster, Anna", "20 Muster, Bernd" }, rechte.Select(r => r.Ordnungsbegriff).OrderBy(o => o));
             Assert.All(rechte, r => Assert.Equal(AntragsStatus.Nicht_Beantragt, r.Status));
@@ -171,7 +183,10 @@ namespace Dorrinex.Tests.Elster
             var control = Beantragt();
             Assert.All(Rechte(control), r => { Assert.Equal(AntragsStatus.Offen, r.Status); Assert.Equal(KanzleiZertifikat, r.CertGuid); Assert.NotEmpty(r.AntragsId); });
 
+            // an open request is refused a second time by ELSTER: the answer lists the error
             Auswaehlen(control, r => r.Vorname == "Anna");
+            Assert.Equal(new[] { "Zertifikat auswählen", "Fehler: VaSt Berechtigungen beantragen" }, Klicken(control, "barButtonItemRechtBeantragen_ItemClick", Zertifikat(KanzleiZertifikat)));
+            Assert.StartsWith("610301020;", Rechte(control).Single(r => r.Vorname == "Anna").Fehler);
             Freischalten(control);
             Auswaehlen(control, r => r.Vorname == "Bernd");
             Assert.Equal(new[] { "Stornieren bestätigen", "VaSt Berechtigungen stornieren" }, Klicken(control, "barButtonItemStorno_ItemClick"));
