@@ -219,7 +219,30 @@ namespace WeldeVia.Definitions
         ignoriert = Ignoriert,
         abgelaufen = Abgelaufen,
         widerrufen = Widerrufen,
-        veraltet = Veraltet
+        veraltet = Veraltet,
+        // Status der Vollmachten im Vollmachtsverwalter (Common.*.Global.Elster.VdbVvw)
+        limit = 9,
+        tung = 10,
+        nicht = 11,
+        OKGeloescht = 12,
+        keine = Nicht_Beantragt,
+        NichtBeantragt = Nicht_Beantragt,
+        NochNichtUebertragen = Nicht_Beantragt,
+        AntragVorbereitend = Nicht_Beantragt,
+        Neuanlage = Nicht_Beantragt,
+        lief = Offen,
+        Beantragt = Offen,
+        Neu = Offen,
+        ok = Genehmigt,
+        AntragAktiv = Genehmigt,
+        Fertiggestellt = Genehmigt,
+        fehl = Abgelehnt,
+        AntragAbgelehnt = Abgelehnt,
+        EingeschraenkteNutzung = limit,
+        InPruefung = tung,
+        NichtGenutzt = nicht,
+        Geloescht = OKGeloescht,
+        KeinAntrag = Unknown
     }
     
     public enum Aenderungstyp {

@@ -364,6 +364,19 @@ namespace WeldeVia.Definitions
 
 			[Description("Mandanttyp ist Firma und Privatmandant")]
 			TypPrivatFirma = 3,
+
+			[Description("Autorisierter Vertreter")]
+			Authorisiertervertreter = 4,
+
+			// Namen, unter denen die ELSTER-Teile (Common.*.Global.Elster) die Typen ansprechen
+			Pers = TypPrivat,
+			Private = TypPrivat,
+			Privatperson = TypPrivat,
+			PersonenMandant = TypPrivat,
+			PrivatpersonMitDimRubrik = TypPrivat,
+			Company = TypFirma,
+			Firma = TypFirma,
+			PrivateAndCompany = TypPrivatFirma,
 		}
 
         /// <summary>
@@ -482,7 +495,25 @@ namespace WeldeVia.Definitions
             SonstigeKreditanstalt = 41,
             VersorgungsVerkehrsHafenbetrieb = 42,
             Gebietskoerperschaft = 43,
-            Religionsgesellschaft = 44
+            Religionsgesellschaft = 44,
+            Anstalt = 45,
+            Brennereigenossenschaft = 46,
+            EingetrageneOriginaerGenossenschaft = 47,
+            GemeinnuetzigeKGaA = 48,
+            KG_Guetergemeinschaft = 49,
+            KG_Zugewinngemeinschaft = 50,
+            KG_mit_GbR_als_Komplementaer = 51,
+            KG_mit_OHG_als_Komplementaer = 52,
+            KleinGartenbaugesellschaft = 53,
+            Oeffentliche_Gesellschaft_oG = 54,
+            Holding = 55,
+            WoodmansCooperationPlan = 56,
+            // Namen, unter denen der Vollmachtsverwalter (Common.Business.Global.Elster.VdbVvw) die Rechtsformen anspricht
+            Kg = KG,
+            Kg_co_KG = GmbHCoKG,
+            GmbH_und_Co_KG = GmbHCoKG,
+            Verein = Vereine,
+            Unbekannt = Keine
         };
         /// <summary>
         /// Only Kontakt has an explicit value. The rest count up implicitly: Person is 1 and
@@ -506,7 +537,12 @@ namespace WeldeVia.Definitions
             Mandant = Kontakt,
             Steuerpflichtiger = Kontakt,
             Ehefrau = Ehegatte,
-            CoSteuerpflichtiger = Ehegatte
+            CoSteuerpflichtiger = Ehegatte,
+            Hauptkontakt = Kontakt,
+            Stpfl = Kontakt,
+            Ehepartner = Ehegatte,
+            Partner = Ehegatte,
+            Anschrift = Sonstige
         }
         public enum KommunikationsTyp
         {
@@ -548,7 +584,40 @@ namespace WeldeVia.Definitions
             NichtDefiniert = Alle,
             ESt = Einkommensteuer,
             KESt = Steuerpflichtiger,
-            KraftfahrzeugSteuer = Ehegatte
+            KraftfahrzeugSteuer = Ehegatte,
+            // Steuerarten der Steuernummern im Vollmachtsverwalter (Common.Business.Global.Elster.VdbVvw)
+            Bauabzugsteuer = 20,
+            ESt_Lohnsteuer = 21,
+            ESt_VZ = 22,
+            ESt_Veranlagung = 23,
+            Energiesteuer = 24,
+            Erhebung_Gestundet_ER = 25,
+            Feststellung = 26,
+            GewSt_MessbescheidEinzel = 27,
+            GewSt_MessbescheidGruppe = 28,
+            GewSt_Steuerabrechnung = 29,
+            GewSt_Vorauszahlung = 30,
+            Gewst_Zerlegung = 31,
+            Grunderwerbsteuer = 32,
+            Grundsteuer = 33,
+            KSt_Steuerabrechnung = 34,
+            KSt_VZ = 35,
+            KSt_Veranlagung = 36,
+            Kirchensteuer = 37,
+            Kraftfahrzeugsteuer = 38,
+            Schenkungsteuer = 39,
+            Sonstige = 40,
+            Stromsteuer = 41,
+            Versicherungsteuer = 42,
+            Zerlegungshoehe = 43,
+            Zerlegungsstamm = 44,
+            vEWst = 45,
+            vEWstLand = 46,
+            Leer = Alle,
+            EinkommensteuerEhegatte = Ehegatte,
+            Gewerblichkeit = Gewerblich,
+            Kapitalertragsteuer = KapSt,
+            Lohnsteuer = LST
         }
         public enum OpenMode
         {

@@ -18,6 +18,7 @@ namespace WeldeVia.Definitions
         IWirtschaftsauskunftZugangsdaten GetWirtschaftsauskunftZugangsdaten();
         IAuftragContainer GetAuftragContainer();
         IVastRechtContainer GetVastRechtContainer();
+        IVdbVvwRechtContainer GetVdbVvwRechtContainer();
 
         /// <summary>
         /// Liefert alle im System hinterlegten Zertifikate, welche die Filterkriterien erfüllen

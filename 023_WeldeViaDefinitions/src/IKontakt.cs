@@ -76,6 +76,8 @@ namespace WeldeVia.Definitions
         /// </summary>
         bool IsPerson{ get; }
 
+        List<SteuernummerFinanzamt> SteuernummerFinanzamtListe { get; }
+
     }
 
     /// <summary>
@@ -87,6 +89,8 @@ namespace WeldeVia.Definitions
         /// Liefert oder setzt die Firmenbezeichnung.
         /// </summary>
         string Bezeichnung { get; set; }
+
+        string LangBezeichnung { get; }
 
     }
 

@@ -70,7 +70,14 @@ namespace WeldeVia.Definitions
             // Namen, unter denen die ELSTER-Sichten (Common.App.Global.Elster) die Verbindung ansprechen
             LocalConnection = DORRINEX,
             WebConnection = Akte,
-            MehrfachRest = SBS
+            MehrfachRest = SBS,
+            // Namen, unter denen der Vollmachtsverwalter (Common.App.Global.Elster.VdbVvw) die Verbindung anspricht
+            Local = DORRINEX,
+            Offline = DORRINEX,
+            Online = Akte,
+            Server = SBS,
+            API = SBS,
+            ConnectionString = SBS
         }
         /// <summary>
         /// Must be set before the parameterless ConnectToLibrary overload is called, which throws

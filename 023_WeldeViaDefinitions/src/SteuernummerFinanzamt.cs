@@ -17,5 +17,7 @@ namespace WeldeVia.Definitions
 		public String FinanzamtsName { set; get; }
 
 		public String Steuernummer { set; get; }
+
+		public Boolean IsSteuerkontoabfrage { set; get; }
 	}
 }

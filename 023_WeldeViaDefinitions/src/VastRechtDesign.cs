@@ -31,9 +31,9 @@ namespace WeldeVia.Definitions
         public DateTime LetzterBelegabruf { get; set; }
         public bool IsKanzlei { get; set; }
 
-        public int Delete() => 0;
-        public int Store() => 0;
-        public int Reorganize() => 0;
+        public virtual int Delete() => 0;
+        public virtual int Store() => 0;
+        public virtual int Reorganize() => 0;
         public void Dispose() { }
     }
 }

@@ -347,6 +347,11 @@ namespace WeldeVia.Definitions
         int AbrufRechteListe(ref string returnXML, ref IList<string> fehler, int nOptions, CertInfo certInfo);
         int Beleganzeige(IEnumerable<IVastRecht> antraege, int veranlagungsJahr, Dictionary<string, string> variablen = null);
         int UebertragungVastBRM(IEnumerable<IVastRecht> antraege, ref IList<string> fehler, int options, CertInfo certificate, string datenart);
+        /// <summary>Steuerkontoabfrage der Vollmachten (StKto-BRM): Antrag ("StKtoAntrag") oder Storno ("StKtoStorno").</summary>
+        int UebertragungStKto(IEnumerable<IVdbVvwRecht> antraege, ref IList<string> fehler, CertInfo certificate, string datenart);
+        int AbholungStKto(IEnumerable<IVdbVvwRecht> antraege, ref IList<string> fehler, CertInfo certificate);
+        int AbrufStKtoStatus(IEnumerable<IVdbVvwRecht> antraege, ref IList<string> fehler, CertInfo certificate);
+        int BeleganzeigeStKto(IEnumerable<IVdbVvwRecht> antraege, Dictionary<string, string> variablen);
     }
 }
 #endregion

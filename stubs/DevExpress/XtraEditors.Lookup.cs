@@ -118,3 +118,61 @@ namespace DevExpress.XtraEditors.DXErrorProvider
         public DXErrorProvider(IContainer container) : base(container) { }
     }
 }
+
+namespace DevExpress.Utils
+{
+    public enum EditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused }
+}
+
+namespace DevExpress.XtraEditors
+{
+    public class FormIconOptions
+    {
+        public bool ShowIcon { get; set; } = true;
+    }
+
+    public partial class XtraForm
+    {
+        readonly FormIconOptions _iconOptions = new FormIconOptions();
+
+        /// <summary>Icon settings; ShowIcon follows the form's own.</summary>
+        public FormIconOptions IconOptions { get { _iconOptions.ShowIcon = ShowIcon; return _iconOptions; } }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            ShowIcon = _iconOptions.ShowIcon;
+            base.OnLoad(e);
+        }
+    }
+
+    public partial class LabelControl
+    {
+        public bool ShowLineShadow { get; set; }
+    }
+}
+
+namespace DevExpress.XtraGrid
+{
+    public partial class GridControl
+    {
+        public bool ShowOnlyPredefinedDetails { get; set; }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public class GridOptionsPrint
+    {
+        public bool PrintDetails { get; set; }
+    }
+
+    public partial class GridOptionsBehavior
+    {
+        public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
+    }
+
+    public partial class GridView
+    {
+        public GridOptionsPrint OptionsPrint { get; } = new GridOptionsPrint();
+    }
+}

@@ -14,7 +14,7 @@ using DevExpress.XtraGrid;
 
 namespace DevExpress.XtraEditors
 {
-    public class XtraForm : Form { }
+    public partial class XtraForm : Form { }
 
     public partial class XtraUserControl : UserControl { }
 

@@ -14,7 +14,7 @@ namespace Common.Business.Global.Elster.VdbVvw.API
     using Newtonsoft.Json;
     using Common.Business.Global.Elster.VdbVvw.Models;
     using WeldeVia.Definitions;
-    using WeldeVia.Definitions.Enums;
+    using static WeldeVia.Definitions.Enums;
     using Serilog;
 
     /// <summary>

@@ -100,6 +100,7 @@ namespace weldevia
                 FinanzamtsNr = s.Get("FinanzamtsNr", 0),
                 FinanzamtsName = s["FinanzamtsName"],
                 Steuernummer = s["Steuernummer"] ?? "",
+                IsSteuerkontoabfrage = s.Get("IsSteuerkontoabfrage", false),
             }).ToList();
         }
 
@@ -157,6 +158,9 @@ namespace weldevia
         public string eTIN { get => _satz["eTIN"] ?? ""; set => _satz["eTIN"] = value; }
         public string SteuerIdentnummer { get => _satz["SteuerId"] ?? ""; set => _satz["SteuerId"] = value; }
         public string Bezeichnung { get => _satz["Bezeichnung"] ?? Name; set => _satz["Bezeichnung"] = value; }
+        public string LangBezeichnung => _satz["LangBezeichnung"] ?? Bezeichnung;
+        /// <summary>Die Steuernummern der Karte (Sätze "Steuernummer" unter ihr).</summary>
+        public List<SteuernummerFinanzamt> SteuernummerFinanzamtListe => MandantenDaten.Steuernummern(_bestand, _bestand.Kinder("Steuernummer", _satz));
 
         public void Dispose() { }
 

@@ -28,6 +28,7 @@ namespace weldevia
 
         public bool IsAbstract => false;
         public IVastRechtContainer GetVastRechtContainer() => new VastRechtContainer(_bestand);
+        public IVdbVvwRechtContainer GetVdbVvwRechtContainer() => new VdbVvwRechtContainer(_bestand);
         public IVast GetVast() => new Vast(_bestand);
 
         /// <summary>Die Zertifikate, mit "guid" auf eines eingeschränkt.</summary>
@@ -87,7 +88,7 @@ namespace weldevia
     }
 
     /// <summary>Ein VaSt-Recht; die Eigenschaften stehen unter ihren Namen im Satz.</summary>
-    public class VastRecht : IVastRecht
+    public class VastRecht : VastRechtDesign
     {
         private static readonly PropertyInfo[] Felder = typeof(IVastRecht).GetProperties();
         private readonly Datenbestand _bestand;
@@ -119,30 +120,8 @@ namespace weldevia
         internal static string Schreiben(object wert) => wert is DateTime d ? d.ToString("s", CultureInfo.InvariantCulture)
             : wert is Enum e ? Convert.ToInt32(e).ToString(CultureInfo.InvariantCulture) : Convert.ToString(wert, CultureInfo.InvariantCulture);
 
-        public int Aenderungstyp { get; set; }
-        public DateTime? Antragsdatum { get; set; }
-        public string AntragsId { get; set; }
-        public string ArtdesRechts { get; set; }
-        public DateTime BearbeitetAm { get; set; }
-        public string BearbeitetVon { get; set; }
-        public string CertGuid { get; set; }
-        public string Fehler { get; set; }
-        public string Freischaltcode { get; set; }
-        public DateTime Geburtstag { get; set; }
-        public DateTime? Gueltigkeitsdauer { get; set; }
-        public uint MandantNr { get; set; }
-        public string Name { get; set; }
-        public string Ordnungsbegriff { get; set; }
-        public AntragsStatus Status { get; set; }
-        public string SteuerId { get; set; }
-        public string Transferticket { get; set; }
-        public string Vorname { get; set; }
-        public string ItemId { get; set; }
-        public DateTime LetzterBelegabruf { get; set; }
-        public bool IsKanzlei { get; set; }
-
         /// <summary>Speichert das Recht (ein neues bekommt seinen Satz) und vermerkt Bearbeiter und Zeit.</summary>
-        public int Store()
+        public override int Store()
         {
             lock (_bestand)
             {
@@ -158,7 +137,7 @@ namespace weldevia
             return 0;
         }
 
-        public int Delete()
+        public override int Delete()
         {
             lock (_bestand)
             {
@@ -171,19 +150,17 @@ namespace weldevia
         }
 
         /// <summary>Ordnet das Recht seinem (geänderten) Mandanten oder seiner Kanzlei zu; der Ordnungsbegriff folgt der Nummer.</summary>
-        public int Reorganize()
+        public override int Reorganize()
         {
             Ordnungsbegriff = MandantNr + " " + Name + ", " + Vorname;
             return Store();
         }
-
-        public void Dispose() { }
     }
 
     /// <summary>
     /// Die VaSt-Übermittlungen an ELSTER. Antwortzeilen "Code;Text (Ticket)", 0 = OK.
     /// </summary>
-    public class Vast : IVast
+    public partial class Vast : IVast
     {
         private readonly Datenbestand _bestand;
 
