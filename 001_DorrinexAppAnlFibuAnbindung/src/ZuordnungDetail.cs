@@ -50,7 +50,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung
             _isStandardAdmin = isStandardAdmin;
             _ebene = isStandardAdmin ? AnlEnums.ZuordnungsStatus.Standard
                 : mandantenspezifisch ? AnlEnums.ZuordnungsStatus.Mandant : AnlEnums.ZuordnungsStatus.Individuell;
-            Height = 190;
+            Height = 200;
             Dock = DockStyle.Fill;
             if (worker == null)
                 return;

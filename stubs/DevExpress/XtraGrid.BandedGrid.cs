@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.XtraGrid.Views.BandedGrid: a grid view whose columns stand in bands. As
 // plain WinForms the bands only order the columns (band by band) and a column shows only while it
-// belongs to a visible band.
+// belongs to a visible band; without column headers a band's caption heads its first column.
 using System.Collections.Generic;
 using System.Linq;
 using DevExpress.XtraGrid.Columns;
@@ -58,6 +58,10 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         }
 
         internal void SetOwnerBand(GridBand band) => _ownerBand = band;
+
+        /// <summary>Without column headers the bands head the columns: the band's caption over its first column.</summary>
+        internal override string GetCaption() =>
+            View is BandedGridView view && !view.OptionsView.ShowColumnHeaders ? (_ownerBand?.Columns.IndexOf(this) == 0 ? _ownerBand.Caption : "") : base.GetCaption();
     }
 
     public class BandedGridColumnCollection

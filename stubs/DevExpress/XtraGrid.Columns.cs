@@ -103,7 +103,7 @@ namespace DevExpress.XtraGrid.Columns
         /// <summary>Width on screen (0 when the column is not shown).</summary>
         public int VisibleWidth => View?.GetVisibleWidth(this) ?? 0;
 
-        internal string GetCaption() => !string.IsNullOrEmpty(Caption) ? Caption : FieldName;
+        internal virtual string GetCaption() => !string.IsNullOrEmpty(Caption) ? Caption : FieldName;
 
         public override string ToString() => GetCaption();
     }

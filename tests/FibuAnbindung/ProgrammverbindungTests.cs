@@ -50,8 +50,8 @@ namespace Dorrinex.Tests.FibuAnbindung
         internal static T Feld<T>(object o, string name) =>
             (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 
-        internal static void Aufruf(object o, string name) =>
-            o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null);
+        internal static void Aufruf(object o, string name, params object[] argumente) =>
+            o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, argumente.Length == 0 ? null : new object[] { o }.Concat(argumente).ToArray());
 
         /// <summary>The view as the shell opens it: created, HandleLink with the link's values, shown in a window.</summary>
         private static MainControl Oeffnen(Form window)
@@ -108,6 +108,29 @@ namespace Dorrinex.Tests.FibuAnbindung
                 control.TearDown();
             }
             Assert.DoesNotContain(XDocument.Load(Engine).Root.Elements("Satz"), s => (string)s.Attribute("Art") == "AnlFibuZuordnung" && (string)s.Attribute("Mandant") == "11");
+        }
+
+        /// <summary>Printing (toolbar "Drucken"): the report over the active grid with the current client's address and the
+        /// office stamp, written as a PDF preview holding the grid's picture.</summary>
+        [Fact]
+        public void DruckZeigtMandantKanzleistempelUndRaster()
+        {
+            Dorrinex.Business.Global.Base.MandantFactory.CurrentMandantNr = 11;
+            using (var window = new Form { Size = new System.Drawing.Size(1000, 700) })
+            {
+                var control = Oeffnen(window);
+                var grid = Feld<GridControl>(control, "gridBewegungen");
+                var report = new Report(grid, 11);
+                Assert.Equal("Anlagen Muster AG\r\nHauptstraße 1\r\n12345 Musterstadt\r\nMandant 11".Replace("\r\n", Environment.NewLine),
+                    Feld<DevExpress.XtraReports.UI.XRLabel>(report, "lblMandant").Text);
+                Assert.StartsWith("Steuerkanzlei Beispiel", Feld<DevExpress.XtraReports.UI.XRLabel>(report, "lblKanzleiText").Text);
+                report.ShowPreviewDialog();
+                string pdf = File.ReadAllText(DevExpress.XtraReports.UI.XtraReport.LastPreviewFile, System.Text.Encoding.GetEncoding(28591));
+                File.Delete(DevExpress.XtraReports.UI.XtraReport.LastPreviewFile);
+                Assert.StartsWith("%PDF", pdf);
+                Assert.Contains("/Width " + grid.Width + "/", pdf.Replace("\n", "/"));
+                control.TearDown();
+            }
         }
     }
 }

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Linq;
 using Dorrinex.Sys.Win32;
 
 namespace Dorrinex.Configuration
@@ -18,9 +20,14 @@ namespace Dorrinex.Configuration
             return GetIni(iniFile).ReadIni(section, key, defaultValue);
         }
 
+        /// <summary>The file of that name in the folder; as on Windows, the case of the name does not matter.</summary>
         private static IniFile GetIni(string iniFile)
         {
-            return new IniFile(Path.Combine(ConfigValues.GetConfigValue(KnownConfigElement.FolderApplicationData), iniFile));
+            string folder = ConfigValues.GetConfigValue(KnownConfigElement.FolderApplicationData);
+            string path = Path.Combine(folder, iniFile);
+            if (!File.Exists(path) && Directory.Exists(folder))
+                path = Directory.GetFiles(folder).FirstOrDefault(f => string.Equals(Path.GetFileName(f), iniFile, StringComparison.OrdinalIgnoreCase)) ?? path;
+            return new IniFile(path);
         }
     }
 }

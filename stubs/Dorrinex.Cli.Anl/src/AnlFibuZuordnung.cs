@@ -86,11 +86,35 @@ namespace Dorrinex.Cli.Anl
 
         /// <summary>Die Anlagenkonten der Finanzbuchhaltung des Mandanten.</summary>
         public override ICollection<KontoItem> MandantenKonten =>
-            Konten().Where(k => k.Get<bool>("Anlagenkonto")).Select(k => new KontoItem { Nummer = k.Get<double>("Nummer"), Bezeichnung = k["Bezeichnung"] }).ToList();
+            Konten().Where(k => k.Anlagenkonto).Select(k => new KontoItem { Nummer = k.Nummer, Bezeichnung = k.Bezeichnung }).ToList();
 
-        private IEnumerable<Satz> Konten() => Bestand.Alle("FibuKonto", (ulong)_mandant).OrderBy(k => k.Get<double>("Nummer"));
+        /// <summary>Die Konten des jüngsten Fibu-Wirtschaftsjahres: "Konto.&lt;Nummer&gt;" = Bezeichnung, dazu
+        /// "Anlagenkonto.&lt;Nummer&gt;" und "Taxonomie.&lt;Nummer&gt;".</summary>
+        private List<Konto> Konten()
+        {
+            var wj = Bestand.Alle("FibuWj", (ulong)_mandant).OrderBy(w => w.Get<DateTime>("Beginn")).LastOrDefault();
+            if (wj == null)
+                return new List<Konto>();
+            return wj.Werte.Keys.Where(k => k.StartsWith("Konto.", StringComparison.Ordinal)).Select(k => k.Substring("Konto.".Length))
+                .Select(nr => new Konto
+                {
+                    Nummer = double.Parse(nr, CultureInfo.InvariantCulture),
+                    Bezeichnung = wj["Konto." + nr],
+                    Anlagenkonto = wj.Get("Anlagenkonto." + nr, false),
+                    TaxonomieId = wj["Taxonomie." + nr] ?? "",
+                })
+                .OrderBy(k => k.Nummer).ToList();
+        }
 
-        private Satz Konto(double nummer) => Konten().FirstOrDefault(k => k.Get<double>("Nummer") == nummer);
+        private Konto FindeKonto(double nummer) => Konten().FirstOrDefault(k => k.Nummer == nummer);
+
+        private sealed class Konto
+        {
+            public double Nummer;
+            public string Bezeichnung;
+            public bool Anlagenkonto;
+            public string TaxonomieId;
+        }
 
         public override void SetDirty()
         {
@@ -127,8 +151,8 @@ namespace Dorrinex.Cli.Anl
         /// <summary>Kontensuche: die Konten des Mandanten (nur Anlagenkonten oder alle) in einer Liste zur Auswahl.</summary>
         public override int SelectFibuKonto(bool anlageKonten, ref double konto, ref string kontoBezeichnung)
         {
-            var konten = Konten().Where(k => !anlageKonten || k.Get<bool>("Anlagenkonto")).ToList();
-            using (var dialog = new Kontensuche(konten.Select(k => Tuple.Create(k.Get<double>("Nummer"), k["Bezeichnung"]))))
+            var konten = Konten().Where(k => !anlageKonten || k.Anlagenkonto).ToList();
+            using (var dialog = new Kontensuche(konten.Select(k => Tuple.Create(k.Nummer, k.Bezeichnung))))
             {
                 if (dialog.ShowDialog() != DialogResult.OK || dialog.Auswahl == null)
                     return Constants.cErrFailed;
@@ -138,21 +162,21 @@ namespace Dorrinex.Cli.Anl
             }
         }
 
-        public override bool IsAnlagenKonto(double konto) => Konto(konto)?.Get<bool>("Anlagenkonto") ?? false;
+        public override bool IsAnlagenKonto(double konto) => FindeKonto(konto)?.Anlagenkonto ?? false;
 
         public override int GetKontoBezeichnung(double konto, ref string kontoBezeichnung)
         {
-            var satz = Konto(konto);
+            var satz = FindeKonto(konto);
             if (satz == null)
                 return Constants.cErrFailed;
-            kontoBezeichnung = satz["Bezeichnung"] ?? "";
+            kontoBezeichnung = satz.Bezeichnung ?? "";
             return Constants.cErrOk;
         }
 
         public override int GetKontoTaxonomieID(double konto, ref string taxID)
         {
-            var satz = Konto(konto);
-            taxID = satz?["TaxonomieId"] ?? "";
+            var satz = FindeKonto(konto);
+            taxID = satz?.TaxonomieId ?? "";
             return satz != null ? Constants.cErrOk : Constants.cErrFailed;
         }
 

@@ -64,7 +64,7 @@ namespace Dorrinex.Shell
                 Console.Error.WriteLine("Shell: keine Sicht zu " + link);
                 return false;
             }
-            MethodInfo method = methodName == null ? null : FindMethod(type, uri + "#" + methodName, methodName, values);
+            MethodInfo method = methodName == null ? (ctor == null ? NavigationMethod(type, uri) : null) : FindMethod(type, uri + "#" + methodName, methodName, values);
             if (methodName != null && method == null)
             {
                 Console.Error.WriteLine("Shell: keine Methode " + methodName + " in " + type.FullName);
@@ -98,13 +98,21 @@ namespace Dorrinex.Shell
                 return true;
             if (shownByMethod || control.IsDisposed)
             {
-                Views.Remove(type);
+                // a dialog the method showed stays for the links that read its result, until it is disposed
+                if (control.IsDisposed)
+                    Views.Remove(type);
+                else
+                    control.Disposed += (s, e) => Views.Remove(type);
                 return true;
             }
             (view as ISupportControlNotification)?.BuildUp();
             Show(control, preferredView != null && DialogViews.Contains(preferredView));
             return true;
         }
+
+        /// <summary>The method whose [Navigation] Uri is the link's Uri itself.</summary>
+        private static MethodInfo NavigationMethod(Type type, string uri) =>
+            type.GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(m => Navigation(m, uri) != null);
 
         private static NavigationAttribute Navigation(MemberInfo member, string uri) =>
             member.GetCustomAttributes(typeof(NavigationAttribute), false).Cast<NavigationAttribute>()
@@ -118,7 +126,7 @@ namespace Dorrinex.Shell
             if (ctor != null)
                 return ctor.DeclaringType;
             Type type = types.FirstOrDefault(t => t.GetMethods(all).Any(m => m.GetCustomAttributes(typeof(NavigationAttribute), false)
-                .Cast<NavigationAttribute>().Any(a => a.Uri != null && a.Uri.StartsWith(uri + "#", StringComparison.OrdinalIgnoreCase))));
+                .Cast<NavigationAttribute>().Any(a => a.Uri != null && (a.Uri.StartsWith(uri + "#", StringComparison.OrdinalIgnoreCase) || string.Equals(a.Uri, uri, StringComparison.OrdinalIgnoreCase)))));
             string typeName = uri.Substring(Scheme.Length).Trim('/');
             return type ?? types.FirstOrDefault(t => t.FullName == typeName);
         }
