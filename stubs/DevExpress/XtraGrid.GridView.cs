@@ -155,7 +155,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>A data row was clicked or chosen with Enter (lookup popups take it).</summary>
         internal event EventHandler RowPicked;
 
-        DataGridView Dgv => GridControl?.Grid;
+        DataGridView Dgv => GridControl?.MainView == this ? GridControl.Grid : null;
 
         // ---------------------------------------------------------------- data
         internal override IList GetList() => _list;
@@ -326,7 +326,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var g = new GroupRow { Level = level, Column = col, Value = value, First = start, Last = end, Key = parentKey + "\u0001" + Convert.ToString(value, CultureInfo.InvariantCulture) };
                 _groups.Add(g);
                 int handle = -_groups.Count;
-                if (_expandAll) _expanded.Add(g.Key);
+                if (_expandAll || OptionsBehavior.AutoExpandAllGroups) _expanded.Add(g.Key);
                 g.Children = BuildGroups(groupColumns, level + 1, start, end, g.Key);
                 handles.Add(handle);
                 start = end + 1;
@@ -552,7 +552,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     if (h < 0) continue;
                     width = Math.Max(width, TextRenderer.MeasureText(g, GetRowCellDisplayText(h, column) ?? "", Dgv.Font).Width + 8);
                 }
-                column.Width = Math.Min(width, 400);
+                column.Width = Math.Max(Math.Min(width, 400), Dgv.Columns[i].MinimumWidth);
                 Dgv.Columns[i].Width = column.Width;
             }
         }
@@ -587,6 +587,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             ApplyFocusToGrid();
             if (prevCol != column) FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(column));
             if (prevRow != rowHandle) FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prevRow, rowHandle));
+            if (prevRow != rowHandle && GridControl?.MainView == this) GridControl.ShowDetail(this, rowHandle);
         }
 
         void ApplyFocusToGrid()

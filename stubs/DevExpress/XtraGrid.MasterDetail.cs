@@ -1,6 +1,6 @@
 // Stand-in for the master-detail part of DevExpress.XtraGrid (level tree, detail events of the grid
 // view) and the grid's row style/print events. As plain WinForms a view asks its handlers for a row's
-// child list and relation through these events; detail rows are not drawn inside the grid.
+// child list and relation through these events; the focused row's detail shows below the grid.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -158,10 +158,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             return e.ChildList;
         }
 
-        /// <summary>Detail views are not embedded in the plain grid, so none is open.</summary>
-        public BaseView GetDetailView(int rowHandle, int relationIndex) => null;
+        /// <summary>The detail view shown for the row, if it is the focused row's open detail.</summary>
+        public BaseView GetDetailView(int rowHandle, int relationIndex) => GridControl?.OpenDetailView(this, rowHandle);
 
-        public void CollapseAllDetails() { }
+        /// <summary>Rebuilds the focused row's detail (e.g. after the relation of the rows changed).</summary>
+        public void CollapseAllDetails() => GridControl?.ShowDetail(this, FocusedRowHandle);
     }
 }
 

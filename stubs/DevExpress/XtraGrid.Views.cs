@@ -43,7 +43,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridControl GridControl
         {
             get => _grid;
-            set { if (_grid == value) return; _grid = value; if (value != null && value.MainView != this) value.MainView = this; }
+            set { if (_grid == value) return; _grid = value; if (value != null && value.MainView != this && value.HasOwnMainView == false) value.MainView = this; }
         }
 
         internal void SetGridControl(GridControl grid) => _grid = grid;

@@ -89,7 +89,7 @@ namespace DevExpress.XtraGrid
             _grid.GotFocus += (s, e) => _grid.Invalidate();
             _grid.LostFocus += (s, e) => _grid.Invalidate();
             Controls.Add(_grid);
-            MainView = new GridView();
+            MainView = _defaultView = new GridView();
         }
 
         internal DataGridView Grid => _grid;
