@@ -163,6 +163,8 @@ namespace weldevia
         string IKontakt.Name2 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name3 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name4 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        List<SteuernummerFinanzamt> IKontakt.SteuernummerFinanzamtListe => throw new NotSupportedException();
+        string IKontaktFirma.LangBezeichnung => throw new NotSupportedException();
     }
 
     /// <summary>
