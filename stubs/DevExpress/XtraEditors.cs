@@ -264,7 +264,7 @@ namespace DevExpress.XtraEditors
     public abstract class PopupBaseEdit : ButtonEdit
     {
         ToolStripDropDown _dropDown;
-        ToolStripDropDown _closedDropDown;
+        static ToolStripDropDown _closedDropDown;
 
         internal PopupBaseEdit(RepositoryItemPopupBase properties) : base(properties)
         {
@@ -306,7 +306,7 @@ namespace DevExpress.XtraEditors
             dropDown.Items.Add(host);
             // the drop-down and its list are made anew for each opening and thrown away when it closes
             // Mono's message loop may still hold a closed drop-down as keyboard capture until the next click, so a
-            // closed drop-down is disposed only with the next opening or with the editor.
+            // closed drop-down is disposed only with the next opening of any drop-down, even after its editor is gone.
             _closedDropDown?.Dispose();
             _closedDropDown = null;
             dropDown.Closed += (s, e) =>
@@ -323,7 +323,7 @@ namespace DevExpress.XtraEditors
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing) { _dropDown?.Dispose(); _dropDown = null; _closedDropDown?.Dispose(); _closedDropDown = null; }
+            if (disposing) { _dropDown?.Close(); _dropDown = null; }
             base.Dispose(disposing);
         }
 

@@ -512,6 +512,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 // Mono's grid keeps the old current cell's position through the rebuild and fails on it.
                 try { dgv.CurrentCell = null; } catch (InvalidOperationException) { }
                 dgv.RowCount = 0;
+                // nor its horizontal scroll over the old columns, which the new ones may not reach
+                (dgv as GridControl.InnerGrid)?.ResetHorizontalScroll();
                 dgv.Columns.Clear();
                 foreach (var c in shown)
                 {

@@ -28,9 +28,19 @@ namespace DevExpress.XtraGrid
         internal const int InvalidRowHandle = int.MinValue;
         internal const int NewItemRowHandle = int.MinValue + 1;
 
-        sealed class InnerGrid : DataGridView
+        internal sealed class InnerGrid : DataGridView
         {
             public InnerGrid() { DoubleBuffered = true; }
+            /// <summary>Mono's grid keeps its horizontal scroll when the columns are cleared and then paints from a first
+            /// column the new ones may not reach: scrolls back to the start as its scroll bar does.</summary>
+            internal void ResetHorizontalScroll()
+            {
+                if (ColumnCount == 0) return;
+                HorizontalScrollBar.Value = 0;
+                var scrolled = typeof(DataGridView).GetMethod("OnHScrollBarScroll", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                if (scrolled != null) scrolled.Invoke(this, new object[] { HorizontalScrollBar, new ScrollEventArgs(ScrollEventType.ThumbPosition, 0) });
+                else HorizontalScrollingOffset = 0;
+            }
             protected override bool ProcessDialogKey(Keys keyData)
             {
                 if ((keyData & Keys.KeyCode) == Keys.Enter && Parent is GridControl g && g.MainView is GridView v)

@@ -203,13 +203,19 @@ namespace Dorrinex.Tests.ImportTool
             Assert.Equal("PER_BW_ENDE", Spalte(gelesen, 11));
         }
 
+        /// <summary>With the grid scrolled to the right, as the user leaves it; the columns are rebuilt and drawn again.</summary>
         [Fact]
         public void DatenfeldLoeschenEntferntDieZuordnung()
         {
             var gelesen = MitMainForm((form, w, view) =>
             {
+                var dgv = (DataGridView)typeof(GridControl).GetProperty("Grid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Feld<GridControl>(form, "gridSourceData"));
+                foreach (DataGridViewColumn spalte in dgv.Columns) spalte.Width = 300;
                 Fokus(view, 5);
+                dgv.FirstDisplayedScrollingColumnIndex = dgv.ColumnCount - 1;
                 Rufe(form, "btnDeleteDataField_ItemClick", null, null);
+                using (var bild = new System.Drawing.Bitmap(dgv.Width, dgv.Height))
+                    dgv.DrawToBitmap(bild, new System.Drawing.Rectangle(0, 0, dgv.Width, dgv.Height));
             });
             Assert.Equal("", Spalte(gelesen, 5));
             Assert.Equal("WG_FIBUKONTO", Spalte(gelesen, 4));
