@@ -602,7 +602,8 @@ namespace DevExpress.XtraEditors
         {
             _box.Minimum = decimal.MinValue; _box.Maximum = decimal.MaxValue;
             _box.ValueChanged += (s, e) => { if (!Updating) EditValue = _box.Value; };
-            _box.KeyDown += (s, e) => OnKeyDown(e);
+            _box.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) CommitText(); OnKeyDown(e); };
+            _box.Leave += (s, e) => CommitText();
             Controls.Add(_box);
             Size = new Size(100, 20);
             base.EditValue = 0m;
@@ -626,7 +627,12 @@ namespace DevExpress.XtraEditors
             _box.ReadOnly = Properties.ReadOnly;
         }
 
-        internal override void CommitText() { _box.Validate(); }
+        /// <summary>A typed number counts with Enter or when the editor is left (the arrows count at once).</summary>
+        internal override void CommitText()
+        {
+            if (!Updating && decimal.TryParse(_box.Text, NumberStyles.Number, CultureInfo.CurrentCulture, out decimal typed))
+                _box.Value = Math.Max(_box.Minimum, Math.Min(_box.Maximum, Math.Round(typed, _box.DecimalPlaces)));
+        }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); _box.Focus(); }
     }
 

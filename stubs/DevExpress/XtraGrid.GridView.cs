@@ -91,7 +91,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     /// <summary>Tabular view. Row handles: data rows 0..n-1 in shown order, group rows -1, -2, ...; the
     /// visible index counts the rows on screen (group rows and rows of expanded groups).</summary>
-    public class GridView : ColumnView
+    public partial class GridView : ColumnView
     {
         sealed class GroupRow
         {
@@ -244,6 +244,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     CustomRowFilter(this, e);
                     if (e.Handled && !e.Visible) continue;
                 }
+                if (_autoFilter.Count > 0 && !PassesAutoFilter(i)) continue;
                 rows.Add(i);
             }
 
@@ -534,6 +535,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 }
             }
             finally { _syncingFocus = false; }
+            SyncAutoFilterRow();
         }
 
         internal override void BestFitColumn(GridColumn column)
@@ -1034,6 +1036,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         readonly GridView _view;
         internal ViewFilter(GridView view) { _view = view; }
-        public void Clear() => _view.RefreshData();
+        public void Clear() { _view.ClearAutoFilter(); _view.RefreshData(); }
     }
 }

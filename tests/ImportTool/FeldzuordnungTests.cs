@@ -10,6 +10,7 @@ using Common.App.Anl.ImportTool.Model;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
 using Xunit;
@@ -105,13 +106,27 @@ namespace Dorrinex.Tests.ImportTool
             view.CloseEditor();
         }
 
+        private static IEnumerable<Control> Alle(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Alle(c)));
+
+        /// <summary>The lookup of the first row: its filter row narrows the fields to those whose caption holds the typed text.</summary>
         [Fact]
         public void NachschlagenInDerErstenZeileOrdnetDasFeldZu()
         {
             var gelesen = MitMainForm((form, w, view) =>
             {
                 Fokus(view, Frei);
-                Editor(view, Feld(w, "WJ_BIS"));
+                Rufe(view, "ShowEditor");
+                var nachschlagen = (GridLookUpEdit)view.ActiveEditor;
+                typeof(PopupBaseEdit).GetMethod("ShowPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(nachschlagen, null);
+                var liste = nachschlagen.Properties.View;
+                Alle(liste.GridControl).OfType<TextBox>().Single(t => ((GridColumn)t.Tag).FieldName == "Caption").Text = "bis";
+                var zeilen = Enumerable.Range(0, 1000).Select(h => (BindDataFieldItem)liste.GetRow(h)).TakeWhile(r => r != null).ToList();
+                Assert.InRange(zeilen.Count, 1, 20);
+                Assert.All(zeilen, z => Assert.Contains("bis", z.Caption, StringComparison.OrdinalIgnoreCase));
+                liste.FocusedRowHandle = zeilen.FindIndex(z => z.DorrinexID == "WJ_BIS");
+                Rufe(nachschlagen, "OnRowPicked", liste, EventArgs.Empty);
+                view.CloseEditor();
                 Assert.True(Feld(w, "WJ_BIS").IsAlreadyAssignedAsTransferField);
             });
             Assert.Equal("WJ_BIS", Spalte(gelesen, Frei));
@@ -247,7 +262,11 @@ namespace Dorrinex.Tests.ImportTool
             MitMainForm((form, w, view) =>
             {
                 rows.Add(view.RowCount);
-                Feld<BarEditItem>(form, "barEditRowAmount").EditValue = 14;
+                // typed into the spin box and taken with Enter
+                var anzahl = Alle(form).OfType<SpinEdit>().Single();
+                var feld = Alle(anzahl).OfType<NumericUpDown>().Single();
+                feld.Text = "14";
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(feld, new object[] { new KeyEventArgs(Keys.Enter) });
                 rows.Add(view.RowCount);
                 ersteZeile = view.GetRowCellDisplayText(3, view.Columns[6]);
             });
