@@ -91,10 +91,12 @@ namespace Common.App.Anl.ImportTool
 
             // Datenfeldeinstellungen: die Optionen des Felds (z.B. AfA-Variante, Kategorie eines freien Felds)
             panelDatenfeldeinstellungen.Controls.Clear();
-            bool hasOptions = field.CustomDataFieldOptions != null && field.CustomDataFieldOptions.Cast<object>().Any();
+            // counted as CustomParameterControl shows them: some only in expert mode
+            var options = field.CustomDataFieldOptions == null ? null : new BindCustomParameterList(field.CustomDataFieldOptions);
+            bool hasOptions = options != null && options.Any(option => option.IsVisible(Worker.GetWorkerInstance().ExpertMode));
             if (hasOptions)
             {
-                panelDatenfeldeinstellungen.Controls.Add(new CustomParameterControl(new BindCustomParameterList(field.CustomDataFieldOptions)));
+                panelDatenfeldeinstellungen.Controls.Add(new CustomParameterControl(options));
             }
             pageDatenfeldeinstellungen.PageVisible = hasOptions;
 

@@ -26,6 +26,8 @@ using Common.Business.Anl.ImportTool;
 using DevExpress.Utils.Drawing;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
+// the trace source of 005, whose TraceInformation reaches the listeners under Mono as well
+using TraceSource = Dorrinex.Diagnostics.TraceSource;
 using Dorrinex.Configuration;
 
 #nullable enable
@@ -1064,6 +1066,7 @@ namespace Common.App.Anl.ImportTool
 							if (CanSetDataFieldToColumn(columnIndex))
 							{
 								tableBindItem.SetDataFieldItem(columnIndex, dataFieldItemCopy);
+								viewSourceItems.RefreshSourceFiles();
 								RefreshAvailableDataFields();
 								RefreshSourceDataColumns(true);
 							}

@@ -149,9 +149,12 @@ namespace Dorrinex.Tests.ImportTool
             Assert.Equal("WJ_BIS", Spalte(gelesen, Frei));
         }
 
+        /// <summary>Also on a file not used so far, which then stands under "verwendet" in the file list.</summary>
         [Fact]
         public void DoppelklickOrdnetZuUndSpringtBeiVerwendetemFeldZurSpalte()
         {
+            var csv = Path.Combine(_dir, "csv", "anlagen.csv");
+            File.WriteAllLines(Path.Combine(_dir, "csv", "zweite.csv"), File.ReadAllLines(csv).Take(2));
             var gelesen = MitMainForm((form, w, view) =>
             {
                 var liste = Feld<GridView>(form, "gridViewAvailableDataFields");
@@ -164,6 +167,16 @@ namespace Dorrinex.Tests.ImportTool
                 liste.FocusedRowHandle = liste.GetRowHandle(fields.FindIndex(f => f.DorrinexID == "WJ_BIS"));
                 Rufe(form, "gridViewAvailableDataFields_DoubleClick", liste, EventArgs.Empty);
                 Assert.Equal(Frei, view.FocusedColumn.AbsoluteIndex);
+
+                var quellen = Feld<ViewSourceItems>(form, "viewSourceItems");
+                var zweite = quellen.GetSourceFileList().Single(f => f.Title == "zweite.csv");
+                quellen.SelectSourceFile(zweite);
+                Fokus(view, 0);
+                liste.FocusedRowHandle = liste.GetRowHandle(fields.FindIndex(f => f.DorrinexID == "WG_INVENTARNUMMER"));
+                Rufe(form, "gridViewAvailableDataFields_DoubleClick", liste, EventArgs.Empty);
+                var dateien = Feld<GridView>(quellen, "gridViewSourceItems");
+                int zeile = dateien.GetRowHandle(quellen.GetSourceFileList().IndexOf(zweite));
+                Assert.Equal("verwendet", dateien.GetGroupRowValue(dateien.GetParentRowHandle(zeile)));
             });
             Assert.Equal("WJ_BIS", Spalte(gelesen, Frei));
             Assert.Equal("MDT_ID", Spalte(gelesen, 0));
@@ -378,10 +391,12 @@ namespace Dorrinex.Tests.ImportTool
         {
             var gelesen = MitMainForm((form, w, view) =>
             {
+                // PER_BW_ENDE has only the AfA variant option, which is shown in expert mode alone
+                var settings = Einstellungen(form, view, 11);
+                var seite = Feld<XtraTabPage>(settings, "pageDatenfeldeinstellungen");
+                Assert.Equal(w.ExpertMode, seite.PageVisible);
                 Fokus(view, Frei);
                 Editor(view, Feld(w, "WG_FREIES_FELD_VALUE"));
-                var settings = Feld<DataFieldSettings>(form, "dataFieldSettings");
-                var seite = Feld<XtraTabPage>(settings, "pageDatenfeldeinstellungen");
                 Assert.True(seite.PageVisible);
                 Feld<XtraTabControl>(settings, "tabControl").SelectedTabPage = seite;
                 var kategorie = Feld<System.Windows.Forms.Panel>(settings, "panelDatenfeldeinstellungen").Controls[0].Controls.OfType<TextEdit>().First();

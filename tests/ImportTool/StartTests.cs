@@ -17,7 +17,7 @@ namespace Dorrinex.Tests.ImportTool
     /// <summary>
     /// Program 1 (018): MainForm over the data-field catalogue beside the program, opened with a configuration as a
     /// caller does through MainForm.ShowDialog(ref, ref). The list of available data fields holds the catalogue (outside expert mode without its expert fields),
-    /// grouped by its groups, and marks the fields the configuration already uses.
+    /// grouped by its groups, and marks the fields the configuration already uses. MainForm's trace lines reach the debug console.
     /// </summary>
     public class StartTests : IDisposable
     {
@@ -53,6 +53,8 @@ namespace Dorrinex.Tests.ImportTool
 
             BindDataFieldItemList fields = null;
             var shownGroups = new List<string>();
+            // Program.Main with -DebugConsole opens the console first
+            var console = new Dorrinex.ModelSystem.Windows.Diagnostics.DebugConsole();
             var form = new MainForm(xmlPath);
             form.Shown += (s, e) => form.BeginInvoke((Action)(() =>
             {
@@ -64,6 +66,9 @@ namespace Dorrinex.Tests.ImportTool
             }));
             form.ShowDialog(ref configFile, ref rootPath);
 
+            var ausgabe = (TextBox)console.GetType().GetField("_output", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(console);
+            Assert.Contains("Init ConfigPath=" + xmlPath, ausgabe.Text);
+            console.Dispose();
             Assert.NotNull(fields);
             Assert.Equal(ids.OrderBy(i => i), fields.Select(f => f.DorrinexID).OrderBy(i => i));
             Assert.Equal(groups, shownGroups.OrderBy(g => g));
