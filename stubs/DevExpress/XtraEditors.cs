@@ -267,7 +267,7 @@ namespace DevExpress.XtraEditors
     public abstract class PopupBaseEdit : ButtonEdit
     {
         ToolStripDropDown _dropDown;
-        ToolStripDropDown _closedDropDown;
+        static ToolStripDropDown _closedDropDown;
 
         internal PopupBaseEdit(RepositoryItemPopupBase properties) : base(properties)
         {
@@ -309,7 +309,7 @@ namespace DevExpress.XtraEditors
             dropDown.Items.Add(host);
             // the drop-down and its list are made anew for each opening and thrown away when it closes
             // Mono's message loop may still hold a closed drop-down as keyboard capture until the next click, so a
-            // closed drop-down is disposed only with the next opening or with the editor.
+            // closed drop-down is disposed only with the next opening of any drop-down, even after its editor is gone.
             _closedDropDown?.Dispose();
             _closedDropDown = null;
             dropDown.Closed += (s, e) =>
@@ -326,7 +326,7 @@ namespace DevExpress.XtraEditors
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing) { _dropDown?.Dispose(); _dropDown = null; _closedDropDown?.Dispose(); _closedDropDown = null; }
+            if (disposing) { _dropDown?.Close(); _dropDown = null; }
             base.Dispose(disposing);
         }
 
@@ -609,7 +609,8 @@ namespace DevExpress.XtraEditors
         {
             _box.Minimum = decimal.MinValue; _box.Maximum = decimal.MaxValue;
             _box.ValueChanged += (s, e) => { if (!Updating) EditValue = _box.Value; };
-            _box.KeyDown += (s, e) => OnKeyDown(e);
+            _box.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) CommitText(); OnKeyDown(e); };
+            _box.Leave += (s, e) => CommitText();
             Controls.Add(_box);
             Size = new Size(100, 20);
             base.EditValue = 0m;
@@ -634,7 +635,12 @@ namespace DevExpress.XtraEditors
             if (Properties.MaxValue > Properties.MinValue) { _box.Minimum = Properties.MinValue; _box.Maximum = Properties.MaxValue; }
         }
 
-        internal override void CommitText() { _box.Validate(); }
+        /// <summary>A typed number counts with Enter or when the editor is left (the arrows count at once).</summary>
+        internal override void CommitText()
+        {
+            if (!Updating && decimal.TryParse(_box.Text, NumberStyles.Number, CultureInfo.CurrentCulture, out decimal typed))
+                _box.Value = Math.Max(_box.Minimum, Math.Min(_box.Maximum, Math.Round(typed, _box.DecimalPlaces)));
+        }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); _box.Focus(); }
     }
 

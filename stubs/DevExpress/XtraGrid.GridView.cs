@@ -250,6 +250,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     if (e.Handled && !e.Visible) continue;
                 }
                 if (!PassesActiveFilter(i)) continue;
+                if (_autoFilter.Count > 0 && !PassesAutoFilter(i)) continue;
                 rows.Add(i);
             }
 
@@ -519,6 +520,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 // Mono's grid keeps the old current cell's position through the rebuild and fails on it.
                 try { dgv.CurrentCell = null; } catch (InvalidOperationException) { }
                 dgv.RowCount = 0;
+                // nor its horizontal scroll over the old columns, which the new ones may not reach
+                (dgv as GridControl.InnerGrid)?.ResetHorizontalScroll();
                 dgv.Columns.Clear();
                 foreach (var c in shown)
                 {
@@ -539,6 +542,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 }
             }
             finally { _syncingFocus = false; }
+            SyncAutoFilterRow();
         }
 
         internal override void BestFitColumn(GridColumn column)
@@ -1042,6 +1046,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         readonly GridView _view;
         internal ViewFilter(GridView view) { _view = view; }
-        public void Clear() => _view.RefreshData();
+        public void Clear() { _view.ClearAutoFilter(); _view.RefreshData(); }
     }
 }
