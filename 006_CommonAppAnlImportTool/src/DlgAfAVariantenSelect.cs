@@ -72,7 +72,7 @@ namespace Common.App.Anl.ImportTool
             // get propper worker instance
             _worker = Worker.CreateNewWorkerInstance(binImportAnlPath + "\\ImportTool\\AnlDataFields.xml");
             // Reads Quellverzeichnis, so that property has to be set before InitWorker is called.
-            _worker.LoadCorrectConfiguration(binImportAnlPath, configurationFile, Quellverzeichnis, zielMandantNr, quellMandantNr, fremdsystemTyp, Common.Business.Anl.ImportTool.IndividualSoftwareHacks.IndividualSoftwareHacksBase.Instance.VerwendeWirtschaftsjahreAusFibu());
+            _worker.LoadCorrectConfiguration(binImportAnlPath, configurationFile, Quellverzeichnis, zielMandantNr, quellMandantNr, fremdsystemTyp, Common.Business.Anl.ImportTool.IndividualSoftwareHacks.IndividualSoftwareHacksBase.CreateInstance(fremdsystemTyp).VerwendeWirtschaftsjahreAusFibu());
 
             _worker.ImportEinstellungenVorbelegen(zielMandantNr, quellMandantNr, true);
             // Assigned after ImportEinstellungenVorbelegen, so it replaces any target client set

@@ -98,7 +98,7 @@ namespace DevExpress.XtraEditors
             if (DataBindings.Count > 0 && BindingContext != null) OnBindingContextChanged(EventArgs.Empty);
         }
 
-        public bool DoValidate() { CommitText(); return true; }
+        public bool DoValidate() { CommitText(); OnValidated(EventArgs.Empty); return true; }
         internal virtual void CommitText() { }
         internal virtual void SelectAll() { }
 

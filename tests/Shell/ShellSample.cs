@@ -25,16 +25,38 @@ namespace Dorrinex.Tests.Shell
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             foreach (string file in Directory.GetFiles(samples, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith(".vdb5")))
                 Copy(file, Path.Combine(Dir, "samples", file.Substring(samples.Length + 1)));
-            foreach (string file in Directory.GetFiles(Path.Combine(bin, "import", "anl", "ImportTool")).Concat(Directory.GetFiles(Path.Combine(samples, "ImportTool"))))
-                Copy(file, Path.Combine(BinImportAnlPath, "ImportTool", Path.GetFileName(file)));
+            string import = Path.Combine(bin, "import");
+            foreach (string file in Directory.GetFiles(import, "*", SearchOption.AllDirectories))
+                Copy(file, Path.Combine(Dir, "import", file.Substring(import.Length + 1)));
             File.Copy(Path.Combine(bin, "data", "engine.xml"), Engine);
             Environment.SetEnvironmentVariable("WELDEVIA_DATA", Engine);
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             Dorrinex.Shell.Shell.Register();
         }
 
+        private readonly System.Collections.Generic.List<System.Windows.Forms.Timer> _timers = new System.Collections.Generic.List<System.Windows.Forms.Timer>();
+
+        /// <summary>Runs the action once on each window that the program shows from now on, dialogs in the
+        /// message loop of another dialog included.</summary>
+        protected void BeiJedemFenster(Action<Form> action)
+        {
+            var bekannt = new System.Collections.Generic.HashSet<Form>(Application.OpenForms.Cast<Form>());
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && bekannt.Add(f)).ToList())
+                    form.BeginInvoke((Action)(() => action(form)));
+            };
+            timer.Start();
+            _timers.Add(timer);
+        }
+
+        protected static T Feld<T>(object form, string name) =>
+            (T)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+
         public void Dispose()
         {
+            _timers.ForEach(t => t.Dispose());
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 form.Dispose();
             Thread.CurrentThread.CurrentCulture = _culture;

@@ -109,7 +109,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
         }
 
         /// <summary>
-        /// Opens the archive once and keeps it. The file is read as text in Encoding.Default.
+        /// Opens the archive once and keeps it. The file is read as text in ISO-8859-1, one character a byte.
         /// Everything before ";Lck" is written to a temp file and opened as the archive. The text
         /// after the ';' is decrypted to give the password. Returns null when the path is empty,
         /// the file is missing or decryption fails.
@@ -124,7 +124,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                         new FileStream(ZipFilePath,
                                         FileMode.Open, FileAccess.Read))
                 {
-                    StreamReader sr = new StreamReader(fs, Encoding.Default);
+                    StreamReader sr = new StreamReader(fs, Encoding.GetEncoding(28591));
                     string str = sr.ReadToEnd();
                     int pos = str.IndexOf(";Lck");
                     // pos + 1 drops only the ';', so the encrypted text starts at "Lck".
@@ -134,7 +134,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                     if (textEncryption.DecryptStringToString(encStr, out decString))
                     {
                         //write zip-content to temp file
-                        using (StreamWriter sw = new StreamWriter(tempname, false, Encoding.Default))
+                        using (StreamWriter sw = new StreamWriter(tempname, false, Encoding.GetEncoding(28591)))
                         {
                             sw.Write(str.Substring(0, pos));
                         }

@@ -14,10 +14,12 @@ namespace Dorrinex.Security.Cryptography
     }
 
     /// <summary>
-    /// Ver- und entschlüsselt Texte mit AES (CBC); der verschlüsselte Text ist Base64.
+    /// Ver- und entschlüsselt Texte mit AES (CBC); der verschlüsselte Text ist "Lck" und Base64 (so steht er auch
+    /// hinter ";" am Ende einer ACF-Datei). Schlüssel und IV anderer Länge als AES sie nimmt gehen durch SHA-256.
     /// </summary>
     public class TextEncryption
     {
+        private const string Marker = "Lck";
         private static readonly Encoding KeyEncoding = Encoding.GetEncoding("ISO-8859-1");
         private readonly Keys _keys;
 
@@ -33,7 +35,8 @@ namespace Dorrinex.Security.Cryptography
 
         public bool DecryptStringToString(string input, out string result)
         {
-            return Transform(false, input, out result);
+            return input != null && input.StartsWith(Marker, StringComparison.Ordinal) && Transform(false, input.Substring(Marker.Length), out result)
+                   || Transform(false, input, out result);
         }
 
         private bool Transform(bool encrypt, string input, out string result)
@@ -43,13 +46,13 @@ namespace Dorrinex.Security.Cryptography
             {
                 using (Aes aes = Aes.Create())
                 {
-                    aes.Key = KeyEncoding.GetBytes(_keys.Key);
-                    aes.IV = KeyEncoding.GetBytes(_keys.IV);
+                    aes.Key = Fit(KeyEncoding.GetBytes(_keys.Key), 32);
+                    aes.IV = Fit(KeyEncoding.GetBytes(_keys.IV), 16);
                     using (ICryptoTransform transform = encrypt ? aes.CreateEncryptor() : aes.CreateDecryptor())
                     {
                         byte[] data = encrypt ? Encoding.UTF8.GetBytes(input) : System.Convert.FromBase64String(input);
                         byte[] output = transform.TransformFinalBlock(data, 0, data.Length);
-                        result = encrypt ? System.Convert.ToBase64String(output) : Encoding.UTF8.GetString(output);
+                        result = encrypt ? Marker + System.Convert.ToBase64String(output) : Encoding.UTF8.GetString(output);
                     }
                 }
                 return true;
@@ -57,6 +60,18 @@ namespace Dorrinex.Security.Cryptography
             catch (Exception)
             {
                 return false;
+            }
+        }
+
+        private static byte[] Fit(byte[] bytes, int length)
+        {
+            if (bytes.Length == length || length == 32 && (bytes.Length == 16 || bytes.Length == 24))
+                return bytes;
+            using (SHA256 sha = SHA256.Create())
+            {
+                byte[] hash = sha.ComputeHash(bytes);
+                Array.Resize(ref hash, length);
+                return hash;
             }
         }
     }
