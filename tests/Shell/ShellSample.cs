@@ -57,6 +57,8 @@ namespace Dorrinex.Tests.Shell
         public void Dispose()
         {
             _timers.ForEach(t => t.Dispose());
+            // the objects the shell keeps between the links of one start
+            ((System.Collections.IDictionary)typeof(Dorrinex.Shell.Shell).GetField("Views", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Clear();
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 form.Dispose();
             Thread.CurrentThread.CurrentCulture = _culture;

@@ -15,14 +15,32 @@ namespace Dorrinex.Tests.Shell
         public void HmdProOkWritesTheFiscalYearsToTransfer()
         {
             Assert.True(Dorrinex.Shell.Shell.HandleLink("dorrinex-net://Common/ApplicationComponents/Anl/ImportTool/HmdPro/UebernahmeDefinitionPage#Initialize?binImportAnlPath="
-                + BinImportAnlPath + "&externalDataPath=" + Sample("hmdpro") + "&configurationFile=hmdpro.xml&externeMandantenNummer=1&zielMandantenNr=60&wirtschaftsjahreAusFibu=1"));
+                + BinImportAnlPath + "&externalDataPath=" + Sample(Path.Combine("hmdpro", "1")) + "&configurationFile=hmdpro.xml&externeMandantenNummer=1&zielMandantenNr=60&wirtschaftsjahreAusFibu=1"));
 
             Window<Common.App.Anl.ImportTool.ImportConfiguration.UebernahmeDefinitionPageBase>().OkButton.PerformClick();
 
-            var vdb = Path.Combine(Sample("hmdpro"), "hmdpro.vdb5");
+            var vdb = Path.Combine(Sample(Path.Combine("hmdpro", "1")), "hmdpro.vdb5");
             var config = new VistaDBConverter(vdb).ReadConfigurationFromDb(DataFields(), null, true);
             Assert.Equal(new[] { 2024 }, config.ImportOptions.Wirtschaftsjahre.Where(w => w.TransferWj == true).Select(w => w.Von.Year));
             Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<Dorrinex.Shell.ShellWindow>());
+        }
+
+        /// <summary>Agenda and Torderel GDPdU: one sub-folder per fiscal year, each gets its own .vdb5 with its year.</summary>
+        [Theory]
+        [InlineData("Agenda", "agenda", "7")]
+        [InlineData("TorderelGDPdU", "torderel", "4")]
+        public void OkWritesOneVdbPerFiscalYearFolder(string seite, string name, string fremdsystemTyp)
+        {
+            Assert.True(Dorrinex.Shell.Shell.HandleLink("dorrinex-net://Common/ApplicationComponents/Anl/ImportTool/" + seite + "/UebernahmeDefinitionPage#Initialize?binImportAnlPath="
+                + BinImportAnlPath + "&externalDataPath=" + Sample(name) + "&configurationFile=" + name + ".xml&externeMandantenNummer=1&zielMandantNr=60&wirtschaftsjahreAusFibu=1&fremdsystemTyp=" + fremdsystemTyp));
+
+            Window<Common.App.Anl.ImportTool.ImportConfiguration.UebernahmeDefinitionPageBase>().OkButton.PerformClick();
+
+            foreach (var jahr in new[] { 2023, 2024 })
+            {
+                var config = new VistaDBConverter(Path.Combine(Sample(name), "0101" + jahr, name + ".vdb5")).ReadConfigurationFromDb(DataFields(), null, true);
+                Assert.Equal(new[] { jahr }, config.ImportOptions.Wirtschaftsjahre.Select(w => w.Von.Year));
+            }
         }
     }
 }

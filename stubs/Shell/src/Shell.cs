@@ -168,8 +168,6 @@ namespace Dorrinex.Shell
             {
                 (view as ISupportControlNotification)?.TearDown();
                 Views.Remove(view.GetType());
-                if (!dialog && Application.OpenForms.Cast<Form>().All(f => f == window || !f.Visible))
-                    Application.ExitThread();
             };
             if (dialog)
                 window.ShowDialog();
