@@ -101,7 +101,7 @@ namespace DevExpress.XtraEditors
             if (DataBindings.Count > 0 && BindingContext != null) OnBindingContextChanged(EventArgs.Empty);
         }
 
-        public bool DoValidate() { CommitText(); return true; }
+        public bool DoValidate() { CommitText(); OnValidated(EventArgs.Empty); return true; }
         internal virtual void CommitText() { }
         public virtual void SelectAll() { }
 

@@ -1,5 +1,6 @@
 // Stand-in for the product's desktop shell: start program (see Shell.cs).
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Dorrinex.Shell
@@ -8,8 +9,8 @@ namespace Dorrinex.Shell
     {
         /// <summary>
         /// Shell.exe [--mandant=N] [--dataset=GUID=FILE] link [link ...]: sets the current client, registers the DataSet
-        /// of an XML file (with its schema) as the named object GUID, opens each dorrinex-net:// link in turn, then runs until the
-        /// last window is closed. Exit code 1 when a link could not be opened.
+        /// of an XML file (with its schema) as the named object GUID, opens each dorrinex-net:// link in turn, then runs until no
+        /// window is left open. Exit code 1 when a link could not be opened.
         /// </summary>
         [STAThread]
         private static int Main(string[] args)
@@ -27,7 +28,14 @@ namespace Dorrinex.Shell
                 else
                     opened &= Shell.HandleLink(link);
             if (Application.OpenForms.Count > 0)
+            {
+                Application.Idle += (s, e) =>
+                {
+                    if (!Application.OpenForms.Cast<Form>().Any(f => f.Visible))
+                        Application.ExitThread();
+                };
                 Application.Run();
+            }
             return opened ? 0 : 1;
         }
 
