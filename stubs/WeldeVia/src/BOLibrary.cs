@@ -113,7 +113,6 @@ namespace weldevia
         }
 
         IWuerfel IMandant.GetWuerfel() => throw new NotSupportedException();
-        List<Auswertungskreis> IMandant.LoadAuswertungskreise() => throw new NotSupportedException();
         Auswertungskreis IMandant.GetAuswertungskreisSteuerbilanz(DateTime dateTime) => throw new NotSupportedException();
         Auswertungskreis IMandant.GetAuswertungskreisHandelsbilanz(DateTime dateTime) => throw new NotSupportedException();
         List<Buchungskreis> IMandant.LoadBuchungskreise(DateTime dateTime) => throw new NotSupportedException();
