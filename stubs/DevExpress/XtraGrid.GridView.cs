@@ -544,7 +544,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal override void BestFitColumn(GridColumn column)
         {
             int i = _shownColumns.IndexOf(column);
-            if (Dgv == null || i < 0) return;
+            if (Dgv == null || i < 0 || i >= Dgv.ColumnCount) return;
             using (var g = Dgv.CreateGraphics())
             {
                 int width = TextRenderer.MeasureText(g, column.GetCaption(), Dgv.ColumnHeadersDefaultCellStyle.Font ?? Dgv.Font).Width + 20;
@@ -555,7 +555,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     if (h < 0) continue;
                     width = Math.Max(width, TextRenderer.MeasureText(g, GetRowCellDisplayText(h, column) ?? "", Dgv.Font).Width + 8);
                 }
-                column.Width = Math.Min(width, 400);
+                column.Width = Math.Max(Math.Min(width, 400), Dgv.Columns[i].MinimumWidth);
                 Dgv.Columns[i].Width = column.Width;
             }
         }

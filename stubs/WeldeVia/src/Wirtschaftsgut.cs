@@ -229,15 +229,15 @@ namespace weldevia
         public DateTime? GetBaujahr() => _satz.Get<DateTime?>("Baujahr");
         public int SetLieferant(ulong lieferantenNummer, DateTime dateInWj) => _satz.Set(Satz.JeJahr("Lieferant", dateInWj), lieferantenNummer);
         public ulong GetLieferant(DateTime dateInWj) => _satz.GetBis("Lieferant", dateInWj, 0ul);
-        public int SetStammKostenStelle(KostKreis kostKreis, ulong nummer) => _satz.Set("StammKostenStelle." + kostKreis, nummer);
+        public int SetStammKostenStelle(KostKreis kostKreis, ulong nummer) => _satz.Set("StammKostenStelle." + (int)kostKreis, nummer);
 
         public bool GetStammKostenStelle(KostKreis kostKreis, out ulong nummer, out string bezeichnung)
         {
-            nummer = _satz.Get<ulong>("StammKostenStelle." + kostKreis);
+            nummer = _satz.Get<ulong>("StammKostenStelle." + (int)kostKreis);
             var n = nummer;
             bezeichnung = _bestand.Alle("KostStelle", _satz.Mandant)
                 .FirstOrDefault(s => s.Get<KostKreis>("KostKreis") == kostKreis && s.Get<ulong>("Nummer") == n)?["Bezeichnung"];
-            return _satz["StammKostenStelle." + kostKreis] != null;
+            return _satz["StammKostenStelle." + (int)kostKreis] != null;
         }
 
         public int SetStandort(ulong standortNummer, DateTime dateInWj) => _satz.Set(Satz.JeJahr("Standort", dateInWj), standortNummer);

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using DevExpress.XtraGrid;
+using Dorrinex.App.Anl.FibuAnbindung;
+using Dorrinex.App.Anl.FibuAnbindung.Tools;
+using Dorrinex.Business.Anl.Auswertungen;
+using Dorrinex.Business.Global.Base;
+using WeldeVia.Definitions;
+using Xunit;
+using static Dorrinex.Tests.FibuAnbindung.ProgrammverbindungTests;
+
+namespace Dorrinex.Tests.AfAVerbuchung
+{
+    /// <summary>
+    /// The reconciliation Anl&lt;-&gt;Fibu (001 AbstimmprogrammView) as the shell opens it for client 15
+    /// ("#AnlFilterParams", year 2024), over a copy of the engine stand-in's seed data: an asset addition
+    /// not booked in the ledger is shown and removed by deleting the movement; the year's AfA is posted
+    /// through the AfA posting dialog (AfAVerbuchDlg) with OK, and then asset side and ledger agree.
+    /// </summary>
+    public class AbstimmungTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "anl-abstimm-" + Guid.NewGuid().ToString("N"));
+        private readonly CultureInfo _culture = Thread.CurrentThread.CurrentCulture;
+
+        public AbstimmungTests()
+        {
+            Directory.CreateDirectory(_dir);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "engine.xml"), Engine);
+            Environment.SetEnvironmentVariable("WELDEVIA_DATA", Engine);
+            ResourceConnection.CurrentConnectionType = ResourceConnection.ConnectionType.DORRINEX;
+            MandantFactory.CurrentMandantNr = 15;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentThread.CurrentCulture = _culture;
+            Environment.SetEnvironmentVariable("WELDEVIA_DATA", null);
+            MandantFactory.CurrentMandantNr = null;
+            Directory.Delete(_dir, true);
+        }
+
+        private string Engine => Path.Combine(_dir, "engine.xml");
+
+        private static List<AbstimmProgrammFibuLine> Zeilen(AbstimmprogrammView view) =>
+            (List<AbstimmProgrammFibuLine>)Feld<GridControl>(view, "gridMain").DataSource;
+
+        private static void Warten(Func<bool> bis)
+        {
+            for (int i = 0; i < 300 && !bis(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void DifferenzWirdGezeigtUndBeseitigtAfAWirdVerbucht()
+        {
+            var gezeigt = new List<AfAVerbuchBuchung>();
+            using (var window = new Form { Size = new System.Drawing.Size(1200, 700) })
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                // The posting dialog: its list is read, then "Buchen" (OK); the question to reload: Yes.
+                var fragen = 0;
+                timer.Tick += (s, e) =>
+                {
+                    var frage = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                    if (frage != null)
+                    {
+                        fragen++;
+                        frage.DialogResult = DialogResult.Yes;
+                    }
+                    var dlg = Application.OpenForms.OfType<AfAVerbuchDlg>().FirstOrDefault(f => f.Visible);
+                    if (dlg == null)
+                        return;
+                    var liste = Feld<GridControl>(Feld<AfAVerbuchView>(dlg, "_verbuchViewMain"), "gridControlBuchungen").DataSource;
+                    gezeigt.AddRange((List<AfAVerbuchBuchung>)liste);
+                    Feld<DevExpress.XtraEditors.SimpleButton>(dlg, "btnVerbuchen").PerformClick();
+                };
+                timer.Start();
+
+                var view = new AbstimmprogrammView { Dock = DockStyle.Fill };
+                view.HandleLinkFilter("01.01.2024", "31.12.2024", "", "15", "0");
+                window.Controls.Add(view);
+                window.Show();
+
+                var anl = Zeilen(view).Single(z => z.Herkunft == "Anl" && z.FibuKontoNummer == 420);
+                var fibu = Zeilen(view).Single(z => z.Herkunft == "Fibu" && z.FibuKontoNummer == 420);
+                Assert.Equal(2700 + 1200, fibu.BWEnde, 2);
+                var nurAnl = anl.Ursachen.Single(u => u.ViewType == AbstimmProgrammFibuUrsache.eViewType.DifferenzNurAnl && u.Aktionen.Count == 0);
+                var kopierer = nurAnl.Details.Single();
+                Assert.Equal(2400, kopierer.AnlBetrag);
+                Assert.Contains(kopierer.Aktionen, a => a.AktionTyp == FibuAbstimmAktion.eAktion.BewegungLoeschen);
+
+                // The row action "delete movement" as the view runs it, then a new analysis.
+                Assert.Equal(0, view.GetCurrentAuswertung().BewegungLoeschen(kopierer));
+                view.GetCurrentAuswertung().AnalyzeContent();
+                anl = view.GetCurrentAuswertung().Data.Single(z => z.Herkunft == "Anl");
+                Assert.DoesNotContain(anl.Ursachen, u => u.Details.Any(d => d.AnlWirtschaftsgut.Contains("Kopierer")));
+                var afa = anl.Ursachen.Single(u => u.Aktionen.Any(a => a.AktionTyp == FibuAbstimmAktion.eAktion.AfaVerbuchen));
+                Assert.Equal(-(300 + 333.33), afa.Details.Sum(d => d.AnlBetrag), 2);
+
+                // "AfA verbuchen": the posting dialog lists the postings split by cost centre and asset; OK posts them.
+                typeof(AbstimmprogrammView).GetMethod("repositoryItemButtonEditAfAVerbuchen_ButtonClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(view, new object[] { null, null });
+                Warten(() => gezeigt.Count > 0 && !Application.OpenForms.OfType<AfAVerbuchDlg>().Any() && fragen > 0);
+                Assert.Equal(new[] { 300d, 333.33 }, gezeigt.Select(b => Math.Round(b.Betrag, 2)).OrderBy(b => b));
+                Assert.Equal("100", gezeigt.Single(b => b.Kost1 != "").Kost1);
+                Assert.Equal("Laptop Vertrieb", gezeigt.Single(b => b.Kost1 != "").BelegAufteilungen.Single().WGBezeichnung);
+                Assert.All(gezeigt, b => Assert.Equal("4830", b.Konto));
+
+                Assert.DoesNotContain(Zeilen(view), z => z.HasDetails);
+                var auswertung = view.GetCurrentAuswertung();
+                auswertung.RepDescription.NurDifferenzen = false;
+                auswertung.AnalyzeContent();
+                anl = auswertung.Data.Single(z => z.Herkunft == "Anl");
+                fibu = auswertung.Data.Single(z => z.Herkunft == "Fibu");
+                Assert.False(anl.HasDetails);
+                Assert.Equal(2700 + 1200 - 633.33, fibu.BWEnde, 2);
+                Assert.Equal(anl.BWEnde, fibu.BWEnde, 2);
+                view.TearDown();
+            }
+            var buchungen = XDocument.Load(Engine).Root.Elements("Satz").Where(s => (string)s.Attribute("Art") == "FibuBuchungsDetail" && (string)s.Attribute("Mandant") == "15"
+                && s.Elements("W").Any(w => (string)w.Attribute("k") == "KontoNr" && w.Value == "4830"));
+            Assert.Equal(633.33m, buchungen.Sum(s => decimal.Parse(s.Elements("W").Single(w => (string)w.Attribute("k") == "Betrag").Value, CultureInfo.InvariantCulture)));
+        }
+    }
+}
