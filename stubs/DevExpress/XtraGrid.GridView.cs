@@ -548,7 +548,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal override void BestFitColumn(GridColumn column)
         {
             int i = _shownColumns.IndexOf(column);
-            if (Dgv == null || i < 0) return;
+            if (Dgv == null || i < 0 || i >= Dgv.ColumnCount) return;
             using (var g = Dgv.CreateGraphics())
             {
                 int width = TextRenderer.MeasureText(g, column.GetCaption(), Dgv.ColumnHeadersDefaultCellStyle.Font ?? Dgv.Font).Width + 20;
