@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
@@ -6,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Common.Business.ReWe.ML.Business.Download.Api;
 using Common.Business.ReWe.ML.Business.Statistic;
 using Common.Business.ReWe.ML.Business.Tools;
 using Coraixx;
@@ -91,7 +93,7 @@ namespace Dorrinex.Tests.MLQueue
         }
 
         [Fact]
-        public void Dienst_laedt_hoch_laedt_Vorhersage_herunter_validiert_und_schreibt_Statistiken()
+        public void Dienst_laedt_hoch_laedt_Vorhersage_herunter_validiert_schreibt_Statistiken_die_das_Dashboard_neu_validiert()
         {
             int port;
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -138,6 +140,13 @@ namespace Dorrinex.Tests.MLQueue
                 Assert.Equal(1u, monat.SuccessfullyValidatedMlBuchungen);
                 Assert.Equal(0u, monat.IncorrectValidatedMlBuchungen);
                 Assert.Equal(1u, StatisticAccess.ReadSystemStatistics(MachineLearningSystem.Coraixx).MonthlyQualities.Single().SuccessfullyValidatedMlBuchungen);
+
+                // The dashboard's debug action validates the kept prediction (<client profile>\1\Downloaded\<guid>.json) again.
+                string json = Path.Combine(Tools.GetMandantDownloadedPath(new MandantIdent(Mandant, false), MachineLearningSystem.Coraixx), BuchungsId(3019) + ".json");
+                var predictions = new Dictionary<MandantIdent, List<Tuple<Guid, string>>> { { new MandantIdent(Mandant, false), new List<Tuple<Guid, string>> { Tuple.Create(BuchungsId(3019), File.ReadAllText(json)) } } };
+                using (var connection = DBConnection.GetInstance())
+                    new PredictionsValidator(connection, MachineLearningSystem.Coraixx).Process(predictions);
+                Assert.Equal(2u, StatisticAccess.ReadMandantStatistics(MachineLearningSystem.Coraixx, new MandantIdent(Mandant, false)).MonthlyQualities.Single().SuccessfullyValidatedMlBuchungen);
             }
         }
 

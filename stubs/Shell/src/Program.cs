@@ -7,7 +7,7 @@ namespace Dorrinex.Shell
     internal static class Program
     {
         /// <summary>
-        /// Shell.exe link [link ...]: opens each dorrinex-net:// link in turn, then runs until the
+        /// Dorrinex.Shell.exe link [link ...]: opens each dorrinex-net:// link in turn, then runs until the
         /// last window is closed. Exit code 1 when a link could not be opened.
         /// </summary>
         [STAThread]
