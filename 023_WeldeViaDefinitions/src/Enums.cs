@@ -34,7 +34,8 @@ namespace WeldeVia.Definitions
             Hausanschrift,
             Postanschrift,
             Korrespondenz,
-            Rechnungsanschrift
+            Rechnungsanschrift,
+            Lieferanschrift
         }
 
         /// <summary>
@@ -500,7 +501,15 @@ namespace WeldeVia.Definitions
             GesetzlicherVertreter,
             GesetzlicherVertreterPerson,
             GesetzlicherVertreterFirma,
-            Sonstige
+            Sonstige,
+            Kanzlei,
+            Geschaeftspartner,
+            Hauptprofil,
+            // Namen, unter denen die ELSTER-Teile (Common.Business.Global.Elster) die Karten ansprechen
+            Mandant = Kontakt,
+            Steuerpflichtiger = Kontakt,
+            Ehefrau = Ehegatte,
+            CoSteuerpflichtiger = Ehegatte
         }
         public enum KommunikationsTyp
         {
@@ -536,7 +545,13 @@ namespace WeldeVia.Definitions
             Ehegatte = 15,
             LST = 16,
             LstGewerblich = 17,
-            Steuerpflichtiger = 18
+            Steuerpflichtiger = 18,
+            EStSondervorauszahlungenVorauszahlungen = 19,
+            // Namen, unter denen die ELSTER-Teile (Common.Business.Global.Elster) die Werte ansprechen
+            NichtDefiniert = Alle,
+            ESt = Einkommensteuer,
+            KESt = Steuerpflichtiger,
+            KraftfahrzeugSteuer = Ehegatte
         }
         public enum OpenMode
         {

@@ -384,6 +384,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         void RaiseRowCellStyle(int rowHandle, GridColumn column, AppearanceObject appearance)
         {
+            if (appearance.Font == null) appearance.Font = GridControl?.Font ?? Control.DefaultFont;
             RowStyle?.Invoke(this, new RowStyleEventArgs(rowHandle, appearance));
             RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(rowHandle, column, appearance));
         }
@@ -395,9 +396,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             BeforeLeaveRow(this, e);
             return e.Allow;
         }
-
-        /// <summary>Handles of the selected rows: the focused one.</summary>
-        public int[] GetSelectedRows() => IsValidRowHandle(FocusedRowHandle) ? new[] { FocusedRowHandle } : new int[0];
 
         /// <summary>Group level of a group row (0 = top); data rows lie one below the deepest group.</summary>
         public int GetRowLevel(int rowHandle)

@@ -195,6 +195,7 @@ namespace DevExpress.XtraBars
             editor.SetEditValueSilently(_editValue);
             editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
             editor.Click += (s, e) => OnClick();
+            editor.Enter += (s, e) => ShowingEditor?.Invoke(this, new ItemCancelEventArgs(this));
             var panel = new EditHost(editor, EditWidth, EditHeight);
             var host = new ToolStripControlHost(panel) { AutoSize = false, Size = panel.Size, Margin = new System.Windows.Forms.Padding(1, 1, 1, 1) };
             panel.SizeChanged += (s, e) => host.Size = panel.Size;
@@ -359,6 +360,8 @@ namespace DevExpress.XtraBars
                 {
                     dock.Height = dock.Controls.OfType<ToolStrip>().Sum(s => s.PreferredSize.Height);
                     if (bar.DockStyle == BarDockStyle.Left || bar.DockStyle == BarDockStyle.Right) dock.Width = strip.PreferredSize.Width;
+                    // a multi-line bar wraps its links when the window narrows: the dock grows with it
+                    else if (bar.OptionsBar.MultiLine) strip.SizeChanged += (s, e) => dock.Height = dock.Controls.OfType<ToolStrip>().Sum(t => t.Height);
                 }
             }
             _built = true;

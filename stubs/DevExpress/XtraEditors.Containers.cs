@@ -24,8 +24,9 @@ namespace DevExpress.XtraEditors
     /// SplitterPosition is the size of Panel1.</summary>
     public class SplitContainerControl : Control, System.ComponentModel.ISupportInitialize
     {
-        readonly SplitContainer _split = new SplitContainer { Dock = DockStyle.Fill };
+        readonly SplitContainer _split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = System.Windows.Forms.FixedPanel.Panel1 };
         SplitPanelVisibility _visibility;
+        int _position;
 
         public SplitContainerControl()
         {
@@ -34,6 +35,7 @@ namespace DevExpress.XtraEditors
             _split.Panel1.Controls.Add(Panel1);
             _split.Panel2.Controls.Add(Panel2);
             Controls.Add(_split);
+            _split.SizeChanged += (s, e) => ApplyPosition();
         }
 
         public SplitGroupPanel Panel1 { get; }
@@ -46,39 +48,23 @@ namespace DevExpress.XtraEditors
             set => _split.Orientation = value ? Orientation.Vertical : Orientation.Horizontal;
         }
 
+        /// <summary>Size of Panel1; kept until the container is large enough to show it.</summary>
         public int SplitterPosition
         {
             get => _split.SplitterDistance;
-            set
-            {
-                _wantedPosition = value;
-                ApplySplitterPosition();
-            }
+            set { _position = value; ApplyPosition(); }
         }
 
-        int _wantedPosition;
-
-        /// <summary>A position set while the splitter is still smaller (layout suspended) is applied once it fits.</summary>
-        void ApplySplitterPosition()
+        void ApplyPosition()
         {
             int size = Horizontal ? _split.Width : _split.Height;
-            if (_wantedPosition > 0 && size > 0 && _wantedPosition < size)
-            {
-                _split.SplitterDistance = _wantedPosition;
-                _wantedPosition = 0;
-            }
-        }
-
-        protected override void OnLayout(LayoutEventArgs levent)
-        {
-            base.OnLayout(levent);
-            ApplySplitterPosition();
+            if (_position > 0 && _position < size - _split.SplitterWidth && _split.SplitterDistance != _position) _split.SplitterDistance = _position;
         }
 
         public SplitFixedPanel FixedPanel
         {
             get => (SplitFixedPanel)_split.FixedPanel;
-            set => _split.FixedPanel = (FixedPanel)value;
+            set => _split.FixedPanel = (System.Windows.Forms.FixedPanel)value;
         }
 
         public SplitPanelVisibility PanelVisibility
@@ -142,7 +128,7 @@ namespace DevExpress.XtraBars
         public Size DefaultLargeGlyphSize { get; set; }
     }
 
-    public class BarAndDockingController : System.ComponentModel.Component, System.ComponentModel.ISupportInitialize
+    public partial class BarAndDockingController : System.ComponentModel.Component, System.ComponentModel.ISupportInitialize
     {
         public BarAndDockingController() { }
         public BarAndDockingController(System.ComponentModel.IContainer container) { container.Add(this); }
@@ -161,7 +147,7 @@ namespace DevExpress.Utils
         public override string ToString() => string.Join(System.Environment.NewLine, System.Linq.Enumerable.Select(Items, i => i.Text));
     }
 
-    public class ToolTipItem
+    public partial class ToolTipItem
     {
         public string Text { get; set; }
         public int LeftIndent { get; set; }

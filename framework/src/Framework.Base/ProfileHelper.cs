@@ -15,7 +15,9 @@ namespace Dorrinex.Framework.Base
         User,
         Root,
         Client,
-        Directory
+        Directory,
+        DataFile,
+        ApplicationLocal
     }
 
     /// <summary>

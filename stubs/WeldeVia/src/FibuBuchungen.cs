@@ -56,11 +56,11 @@ namespace weldevia
 
         public WirtschaftsjahrTyp Typ => _satz.Get("Typ", WirtschaftsjahrTyp.Istjahr);
 
-        /// <summary>Stammsatz ("FibuKonto") eines Kontos des Mandanten, falls es einen gibt.</summary>
-        private Satz KontoStamm(ulong ktoNr) => Bestand.Alle("FibuKonto", _satz.Mandant).FirstOrDefault(s => s.Get<ulong>("Nummer") == ktoNr);
-
         private IEnumerable<FibuKonto> Konten(KontoArt art) => Bestand.Alle("FibuKonto", _satz.Mandant)
-            .Select(s => new FibuKonto(this, s)).Where(k => k.KontoArt == art);
+            .Select(s => new FibuKonto(Bestand, s, this)).Where(k => k.KontoArt == art);
+
+        public IKonto GetKonto(ulong ktoNr) => Bestand.Alle("FibuKonto", _satz.Mandant)
+            .Where(s => s.Get<ulong>("Nummer") == ktoNr).Select(s => new FibuKonto(Bestand, s, this)).FirstOrDefault();
 
         public IKonten GetSachkonten() => new KontenListe(Konten(KontoArt.SachKonto));
         public IKonten GetKreditorkonten() => new KontenListe(Konten(KontoArt.KreditorKonto));
@@ -101,56 +101,61 @@ namespace weldevia
     }
 
     /// <summary>
-    /// Ein Konto mit Stammsatz ("FibuKonto" des Mandanten): Sachkonten mit Taxonomie, Personenkonten mit
-    /// Anschrift, USt-IdNr., Steuernummer und IBANs. Ohne Stammsatz ist es ein Sachkonto ohne Taxonomie.
+    /// Ein Konto; Sachkonten mit Taxonomie, Personenkonten mit Anschrift, USt-IdNr., Steuernummer und IBANs.
     /// </summary>
-    public partial class FibuKonto : ISachKonto, IPersKonto, IKontakt
+    public partial class FibuKonto : IKonto, ISachKonto, IPersKonto, IKontakt
     {
-        private readonly Satz _stamm;
+        private readonly Datenbestand _bestand;
+        private readonly Satz _satz;
+        private readonly IWirtschaftsjahr _wj;
 
-        public FibuKonto(FibuWj wj, Satz stamm) : this(wj, stamm.Get<ulong>("Nummer"), stamm["Kurzbezeichnung"])
+        public FibuKonto(Datenbestand bestand, Satz satz, IWirtschaftsjahr wj)
         {
-            _stamm = stamm;
+            _bestand = bestand;
+            _satz = satz;
+            _wj = wj;
         }
 
-        private string Wert(string name) => _stamm?[name];
-
-        public KontoArt KontoArt => _stamm?.Get("KontoArt", KontoArt.SachKonto) ?? KontoArt.SachKonto;
-        public string UStId => Wert("UStId");
+        public ulong Nummer => _satz.Get<ulong>("Nummer");
+        public string Kurzbezeichnung => _satz["Kurzbezeichnung"];
+        public string Langbezeichnung => _satz["Kurzbezeichnung"];
+        public KontoArt KontoArt => _satz.Get("KontoArt", KontoArt.SachKonto);
+        public string UStId => _satz["UStId"];
         public ISachKonto GetSachKonto() => KontoArt == KontoArt.SachKonto ? this : null;
         public IPersKonto GetPersKonto() => KontoArt == KontoArt.SachKonto ? null : this;
+        public IWirtschaftsjahr GetWJ() => _wj;
+        public void Dispose() { }
 
-        public string KtoTaxonomyID => Wert("Taxonomie");
+        public string KtoTaxonomyID => _satz["Taxonomie"] ?? string.Empty;
 
-        public string Steuernummer => Wert("Steuernummer");
-        public List<Bankverbindung> Bankverbindungen => (Wert("IBAN") ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
-            .Select(iban => new Bankverbindung { IBAN = iban, FibuKontoNr = Nummer }).ToList();
+        public string Steuernummer => _satz["Steuernummer"];
+        public List<Bankverbindung> Bankverbindungen => Bankdaten.Von(_bestand, _satz).Concat((_satz["IBAN"] ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
+            .Select(iban => new Bankverbindung { IBAN = iban, FibuKontoNr = Nummer })).ToList();
         public IKontakt GetKontakt() => this;
 
-        public string Name { get => Kurzbezeichnung; set => throw new NotSupportedException(); }
+        public string Name { get => Kurzbezeichnung; set => _satz["Kurzbezeichnung"] = value; }
         public List<Adresse> Adresse
         {
-            get => new List<Adresse> { new Adresse { Strasse = Wert("Strasse"), Plz = Wert("Plz"), Ort = Wert("Ort") } };
+            get => new List<Adresse> { new Adresse { AdressTyp = _satz.Get("AdressTyp", Enums.AdressTyp.Hausanschrift), Strasse = _satz["Strasse"], Plz = _satz["Plz"], Ort = _satz["Ort"], Land = _satz["Land"] } };
             set => throw new NotSupportedException();
         }
 
-        KontoBilanzBereich ISachKonto.BilanzBereich => throw new NotSupportedException();
+        Guid IKonto.GetCreateKontoGuid(bool createIfNotExist) => throw new NotSupportedException();
+        DateTime IKonto.KontenanlageAm => throw new NotSupportedException();
+        decimal IKonto.Soll(int periode, bool einzeln) => throw new NotSupportedException();
+        decimal IKonto.Haben(int periode, bool einzeln) => throw new NotSupportedException();
+        decimal IKonto.AB(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
+        decimal IKonto.Soll(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
+        decimal IKonto.Haben(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
+        decimal IKonto.Saldo(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
+        bool IKonto.Vortrag => throw new NotSupportedException();
         KontoBilanzBereichV2 ISachKonto.GetBilanzBereichSimple() => throw new NotSupportedException();
         KontoBilanzBereichV2 ISachKonto.GetBilanzBereichConsiderEUER() => throw new NotSupportedException();
-        bool ISachKonto.HasSteuerautomatik() => throw new NotSupportedException();
-        Steuersatz? ISachKonto.GetSteuersatz(DateTime gueltigAm) => throw new NotSupportedException();
-        bool ISachKonto.IsKundenVerdichtungskonto() => throw new NotSupportedException();
-        bool ISachKonto.IsLieferantenVerdichtungskonto() => throw new NotSupportedException();
         bool ISachKonto.IsFinanzkonto() => throw new NotSupportedException();
         bool ISachKonto.IsSteuerkonto() => throw new NotSupportedException();
         bool ISachKonto.IsKassenkonto() => throw new NotSupportedException();
-        IZahlungsKondition IPersKonto.GetZahlungsKondition() => throw new NotSupportedException();
-        Enums.Zahlungsart IPersKonto.Zahlungsart => throw new NotSupportedException();
         string IPersKonto.Kundennummer => throw new NotSupportedException();
-        List<IKontakt> IPersKonto.Ansprechpartner => throw new NotSupportedException();
         ulong IPersKonto.VerdichtungsKontoNr => throw new NotSupportedException();
-        DebitorDaten IPersKonto.GetDebitorDaten() => throw new NotSupportedException();
-        KreditorDaten IPersKonto.GetKreditorDaten() => throw new NotSupportedException();
         decimal IPersKonto.KreditLimit => throw new NotSupportedException();
         SortierSchl IPersKonto.GetSortierSchl(int index) => throw new NotSupportedException();
         Enums.KontaktType IKontakt.KontaktType { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
@@ -158,17 +163,12 @@ namespace weldevia
         string IKontakt.Name2 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name3 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name4 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
-        List<Kommunikation> IKontakt.Kommunikation { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
-        IKontaktFirma IKontakt.FirmenDaten => throw new NotSupportedException();
-        IKontaktPerson IKontakt.PersonDaten => throw new NotSupportedException();
-        bool IKontakt.IsFirma => throw new NotSupportedException();
-        bool IKontakt.IsPerson => throw new NotSupportedException();
     }
 
     /// <summary>
     /// Eine Buchung mit ihren Buchungszeilen (Sätze "FibuBuchungsDetail" unter ihr).
     /// </summary>
-    public class FibuBuchung : IBuchung
+    public partial class FibuBuchung : IBuchung
     {
         private readonly Datenbestand _bestand;
         internal readonly Satz Satz;
@@ -181,7 +181,7 @@ namespace weldevia
 
         public int BuchungsJahr => Satz.Get<int>("Jahr");
         public int BuchungsMonat => Satz.Get<int>("Monat");
-        public int Periode => BuchungsMonat;
+        public int Periode => Satz.Get("Periode", BuchungsMonat);
         public ulong BuchungsNr => Satz.Get<ulong>("BuchungsNr");
         public DateTime BelegDatum => Satz.Get<DateTime>("BelegDatum");
         public int BuchungsschluesselNr => Satz.Get<int>("BuchungsschluesselNr");
@@ -197,7 +197,6 @@ namespace weldevia
         public IEnumerator GetEnumerator() => _bestand.Kinder("FibuBuchungsDetail", Satz).Select(s => new FibuBuchungsDetail(s, this)).GetEnumerator();
         public void Dispose() { }
 
-        int IBuchung.BuchungskreisNr => throw new NotSupportedException();
         bool IBuchung.IsStornoBuchung => throw new NotSupportedException();
         bool IBuchung.IsABBuchung => throw new NotSupportedException();
         bool IBuchung.IsBuchungOhneWarenumsatz => throw new NotSupportedException();

@@ -31,7 +31,6 @@ namespace weldevia
 
         public void Dispose() { }
 
-        IWirtschaftsjahr IFibuProject.GetLastWJFuerVeranlagungsjahr(int jahr) => throw new NotSupportedException();
         UStVersteuerungsart IFibuProject.GetUStVersteuerungsart(DateTime gueltigAm) => throw new NotSupportedException();
         IOPs IFibuProject.GetOPs() => throw new NotSupportedException();
         IOPRinge IFibuProject.GetOPRinge() => throw new NotSupportedException();
@@ -58,7 +57,6 @@ namespace weldevia
         public int AktuellePeriode => _satz.Get<int>("AktuellePeriode", 1);
         public void Dispose() { }
 
-        int IWirtschaftsjahr.KRNummer => throw new NotSupportedException();
         bool IWirtschaftsjahr.EinnahmeUeberschuss => throw new NotSupportedException();
         AbcAnalyseEinstellung IWirtschaftsjahr.GetAbcAnalyseEinstellung() => throw new NotSupportedException();
         State IWirtschaftsjahr.LandUndForstwirtschaft => throw new NotSupportedException();
@@ -74,7 +72,6 @@ namespace weldevia
         AuswSchemaInfos IWirtschaftsjahr.GetBwaSchema(string uIdAuswertung) => throw new NotSupportedException();
         List<AuswSchemaInfos> IWirtschaftsjahr.BwaSchemen(bool mandantenspezifisch) => throw new NotSupportedException();
         IBwaInfo IWirtschaftsjahr.LoadInfo(BwaInfoParameter parameter) => throw new NotSupportedException();
-        IKontoSuche IWirtschaftsjahr.GetKontoSuche() => throw new NotSupportedException();
         bool IWirtschaftsjahr.HasOPVerwaltung() => throw new NotSupportedException();
         List<ulong> IWirtschaftsjahr.GetKontonummernViaTaxonomie(string taxonomie, Kontenpool pool) => throw new NotSupportedException();
         IKumulierung IWirtschaftsjahr.GetKumulierung(KumulierungsInfoParameter parameter) => throw new NotSupportedException();
