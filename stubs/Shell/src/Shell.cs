@@ -40,8 +40,8 @@ namespace Dorrinex.Shell
                 ApplicationFactory.Application = application = new DefaultApplication();
             application.LinkHandler = HandleLink;
             application.CloseLinkHandler = CloseLink;
-            // The shell plays the Dorrinex desktop host, whose process the engine connection recognises by name.
-            WeldeVia.Definitions.ResourceConnection.CurrentConnectionType = WeldeVia.Definitions.ResourceConnection.ConnectionType.DORRINEX;
+            // The shell is the engine's host process: its connection type is the one the product's own process has.
+            WeldeVia.Definitions.ResourceConnection.CurrentConnectionType ??= WeldeVia.Definitions.ResourceConnection.ConnectionType.DORRINEX;
         }
 
         /// <summary>Closes the open view whose constructor carries the Navigation Uri <paramref name="link"/>.</summary>

@@ -47,7 +47,8 @@ namespace weldevia
 
         public IMandant GetMandant(uint mandnr, bool kanzlei)
         {
-            var satz = _bestand.Alle("Mandant", mandnr).FirstOrDefault(s => s.Get("Kanzlei", false) == kanzlei);
+            // A firm and a client may share a number: the one of the asked class comes first.
+            var satz = _bestand.Alle("Mandant", mandnr).OrderBy(s => s.Get("Kanzlei", false) != kanzlei).FirstOrDefault();
             if (satz == null)
                 return null;
             if (!kanzlei)
