@@ -8,7 +8,7 @@ namespace Dorrinex.Shell
     internal static class Program
     {
         /// <summary>
-        /// Shell.exe [--mandant=N] [--dataset=GUID=FILE] link [link ...]: sets the current client, registers the DataSet
+        /// Dorrinex.Shell.exe [--mandant=N] [--dataset=GUID=FILE] link [link ...]: sets the current client, registers the DataSet
         /// of an XML file (with its schema) as the named object GUID, opens each dorrinex-net:// link in turn, then runs until no
         /// window is left open. Exit code 1 when a link could not be opened.
         /// </summary>
