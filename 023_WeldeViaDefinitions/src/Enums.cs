@@ -542,7 +542,7 @@ namespace WeldeVia.Definitions
             Stpfl = Kontakt,
             Ehepartner = Ehegatte,
             Partner = Ehegatte,
-            Anschrift = Sonstige
+            Anschrift = Kontakt
         }
         public enum KommunikationsTyp
         {

@@ -24,23 +24,53 @@ using Newtonsoft.Json.Linq;
 
 namespace Vdb
 {
-    public static class VdbServer
+    public sealed class VdbServer : IDisposable
     {
+        public const int StandardPort = 51380;
         private const int Organisation = 4711;
         private static readonly Dictionary<int, JObject> Vollmachten = new Dictionary<int, JObject>();
         private static int _naechsteId = 1001;
+        private readonly HttpListener _listener = new HttpListener();
 
         /// <summary>Vdb.exe [--port n]: serves http://127.0.0.1:n/vdb/ (default 51380) until stopped.</summary>
         public static int Main(string[] args)
         {
-            int port = args.Length > 1 && args[0] == "--port" ? int.Parse(args[1], CultureInfo.InvariantCulture) : 51380;
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/vdb/");
-            listener.Start();
-            Console.WriteLine("VDB: http://127.0.0.1:" + port + "/vdb/");
-            while (true)
+            int port = args.Length > 1 && args[0] == "--port" ? int.Parse(args[1], CultureInfo.InvariantCulture) : StandardPort;
+            using (Start(port))
             {
-                var context = listener.GetContext();
+                Console.WriteLine("VDB: http://127.0.0.1:" + port + "/vdb/");
+                System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+            }
+            return 0;
+        }
+
+        /// <summary>Starts the server on 127.0.0.1:port in this process (HttpListenerException when the port is taken).</summary>
+        public static VdbServer Start(int port)
+        {
+            var server = new VdbServer();
+            server._listener.Prefixes.Add("http://127.0.0.1:" + port + "/vdb/");
+            server._listener.Start();
+            new System.Threading.Thread(server.Bedienen) { IsBackground = true }.Start();
+            return server;
+        }
+
+        private void Bedienen()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = _listener.GetContext();
+                }
+                catch (HttpListenerException)
+                {
+                    return;
+                }
+                catch (ObjectDisposedException)
+                {
+                    return;
+                }
                 try
                 {
                     Bearbeiten(context);
@@ -50,6 +80,12 @@ namespace Vdb
                     Senden(context, 500, "text/plain", ex.Message);
                 }
             }
+        }
+
+        public void Dispose()
+        {
+            _listener.Stop();
+            _listener.Close();
         }
 
         private static void Bearbeiten(HttpListenerContext context)
