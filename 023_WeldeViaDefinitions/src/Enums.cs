@@ -34,7 +34,8 @@ namespace WeldeVia.Definitions
             Hausanschrift,
             Postanschrift,
             Korrespondenz,
-            Rechnungsanschrift
+            Rechnungsanschrift,
+            Lieferanschrift
         }
 
         /// <summary>
@@ -533,6 +534,8 @@ namespace WeldeVia.Definitions
             GesetzlicherVertreterFirma,
             Sonstige,
             Kanzlei,
+            Geschaeftspartner,
+            Hauptprofil,
             // Namen, unter denen die ELSTER-Teile (Common.Business.Global.Elster) die Karten ansprechen
             Mandant = Kontakt,
             Steuerpflichtiger = Kontakt,
@@ -623,7 +626,8 @@ namespace WeldeVia.Definitions
         {
             Normal,
             DisabledAuthentication,
-            BbsExeExclusive
+            BbsExeExclusive,
+            ReadOnly
         };
 
         public enum BilMog_BilanzierungsArt

@@ -65,8 +65,12 @@ namespace WeldeVia.Definitions
             DORRINEX,
             Akte,
             SBS,
+            Client,
             // Name, unter dem der Import (Common.Business.Anl.ImportTool) die Arbeitsplatz-Verbindung anspricht
             ctWorkStation = DORRINEX,
+            // Namen, unter denen der ML-Warteschlangendienst (Common.Business.ReWe.ML.Business) die Verbindungen anspricht
+            Dorrinex = DORRINEX,
+            Tsenit = Akte,
             // Namen, unter denen die ELSTER-Sichten (Common.App.Global.Elster) die Verbindung ansprechen
             LocalConnection = DORRINEX,
             WebConnection = Akte,

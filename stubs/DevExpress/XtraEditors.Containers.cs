@@ -8,6 +8,7 @@ using DevExpress.XtraEditors.Controls;
 namespace DevExpress.XtraEditors
 {
     public enum SplitPanelVisibility { Both, Panel1, Panel2 }
+    public enum SplitFixedPanel { None, Panel1, Panel2 }
 
     public class PanelControl : Panel, System.ComponentModel.ISupportInitialize
     {
@@ -23,7 +24,7 @@ namespace DevExpress.XtraEditors
     /// SplitterPosition is the size of Panel1.</summary>
     public class SplitContainerControl : Control, System.ComponentModel.ISupportInitialize
     {
-        readonly SplitContainer _split = new SplitContainer { Dock = DockStyle.Fill };
+        readonly SplitContainer _split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = System.Windows.Forms.FixedPanel.Panel1 };
         SplitPanelVisibility _visibility;
 
         public SplitContainerControl()
@@ -45,14 +46,40 @@ namespace DevExpress.XtraEditors
             set => _split.Orientation = value ? Orientation.Vertical : Orientation.Horizontal;
         }
 
+        /// <summary>Size of Panel1; kept until the container is large enough to show it.</summary>
         public int SplitterPosition
         {
             get => _split.SplitterDistance;
             set
             {
-                int size = Horizontal ? _split.Width : _split.Height;
-                if (value > 0 && (size <= 0 || value < size)) _split.SplitterDistance = value;
+                _wantedPosition = value;
+                ApplySplitterPosition();
             }
+        }
+
+        int _wantedPosition;
+
+        /// <summary>A position set while the splitter is still smaller (layout suspended) is applied once it fits.</summary>
+        void ApplySplitterPosition()
+        {
+            int size = Horizontal ? _split.Width : _split.Height;
+            if (_wantedPosition > 0 && size > 0 && _wantedPosition < size)
+            {
+                _split.SplitterDistance = _wantedPosition;
+                _wantedPosition = 0;
+            }
+        }
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            ApplySplitterPosition();
+        }
+
+        public SplitFixedPanel FixedPanel
+        {
+            get => (SplitFixedPanel)_split.FixedPanel;
+            set => _split.FixedPanel = (FixedPanel)value;
         }
 
         public SplitPanelVisibility PanelVisibility

@@ -13,6 +13,9 @@ namespace Dorrinex.Framework.Base
         FileOut,
         Register,
         User,
+        Root,
+        Client,
+        Directory,
         DataFile,
         ApplicationLocal
     }
@@ -34,6 +37,9 @@ namespace Dorrinex.Framework.Base
         public ModuleNumber Module { get; }
         public int Mandant { get; }
         public string Name { get; }
+
+        /// <summary>Name des Mandanten- oder Bereichsordners (Client: der Mandant, z. B. "K42").</summary>
+        public string ContextName { get; set; }
     }
 
     /// <summary>

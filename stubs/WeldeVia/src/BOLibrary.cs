@@ -47,21 +47,19 @@ namespace weldevia
 
         public IMandant GetMandant(uint mandnr, bool kanzlei)
         {
-            var satz = _bestand.Alle("Mandant", mandnr).FirstOrDefault();
+            var satz = _bestand.Alle("Mandant", mandnr).FirstOrDefault(s => s.Get("Kanzlei", false) == kanzlei);
             if (satz == null)
                 return null;
-            _bestand.AktuellerMandant = mandnr;
+            if (!kanzlei)
+                _bestand.AktuellerMandant = mandnr;
             return new Mandant(_bestand, satz);
         }
 
         bool IBOLibrary.IsEmbedded() => throw new NotSupportedException();
         string IBOLibrary.RootPath => throw new NotSupportedException();
-        string IBOLibrary.DataPath => throw new NotSupportedException();
         string IBOLibrary.CMSPath => throw new NotSupportedException();
         IMandant IBOLibrary.GetMandantById(int id) => throw new NotSupportedException();
         IGlobalProjectDataFactory IBOLibrary.GetGlobalProjectData(ProjektSachgebiet projekt, int veranlagungsjahr) => throw new NotSupportedException();
-        Implementierung IBOLibrary.SourceType => throw new NotSupportedException();
-        IKanzleistempelContainer IBOLibrary.KanzleistempelContainer => throw new NotSupportedException();
         IKanzlei IBOLibrary.GetKanzlei(uint Nr) => throw new NotSupportedException();
         Mitarbeiter IBOLibrary.GetMitarbeiter(uint KanzleiNr, uint MitarbeiterNr) => throw new NotSupportedException();
         IPortalMessageProcessing IBOLibrary.GetPortalMessageProcessing() => throw new NotSupportedException();
@@ -99,7 +97,7 @@ namespace weldevia
         public uint MandantNr => (uint)_satz.Mandant;
         public int MandantId => (int)_satz.Id;
         public string GetKurzbezeichnung() => _satz["Kurzbezeichnung"];
-        public bool IsKanzlei() => false;
+        public bool IsKanzlei() => _satz.Get("Kanzlei", false);
         public void Dispose() { }
 
         public IProject GetProject(ProjektSachgebiet projekt, int veranlagungsjahr)
@@ -110,6 +108,8 @@ namespace weldevia
                     return _bestand.Alle("FibuWj", _satz.Mandant).Any() ? new FibuProjekt(_bestand, _satz.Mandant) : null;
                 case ProjektSachgebiet.Anl:
                     return _bestand.Alle("AnlWj", _satz.Mandant).Any() ? new AnlProjekt(_bestand, _satz.Mandant) : null;
+                case ProjektSachgebiet.Controlling:
+                    return _bestand.Alle("Kostkreis", _satz.Mandant).Any() ? new ControllingProjekt(_bestand, _satz.Mandant) : null;
                 default:
                     return null;
             }

@@ -70,7 +70,7 @@ namespace weldevia
         }
     }
 
-    public class MandantenDaten : IMandantenDaten
+    public partial class MandantenDaten : IMandantenDaten
     {
         private readonly Datenbestand _bestand;
         private readonly Satz _mandant;
@@ -115,7 +115,6 @@ namespace weldevia
         DateTime? IMandantenDaten.MandatEnde => throw new NotSupportedException();
         string IMandantenDaten.RechtsformBezeichnung => throw new NotSupportedException();
         string IMandantenDaten.UnternehmensArt => throw new NotSupportedException();
-        List<Bankverbindung> IMandantenDaten.Bankverbindungen => throw new NotSupportedException();
         List<Gesellschafter> IMandantenDaten.GesellschafterListe => throw new NotSupportedException();
         List<Gesellschafter> IMandantenDaten.GetGesellschafterListe(DateTime dateBegin, DateTime dateEnd) => throw new NotSupportedException();
         bool IMandantenDaten.GetBranche(out string key, out string bezeichnung) => throw new NotSupportedException();
@@ -130,7 +129,7 @@ namespace weldevia
     }
 
     /// <summary>Eine Kontaktkarte: Person (Name, Vorname, Titel, Geburtstag, SteuerId) oder Firma (Bezeichnung).</summary>
-    public class Kontakt : IKontakt, IKontaktPerson, IKontaktFirma
+    public partial class Kontakt : IKontakt, IKontaktPerson, IKontaktFirma
     {
         private readonly Datenbestand _bestand;
         private readonly Satz _satz;
@@ -162,13 +161,17 @@ namespace weldevia
         /// <summary>Die Steuernummern der Karte (Sätze "Steuernummer" unter ihr).</summary>
         public List<SteuernummerFinanzamt> SteuernummerFinanzamtListe => MandantenDaten.Steuernummern(_bestand, _bestand.Kinder("Steuernummer", _satz));
 
+        public List<Adresse> Adresse
+        {
+            get => new List<Adresse> { new Adresse { AdressTyp = _satz.Get("AdressTyp", AdressTyp.Hausanschrift), Strasse = _satz["Strasse"], Plz = _satz["Plz"], Ort = _satz["Ort"], Land = _satz["Land"] } };
+            set => throw new NotSupportedException();
+        }
+
         public void Dispose() { }
 
         string IKontakt.TypBeschreibung { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name2 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name3 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name4 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
-        List<Adresse> IKontakt.Adresse { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
-        List<Kommunikation> IKontakt.Kommunikation { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
     }
 }
