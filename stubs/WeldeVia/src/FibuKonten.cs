@@ -126,6 +126,8 @@ namespace weldevia
         DateTime? IKontaktPerson.Geburtstag { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontaktPerson.eTIN { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontaktPerson.SteuerIdentnummer { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        List<SteuernummerFinanzamt> IKontakt.SteuernummerFinanzamtListe => throw new NotSupportedException();
+        string IKontaktFirma.LangBezeichnung => throw new NotSupportedException();
     }
 
     public partial class FibuBuchung
