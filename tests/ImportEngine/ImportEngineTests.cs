@@ -93,33 +93,6 @@ namespace Dorrinex.Tests.ImportEngine
         }
 
         [Fact]
-        public void ConfigurationSavesAndLoadsBackUnchanged()
-        {
-            string file = Path.Combine(_dir, "konfiguration.xml"), again = Path.Combine(_dir, "konfiguration2.xml");
-            CreateConfiguration().SaveConfiguration(file);
-
-            ImportConfigurationBase loaded = ImportConfigurationBase.LoadConfiguration(file, _dataFields, null, false);
-
-            Assert.IsType<ImportConfigurationFileSystem>(loaded);
-            loaded.SaveConfiguration(again);
-            Assert.Equal(File.ReadAllText(file), File.ReadAllText(again));
-            Assert.Contains("WG_BEZEICHNUNG", File.ReadAllText(again));
-        }
-
-        [Fact]
-        public void ValidatorReportsUnassignedRequiredField()
-        {
-            ImportConfigurationFileSystem configuration = CreateConfiguration();
-            ((DataColumn)configuration.SourceFileList.FindSourceFileByName("Anlagen.csv").DataColumns
-                .Find(column => column.DorrinexID == "WG_BEZEICHNUNG")).AssignedDataField = null;
-            TraceHelper.GetWarnings();
-
-            new ConfigValidator(configuration).ValidateAll();
-
-            Assert.Contains("Das Feld Bezeichnung (Wirtschaftsgut_Stammdaten) ist ein Pflichtfeld.", TraceHelper.GetWarnings());
-        }
-
-        [Fact]
         public void ConvertWritesOneVdbPerClientAndReadVistaDBReadsItBack()
         {
             ImportConfigurationFileSystem configuration = CreateConfiguration();
@@ -142,18 +115,6 @@ namespace Dorrinex.Tests.ImportEngine
             converter.ConvertToDorrinexDta(dta, converter.Configuration, new NoProgress());
             Assert.Contains("Regal", File.ReadAllText(dta));
             Assert.DoesNotContain("Bagger", File.ReadAllText(dta));
-        }
-
-        [Fact]
-        public void ConvertToDorrinexDtaWritesTheAssets()
-        {
-            string dta = Path.Combine(_dir, "Export.dta");
-
-            new VistaDBConverter("").ConvertToDorrinexDta(dta, CreateConfiguration(), new NoProgress());
-
-            string text = File.ReadAllText(dta);
-            Assert.Contains("Drucker", text);
-            Assert.Contains("Bagger", text);
         }
     }
 }

@@ -319,17 +319,43 @@ namespace Dorrinex.Tests.ImportTool
             Assert.Equal(new[] { false, true }, sichtbar);
         }
 
+        /// <summary>"Andere Datei auswählen" on the configured file that is no longer found: the file chosen in the
+        /// file dialog takes over its assignments.</summary>
         [Fact]
         public void AndereQuelldateiUebernimmtDieZuordnungen()
         {
-            File.Move(Path.Combine(_dir, "csv", "anlagen.csv"), Path.Combine(_dir, "csv", "neu.csv"));
-            var w = Neu();
-            // as ViewSourceItems' "Andere Datei auswählen" on the configured file that is no longer found
-            var alt = w.SourceFiles.Single(f => f.HasUserData);
-            Assert.False(string.IsNullOrEmpty(alt.ErrorMessage));
-            w.DeleteSourceFileFromList(w.SourceFiles.Single(f => f.Title == "neu.csv"));
-            alt.Title = "neu.csv";
-            w.SaveConfiguration(_config);
+            string neu = Path.Combine(_dir, "csv", "neu.csv");
+            File.Move(Path.Combine(_dir, "csv", "anlagen.csv"), neu);
+            Exception fehler = null;
+            var form = new MainForm(_xmlPath);
+            form.Shown += (s, e) => form.BeginInvoke((Action)(() =>
+            {
+                try
+                {
+                    var quellen = Feld<ViewSourceItems>(form, "viewSourceItems");
+                    var alt = quellen.GetSourceFileList().Single(f => f.HasUserData);
+                    Assert.False(string.IsNullOrEmpty(alt.ErrorMessage));
+                    // as the right click on the file: the menu holds the file
+                    Feld<ContextMenu>(quellen, "contextMenuSourceItems").Tag = alt;
+                    var bekannt = Application.OpenForms.Cast<Form>().ToList();
+                    var timer = new Timer { Interval = 200 };
+                    timer.Tick += (t, a) =>
+                    {
+                        var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !bekannt.Contains(f) && f.Visible);
+                        if (dialog == null) return;
+                        timer.Dispose();
+                        Alle(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = neu;
+                        dialog.AcceptButton.PerformClick();
+                    };
+                    timer.Start();
+                    Rufe(quellen, "menuItemChooseOtherFile_Click", null, EventArgs.Empty);
+                }
+                catch (Exception ex) { fehler = ex; }
+                finally { Feld<Worker>(form, "_worker").SaveConfiguration(_config); form.Close(); }
+            }));
+            string config = _config, root = Path.Combine(_dir, "csv");
+            form.ShowDialog(ref config, ref root);
+            if (fehler != null) throw new Exception(fehler.Message, fehler);
             var gelesen = Neu();
             Assert.Equal("WG_BEZEICHNUNG", gelesen.SourceFiles.Single(f => f.Title == "neu.csv").GetDataTable(gelesen, false).GetDataFieldItem(6).DorrinexID);
         }

@@ -38,7 +38,7 @@ namespace Dorrinex.Tests.ImportTool
 
                 Assert.Equal(new[] { "In der Konfiguration sind noch Fehler vorhanden", "Konvertierungs-Protokoll" }, dialoge.Protokolle.Select(p => p.Key));
                 var speichern = dialoge.Protokolle[0].Value;
-                Assert.Contains(speichern, z => z.StartsWith("Fehler: Das Datenfeld \"Bw ende (Wirtschaftsgut_WJ-Werte AfA-Variante)\" ist mehrfach als Transferfeld zugewiesen: anlagen.csv: Spalte 6; anlagen.csv: Spalte 11;"));
+                Assert.Contains(speichern, z => z.StartsWith("Fehler: Das Datenfeld \"Buchwert Ende (Wirtschaftsgut_WJ-Werte AfA-Variante)\" ist mehrfach als Transferfeld zugewiesen: anlagen.csv: Spalte 6; anlagen.csv: Spalte 11;"));
                 Assert.Contains("Warnung: Das Feld Bezeichnung (Wirtschaftsgut_Stammdaten) ist ein Pflichtfeld.", speichern);
                 Assert.Equal(new[] { "Fehler: Das Pflichtfeld 'Bezeichnung' aus der Gruppe 'Wirtschaftsgut_Stammdaten' wurde nicht zugeordnet." },
                     dialoge.Protokolle[1].Value);

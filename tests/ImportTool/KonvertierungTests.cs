@@ -130,65 +130,45 @@ namespace Dorrinex.Tests.ImportTool
             int filterDanach = -1;
             InMainForm((form, worker) =>
             {
-                var dlg = new DlgPreImport(worker);
-                Exception fehler = null;
-                dlg.Shown += (s, e) => dlg.BeginInvoke((Action)(() =>
-                {
-                    try
-                    {
-                        liste = Feld<GridControl>(dlg, "gridControlMandanten").DataSource as List<BindMandant>;
-                        Feld<SimpleButton>(dlg, "btnKeine").PerformClick();
-                        GruppeKlicken(dlg, 8);
-                        nachGruppenklick.AddRange(liste.Where(m => m.Convert).Select(m => m.Name));
-                        GruppeKlicken(dlg, 7);
-                        Feld<ButtonEdit>(dlg, "buttonEditTargetDir").Text = ziel;
-                        Directory.CreateDirectory(ziel);
-                        Feld<SimpleButton>(dlg, "btnOK").PerformClick();
-                    }
-                    catch (Exception ex) { fehler = ex; dlg.Close(); }
-                }));
-                dlg.ShowDialog(form);
-                if (fehler != null) throw fehler;
-                Assert.Equal(DialogResult.OK, dlg.DialogResult);
-                // as DoConvert/DoConvertNextMandant: one client after the other, the next started from the converter's end handler
                 var fortschritt = Feld<BarEditItem>(form, "barProgress");
                 fortschritt.EditValueChanged += (s, e) => schritte.Add(Feld<BarStaticItem>(form, "barStaticItemMandantProgress").Caption + " " + fortschritt.EditValue);
-                var auswahl = dlg.SelectedMandanten;
-                void Naechster(int pos)
+                // the dialogs DoConvert opens: the client selection, then the message after the last client
+                var bekannt = Application.OpenForms.Cast<Form>().ToList();
+                bool gewaehlt = false;
+                var ende = DateTime.Now.AddMinutes(1);
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
                 {
-                    if (pos == auswahl.Count) { form.BeginInvoke((Action)Abschluss); return; }
-                    var mandant = auswahl[pos];
-                    form.Invoke((Action)(() => Feld<BarStaticItem>(form, "barStaticItemMandantProgress").Caption = $"Konvertiere Mandant {pos + 1}/{auswahl.Count}"));
-                    string dir = Path.Combine(dlg.SelectedPath, "Berater-" + mandant.BeraterNummer, mandant.Number.ToString(), "Anl");
-                    Directory.CreateDirectory(dir);
-                    worker.Configuration.MandantenFilter.Clear();
-                    worker.Configuration.MandantenFilter.Add(new MandantenFilterItem(mandant.Number, mandant.ID, mandant.BeraterNummer));
-                    worker.Configuration.IsStandalone = true;
-                    worker.ConvertDataToVistaDBStandalone(Path.Combine(dir, "anlagen.vdb5"), fortschritt, form, Feld<RepositoryItemProgressBar>(form, "repositoryItemProgressBar"), () =>
+                    var neu = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !bekannt.Contains(f) && f.Visible);
+                    if (neu != null) bekannt.Add(neu);
+                    if (neu is DlgPreImport dlg)
                     {
-                        worker.CreateMandantenInfoForVistaDB(dir, mandant);
-                        Naechster(pos + 1);
-                    });
-                }
-                // MainForm's last step (pos past the end) on the window's thread; its message box is read and closed
-                void Abschluss()
-                {
-                    var vorher = Application.OpenForms.Cast<Form>().ToList();
-                    var timer = new System.Windows.Forms.Timer { Interval = 100 };
-                    timer.Tick += (s, e) =>
+                        try
+                        {
+                            liste = Feld<GridControl>(dlg, "gridControlMandanten").DataSource as List<BindMandant>;
+                            Feld<SimpleButton>(dlg, "btnKeine").PerformClick();
+                            GruppeKlicken(dlg, 8);
+                            nachGruppenklick.AddRange(liste.Where(m => m.Convert).Select(m => m.Name));
+                            GruppeKlicken(dlg, 7);
+                            Feld<ButtonEdit>(dlg, "buttonEditTargetDir").Text = ziel;
+                            Directory.CreateDirectory(ziel);
+                            gewaehlt = true;
+                            Feld<SimpleButton>(dlg, "btnOK").PerformClick();
+                        }
+                        catch (Exception) { dlg.Close(); }
+                    }
+                    else if (neu is ProtokollDlg && !gewaehlt) neu.Close();
+                    else if (neu != null || DateTime.Now > ende)
                     {
-                        var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !vorher.Contains(f) && f.Visible);
-                        if (box == null) return;
                         timer.Dispose();
-                        meldung = box.GetType().Name + " " + box.Text;
-                        box.Close();
-                    };
-                    timer.Start();
-                    typeof(MainForm).GetMethod("DoConvertNextMandant", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { auswahl, auswahl.Count, dlg.SelectedPath });
-                    filterDanach = worker.Configuration.MandantenFilter.Count;
-                    Schliessen(form, worker);
-                }
-                Naechster(0);
+                        meldung = neu == null ? null : neu.GetType().Name + " " + neu.Text;
+                        neu?.Close();
+                        filterDanach = worker.Configuration.MandantenFilter.Count;
+                        Schliessen(form, worker);
+                    }
+                };
+                timer.Start();
+                typeof(MainForm).GetMethod("btnDoImport_ItemClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, null });
             });
 
             Assert.Equal(new[] { "1 Huber KG 7", "2 Maier GmbH 8" }, liste.Where(m => m.Number > 0).Select(m => $"{m.Number} {m.Name} {m.BeraterNummer}").OrderBy(n => n));

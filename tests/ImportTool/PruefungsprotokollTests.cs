@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
@@ -16,7 +20,7 @@ namespace Dorrinex.Tests.ImportTool
     /// <summary>
     /// ProjektdatenImport.ErzeugePruefungsprotokoll as the host calls it: after an import, a changed
     /// value in the source data gives a difference, and the check writes its PDF reports beside the
-    /// data folder.
+    /// data folder, the difference line in the report of the variant.
     /// </summary>
     public class PruefungsprotokollTests : IDisposable
     {
@@ -87,7 +91,41 @@ namespace Dorrinex.Tests.ImportTool
             var pdf = Path.Combine(_dir, "daten", "Übernahmeüberprüfung Mnd. 1 AfA 1 Anl.pdf");
             Assert.True(File.Exists(pdf));
             Assert.StartsWith("%PDF", Encoding.ASCII.GetString(File.ReadAllBytes(pdf), 0, 4));
+            // the difference line: field, value of the source, value in the engine
+            var texte = PdfTexte(pdf);
+            int zeile = texte.IndexOf(_bwEnde);
+            Assert.True(zeile >= 0, string.Join(" | ", texte));
+            Assert.Equal(new[] { "5.500,00", "6.000,00" }, texte.Skip(zeile + 1).Take(2));
             Assert.True(File.Exists(Path.Combine(_dir, "daten", "Checkliste Mnd. 1 Anl.pdf")));
+        }
+
+        private string _bwEnde => Caption("PER_BW_ENDE");
+
+        private string Caption(string id)
+        {
+            var dataFields = new XmlDocument();
+            dataFields.Load(Path.Combine(_dir, "bin", "ImportTool", "AnlDataFields.xml"));
+            return dataFields.SelectSingleNode($"//DataField[DorrinexID='{id}']/Caption").InnerText;
+        }
+
+        /// <summary>The texts the PDF shows: the strings of its deflated page contents (WinAnsi).</summary>
+        private static List<string> PdfTexte(string pdf)
+        {
+            var bytes = File.ReadAllBytes(pdf);
+            var ansi = Encoding.GetEncoding(1252);
+            string text = ansi.GetString(bytes);
+            var texte = new List<string>();
+            foreach (Match strom in Regex.Matches(text, "(?<!end)stream\r?\n"))
+            {
+                int start = strom.Index + strom.Length + 2, ende = text.IndexOf("endstream", start);
+                try
+                {
+                    using (var inhalt = new StreamReader(new DeflateStream(new MemoryStream(bytes, start, ende - start), CompressionMode.Decompress), ansi))
+                        texte.AddRange(Regex.Matches(inhalt.ReadToEnd(), @"\((.*?)\)\s*Tj").Cast<Match>().Select(t => t.Groups[1].Value));
+                }
+                catch (Exception e) when (e is IOException || e is InvalidDataException) { } // not deflated (XMP) or not a page
+            }
+            return texte;
         }
 
         private class Fortschritt : IProgress
