@@ -34,7 +34,8 @@ namespace WeldeVia.Definitions
             Hausanschrift,
             Postanschrift,
             Korrespondenz,
-            Rechnungsanschrift
+            Rechnungsanschrift,
+            Lieferanschrift
         }
 
         /// <summary>
@@ -530,6 +531,8 @@ namespace WeldeVia.Definitions
             GesetzlicherVertreterFirma,
             Sonstige,
             Kanzlei,
+            Geschaeftspartner,
+            Hauptprofil,
             // Namen, unter denen die ELSTER-Teile (Common.Business.Global.Elster) die Karten ansprechen
             Mandant = Kontakt,
             Steuerpflichtiger = Kontakt,

@@ -8,6 +8,7 @@ using DevExpress.XtraEditors.Controls;
 namespace DevExpress.XtraEditors
 {
     public enum SplitPanelVisibility { Both, Panel1, Panel2 }
+    public enum SplitFixedPanel { None, Panel1, Panel2 }
 
     public class PanelControl : Panel, System.ComponentModel.ISupportInitialize
     {
@@ -23,9 +24,8 @@ namespace DevExpress.XtraEditors
     /// SplitterPosition is the size of Panel1.</summary>
     public class SplitContainerControl : Control, System.ComponentModel.ISupportInitialize
     {
-        readonly SplitContainer _split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
+        readonly SplitContainer _split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = System.Windows.Forms.FixedPanel.Panel1 };
         SplitPanelVisibility _visibility;
-        int _position;
 
         public SplitContainerControl()
         {
@@ -34,7 +34,6 @@ namespace DevExpress.XtraEditors
             _split.Panel1.Controls.Add(Panel1);
             _split.Panel2.Controls.Add(Panel2);
             Controls.Add(_split);
-            _split.SizeChanged += (s, e) => ApplyPosition();
         }
 
         public SplitGroupPanel Panel1 { get; }
@@ -51,13 +50,36 @@ namespace DevExpress.XtraEditors
         public int SplitterPosition
         {
             get => _split.SplitterDistance;
-            set { _position = value; ApplyPosition(); }
+            set
+            {
+                _wantedPosition = value;
+                ApplySplitterPosition();
+            }
         }
 
-        void ApplyPosition()
+        int _wantedPosition;
+
+        /// <summary>A position set while the splitter is still smaller (layout suspended) is applied once it fits.</summary>
+        void ApplySplitterPosition()
         {
             int size = Horizontal ? _split.Width : _split.Height;
-            if (_position > 0 && _position < size - _split.SplitterWidth && _split.SplitterDistance != _position) _split.SplitterDistance = _position;
+            if (_wantedPosition > 0 && size > 0 && _wantedPosition < size)
+            {
+                _split.SplitterDistance = _wantedPosition;
+                _wantedPosition = 0;
+            }
+        }
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            ApplySplitterPosition();
+        }
+
+        public SplitFixedPanel FixedPanel
+        {
+            get => (SplitFixedPanel)_split.FixedPanel;
+            set => _split.FixedPanel = (FixedPanel)value;
         }
 
         public SplitPanelVisibility PanelVisibility

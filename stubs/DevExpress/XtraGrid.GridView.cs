@@ -155,7 +155,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>A data row was clicked or chosen with Enter (lookup popups take it).</summary>
         internal event EventHandler RowPicked;
 
-        DataGridView Dgv => GridControl?.Grid;
+        DataGridView Dgv => GridControl?.MainView == this ? GridControl.Grid : null;
 
         // ---------------------------------------------------------------- data
         internal override IList GetList() => _list;
@@ -250,6 +250,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     if (e.Handled && !e.Visible) continue;
                 }
                 if (!PassesActiveFilter(i)) continue;
+                if (_autoFilter.Count > 0 && !PassesAutoFilter(i)) continue;
                 rows.Add(i);
             }
 
@@ -328,7 +329,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var g = new GroupRow { Level = level, Column = col, Value = value, First = start, Last = end, Key = parentKey + "\u0001" + Convert.ToString(value, CultureInfo.InvariantCulture) };
                 _groups.Add(g);
                 int handle = -_groups.Count;
-                if (_expandAll) _expanded.Add(g.Key);
+                if (_expandAll || OptionsBehavior.AutoExpandAllGroups) _expanded.Add(g.Key);
                 g.Children = BuildGroups(groupColumns, level + 1, start, end, g.Key);
                 handles.Add(handle);
                 start = end + 1;
@@ -519,6 +520,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 // Mono's grid keeps the old current cell's position through the rebuild and fails on it.
                 try { dgv.CurrentCell = null; } catch (InvalidOperationException) { }
                 dgv.RowCount = 0;
+                // nor its horizontal scroll over the old columns, which the new ones may not reach
+                (dgv as GridControl.InnerGrid)?.ResetHorizontalScroll();
                 dgv.Columns.Clear();
                 foreach (var c in shown)
                 {
@@ -539,12 +542,13 @@ namespace DevExpress.XtraGrid.Views.Grid
                 }
             }
             finally { _syncingFocus = false; }
+            SyncAutoFilterRow();
         }
 
         internal override void BestFitColumn(GridColumn column)
         {
             int i = _shownColumns.IndexOf(column);
-            if (Dgv == null || i < 0) return;
+            if (Dgv == null || i < 0 || i >= Dgv.ColumnCount) return;
             using (var g = Dgv.CreateGraphics())
             {
                 int width = TextRenderer.MeasureText(g, column.GetCaption(), Dgv.ColumnHeadersDefaultCellStyle.Font ?? Dgv.Font).Width + 20;
@@ -555,7 +559,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     if (h < 0) continue;
                     width = Math.Max(width, TextRenderer.MeasureText(g, GetRowCellDisplayText(h, column) ?? "", Dgv.Font).Width + 8);
                 }
-                column.Width = Math.Min(width, 400);
+                column.Width = Math.Max(Math.Min(width, 400), Dgv.Columns[i].MinimumWidth);
                 Dgv.Columns[i].Width = column.Width;
             }
         }
@@ -590,6 +594,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             ApplyFocusToGrid();
             if (prevCol != column) FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(column));
             if (prevRow != rowHandle) FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(prevRow, rowHandle));
+            if (prevRow != rowHandle && GridControl?.MainView == this) GridControl.ShowDetail(this, rowHandle);
         }
 
         void ApplyFocusToGrid()
@@ -1041,6 +1046,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         readonly GridView _view;
         internal ViewFilter(GridView view) { _view = view; }
-        public void Clear() => _view.RefreshData();
+        public void Clear() { _view.ClearAutoFilter(); _view.RefreshData(); }
     }
 }

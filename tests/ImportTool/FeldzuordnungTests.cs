@@ -10,6 +10,7 @@ using Common.App.Anl.ImportTool.Model;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
 using Xunit;
@@ -105,13 +106,27 @@ namespace Dorrinex.Tests.ImportTool
             view.CloseEditor();
         }
 
+        private static IEnumerable<Control> Alle(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Alle(c)));
+
+        /// <summary>The lookup of the first row: its filter row narrows the fields to those whose caption holds the typed text.</summary>
         [Fact]
         public void NachschlagenInDerErstenZeileOrdnetDasFeldZu()
         {
             var gelesen = MitMainForm((form, w, view) =>
             {
                 Fokus(view, Frei);
-                Editor(view, Feld(w, "WJ_BIS"));
+                Rufe(view, "ShowEditor");
+                var nachschlagen = (GridLookUpEdit)view.ActiveEditor;
+                typeof(PopupBaseEdit).GetMethod("ShowPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(nachschlagen, null);
+                var liste = nachschlagen.Properties.View;
+                Alle(liste.GridControl).OfType<TextBox>().Single(t => ((GridColumn)t.Tag).FieldName == "Caption").Text = "bis";
+                var zeilen = Enumerable.Range(0, 1000).Select(h => (BindDataFieldItem)liste.GetRow(h)).TakeWhile(r => r != null).ToList();
+                Assert.InRange(zeilen.Count, 1, 20);
+                Assert.All(zeilen, z => Assert.Contains("bis", z.Caption, StringComparison.OrdinalIgnoreCase));
+                liste.FocusedRowHandle = zeilen.FindIndex(z => z.DorrinexID == "WJ_BIS");
+                Rufe(nachschlagen, "OnRowPicked", liste, EventArgs.Empty);
+                view.CloseEditor();
                 Assert.True(Feld(w, "WJ_BIS").IsAlreadyAssignedAsTransferField);
             });
             Assert.Equal("WJ_BIS", Spalte(gelesen, Frei));
@@ -134,9 +149,12 @@ namespace Dorrinex.Tests.ImportTool
             Assert.Equal("WJ_BIS", Spalte(gelesen, Frei));
         }
 
+        /// <summary>Also on a file not used so far, which then stands under "verwendet" in the file list.</summary>
         [Fact]
         public void DoppelklickOrdnetZuUndSpringtBeiVerwendetemFeldZurSpalte()
         {
+            var csv = Path.Combine(_dir, "csv", "anlagen.csv");
+            File.WriteAllLines(Path.Combine(_dir, "csv", "zweite.csv"), File.ReadAllLines(csv).Take(2));
             var gelesen = MitMainForm((form, w, view) =>
             {
                 var liste = Feld<GridView>(form, "gridViewAvailableDataFields");
@@ -149,6 +167,16 @@ namespace Dorrinex.Tests.ImportTool
                 liste.FocusedRowHandle = liste.GetRowHandle(fields.FindIndex(f => f.DorrinexID == "WJ_BIS"));
                 Rufe(form, "gridViewAvailableDataFields_DoubleClick", liste, EventArgs.Empty);
                 Assert.Equal(Frei, view.FocusedColumn.AbsoluteIndex);
+
+                var quellen = Feld<ViewSourceItems>(form, "viewSourceItems");
+                var zweite = quellen.GetSourceFileList().Single(f => f.Title == "zweite.csv");
+                quellen.SelectSourceFile(zweite);
+                Fokus(view, 0);
+                liste.FocusedRowHandle = liste.GetRowHandle(fields.FindIndex(f => f.DorrinexID == "WG_INVENTARNUMMER"));
+                Rufe(form, "gridViewAvailableDataFields_DoubleClick", liste, EventArgs.Empty);
+                var dateien = Feld<GridView>(quellen, "gridViewSourceItems");
+                int zeile = dateien.GetRowHandle(quellen.GetSourceFileList().IndexOf(zweite));
+                Assert.Equal("verwendet", dateien.GetGroupRowValue(dateien.GetParentRowHandle(zeile)));
             });
             Assert.Equal("WJ_BIS", Spalte(gelesen, Frei));
             Assert.Equal("MDT_ID", Spalte(gelesen, 0));
@@ -203,13 +231,19 @@ namespace Dorrinex.Tests.ImportTool
             Assert.Equal("PER_BW_ENDE", Spalte(gelesen, 11));
         }
 
+        /// <summary>With the grid scrolled to the right, as the user leaves it; the columns are rebuilt and drawn again.</summary>
         [Fact]
         public void DatenfeldLoeschenEntferntDieZuordnung()
         {
             var gelesen = MitMainForm((form, w, view) =>
             {
+                var dgv = (DataGridView)typeof(GridControl).GetProperty("Grid", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Feld<GridControl>(form, "gridSourceData"));
+                foreach (DataGridViewColumn spalte in dgv.Columns) spalte.Width = 300;
                 Fokus(view, 5);
+                dgv.FirstDisplayedScrollingColumnIndex = dgv.ColumnCount - 1;
                 Rufe(form, "btnDeleteDataField_ItemClick", null, null);
+                using (var bild = new System.Drawing.Bitmap(dgv.Width, dgv.Height))
+                    dgv.DrawToBitmap(bild, new System.Drawing.Rectangle(0, 0, dgv.Width, dgv.Height));
             });
             Assert.Equal("", Spalte(gelesen, 5));
             Assert.Equal("WG_FIBUKONTO", Spalte(gelesen, 4));
@@ -241,7 +275,11 @@ namespace Dorrinex.Tests.ImportTool
             MitMainForm((form, w, view) =>
             {
                 rows.Add(view.RowCount);
-                Feld<BarEditItem>(form, "barEditRowAmount").EditValue = 14;
+                // typed into the spin box and taken with Enter
+                var anzahl = Alle(form).OfType<SpinEdit>().Single();
+                var feld = Alle(anzahl).OfType<NumericUpDown>().Single();
+                feld.Text = "14";
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(feld, new object[] { new KeyEventArgs(Keys.Enter) });
                 rows.Add(view.RowCount);
                 ersteZeile = view.GetRowCellDisplayText(3, view.Columns[6]);
             });
@@ -281,17 +319,43 @@ namespace Dorrinex.Tests.ImportTool
             Assert.Equal(new[] { false, true }, sichtbar);
         }
 
+        /// <summary>"Andere Datei auswählen" on the configured file that is no longer found: the file chosen in the
+        /// file dialog takes over its assignments.</summary>
         [Fact]
         public void AndereQuelldateiUebernimmtDieZuordnungen()
         {
-            File.Move(Path.Combine(_dir, "csv", "anlagen.csv"), Path.Combine(_dir, "csv", "neu.csv"));
-            var w = Neu();
-            // as ViewSourceItems' "Andere Datei auswählen" on the configured file that is no longer found
-            var alt = w.SourceFiles.Single(f => f.HasUserData);
-            Assert.False(string.IsNullOrEmpty(alt.ErrorMessage));
-            w.DeleteSourceFileFromList(w.SourceFiles.Single(f => f.Title == "neu.csv"));
-            alt.Title = "neu.csv";
-            w.SaveConfiguration(_config);
+            string neu = Path.Combine(_dir, "csv", "neu.csv");
+            File.Move(Path.Combine(_dir, "csv", "anlagen.csv"), neu);
+            Exception fehler = null;
+            var form = new MainForm(_xmlPath);
+            form.Shown += (s, e) => form.BeginInvoke((Action)(() =>
+            {
+                try
+                {
+                    var quellen = Feld<ViewSourceItems>(form, "viewSourceItems");
+                    var alt = quellen.GetSourceFileList().Single(f => f.HasUserData);
+                    Assert.False(string.IsNullOrEmpty(alt.ErrorMessage));
+                    // as the right click on the file: the menu holds the file
+                    Feld<ContextMenu>(quellen, "contextMenuSourceItems").Tag = alt;
+                    var bekannt = Application.OpenForms.Cast<Form>().ToList();
+                    var timer = new Timer { Interval = 200 };
+                    timer.Tick += (t, a) =>
+                    {
+                        var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !bekannt.Contains(f) && f.Visible);
+                        if (dialog == null) return;
+                        timer.Dispose();
+                        Alle(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = neu;
+                        dialog.AcceptButton.PerformClick();
+                    };
+                    timer.Start();
+                    Rufe(quellen, "menuItemChooseOtherFile_Click", null, EventArgs.Empty);
+                }
+                catch (Exception ex) { fehler = ex; }
+                finally { Feld<Worker>(form, "_worker").SaveConfiguration(_config); form.Close(); }
+            }));
+            string config = _config, root = Path.Combine(_dir, "csv");
+            form.ShowDialog(ref config, ref root);
+            if (fehler != null) throw new Exception(fehler.Message, fehler);
             var gelesen = Neu();
             Assert.Equal("WG_BEZEICHNUNG", gelesen.SourceFiles.Single(f => f.Title == "neu.csv").GetDataTable(gelesen, false).GetDataFieldItem(6).DorrinexID);
         }
@@ -353,10 +417,12 @@ namespace Dorrinex.Tests.ImportTool
         {
             var gelesen = MitMainForm((form, w, view) =>
             {
+                // PER_BW_ENDE has only the AfA variant option, which is shown in expert mode alone
+                var settings = Einstellungen(form, view, 11);
+                var seite = Feld<XtraTabPage>(settings, "pageDatenfeldeinstellungen");
+                Assert.Equal(w.ExpertMode, seite.PageVisible);
                 Fokus(view, Frei);
                 Editor(view, Feld(w, "WG_FREIES_FELD_VALUE"));
-                var settings = Feld<DataFieldSettings>(form, "dataFieldSettings");
-                var seite = Feld<XtraTabPage>(settings, "pageDatenfeldeinstellungen");
                 Assert.True(seite.PageVisible);
                 Feld<XtraTabControl>(settings, "tabControl").SelectedTabPage = seite;
                 var kategorie = Feld<System.Windows.Forms.Panel>(settings, "panelDatenfeldeinstellungen").Controls[0].Controls.OfType<TextEdit>().First();

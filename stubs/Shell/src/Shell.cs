@@ -39,9 +39,25 @@ namespace Dorrinex.Shell
             if (!(ApplicationFactory.Application is DefaultApplication application))
                 ApplicationFactory.Application = application = new DefaultApplication();
             application.LinkHandler = HandleLink;
-            // The shell plays the Dorrinex desktop host, whose process the engine connection recognises by name.
-            WeldeVia.Definitions.ResourceConnection.CurrentConnectionType = WeldeVia.Definitions.ResourceConnection.ConnectionType.DORRINEX;
+            application.CloseLinkHandler = CloseLink;
+            // The shell is the engine's host process: its connection type is the one the product's own process has.
+            WeldeVia.Definitions.ResourceConnection.CurrentConnectionType ??= WeldeVia.Definitions.ResourceConnection.ConnectionType.DORRINEX;
         }
+
+        /// <summary>Closes the open view whose constructor carries the Navigation Uri <paramref name="link"/>.</summary>
+        public static void CloseLink(string link)
+        {
+            foreach (Control view in Views.Values.OfType<Control>().ToList())
+                if (view.GetType().GetConstructors().Any(c => Navigation(c, link) != null))
+                    view.FindForm()?.Close();
+        }
+
+        /// <summary>The host's change of client (topic "mandant") or date (e.g. "fiscalyear"), raised to the open views.</summary>
+        public static void RaiseNumberChanged(int number) =>
+            (ApplicationFactory.Application as DefaultApplication)?.OnRaiseNumberChanged(null, new ChangeEventArgs<int>(Scheme + "Shell", "name://Dorrinex.Framework.Base/mandant", number));
+
+        public static void RaiseDateTimeChanged(DateTime date) =>
+            (ApplicationFactory.Application as DefaultApplication)?.OnRaiseDateTimeChanged(null, new ChangeEventArgs<DateTime>(Scheme + "Shell", "name://Dorrinex.Framework.Base/fiscalyear", date));
 
         public static bool HandleLink(string link)
         {
@@ -66,7 +82,7 @@ namespace Dorrinex.Shell
                 Console.Error.WriteLine("Shell: keine Sicht zu " + link);
                 return false;
             }
-            MethodInfo method = methodName == null ? null : FindMethod(type, uri + "#" + methodName, methodName, values);
+            MethodInfo method = methodName == null ? (ctor == null ? NavigationMethod(type, uri) : null) : FindMethod(type, uri + "#" + methodName, methodName, values);
             if (methodName != null && method == null)
             {
                 Console.Error.WriteLine("Shell: keine Methode " + methodName + " in " + type.FullName);
@@ -100,13 +116,21 @@ namespace Dorrinex.Shell
                 return true;
             if (shownByMethod || control.IsDisposed)
             {
-                Views.Remove(type);
+                // a dialog the method showed stays for the links that read its result, until it is disposed
+                if (control.IsDisposed)
+                    Views.Remove(type);
+                else
+                    control.Disposed += (s, e) => Views.Remove(type);
                 return true;
             }
             (view as ISupportControlNotification)?.BuildUp();
             Show(control, preferredView != null && DialogViews.Contains(preferredView));
             return true;
         }
+
+        /// <summary>The method whose [Navigation] Uri is the link's Uri itself.</summary>
+        private static MethodInfo NavigationMethod(Type type, string uri) =>
+            type.GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(m => Navigation(m, uri) != null);
 
         private static NavigationAttribute Navigation(MemberInfo member, string uri) =>
             member.GetCustomAttributes(typeof(NavigationAttribute), false).Cast<NavigationAttribute>()
@@ -120,7 +144,7 @@ namespace Dorrinex.Shell
             if (ctor != null)
                 return ctor.DeclaringType;
             Type type = types.FirstOrDefault(t => t.GetMethods(all).Any(m => m.GetCustomAttributes(typeof(NavigationAttribute), false)
-                .Cast<NavigationAttribute>().Any(a => a.Uri != null && a.Uri.StartsWith(uri + "#", StringComparison.OrdinalIgnoreCase))));
+                .Cast<NavigationAttribute>().Any(a => a.Uri != null && (a.Uri.StartsWith(uri + "#", StringComparison.OrdinalIgnoreCase) || string.Equals(a.Uri, uri, StringComparison.OrdinalIgnoreCase)))));
             string typeName = uri.Substring(Scheme.Length).Trim('/');
             return type ?? types.FirstOrDefault(t => t.FullName == typeName);
         }
@@ -170,8 +194,6 @@ namespace Dorrinex.Shell
             {
                 (view as ISupportControlNotification)?.TearDown();
                 Views.Remove(view.GetType());
-                if (!dialog && Application.OpenForms.Cast<Form>().All(f => f == window || !f.Visible))
-                    Application.ExitThread();
             };
             if (dialog)
                 window.ShowDialog();
@@ -210,6 +232,13 @@ namespace Dorrinex.Shell
             ClientSize = new System.Drawing.Size(Math.Max(view.Width, 400), view.Height + 40);
             view.Dock = DockStyle.Fill;
             Controls.Add(view);
+            // The host's client and fiscal-year selection, as far as the views see it: a change is raised to them.
+            var menu = new MenuStrip { Dock = DockStyle.Top };
+            var rahmen = new ToolStripMenuItem("Rahmen");
+            rahmen.DropDownItems.Add("Mandant wechseln", null, (s, e) => Shell.RaiseNumberChanged(0));
+            rahmen.DropDownItems.Add("Wirtschaftsjahr wechseln", null, (s, e) => Shell.RaiseDateTimeChanged(DateTime.Today));
+            menu.Items.Add(rahmen);
+            Controls.Add(menu);
             if (Shell.Subscribes(view, Shell.CppEventTopic))
             {
                 var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };

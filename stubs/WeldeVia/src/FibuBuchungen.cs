@@ -29,6 +29,11 @@ namespace weldevia
 
         public IFibuDokumentVerwaltung GetFibuDokumentVerwaltung() => new Belegverwaltung(_bestand, _mandant);
 
+        /// <summary>The fiscal years, oldest first.</summary>
+        public IEnumerator GetEnumerator() => Jahre.GetEnumerator();
+
+        public IBuchungsImport GetBuchungsImport() => new BuchungsImport(_bestand, this);
+
         /// <summary>
         /// Die Buchung mit der Guid und alle anderen Buchungen des Mandanten mit demselben (ersten) Beleglink.
         /// </summary>
@@ -47,6 +52,7 @@ namespace weldevia
     public partial class FibuWj
     {
         internal Datenbestand Bestand;
+        internal ulong Id => _satz.Id;
 
         public WirtschaftsjahrTyp Typ => _satz.Get("Typ", WirtschaftsjahrTyp.Istjahr);
 
@@ -120,50 +126,36 @@ namespace weldevia
         public IWirtschaftsjahr GetWJ() => _wj;
         public void Dispose() { }
 
-        public string KtoTaxonomyID => _satz["Taxonomie"];
+        public string KtoTaxonomyID => _satz["Taxonomie"] ?? string.Empty;
 
         public string Steuernummer => _satz["Steuernummer"];
-        public List<Bankverbindung> Bankverbindungen => (_satz["IBAN"] ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
-            .Select(iban => new Bankverbindung { IBAN = iban, FibuKontoNr = Nummer }).ToList();
+        public List<Bankverbindung> Bankverbindungen => Bankdaten.Von(_bestand, _satz).Concat((_satz["IBAN"] ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
+            .Select(iban => new Bankverbindung { IBAN = iban, FibuKontoNr = Nummer })).ToList();
         public IKontakt GetKontakt() => this;
 
         public string Name { get => Kurzbezeichnung; set => _satz["Kurzbezeichnung"] = value; }
         public List<Adresse> Adresse
         {
-            get => new List<Adresse> { new Adresse { Strasse = _satz["Strasse"], Plz = _satz["Plz"], Ort = _satz["Ort"] } };
+            get => new List<Adresse> { new Adresse { AdressTyp = _satz.Get("AdressTyp", Enums.AdressTyp.Hausanschrift), Strasse = _satz["Strasse"], Plz = _satz["Plz"], Ort = _satz["Ort"], Land = _satz["Land"] } };
             set => throw new NotSupportedException();
         }
 
         Guid IKonto.GetCreateKontoGuid(bool createIfNotExist) => throw new NotSupportedException();
-        DateTime? IKonto.LetzteStammdatenAenderungAm => throw new NotSupportedException();
         DateTime IKonto.KontenanlageAm => throw new NotSupportedException();
-        decimal IKonto.AB(int periode, bool einzeln) => throw new NotSupportedException();
         decimal IKonto.Soll(int periode, bool einzeln) => throw new NotSupportedException();
         decimal IKonto.Haben(int periode, bool einzeln) => throw new NotSupportedException();
-        decimal IKonto.Saldo(int periode, bool einzeln) => throw new NotSupportedException();
         decimal IKonto.AB(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
         decimal IKonto.Soll(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
         decimal IKonto.Haben(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
         decimal IKonto.Saldo(int periode, bool einzeln, Auswertungskreis info) => throw new NotSupportedException();
-        IKontierungen IKonto.GetKontierungen() => throw new NotSupportedException();
         bool IKonto.Vortrag => throw new NotSupportedException();
-        KontoBilanzBereich ISachKonto.BilanzBereich => throw new NotSupportedException();
         KontoBilanzBereichV2 ISachKonto.GetBilanzBereichSimple() => throw new NotSupportedException();
         KontoBilanzBereichV2 ISachKonto.GetBilanzBereichConsiderEUER() => throw new NotSupportedException();
-        bool ISachKonto.HasSteuerautomatik() => throw new NotSupportedException();
-        Steuersatz? ISachKonto.GetSteuersatz(DateTime gueltigAm) => throw new NotSupportedException();
-        bool ISachKonto.IsKundenVerdichtungskonto() => throw new NotSupportedException();
-        bool ISachKonto.IsLieferantenVerdichtungskonto() => throw new NotSupportedException();
         bool ISachKonto.IsFinanzkonto() => throw new NotSupportedException();
         bool ISachKonto.IsSteuerkonto() => throw new NotSupportedException();
         bool ISachKonto.IsKassenkonto() => throw new NotSupportedException();
-        IZahlungsKondition IPersKonto.GetZahlungsKondition() => throw new NotSupportedException();
-        Enums.Zahlungsart IPersKonto.Zahlungsart => throw new NotSupportedException();
         string IPersKonto.Kundennummer => throw new NotSupportedException();
-        List<IKontakt> IPersKonto.Ansprechpartner => throw new NotSupportedException();
         ulong IPersKonto.VerdichtungsKontoNr => throw new NotSupportedException();
-        DebitorDaten IPersKonto.GetDebitorDaten() => throw new NotSupportedException();
-        KreditorDaten IPersKonto.GetKreditorDaten() => throw new NotSupportedException();
         decimal IPersKonto.KreditLimit => throw new NotSupportedException();
         SortierSchl IPersKonto.GetSortierSchl(int index) => throw new NotSupportedException();
         Enums.KontaktType IKontakt.KontaktType { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
@@ -171,17 +163,12 @@ namespace weldevia
         string IKontakt.Name2 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name3 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name4 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
-        List<Kommunikation> IKontakt.Kommunikation { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
-        IKontaktFirma IKontakt.FirmenDaten => throw new NotSupportedException();
-        IKontaktPerson IKontakt.PersonDaten => throw new NotSupportedException();
-        bool IKontakt.IsFirma => throw new NotSupportedException();
-        bool IKontakt.IsPerson => throw new NotSupportedException();
     }
 
     /// <summary>
     /// Eine Buchung mit ihren Buchungszeilen (Sätze "FibuBuchungsDetail" unter ihr).
     /// </summary>
-    public class FibuBuchung : IBuchung
+    public partial class FibuBuchung : IBuchung
     {
         private readonly Datenbestand _bestand;
         internal readonly Satz Satz;
@@ -194,7 +181,7 @@ namespace weldevia
 
         public int BuchungsJahr => Satz.Get<int>("Jahr");
         public int BuchungsMonat => Satz.Get<int>("Monat");
-        public int Periode => BuchungsMonat;
+        public int Periode => Satz.Get("Periode", BuchungsMonat);
         public ulong BuchungsNr => Satz.Get<ulong>("BuchungsNr");
         public DateTime BelegDatum => Satz.Get<DateTime>("BelegDatum");
         public int BuchungsschluesselNr => Satz.Get<int>("BuchungsschluesselNr");
@@ -210,7 +197,6 @@ namespace weldevia
         public IEnumerator GetEnumerator() => _bestand.Kinder("FibuBuchungsDetail", Satz).Select(s => new FibuBuchungsDetail(s, this)).GetEnumerator();
         public void Dispose() { }
 
-        int IBuchung.BuchungskreisNr => throw new NotSupportedException();
         bool IBuchung.IsStornoBuchung => throw new NotSupportedException();
         bool IBuchung.IsABBuchung => throw new NotSupportedException();
         bool IBuchung.IsBuchungOhneWarenumsatz => throw new NotSupportedException();

@@ -31,9 +31,7 @@ namespace weldevia
 
         public void Dispose() { }
 
-        IWirtschaftsjahr IFibuProject.GetLastWJFuerVeranlagungsjahr(int jahr) => throw new NotSupportedException();
         UStVersteuerungsart IFibuProject.GetUStVersteuerungsart(DateTime gueltigAm) => throw new NotSupportedException();
-        IBuchungsImport IFibuProject.GetBuchungsImport() => throw new NotSupportedException();
         IOPs IFibuProject.GetOPs() => throw new NotSupportedException();
         IOPRinge IFibuProject.GetOPRinge() => throw new NotSupportedException();
         IFibuActionJournalManager IFibuProject.GetFibuActionJournalManager() => throw new NotSupportedException();
@@ -43,7 +41,6 @@ namespace weldevia
         ProjektSachgebiet IProject.ProjectID => throw new NotSupportedException();
         int IProject.Veranlagungsjahr => throw new NotSupportedException();
         bool IProject.LoadMandant(IMandant mandant, int prj, int vj) => throw new NotSupportedException();
-        IEnumerator IEnumerable.GetEnumerator() => throw new NotSupportedException();
     }
 
     public partial class FibuWj : IWirtschaftsjahr
@@ -60,7 +57,6 @@ namespace weldevia
         public int AktuellePeriode => _satz.Get<int>("AktuellePeriode", 1);
         public void Dispose() { }
 
-        int IWirtschaftsjahr.KRNummer => throw new NotSupportedException();
         bool IWirtschaftsjahr.EinnahmeUeberschuss => throw new NotSupportedException();
         AbcAnalyseEinstellung IWirtschaftsjahr.GetAbcAnalyseEinstellung() => throw new NotSupportedException();
         State IWirtschaftsjahr.LandUndForstwirtschaft => throw new NotSupportedException();
@@ -76,7 +72,6 @@ namespace weldevia
         AuswSchemaInfos IWirtschaftsjahr.GetBwaSchema(string uIdAuswertung) => throw new NotSupportedException();
         List<AuswSchemaInfos> IWirtschaftsjahr.BwaSchemen(bool mandantenspezifisch) => throw new NotSupportedException();
         IBwaInfo IWirtschaftsjahr.LoadInfo(BwaInfoParameter parameter) => throw new NotSupportedException();
-        IKontoSuche IWirtschaftsjahr.GetKontoSuche() => throw new NotSupportedException();
         bool IWirtschaftsjahr.HasOPVerwaltung() => throw new NotSupportedException();
         List<ulong> IWirtschaftsjahr.GetKontonummernViaTaxonomie(string taxonomie, Kontenpool pool) => throw new NotSupportedException();
         IKumulierung IWirtschaftsjahr.GetKumulierung(KumulierungsInfoParameter parameter) => throw new NotSupportedException();

@@ -70,7 +70,7 @@ namespace weldevia
         }
     }
 
-    public class MandantenDaten : IMandantenDaten
+    public partial class MandantenDaten : IMandantenDaten
     {
         private readonly Datenbestand _bestand;
         private readonly Satz _mandant;
@@ -115,7 +115,6 @@ namespace weldevia
         DateTime? IMandantenDaten.MandatEnde => throw new NotSupportedException();
         string IMandantenDaten.RechtsformBezeichnung => throw new NotSupportedException();
         string IMandantenDaten.UnternehmensArt => throw new NotSupportedException();
-        List<Bankverbindung> IMandantenDaten.Bankverbindungen => throw new NotSupportedException();
         List<Gesellschafter> IMandantenDaten.GesellschafterListe => throw new NotSupportedException();
         List<Gesellschafter> IMandantenDaten.GetGesellschafterListe(DateTime dateBegin, DateTime dateEnd) => throw new NotSupportedException();
         bool IMandantenDaten.GetBranche(out string key, out string bezeichnung) => throw new NotSupportedException();
@@ -158,10 +157,13 @@ namespace weldevia
         public string eTIN { get => _satz["eTIN"] ?? ""; set => _satz["eTIN"] = value; }
         public string SteuerIdentnummer { get => _satz["SteuerId"] ?? ""; set => _satz["SteuerId"] = value; }
         public string Bezeichnung { get => _satz["Bezeichnung"] ?? Name; set => _satz["Bezeichnung"] = value; }
+        public string LangBezeichnung => _satz["LangBezeichnung"] ?? Bezeichnung;
+        /// <summary>Die Steuernummern der Karte (Sätze "Steuernummer" unter ihr).</summary>
+        public List<SteuernummerFinanzamt> SteuernummerFinanzamtListe => MandantenDaten.Steuernummern(_bestand, _bestand.Kinder("Steuernummer", _satz));
 
         public List<Adresse> Adresse
         {
-            get => new List<Adresse> { new Adresse { Strasse = _satz["Strasse"], Plz = _satz["Plz"], Ort = _satz["Ort"] } };
+            get => new List<Adresse> { new Adresse { AdressTyp = _satz.Get("AdressTyp", AdressTyp.Hausanschrift), Strasse = _satz["Strasse"], Plz = _satz["Plz"], Ort = _satz["Ort"], Land = _satz["Land"] } };
             set => throw new NotSupportedException();
         }
 
@@ -171,6 +173,5 @@ namespace weldevia
         string IKontakt.Name2 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name3 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
         string IKontakt.Name4 { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
-        List<Kommunikation> IKontakt.Kommunikation { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
     }
 }

@@ -13,31 +13,6 @@ using WeldeVia.Definitions;
 
 namespace weldevia
 {
-    public partial class GlobalDataFactory
-    {
-        public IVdbVvwRechtContainer GetVdbVvwRechtContainer() => new VdbVvwRechtContainer(_bestand);
-    }
-
-    public partial class Kontakt
-    {
-        /// <summary>Die eigenen Steuernummern der Karte (Sätze "Steuernummer" unter ihr); null ohne.</summary>
-        public List<SteuernummerFinanzamt> SteuernummerFinanzamtListe
-        {
-            get
-            {
-                var saetze = _bestand.Kinder("Steuernummer", _satz).ToList();
-                return saetze.Count == 0 ? null : MandantenDaten.Steuernummern(_bestand, saetze);
-            }
-        }
-
-        public string LangBezeichnung => _satz["LangBezeichnung"] ?? Bezeichnung;
-    }
-
-    public partial class FibuKonto
-    {
-        List<SteuernummerFinanzamt> IKontakt.SteuernummerFinanzamtListe => throw new NotSupportedException();
-    }
-
     public class VdbVvwRechtContainer : IVdbVvwRechtContainer
     {
         private readonly Datenbestand _bestand;
