@@ -18,13 +18,14 @@ namespace WeldeVia.Definitions
         IWirtschaftsauskunftZugangsdaten GetWirtschaftsauskunftZugangsdaten();
         IAuftragContainer GetAuftragContainer();
         IVastRechtContainer GetVastRechtContainer();
+        IVdbVvwRechtContainer GetVdbVvwRechtContainer();
 
         /// <summary>
         /// Liefert alle im System hinterlegten Zertifikate, welche die Filterkriterien erfüllen
         /// </summary>
         ///<param name="param">Liste von Filterkriterien</param>
         /// <returns>Zertifikatsinformationen</returns>
-        IList<CertInfo> GetCertInfos(IDictionary<String, String> param);
+        IList<CertInfo> GetCertInfos(IDictionary<String, String> param = null);
 
         /// <summary>
         /// Handler for Elster transmission and key management.

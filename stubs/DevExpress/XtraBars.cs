@@ -28,13 +28,13 @@ namespace DevExpress.XtraBars
     }
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
-    public class BarItemImageOptions
+    public partial class BarItemImageOptions
     {
         public int ImageIndex { get; set; } = -1;
     }
 
     /// <summary>A command shown by its links in bars and menus.</summary>
-    public abstract class BarItem : Component
+    public abstract partial class BarItem : Component
     {
         string _caption = "";
         BarItemVisibility _visibility;
@@ -108,10 +108,10 @@ namespace DevExpress.XtraBars
     public class BarButtonItem : BarItem { }
 
     /// <summary>Item with a checked state (check button / check menu item).</summary>
-    public class BarCheckItem : BarItem
+    public partial class BarCheckItem : BarItem
     {
         bool _checked;
-        bool Checked
+        public bool Checked
         {
             get => _checked;
             set
@@ -119,8 +119,11 @@ namespace DevExpress.XtraBars
                 if (_checked == value) return;
                 _checked = value;
                 foreach (var l in Links) { if (l is ToolStripButton b) b.Checked = value; else if (l is ToolStripMenuItem m) m.Checked = value; }
+                OnCheckedChanged();
             }
         }
+
+        partial void OnCheckedChanged();
 
         protected override ToolStripItem CreateLinkCore(bool inMenu)
         {
@@ -133,7 +136,7 @@ namespace DevExpress.XtraBars
     public class BarToggleSwitchItem : BarCheckItem { }
 
     /// <summary>Text in a bar (a label).</summary>
-    public class BarStaticItem : BarItem
+    public partial class BarStaticItem : BarItem
     {
         protected override ToolStripItem CreateLinkCore(bool inMenu)
         {
@@ -162,7 +165,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>Item hosting an editor made from Edit; its EditValue follows the editor.</summary>
-    public class BarEditItem : BarItem
+    public partial class BarEditItem : BarItem
     {
         object _editValue;
 
@@ -192,6 +195,7 @@ namespace DevExpress.XtraBars
             editor.SetEditValueSilently(_editValue);
             editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
             editor.Click += (s, e) => OnClick();
+            editor.Enter += (s, e) => ShowingEditor?.Invoke(this, new ItemCancelEventArgs(this));
             var panel = new EditHost(editor, EditWidth, EditHeight);
             var host = new ToolStripControlHost(panel) { AutoSize = false, Size = panel.Size, Margin = new System.Windows.Forms.Padding(1, 1, 1, 1) };
             panel.SizeChanged += (s, e) => host.Size = panel.Size;
@@ -236,7 +240,7 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class LinkPersistInfo
+    public partial class LinkPersistInfo
     {
         public LinkPersistInfo(BarItem item) : this(item, false) { }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
@@ -249,7 +253,7 @@ namespace DevExpress.XtraBars
         public void AddRange(LinkPersistInfo[] links) { foreach (var l in links) Add(l); }
     }
 
-    public class OptionsBar
+    public partial class OptionsBar
     {
         public bool AllowQuickCustomization { get; set; } = true;
         public bool DisableCustomization { get; set; }
@@ -259,7 +263,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A bar of item links, docked by DockStyle or into a standalone dock control.</summary>
-    public class Bar
+    public partial class Bar
     {
         public string BarName { get; set; }
         public string Text { get; set; }
@@ -297,7 +301,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>Builds the bars into strips when initialisation ends (or the form's handle is made).</summary>
-    public class BarManager : Component, ISupportInitialize
+    public partial class BarManager : Component, ISupportInitialize
     {
         Control _form;
         bool _built;
@@ -356,6 +360,8 @@ namespace DevExpress.XtraBars
                 {
                     dock.Height = dock.Controls.OfType<ToolStrip>().Sum(s => s.PreferredSize.Height);
                     if (bar.DockStyle == BarDockStyle.Left || bar.DockStyle == BarDockStyle.Right) dock.Width = strip.PreferredSize.Width;
+                    // a multi-line bar wraps its links when the window narrows: the dock grows with it
+                    else if (bar.OptionsBar.MultiLine) strip.SizeChanged += (s, e) => dock.Height = dock.Controls.OfType<ToolStrip>().Sum(t => t.Height);
                 }
             }
             _built = true;

@@ -84,7 +84,7 @@ namespace DevExpress.XtraEditors.Repository
         public void AddRange(RepositoryItem[] items) { foreach (var i in items) Add(i); }
     }
 
-    public class RepositoryItemTextEdit : RepositoryItem
+    public partial class RepositoryItemTextEdit : RepositoryItem
     {
         public MaskProperties Mask { get; private set; } = new MaskProperties();
         public char PasswordChar { get; set; }
@@ -128,19 +128,19 @@ namespace DevExpress.XtraEditors.Repository
     }
 
     /// <summary>Lookup settings: the rows of DataSource; the value is the chosen row, its text the row's text.</summary>
-    public class RepositoryItemLookUpEditBase : RepositoryItemPopupBase
+    public partial class RepositoryItemLookUpEditBase : RepositoryItemPopupBase
     {
         public object DataSource { get; set; }
 
         internal IList GetRows() => DataSource == null ? null : ListBindingHelper.GetList(DataSource) as IList;
-        internal object GetRowValue(object row) => row;
+        internal object GetRowValue(object row) => MemberValue(row, ValueMember);
 
         internal object FindRowByValue(object value)
         {
             var rows = GetRows();
             if (rows == null || value == null) return null;
             foreach (var row in rows)
-                if (Equals(row, value)) return row;
+                if (Equals(GetRowValue(row), value)) return row;
             return null;
         }
     }
@@ -169,7 +169,7 @@ namespace DevExpress.XtraEditors.Repository
         internal override BaseEdit CreateEditor() => new PopupContainerEdit((RepositoryItemPopupContainerEdit)CloneFor());
     }
 
-    public class RepositoryItemCheckEdit : RepositoryItem
+    public partial class RepositoryItemCheckEdit : RepositoryItem
     {
         public string Caption { get; set; } = "";
         public event EventHandler CheckedChanged;
@@ -181,6 +181,7 @@ namespace DevExpress.XtraEditors.Repository
     {
         public string OnText { get; set; } = "On";
         public string OffText { get; set; } = "Off";
+        public string NullText { get; set; }
         internal override BaseEdit CreateEditor() => new ToggleSwitch((RepositoryItemToggleSwitch)CloneFor());
     }
 
@@ -196,7 +197,7 @@ namespace DevExpress.XtraEditors.Repository
         }
     }
 
-    public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
+    public partial class RepositoryItemSpinEdit : RepositoryItemButtonEdit
     {
         internal override BaseEdit CreateEditor() => new SpinEdit((RepositoryItemSpinEdit)CloneFor());
     }
@@ -207,7 +208,7 @@ namespace DevExpress.XtraEditors.Repository
         internal override BaseEdit CreateEditor() => new ProgressBarControl((RepositoryItemProgressBar)CloneFor());
     }
 
-    public class RepositoryItemPictureEdit : RepositoryItem
+    public partial class RepositoryItemPictureEdit : RepositoryItem
     {
         internal override BaseEdit CreateEditor() => new PictureEdit((RepositoryItemPictureEdit)CloneFor());
     }

@@ -14,9 +14,9 @@ using DevExpress.XtraGrid;
 
 namespace DevExpress.XtraEditors
 {
-    public class XtraForm : Form { }
+    public partial class XtraForm : Form { }
 
-    public class XtraUserControl : UserControl { }
+    public partial class XtraUserControl : UserControl { }
 
     /// <summary>Something editors take their look from (a layout control).</summary>
     public interface IStyleController { }
@@ -37,6 +37,9 @@ namespace DevExpress.XtraEditors
     public class BaseControl : Control
     {
         public IStyleController StyleController { get; set; }
+        /// <summary>Shown as the control's tool tip when set.</summary>
+        public string ToolTip { get => _toolTip; set { _toolTip = value; new ToolTip().SetToolTip(this, value); } }
+        string _toolTip;
     }
 
     public class BaseEdit : BaseControl
@@ -100,7 +103,7 @@ namespace DevExpress.XtraEditors
 
         public bool DoValidate() { CommitText(); OnValidated(EventArgs.Empty); return true; }
         internal virtual void CommitText() { }
-        internal virtual void SelectAll() { }
+        public virtual void SelectAll() { }
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
@@ -179,7 +182,7 @@ namespace DevExpress.XtraEditors
         public override string Text { get => Box.Text; set => Box.Text = value ?? ""; }
 
         internal override void CommitText() { if (TextIsValue && !Updating) SetEditValue(ParseText(Box.Text)); }
-        internal override void SelectAll() => Box.SelectAll();
+        public override void SelectAll() => Box.SelectAll();
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Box.Focus(); }
     }
 
@@ -264,7 +267,7 @@ namespace DevExpress.XtraEditors
     public abstract class PopupBaseEdit : ButtonEdit
     {
         ToolStripDropDown _dropDown;
-        ToolStripDropDown _closedDropDown;
+        static ToolStripDropDown _closedDropDown;
 
         internal PopupBaseEdit(RepositoryItemPopupBase properties) : base(properties)
         {
@@ -306,7 +309,7 @@ namespace DevExpress.XtraEditors
             dropDown.Items.Add(host);
             // the drop-down and its list are made anew for each opening and thrown away when it closes
             // Mono's message loop may still hold a closed drop-down as keyboard capture until the next click, so a
-            // closed drop-down is disposed only with the next opening or with the editor.
+            // closed drop-down is disposed only with the next opening of any drop-down, even after its editor is gone.
             _closedDropDown?.Dispose();
             _closedDropDown = null;
             dropDown.Closed += (s, e) =>
@@ -323,7 +326,7 @@ namespace DevExpress.XtraEditors
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing) { _dropDown?.Dispose(); _dropDown = null; _closedDropDown?.Dispose(); _closedDropDown = null; }
+            if (disposing) { _dropDown?.Close(); _dropDown = null; }
             base.Dispose(disposing);
         }
 
@@ -337,7 +340,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Text editor with a drop-down of Properties.Items.</summary>
-    public class ComboBoxEdit : PopupBaseEdit
+    public partial class ComboBoxEdit : PopupBaseEdit
     {
         public ComboBoxEdit() : this(new RepositoryItemComboBox()) { }
         internal ComboBoxEdit(RepositoryItemComboBox properties) : base(properties) { }
@@ -394,6 +397,7 @@ namespace DevExpress.XtraEditors
             var rows = Properties.GetRows();
             var list = new ListBox { IntegralHeight = false, BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
             if (rows != null) foreach (var row in rows) list.Items.Add(row);
+            list.DisplayMember = Properties.DisplayMember ?? "";
             list.Height = Math.Max(1, Math.Min(list.Items.Count, Properties.DropDownRows)) * list.ItemHeight + 4;
             list.MouseClick += (s, e) => { if (list.SelectedItem != null) AcceptRow(list.SelectedItem); };
             list.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter && list.SelectedItem != null) AcceptRow(list.SelectedItem); };
@@ -499,6 +503,9 @@ namespace DevExpress.XtraEditors
         public ToggleSwitch() : this(new RepositoryItemToggleSwitch()) { }
         internal ToggleSwitch(RepositoryItemToggleSwitch properties) : base(properties) { }
         public new RepositoryItemToggleSwitch Properties => (RepositoryItemToggleSwitch)PropertiesCore;
+        public bool IsOn { get => Checked; set => Checked = value; }
+        public event EventHandler Toggled;
+        protected override void OnEditValueChanged() { base.OnEditValueChanged(); Box.Text = Checked ? Properties.OnText : Properties.OffText; Toggled?.Invoke(this, EventArgs.Empty); }
         protected override void SyncDisplay() { base.SyncDisplay(); Box.Text = Checked ? Properties.OnText : Properties.OffText; }
         protected override void SyncProperties() { base.SyncProperties(); Box.Text = Checked ? Properties.OnText : Properties.OffText; }
     }
@@ -602,7 +609,8 @@ namespace DevExpress.XtraEditors
         {
             _box.Minimum = decimal.MinValue; _box.Maximum = decimal.MaxValue;
             _box.ValueChanged += (s, e) => { if (!Updating) EditValue = _box.Value; };
-            _box.KeyDown += (s, e) => OnKeyDown(e);
+            _box.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) CommitText(); OnKeyDown(e); };
+            _box.Leave += (s, e) => CommitText();
             Controls.Add(_box);
             Size = new Size(100, 20);
             base.EditValue = 0m;
@@ -624,9 +632,15 @@ namespace DevExpress.XtraEditors
             var mask = Properties.Mask.EditMask ?? "";
             _box.DecimalPlaces = mask.Length > 1 && int.TryParse(mask.Substring(1), out int places) ? places : 0;
             _box.ReadOnly = Properties.ReadOnly;
+            if (Properties.MaxValue > Properties.MinValue) { _box.Minimum = Properties.MinValue; _box.Maximum = Properties.MaxValue; }
         }
 
-        internal override void CommitText() { _box.Validate(); }
+        /// <summary>A typed number counts with Enter or when the editor is left (the arrows count at once).</summary>
+        internal override void CommitText()
+        {
+            if (!Updating && decimal.TryParse(_box.Text, NumberStyles.Number, CultureInfo.CurrentCulture, out decimal typed))
+                _box.Value = Math.Max(_box.Minimum, Math.Min(_box.Maximum, Math.Round(typed, _box.DecimalPlaces)));
+        }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); _box.Focus(); }
     }
 
@@ -670,7 +684,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Text label; AutoSizeMode Vertical wraps the text and grows the height.</summary>
-    public class LabelControl : Label
+    public partial class LabelControl : Label
     {
         LabelAutoSizeMode _mode;
 

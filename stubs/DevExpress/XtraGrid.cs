@@ -23,14 +23,24 @@ namespace DevExpress.XtraGrid
         public System.Windows.Forms.Padding Margin { get; set; }
     }
 
-    public class GridControl : UserControl, ISupportInitialize
+    public partial class GridControl : UserControl, ISupportInitialize
     {
         internal const int InvalidRowHandle = int.MinValue;
         internal const int NewItemRowHandle = int.MinValue + 1;
 
-        sealed class InnerGrid : DataGridView
+        internal sealed class InnerGrid : DataGridView
         {
             public InnerGrid() { DoubleBuffered = true; }
+            /// <summary>Mono's grid keeps its horizontal scroll when the columns are cleared and then paints from a first
+            /// column the new ones may not reach: scrolls back to the start as its scroll bar does.</summary>
+            internal void ResetHorizontalScroll()
+            {
+                if (ColumnCount == 0) return;
+                HorizontalScrollBar.Value = 0;
+                var scrolled = typeof(DataGridView).GetMethod("OnHScrollBarScroll", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                if (scrolled != null) scrolled.Invoke(this, new object[] { HorizontalScrollBar, new ScrollEventArgs(ScrollEventType.ThumbPosition, 0) });
+                else HorizontalScrollingOffset = 0;
+            }
             protected override bool ProcessDialogKey(Keys keyData)
             {
                 if ((keyData & Keys.KeyCode) == Keys.Enter && Parent is GridControl g && g.MainView is GridView v)
@@ -75,7 +85,7 @@ namespace DevExpress.XtraGrid
             // once a modal dialog (e.g. the file dialog) has closed.
             _grid.MouseDown += (s, e) => { if (!_grid.ContainsFocus) _grid.Focus(); if (View != null) View.OnGridMouseDown(e); else _mainView?.RaiseMouseDown(e); OnMouseDown(e); };
             _grid.MouseMove += (s, e) => { _mainView?.RaiseMouseMove(DXMouseEventArgs.GetMouseArgs(e)); OnMouseMove(e); };
-            _grid.MouseUp += (s, e) => { _mainView?.RaiseMouseUp(e); OnMouseUp(e); };
+            _grid.MouseUp += (s, e) => { _mainView?.RaiseMouseUp(e); View?.OnGridMouseUp(e); OnMouseUp(e); };
             _grid.MouseClick += (s, e) => { View?.OnGridMouseClick(e); OnMouseClick(e); };
             _grid.Click += (s, e) => { _mainView?.RaiseClick(); OnClick(e); };
             _grid.MouseDoubleClick += (s, e) => View?.OnGridMouseDoubleClick(e);
@@ -89,7 +99,7 @@ namespace DevExpress.XtraGrid
             _grid.GotFocus += (s, e) => _grid.Invalidate();
             _grid.LostFocus += (s, e) => _grid.Invalidate();
             Controls.Add(_grid);
-            MainView = new GridView();
+            MainView = _defaultView = new GridView();
         }
 
         internal DataGridView Grid => _grid;

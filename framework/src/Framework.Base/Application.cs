@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace Dorrinex.Framework.Base
 {
@@ -11,14 +12,22 @@ namespace Dorrinex.Framework.Base
         public static IApplication Application { get; set; } = new DefaultApplication();
     }
 
-    public interface IApplication
+    public partial interface IApplication
     {
         string UserName { get; }
         event EventHandler<ChangeEventArgs<int>> NumberChanging;
         event EventHandler<ChangeEventArgs<DateTime>> DateTimeChanged;
         event EventHandler<ProgressEventArgs> Progress;
+        event EventHandler<ChangeEventArgs<int>> NumberChanged;
+        event EventHandler<ChangeEventArgs<string>> ExternalDataChanged;
+        event EventHandler<ChangeEventArgs<string>> TextChanged;
         void OnRaiseProgress(object sender, ProgressEventArgs e);
+        void OnRaiseTextChanged(object sender, ChangeEventArgs<string> e);
         bool HandleLink(string link);
+        void CloseLink(string link);
+        void DestroyLink(string link);
+        void ShowMessage(string message);
+        SynchronizationContext UISynchronizationContext { get; }
         void AddNamedObject(Guid id, object value);
         object GetNamedObject(Guid id);
     }
@@ -27,23 +36,36 @@ namespace Dorrinex.Framework.Base
     /// Die Anwendung eines eigenständigen Programms: Fortschritt und benannte Objekte im Prozess;
     /// Verweise führt der Link-Handler des Rahmens aus, ohne ihn werden sie nicht geöffnet.
     /// </summary>
-    public class DefaultApplication : IApplication
+    public partial class DefaultApplication : IApplication
     {
         private readonly Dictionary<Guid, object> _namedObjects = new Dictionary<Guid, object>();
 
         public Func<string, bool> LinkHandler { get; set; }
+        /// <summary>Schließt (oder zerstört) die Sicht zu einem Verweis; setzt der Rahmen.</summary>
+        public Action<string> CloseLinkHandler { get; set; }
         public string UserName => Environment.UserName;
         public event EventHandler<ChangeEventArgs<int>> NumberChanging;
         public event EventHandler<ChangeEventArgs<DateTime>> DateTimeChanged;
         public event EventHandler<ProgressEventArgs> Progress;
+        public event EventHandler<ChangeEventArgs<int>> NumberChanged;
+        public event EventHandler<ChangeEventArgs<string>> ExternalDataChanged;
+        public event EventHandler<ChangeEventArgs<string>> TextChanged;
 
         public void OnRaiseProgress(object sender, ProgressEventArgs e) => Progress?.Invoke(sender, e);
+        public void OnRaiseTextChanged(object sender, ChangeEventArgs<string> e) => TextChanged?.Invoke(sender, e);
+        public void OnRaiseNumberChanged(object sender, ChangeEventArgs<int> e) => NumberChanged?.Invoke(sender, e);
+        public void OnRaiseExternalDataChanged(object sender, ChangeEventArgs<string> e) => ExternalDataChanged?.Invoke(sender, e);
+        public void OnRaiseDateTimeChanged(object sender, ChangeEventArgs<DateTime> e) => DateTimeChanged?.Invoke(sender, e);
         public bool HandleLink(string link) => LinkHandler != null && LinkHandler(link);
+        public void CloseLink(string link) => CloseLinkHandler?.Invoke(link);
+        public void DestroyLink(string link) => CloseLinkHandler?.Invoke(link);
+        public void ShowMessage(string message) => System.Windows.Forms.MessageBox.Show(message);
+        public SynchronizationContext UISynchronizationContext => SynchronizationContext.Current ?? new SynchronizationContext();
         public void AddNamedObject(Guid id, object value) => _namedObjects[id] = value;
         public object GetNamedObject(Guid id) => _namedObjects.TryGetValue(id, out object value) ? value : null;
     }
 
-    public class ChangeEventArgs<T> : EventArgs
+    public partial class ChangeEventArgs<T> : EventArgs
     {
         public ChangeEventArgs(string senderUri, string topic, T value)
         {

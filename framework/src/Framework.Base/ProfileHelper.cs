@@ -12,7 +12,12 @@ namespace Dorrinex.Framework.Base
         TYASOFT,
         FileOut,
         Register,
-        User
+        User,
+        Root,
+        Client,
+        Directory,
+        DataFile,
+        ApplicationLocal
     }
 
     /// <summary>
@@ -32,6 +37,9 @@ namespace Dorrinex.Framework.Base
         public ModuleNumber Module { get; }
         public int Mandant { get; }
         public string Name { get; }
+
+        /// <summary>Name des Mandanten- oder Bereichsordners (Client: der Mandant, z. B. "K42").</summary>
+        public string ContextName { get; set; }
     }
 
     /// <summary>

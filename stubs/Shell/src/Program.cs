@@ -8,7 +8,8 @@ namespace Dorrinex.Shell
     internal static class Program
     {
         /// <summary>
-        /// Shell.exe link [link ...]: opens each dorrinex-net:// link in turn, then runs until no
+        /// Shell.exe [--mandant=N] [--dataset=GUID=FILE] link [link ...]: sets the current client, registers the DataSet
+        /// of an XML file (with its schema) as the named object GUID, opens each dorrinex-net:// link in turn, then runs until no
         /// window is left open. Exit code 1 when a link could not be opened.
         /// </summary>
         [STAThread]
@@ -17,8 +18,15 @@ namespace Dorrinex.Shell
             Application.EnableVisualStyles();
             Shell.Register();
             bool opened = true;
+            // The host works with one client at a time and reaches the engine as DORRINEX.
+            WeldeVia.Definitions.ResourceConnection.CurrentConnectionType ??= WeldeVia.Definitions.ResourceConnection.ConnectionType.DORRINEX;
             foreach (string link in args)
-                opened &= Shell.HandleLink(link);
+                if (link.StartsWith("--mandant=", StringComparison.Ordinal))
+                    Dorrinex.Business.Global.Base.MandantFactory.CurrentMandantNr = uint.Parse(link.Substring("--mandant=".Length));
+                else if (link.StartsWith("--dataset=", StringComparison.Ordinal))
+                    RegisterDataSet(link.Substring("--dataset=".Length));
+                else
+                    opened &= Shell.HandleLink(link);
             if (Application.OpenForms.Count > 0)
             {
                 Application.Idle += (s, e) =>
@@ -29,6 +37,15 @@ namespace Dorrinex.Shell
                 Application.Run();
             }
             return opened ? 0 : 1;
+        }
+
+        /// <summary>A DataSet the host hands to a view by its Guid (Application.GetNamedObject).</summary>
+        private static void RegisterDataSet(string argument)
+        {
+            string[] parts = argument.Split(new[] { '=' }, 2);
+            var dataSet = new System.Data.DataSet();
+            dataSet.ReadXml(parts[1], System.Data.XmlReadMode.ReadSchema);
+            Dorrinex.Framework.Base.ApplicationFactory.Application.AddNamedObject(new Guid(parts[0]), dataSet);
         }
     }
 }

@@ -11,7 +11,7 @@ using static WeldeVia.Definitions.Enums;
 
 namespace weldevia
 {
-    public class BOLibrary : IBOLibrary
+    public partial class BOLibrary : IBOLibrary
     {
         private Datenbestand _bestand;
         private Kontext _kontext;
@@ -47,24 +47,20 @@ namespace weldevia
 
         public IMandant GetMandant(uint mandnr, bool kanzlei)
         {
-            var satz = _bestand.Alle("Mandant", mandnr).FirstOrDefault();
+            // A firm and a client may share a number: the one of the asked class comes first.
+            var satz = _bestand.Alle("Mandant", mandnr).OrderBy(s => s.Get("Kanzlei", false) != kanzlei).FirstOrDefault();
             if (satz == null)
                 return null;
-            _bestand.AktuellerMandant = mandnr;
+            if (!kanzlei)
+                _bestand.AktuellerMandant = mandnr;
             return new Mandant(_bestand, satz);
         }
 
         bool IBOLibrary.IsEmbedded() => throw new NotSupportedException();
         string IBOLibrary.RootPath => throw new NotSupportedException();
-        string IBOLibrary.DataPath => throw new NotSupportedException();
         string IBOLibrary.CMSPath => throw new NotSupportedException();
-        IMandanten IBOLibrary.GetMandanten(bool kanzlei) => throw new NotSupportedException();
         IMandant IBOLibrary.GetMandantById(int id) => throw new NotSupportedException();
         IGlobalProjectDataFactory IBOLibrary.GetGlobalProjectData(ProjektSachgebiet projekt, int veranlagungsjahr) => throw new NotSupportedException();
-        IGlobalDataFactory IBOLibrary.GetGlobalDataFactory() => throw new NotSupportedException();
-        Implementierung IBOLibrary.SourceType => throw new NotSupportedException();
-        IKanzleistempelContainer IBOLibrary.KanzleistempelContainer => throw new NotSupportedException();
-        ISystemMessages IBOLibrary.GetSystemMessages() => throw new NotSupportedException();
         IKanzlei IBOLibrary.GetKanzlei(uint Nr) => throw new NotSupportedException();
         Mitarbeiter IBOLibrary.GetMitarbeiter(uint KanzleiNr, uint MitarbeiterNr) => throw new NotSupportedException();
         IPortalMessageProcessing IBOLibrary.GetPortalMessageProcessing() => throw new NotSupportedException();
@@ -88,7 +84,7 @@ namespace weldevia
         public void Dispose() { }
     }
 
-    public class Mandant : IMandant
+    public partial class Mandant : IMandant
     {
         private readonly Datenbestand _bestand;
         private readonly Satz _satz;
@@ -102,7 +98,7 @@ namespace weldevia
         public uint MandantNr => (uint)_satz.Mandant;
         public int MandantId => (int)_satz.Id;
         public string GetKurzbezeichnung() => _satz["Kurzbezeichnung"];
-        public bool IsKanzlei() => false;
+        public bool IsKanzlei() => _satz.Get("Kanzlei", false);
         public void Dispose() { }
 
         public IProject GetProject(ProjektSachgebiet projekt, int veranlagungsjahr)
@@ -113,13 +109,14 @@ namespace weldevia
                     return _bestand.Alle("FibuWj", _satz.Mandant).Any() ? new FibuProjekt(_bestand, _satz.Mandant) : null;
                 case ProjektSachgebiet.Anl:
                     return _bestand.Alle("AnlWj", _satz.Mandant).Any() ? new AnlProjekt(_bestand, _satz.Mandant) : null;
+                case ProjektSachgebiet.Controlling:
+                    return _bestand.Alle("Kostkreis", _satz.Mandant).Any() ? new ControllingProjekt(_bestand, _satz.Mandant) : null;
                 default:
                     return null;
             }
         }
 
         IWuerfel IMandant.GetWuerfel() => throw new NotSupportedException();
-        IMandantenDaten IMandant.GetMandantenInterface(DateTime? dateTime) => throw new NotSupportedException();
         List<Auswertungskreis> IMandant.LoadAuswertungskreise() => throw new NotSupportedException();
         Auswertungskreis IMandant.GetAuswertungskreisSteuerbilanz(DateTime dateTime) => throw new NotSupportedException();
         Auswertungskreis IMandant.GetAuswertungskreisHandelsbilanz(DateTime dateTime) => throw new NotSupportedException();
