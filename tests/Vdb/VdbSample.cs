@@ -41,6 +41,8 @@ namespace Dorrinex.Tests.Vdb
             Server = new global::Vdb.VdbServer(port);
             Server.Start();
             Settings["VdbBaseAddress"] = Server.BaseUrl;
+            // the view's awaits continue on this thread's message loop, not on one an earlier test left behind
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             _halter.Show();
             Application.DoEvents();
         }
