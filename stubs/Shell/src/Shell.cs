@@ -39,6 +39,8 @@ namespace Dorrinex.Shell
             if (!(ApplicationFactory.Application is DefaultApplication application))
                 ApplicationFactory.Application = application = new DefaultApplication();
             application.LinkHandler = HandleLink;
+            // The host hands its bookkeeping (the engine's) to the views.
+            Dorrinex.Business.ReWe.Base.FibuFactory.Create = () => new Dorrinex.Cli.Anl.CliFibu();
             // The shell plays the Dorrinex desktop host, whose process the engine connection recognises by name.
             WeldeVia.Definitions.ResourceConnection.CurrentConnectionType = WeldeVia.Definitions.ResourceConnection.ConnectionType.DORRINEX;
         }
