@@ -36,6 +36,8 @@ namespace Dorrinex.Tests.AfAVerbuchung
             ResourceConnection.CurrentConnectionType = ResourceConnection.ConnectionType.DORRINEX;
             MandantFactory.CurrentMandantNr = 15;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            // The view defers its actions through the UI context; here they run on the test's thread.
+            SynchronizationContext.SetSynchronizationContext(new Sofort());
         }
 
         public void Dispose()
@@ -43,7 +45,13 @@ namespace Dorrinex.Tests.AfAVerbuchung
             Thread.CurrentThread.CurrentCulture = _culture;
             Environment.SetEnvironmentVariable("WELDEVIA_DATA", null);
             MandantFactory.CurrentMandantNr = null;
+            SynchronizationContext.SetSynchronizationContext(null);
             Directory.Delete(_dir, true);
+        }
+
+        private sealed class Sofort : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => d(state);
         }
 
         private string Engine => Path.Combine(_dir, "engine.xml");
@@ -130,6 +138,44 @@ namespace Dorrinex.Tests.AfAVerbuchung
             var buchungen = XDocument.Load(Engine).Root.Elements("Satz").Where(s => (string)s.Attribute("Art") == "FibuBuchungsDetail" && (string)s.Attribute("Mandant") == "15"
                 && s.Elements("W").Any(w => (string)w.Attribute("k") == "KontoNr" && w.Value == "4830"));
             Assert.Equal(633.33m, buchungen.Sum(s => decimal.Parse(s.Elements("W").Single(w => (string)w.Attribute("k") == "Betrag").Value, CultureInfo.InvariantCulture)));
+        }
+        [Fact]
+        public void EinstellungenPruefenDenZeitraumUndGeltenFuerDieNaechsteSicht()
+        {
+            var meldungen = new List<string>();
+            string okPressed;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            using (var dialog = new AbstimmprogrammEinstellungenDlg())
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var frage = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                    if (frage != null)
+                    {
+                        meldungen.Add(Feld<string>(frage, "msgbox_text"));
+                        frage.DialogResult = DialogResult.OK;
+                    }
+                    else if (dialog.Visible)
+                    {
+                        Feld<DevExpress.XtraEditors.TextEdit>(dialog, "txtZeitraumVon").EditValue = "01.06.2024";
+                        Feld<DevExpress.XtraEditors.TextEdit>(dialog, "txtZeitraumBis").EditValue = meldungen.Count == 0 ? "01.03.2024" : "30.09.2024";
+                        // OK after the tick has returned, so the next tick can answer its message.
+                        dialog.BeginInvoke((Action)(() => Feld<DevExpress.XtraEditors.SimpleButton>(dialog, "btnOk").PerformClick()));
+                        timer.Interval = 300;
+                    }
+                };
+                timer.Start();
+                dialog.ShowDlg(out okPressed);
+            }
+            Assert.Equal("1", okPressed);
+            Assert.Equal(new[] { "Das Datum 'Von' liegt nach dem Datum 'Bis'." }, meldungen);
+            using (var window = new Form())
+            {
+                var view = new AbstimmprogrammView();
+                window.Controls.Add(view);
+                Assert.Equal(9, view.GetCurrentAuswertung().RepDescription.ZeitraumBis.Month);
+                view.TearDown();
+            }
         }
     }
 }
