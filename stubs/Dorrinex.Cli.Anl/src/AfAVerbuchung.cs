@@ -160,7 +160,7 @@ namespace Dorrinex.Cli.Anl
             {
                 string text = "";
                 AnlEnums.GetBewegungstext(bewegung, ref text);
-                Error = string.Format("Für die Bewegung \"{0}\" des Kontos {1} ist keine Kontenzuordnung hinterlegt.", text, anlagenKonto);
+                Error = string.Format("Für die Bewegung \"{0}\" des Anlagenkontos {1} ist in der Programmverbindung kein Konto zugeordnet.", text, anlagenKonto);
                 return;
             }
             Konto = zuordnung.Konto;

@@ -42,6 +42,8 @@ namespace Dorrinex.Shell
             application.CloseLinkHandler = CloseLink;
             // The shell is the engine's host process: its connection type is the one the product's own process has.
             WeldeVia.Definitions.ResourceConnection.CurrentConnectionType ??= WeldeVia.Definitions.ResourceConnection.ConnectionType.DORRINEX;
+            // The host hands its bookkeeping (the engine's) to the views.
+            Dorrinex.Business.ReWe.Base.FibuFactory.Create = () => new Dorrinex.Cli.Anl.CliFibu();
         }
 
         /// <summary>Closes the open view whose constructor carries the Navigation Uri <paramref name="link"/>.</summary>
