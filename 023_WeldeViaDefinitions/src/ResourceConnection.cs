@@ -181,14 +181,14 @@ namespace WeldeVia.Definitions
                 new DatabaseInformation(), OpenMode.Normal);
         }
 
-        /// <summary>
-        /// Zugriff auf eine Connectionliste.
-        /// </summary>
         public static IBOLibrary ConnectToLibrary(ConnectionType type)
         {
             return ConnectToLibrary(type, "", "");
         }
 
+        /// <summary>
+        /// Zugriff auf eine Connectionliste.
+        /// </summary>
         public static IBOLibrary ConnectToLibrary(ConnectionType type, string user, string pwd)
         {
             return ConnectToLibrary(type, user, pwd, new DatabaseInformation(), OpenMode.Normal);

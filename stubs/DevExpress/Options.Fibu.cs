@@ -352,9 +352,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridOptionsNavigation
     {
-        public bool AutoFocusNewRow { get; set; }
-        public bool EnterMoveNextColumn { get; set; }
-        public bool UseTabKey { get; set; } = true;
         public bool AutoMoveRowFocus { get; set; } = true;
     }
 

@@ -21,7 +21,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public int ListSourceRowIndex { get; }
         public object Row { get; }
         public bool IsGetData { get; }
-        public bool IsSetData => !IsGetData;
         public object Value { get; set; }
     }
     public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
@@ -117,8 +116,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (handles.Length == 0 && FocusedRowHandle >= 0) handles = new[] { FocusedRowHandle };
             return handles;
         }
-
-        public int SelectedRowsCount => GetSelectedRows().Length;
 
         public bool IsRowSelected(int rowHandle) => GetSelectedRows().Contains(rowHandle);
 

@@ -35,9 +35,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public DetailMode DetailMode { get; set; }
         public bool ShowDetailTabs { get; set; } = true;
-        public bool EnableMasterViewMode { get; set; } = true;
-        public bool AllowZoomDetail { get; set; } = true;
-        public bool SmartDetailExpand { get; set; } = true;
     }
 
     public class MasterRowEventArgs : EventArgs
@@ -118,7 +115,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event MasterRowGetRelationCountEventHandler MasterRowGetRelationCount;
         public event MasterRowEmptyEventHandler MasterRowEmpty;
         public event CustomMasterRowEventHandler MasterRowExpanded;
-        public event CustomMasterRowEventHandler MasterRowCollapsed;
 
         /// <summary>The master view of a detail view (null for a main view).</summary>
         public BaseView ParentView { get; internal set; }
@@ -126,14 +122,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int SourceRowHandle { get; internal set; } = GridControl.InvalidRowHandle;
         public int DetailLevel => ParentView is GridView parent ? parent.DetailLevel + 1 : 0;
         public bool IsVisible => GridControl != null && GridControl.Visible;
-
-        /// <summary>Number of relations of a row (1 unless a handler says otherwise).</summary>
-        public int GetRelationCount(int rowHandle)
-        {
-            var e = new MasterRowGetRelationCountEventArgs(rowHandle) { RelationCount = 1 };
-            MasterRowGetRelationCount?.Invoke(this, e);
-            return e.RelationCount;
-        }
 
         public bool IsMasterRowEmpty(int rowHandle) => IsMasterRowEmptyEx(rowHandle, 0);
 
@@ -191,8 +179,5 @@ namespace DevExpress.XtraGrid.Drawing
 namespace DevExpress.Skins
 {
     /// <summary>Skins are not drawn by the plain controls; the namespace is imported only.</summary>
-    public static class SkinManager
-    {
-        public static void EnableFormSkins() { }
-    }
+    public static class SkinManager { }
 }

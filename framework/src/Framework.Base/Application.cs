@@ -54,7 +54,6 @@ namespace Dorrinex.Framework.Base
         public void OnRaiseProgress(object sender, ProgressEventArgs e) => Progress?.Invoke(sender, e);
         public void OnRaiseTextChanged(object sender, ChangeEventArgs<string> e) => TextChanged?.Invoke(sender, e);
         public void OnRaiseNumberChanged(object sender, ChangeEventArgs<int> e) => NumberChanged?.Invoke(sender, e);
-        public void OnRaiseExternalDataChanged(object sender, ChangeEventArgs<string> e) => ExternalDataChanged?.Invoke(sender, e);
         public void OnRaiseDateTimeChanged(object sender, ChangeEventArgs<DateTime> e) => DateTimeChanged?.Invoke(sender, e);
         public bool HandleLink(string link) => LinkHandler != null && LinkHandler(link);
         public void CloseLink(string link) => CloseLinkHandler?.Invoke(link);

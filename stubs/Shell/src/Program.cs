@@ -18,8 +18,6 @@ namespace Dorrinex.Shell
             Application.EnableVisualStyles();
             Shell.Register();
             bool opened = true;
-            // The host works with one client at a time and reaches the engine as DORRINEX.
-            WeldeVia.Definitions.ResourceConnection.CurrentConnectionType ??= WeldeVia.Definitions.ResourceConnection.ConnectionType.DORRINEX;
             foreach (string link in args)
                 if (link.StartsWith("--mandant=", StringComparison.Ordinal))
                     Dorrinex.Business.Global.Base.MandantFactory.CurrentMandantNr = uint.Parse(link.Substring("--mandant=".Length));

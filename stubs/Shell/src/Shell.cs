@@ -1,6 +1,7 @@
 // Stand-in for the product's desktop shell (the host program of the parts' views): it takes a
 // dorrinex-net:// link, creates the view whose [Navigation] Uri matches, calls the link's #Method with
-// the query values, shows the view in a window and raises the host's OK event. No menu, no more.
+// the query values, shows the view in a window and raises the host's OK event; its one menu "Rahmen" raises a
+// change of client or fiscal year to the views. No more.
 using System;
 using System.Collections.Generic;
 using System.IO;

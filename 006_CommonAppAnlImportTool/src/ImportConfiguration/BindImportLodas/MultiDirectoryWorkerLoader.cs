@@ -28,11 +28,6 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.BindImportLodas
         public ConfigAfAVariantenList AfAVarianten { get; private set; }
 
         /// <summary>
-        /// Der Worker des ersten zugeordneten Ordners (null, wenn keiner passt).
-        /// </summary>
-        public Worker FirstWorker { get; private set; }
-
-        /// <summary>
         /// Je Ordnername das gewählte Wirtschaftsjahr und der Worker des Ordners.
         /// </summary>
         public Dictionary<string, KeyValuePair<BindWirtschaftsjahr, Worker>> CustomWjConfigurations { get; } = new Dictionary<string, KeyValuePair<BindWirtschaftsjahr, Worker>>();
@@ -102,7 +97,6 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.BindImportLodas
                         // AfA-Varianten sollen nur aus dem ersten Jahr dargestellt werden
                         if (CustomWjConfigurations.Count == 0)
                         {
-                            FirstWorker = geographicWorker;
                             AfAVarianten = geographicWorker.Configuration.ImportOptions.Variations;
                         }
 
