@@ -128,6 +128,8 @@ namespace Common.App.Global.Elster.VdbVvw
 
             this.splitContainerControl1.Dock = DockStyle.Fill;
             this.splitContainerControl1.Horizontal = false;
+            this.splitContainerControl1.Location = new System.Drawing.Point(0, 40);
+            this.splitContainerControl1.Size = new System.Drawing.Size(1288, 740);
             this.splitContainerControl1.Name = "splitContainerControl1";
             this.splitContainerControl1.Panel1.Controls.Add(this.gridControl1);
             this.splitContainerControl1.Panel2.Controls.Add(this.gridControl2);
@@ -212,6 +214,26 @@ namespace Common.App.Global.Elster.VdbVvw
             this.barButtonItemStatusAbgelehnt, this.barButtonItemStatusStorniert, this.barButtonItemStatusIgnoriert});
             this.barManager1.RepositoryItems.AddRange(new RepositoryItem[] { this.repositoryItemSpinEdit1 });
             this.barManager1.StatusBar = this.bar3;
+            this.barDockControlTop.CausesValidation = false;
+            this.barDockControlTop.Dock = DockStyle.Top;
+            this.barDockControlTop.Location = new System.Drawing.Point(0, 0);
+            this.barDockControlTop.Manager = this.barManager1;
+            this.barDockControlTop.Size = new System.Drawing.Size(1288, 40);
+            this.barDockControlBottom.CausesValidation = false;
+            this.barDockControlBottom.Dock = DockStyle.Bottom;
+            this.barDockControlBottom.Location = new System.Drawing.Point(0, 780);
+            this.barDockControlBottom.Manager = this.barManager1;
+            this.barDockControlBottom.Size = new System.Drawing.Size(1288, 20);
+            this.barDockControlLeft.CausesValidation = false;
+            this.barDockControlLeft.Dock = DockStyle.Left;
+            this.barDockControlLeft.Location = new System.Drawing.Point(0, 40);
+            this.barDockControlLeft.Manager = this.barManager1;
+            this.barDockControlLeft.Size = new System.Drawing.Size(0, 740);
+            this.barDockControlRight.CausesValidation = false;
+            this.barDockControlRight.Dock = DockStyle.Right;
+            this.barDockControlRight.Location = new System.Drawing.Point(1288, 40);
+            this.barDockControlRight.Manager = this.barManager1;
+            this.barDockControlRight.Size = new System.Drawing.Size(0, 740);
 
             // context menu of the list
             this.vollmachtBearbeitenToolStripMenuItem.Text = "Vollmacht bearbeiten";

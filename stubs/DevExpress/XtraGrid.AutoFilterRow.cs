@@ -74,7 +74,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 }).ToList();
                 _filterRow.Controls.AddRange(boxes.ToArray());
             }
-            for (int i = 0; i < boxes.Count; i++)
+            // (a width change while the columns are being added comes before all of them are there)
+            for (int i = 0; i < boxes.Count && i < dgv.ColumnCount; i++)
             {
                 var cell = dgv.GetColumnDisplayRectangle(i, false);
                 boxes[i].Visible = cell.Width > 0;

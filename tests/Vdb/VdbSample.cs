@@ -111,13 +111,20 @@ namespace Dorrinex.Tests.Vdb
         private static IEnumerable<string> Texte(Control control) => control.Controls.Cast<Control>()
             .SelectMany(c => (c is ListBox l ? l.Items.Cast<object>().Select(o => o.ToString()) : new[] { c.Text }).Concat(Texte(c)));
 
-        /// <summary>Clicks the bar item of the view and pumps messages until the view is enabled again and the steps are used.</summary>
+        /// <summary>Clicks the link of the bar item that the view's tool bar or its menus show, as a user does, and pumps
+        /// messages until the view is enabled again and the steps are used.</summary>
         protected void Klicken(VdbVvwControl view, string feld)
         {
             var item = (BarItem)typeof(VdbVvwControl).GetField(feld, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
-            typeof(BarItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, null);
+            var links = (List<ToolStripItem>)typeof(BarItem).GetField("Links", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
+            var link = Alle(view).OfType<ToolStrip>().Where(s => s.Visible).SelectMany(s => Eintraege(s.Items)).FirstOrDefault(links.Contains);
+            Xunit.Assert.True(link != null, item.Caption + " is not shown in the view's bars");
+            link.PerformClick();
             Pumpen(() => view.Enabled && _schritte.Count == 0);
         }
+
+        private static IEnumerable<ToolStripItem> Eintraege(ToolStripItemCollection items) => items.Cast<ToolStripItem>().Where(i => i.Available)
+            .SelectMany(i => new[] { i }.Concat(i is ToolStripDropDownItem menu ? Eintraege(menu.DropDownItems) : Enumerable.Empty<ToolStripItem>()));
 
         protected static void Pumpen(Func<bool> fertig)
         {

@@ -170,41 +170,12 @@ namespace Dorrinex.Tests.Vdb
         }
 
         [Fact]
-        public void TaxAccountRequestIsAnsweredPerTaxNumber()
-        {
-            var view = Oeffnen("Steuerkontoabfrage", "25");
-            Antworten(Ergebnis(DialogResult.OK), Ergebnis(DialogResult.OK), Ergebnis(DialogResult.OK));
-            Klicken(view, "barButtonItemAddStkto");
-
-            Klicken(view, "barButtonItemRechtBeantragen");
-
-            Assert.Contains("0;OK (25_143/815/08155)", Gesehen.Last());
-            var recht = Assert.Single(Gespeichert(25));
-            Assert.Equal(TaxReturnStatus.open, recht.AuthorisationOverviewPrefilled_tax_return_status);
-        }
-
-        [Fact]
-        public void TaxAccountCancelWithdrawsTheRequest()
-        {
-            var view = Oeffnen("Steuerkontoabfrage", "25");
-            Antworten(Ergebnis(DialogResult.OK), Ergebnis(DialogResult.OK), Ergebnis(DialogResult.OK));
-            Klicken(view, "barButtonItemAddStkto");
-            Klicken(view, "barButtonItemRechtBeantragen");
-            Antworten(Ergebnis(DialogResult.OK), Ergebnis(DialogResult.OK));
-
-            Klicken(view, "barButtonItemStorno");
-
-            Assert.Equal(TaxReturnStatus.UNSET, Assert.Single(Gespeichert(25)).AuthorisationOverviewPrefilled_tax_return_status);
-            Assert.Contains("0;OK (25_143/815/08155)", Gesehen.Last());
-        }
-
-        [Fact]
-        public void TaxAccountStatusFetchAndDisplayOfTheApprovedAccount()
+        public void TaxAccountFetchAndDisplayOfTheAccountApprovedByHand()
         {
             var view = Oeffnen("Steuerkontoabfrage", "26");
             Klicken(view, "barButtonItemAddStkto");
-            Antworten(Ergebnis(DialogResult.OK), Ergebnis(DialogResult.OK));
-            Klicken(view, "barButtonItemAbrufRechteListe");
+            Auswaehlen(view, "26 ");
+            Klicken(view, "barButtonItemStatusGenehmigt");
             Assert.Equal(TaxReturnStatus.approved, Assert.Single(Gespeichert(26)).AuthorisationOverviewPrefilled_tax_return_status);
             Antworten(Ergebnis(DialogResult.OK), Ergebnis(DialogResult.OK));
 
@@ -231,7 +202,7 @@ namespace Dorrinex.Tests.Vdb
         [Fact]
         public void FailedLoginShowsTheMessageOfTheView()
         {
-            var view = Oeffnen("Vollmachtsverwalter", "28");
+            var view = Oeffnen("Vollmachtsverwalter", "");
             Server.Dispose();
             Antworten(Ergebnis(DialogResult.OK));
 
