@@ -35,11 +35,11 @@ namespace Common.App.Global.Elster.VastBRM
             _grid.Columns[1].ReadOnly = true;
             foreach (var recht in _rechte)
                 _grid.Rows.Add(recht.Ordnungsbegriff, recht.SteuerId, recht.Freischaltcode);
-            var simpleButton1 = new SimpleButton { Name = "simpleButton1", Text = "Freischalten", Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(430, 8), Width = 90 };
-            var abbrechen = new SimpleButton { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(530, 8), Width = 90 };
+            var simpleButton1 = new SimpleButton { Name = "simpleButton1", Text = "Freischalten", Width = 90 };
+            var abbrechen = new SimpleButton { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Width = 90 };
             simpleButton1.Click += (s, e) => Freischalten();
-            var unten = new Panel { Dock = DockStyle.Bottom, Height = 40 };
-            unten.Controls.AddRange(new Control[] { simpleButton1, abbrechen });
+            var unten = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4) };
+            unten.Controls.AddRange(new Control[] { abbrechen, simpleButton1 });
             Controls.Add(_grid);
             Controls.Add(unten);
             CancelButton = abbrechen;

@@ -57,10 +57,11 @@ namespace Dorrinex.ModelSystem.Contracts.Core
                 list.IntegralHeight = false;
                 foreach (var o in objects)
                     list.Items.Add(_displayText(o));
-                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Right | AnchorStyles.Top, Location = new Point(230, 8), Name = "buttonOk" };
-                var cancel = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Right | AnchorStyles.Top, Location = new Point(315, 8) };
-                var buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
-                buttons.Controls.AddRange(new Control[] { ok, cancel });
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Name = "buttonOk" };
+                var cancel = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel };
+                // laid out from the right edge of the window, whatever its width
+                var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4) };
+                buttons.Controls.AddRange(new Control[] { cancel, ok });
                 form.Controls.Add(list);
                 form.Controls.Add(buttons);
                 form.AcceptButton = ok;

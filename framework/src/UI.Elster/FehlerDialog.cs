@@ -22,8 +22,8 @@ namespace Common.UI.Global.Elster
                 foreach (var meldung in meldungen)
                     liste.Items.Add(meldung);
             }
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(540, 8) };
-            var unten = new Panel { Dock = DockStyle.Bottom, Height = 40 };
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            var unten = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4) };
             unten.Controls.Add(ok);
             Controls.Add(liste);
             Controls.Add(unten);

@@ -28,10 +28,10 @@ namespace Common.UI.Global.Elster
             if (_liste.Items.Count > 0)
                 _liste.SelectedIndex = 0;
             _liste.DoubleClick += (s, e) => { DialogResult = DialogResult.OK; };
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(290, 8) };
-            var abbrechen = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Top | AnchorStyles.Right, Location = new Point(375, 8) };
-            var unten = new Panel { Dock = DockStyle.Bottom, Height = 40 };
-            unten.Controls.AddRange(new Control[] { ok, abbrechen });
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            var abbrechen = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel };
+            var unten = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 40, FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(4) };
+            unten.Controls.AddRange(new Control[] { abbrechen, ok });
             Controls.Add(_liste);
             Controls.Add(unten);
             AcceptButton = ok;
