@@ -179,8 +179,11 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemToggleSwitch : RepositoryItemCheckEdit
     {
-        public string OnText { get; set; } = "On";
-        public string OffText { get; set; } = "Off";
+        string _onText = "On", _offText = "Off";
+        public string OnText { get => _onText; set { _onText = value; CaptionChanged?.Invoke(); } }
+        public string OffText { get => _offText; set { _offText = value; CaptionChanged?.Invoke(); } }
+        /// <summary>Set by the switch editing with these settings: its caption follows OnText and OffText.</summary>
+        internal Action CaptionChanged;
         public string NullText { get; set; }
         internal override BaseEdit CreateEditor() => new ToggleSwitch((RepositoryItemToggleSwitch)CloneFor());
     }

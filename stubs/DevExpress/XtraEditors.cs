@@ -343,11 +343,16 @@ namespace DevExpress.XtraEditors
     public partial class ComboBoxEdit : PopupBaseEdit
     {
         public ComboBoxEdit() : this(new RepositoryItemComboBox()) { }
-        internal ComboBoxEdit(RepositoryItemComboBox properties) : base(properties) { }
+        internal ComboBoxEdit(RepositoryItemComboBox properties) : base(properties)
+        {
+            EditValueChanging += (s, e) => _oldIndex = Properties.Items.IndexOf(e.OldValue);
+        }
 
         public new RepositoryItemComboBox Properties => (RepositoryItemComboBox)PropertiesCore;
 
+        /// <summary>Raised when a new value moves the selection to another item (or off the list), not for every value.</summary>
         public event EventHandler SelectedIndexChanged;
+        int _oldIndex = -1;
 
         [Bindable(true)]
         public int SelectedIndex
@@ -358,7 +363,9 @@ namespace DevExpress.XtraEditors
 
         protected override void OnEditValueChanged()
         {
+            int oldIndex = _oldIndex;
             base.OnEditValueChanged();
+            if (SelectedIndex == oldIndex) return;
             SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
             Properties.RaiseSelectedIndexChanged(this);
         }
@@ -501,7 +508,7 @@ namespace DevExpress.XtraEditors
     public class ToggleSwitch : CheckEdit
     {
         public ToggleSwitch() : this(new RepositoryItemToggleSwitch()) { }
-        internal ToggleSwitch(RepositoryItemToggleSwitch properties) : base(properties) { }
+        internal ToggleSwitch(RepositoryItemToggleSwitch properties) : base(properties) { properties.CaptionChanged = () => SyncDisplay(); }
         public new RepositoryItemToggleSwitch Properties => (RepositoryItemToggleSwitch)PropertiesCore;
         public bool IsOn { get => Checked; set => Checked = value; }
         public event EventHandler Toggled;

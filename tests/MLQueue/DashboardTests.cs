@@ -24,6 +24,8 @@ namespace Dorrinex.Tests.MLQueue
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "ml-dashboard-" + Guid.NewGuid().ToString("N"));
         private readonly string _xdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private static readonly MandantIdent Mandant = new MandantIdent(30, false);
+        // The message loop hands an exception of a view's handler to Application.ThreadException (Mono prints it and goes on).
+        private readonly List<Exception> _fehler = new List<Exception>();
 
         public DashboardTests()
         {
@@ -35,10 +37,14 @@ namespace Dorrinex.Tests.MLQueue
             MandantStates.GetMandantStates(Mandant).ClearCache();
             SystemStates.GetSystemStates().ClearCache();
             Dorrinex.Shell.Shell.Register();
+            Application.ThreadException += Fehler;
         }
+
+        private void Fehler(object sender, System.Threading.ThreadExceptionEventArgs e) => _fehler.Add(e.Exception);
 
         public void Dispose()
         {
+            Application.ThreadException -= Fehler;
             // Closing, not only disposing, lets the shell forget the view.
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
@@ -55,15 +61,19 @@ namespace Dorrinex.Tests.MLQueue
 
         private string ToUpload => Path.Combine(_dir, "appdata", "DORRINEX", "OfficeProfile", "6", "0", "MachineLearning", "1", "30", "ToUpload");
 
-        private static Dorrinex.Shell.ShellWindow Oeffnen()
+        private Dorrinex.Shell.ShellWindow Oeffnen()
         {
             Assert.True(Dorrinex.Shell.Shell.HandleLink(Link + "#Initialize?mandantenNr=30&isKanzleiMandant=false"));
             var window = Application.OpenForms.OfType<Dorrinex.Shell.ShellWindow>().Single(w => w.View is MainUserControl);
             Application.DoEvents();
+            Assert.Empty(_fehler);
             return window;
         }
 
         private static T Feld<T>(Control control, string name) where T : Control => (T)control.Controls.Find(name, true).Single();
+
+        /// <summary>The caption the switch shows.</summary>
+        private static string Beschriftung(Control window) => Feld<ToggleSwitch>(window, "toggleSwitchMandantState").Controls.OfType<CheckBox>().Single().Text;
 
         private static MandantStates.State GespeicherterZustand()
         {
@@ -89,6 +99,7 @@ namespace Dorrinex.Tests.MLQueue
             var window = Oeffnen();
             var schalter = Feld<ToggleSwitch>(window, "toggleSwitchMandantState");
             Assert.False(schalter.IsOn);
+            Assert.Equal("Aus", Beschriftung(window));
 
             using (var dialoge = new Dialoge(DialogResult.No))
                 schalter.IsOn = true;
@@ -109,6 +120,8 @@ namespace Dorrinex.Tests.MLQueue
             var zustand = GespeicherterZustand();
             Assert.Equal(MandantSupplyState.Active, zustand.SupplyState);
             Assert.Equal(MandantPhase.Learn, zustand.MandantPhase);
+            Assert.Equal("Aktiv", Beschriftung(window));
+            Assert.Empty(_fehler);
         }
 
         [Fact]
@@ -117,6 +130,7 @@ namespace Dorrinex.Tests.MLQueue
             Zustand(MandantSupplyState.Active, MandantPhase.Learn);
             var window = Oeffnen();
             Feld<ToggleSwitch>(window, "toggleSwitchMandantState").IsOn = false;
+            Assert.Equal("Inaktiv", Beschriftung(window));
             var phase = Feld<ComboBoxEdit>(window, "comboBoxMandantPhase");
             Assert.Equal(new object[] { "Lernen", "Vorschlagen und validieren" }, phase.Properties.Items.Cast<object>());
             phase.SelectedIndex = 1;
@@ -127,7 +141,7 @@ namespace Dorrinex.Tests.MLQueue
             Assert.Equal(MandantPhase.PredictAndValidate, zustand.MandantPhase);
             window = Oeffnen();
             Assert.False(Feld<ToggleSwitch>(window, "toggleSwitchMandantState").IsOn);
-            Assert.Equal("Inaktiv", Feld<ToggleSwitch>(window, "toggleSwitchMandantState").Properties.OffText);
+            Assert.Equal("Inaktiv", Beschriftung(window));
             Assert.Equal("Vorschlagen und validieren", Feld<ComboBoxEdit>(window, "comboBoxMandantPhase").SelectedItem);
         }
 
