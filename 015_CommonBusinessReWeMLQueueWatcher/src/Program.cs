@@ -129,7 +129,9 @@ namespace Common.Business.ReWe.ML.QueueWatcher
 
 				if (!string.IsNullOrEmpty(path2)) {
 					FileInfo fileInfo1 = new FileInfo(Assembly.GetExecutingAssembly().Location);
-					FileInfo fileInfo2 = new FileInfo(path2);
+					// A relative name (initializeData) means the config file's folder, as .NET resolves
+					// it; Mono leaves it relative to the working folder.
+					FileInfo fileInfo2 = new FileInfo(Path.Combine(fileInfo1.DirectoryName, path2));
 					// Only logs configured next to the executable are moved, e.g. "trace.log"
 					// becomes "<DataPath>\0\0\Logs\ML-Processing\trace_1_<Id1>.log".
 					if (fileInfo1.DirectoryName.TrimEnd('\\').Equals(fileInfo2.DirectoryName.TrimEnd('\\'), StringComparison.InvariantCultureIgnoreCase)) {

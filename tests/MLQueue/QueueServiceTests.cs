@@ -6,8 +6,9 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
-using Common.Business.ReWe.ML.Business.Download.Api;
+using System.Windows.Forms;
 using Common.Business.ReWe.ML.Business.Statistic;
 using Common.Business.ReWe.ML.Business.Tools;
 using Coraixx;
@@ -39,6 +40,11 @@ namespace Dorrinex.Tests.MLQueue
 
         public void Dispose()
         {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                form.Close();
+                form.Dispose();
+            }
             Environment.SetEnvironmentVariable("WELDEVIA_DATA", null);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _xdg);
             Environment.SetEnvironmentVariable("APPDATA", null);
@@ -141,33 +147,69 @@ namespace Dorrinex.Tests.MLQueue
                 Assert.Equal(0u, monat.IncorrectValidatedMlBuchungen);
                 Assert.Equal(1u, StatisticAccess.ReadSystemStatistics(MachineLearningSystem.Coraixx).MonthlyQualities.Single().SuccessfullyValidatedMlBuchungen);
 
-                // The dashboard's debug action validates the kept prediction (<client profile>\1\Downloaded\<guid>.json) again.
-                string json = Path.Combine(Tools.GetMandantDownloadedPath(new MandantIdent(Mandant, false), MachineLearningSystem.Coraixx), BuchungsId(3019) + ".json");
-                var predictions = new Dictionary<MandantIdent, List<Tuple<Guid, string>>> { { new MandantIdent(Mandant, false), new List<Tuple<Guid, string>> { Tuple.Create(BuchungsId(3019), File.ReadAllText(json)) } } };
-                using (var connection = DBConnection.GetInstance())
-                    new PredictionsValidator(connection, MachineLearningSystem.Coraixx).Process(predictions);
+                // Ctrl+click on the dashboard's "Phase" validates the kept prediction (<client profile>\1\Downloaded\<guid>.json) again.
+                Dorrinex.Shell.Shell.Register();
+                Assert.True(Dorrinex.Shell.Shell.HandleLink("dorrinex-net://Common/App/Rewe/MachineLearning/MainUserControl#Initialize?mandantenNr=30&isKanzleiMandant=false"));
+                Application.DoEvents();
+                var phase = Application.OpenForms.OfType<Dorrinex.Shell.ShellWindow>().Single().Controls.Find("labelControlMandantPhase", true).Single();
+                MitStrg(() => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(phase, new object[] { EventArgs.Empty }));
                 Assert.Equal(2u, StatisticAccess.ReadMandantStatistics(MachineLearningSystem.Coraixx, new MandantIdent(Mandant, false)).MonthlyQualities.Single().SuccessfullyValidatedMlBuchungen);
             }
+        }
+
+        /// <summary>Starts the service's exe (with its config file) in the given working folder.</summary>
+        private static Process DienstStarten(string argumente, string arbeitsordner)
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Common.Business.ReWe.ML.QueueWatcher.exe");
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            return Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + argumente)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardInput = true,
+                WorkingDirectory = arbeitsordner
+            });
+        }
+
+        [Fact]
+        public void Dienst_schreibt_seine_Protokolle_in_den_Datenordner()
+        {
+            string start = Path.Combine(_dir, "start");
+            Directory.CreateDirectory(start);
+            Directory.CreateDirectory(Queue);
+            using (var process = DienstStarten("/clienttype:dorrinex /appdata:DataPath=" + _dir + " /target:1 /id1:test \"/dir:" + _dir + "\\OfficeProfile\\6\\0\\MachineLearning\"", start))
+            {
+                process.StandardInput.WriteLine("exit");
+                process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+            Assert.Contains(">>> Begin execution", File.ReadAllText(Path.Combine(_dir, "0", "0", "Logs", "ML-Processing", "Common.Business.ReWe.ML.QueueWatcher_1_test.log")));
+            Assert.Empty(Directory.GetFiles(start));
         }
 
         [Fact]
         public void Dienst_endet_mit_minus_eins_ohne_Pflichtargument()
         {
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Common.Business.ReWe.ML.QueueWatcher.exe");
-            bool mono = Type.GetType("Mono.Runtime") != null;
-            var start = new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + "/clienttype:dorrinex /appdata:DataPath=" + _dir + " /id1:test")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardInput = true
-            };
-            using (var process = Process.Start(start))
+            using (var process = DienstStarten("/clienttype:dorrinex /appdata:DataPath=" + _dir + " /id1:test", _dir))
             {
                 string ausgabe = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 Assert.Equal(-1 & 0xFF, process.ExitCode & 0xFF);
                 Assert.Contains("Missing command line argument 'target'", ausgabe);
             }
+        }
+
+        /// <summary>Runs the action with Ctrl held, as Mono's X11 keyboard state (read by Control.ModifierKeys) records a pressed key.</summary>
+        private static void MitStrg(Action aktion)
+        {
+            var xplatUi = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            var driver = xplatUi.GetField("driver", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var keyboard = driver.GetType().GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var tasten = (byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(keyboard);
+            tasten[(int)Keys.ControlKey] |= 0x80;
+            try { aktion(); }
+            finally { tasten[(int)Keys.ControlKey] &= 0x7F; }
         }
 
         /// <summary>Standard input whose first line comes once the condition holds (at most after two minutes).</summary>
