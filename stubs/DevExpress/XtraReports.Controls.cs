@@ -1,12 +1,15 @@
-// Stand-in for the XtraReports picture box, control styles, the container of a WinForms control (drawn
-// into the PDF as a picture of the control) and the print preview, which writes the report as a PDF
+// Stand-in for the XtraReports picture box, control styles, the container of a WinForms control (a grid
+// printed as its rows, another control drawn into the PDF as its picture) and the print preview, which writes the report as a PDF
 // file and hands it to the system's viewer.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
 
 namespace DevExpress.XtraPrinting
@@ -38,6 +41,9 @@ namespace DevExpress.XtraReports.UI
 
         internal override float Layout(PdfRenderer r, float x, float y, List<DrawItem> items, HashSet<XRControl> hidden)
         {
+            // a grid is printable: it prints its column captions and all its rows, groups expanded, as texts
+            if (WinControl is GridControl grid && grid.MainView is GridView view)
+                return LayoutRows(r, view, x, y, Math.Min(WidthF, r.ContentWidth), items);
             if (WinControl == null || WinControl.Width <= 0 || WinControl.Height <= 0)
                 return HeightF;
             var bitmap = new Bitmap(WinControl.Width, WinControl.Height);
@@ -45,6 +51,44 @@ namespace DevExpress.XtraReports.UI
             float width = WidthF, height = WidthF * bitmap.Height / bitmap.Width;
             items.Add(new DrawItem { Bounds = new RectangleF(x, y, width, height), Image = bitmap });
             return height;
+        }
+
+        /// <summary>One line a row: the captions, a group row's text indented by its level, a data row's cells in the
+        /// columns' shares of the width (below the deepest group); returns the height of all lines.</summary>
+        float LayoutRows(PdfRenderer r, GridView view, float x, float y, float width, List<DrawItem> items)
+        {
+            const float indent = 15f;
+            var columns = view.PrintColumns();
+            float cellsLeft = x + indent * view.PrintGroupLevels, cellsWidth = Math.Max(1f, x + width - cellsLeft);
+            float Share(DevExpress.XtraGrid.Columns.GridColumn c) => Math.Max(1, view.GetVisibleWidth(c) > 0 ? view.GetVisibleWidth(c) : c.Width);
+            float total = columns.Sum(Share);
+            Drawing.DXFont font = WinControl.Font;
+            float top = y;
+            float Line(IEnumerable<(string text, float left, float width)> cells, bool bold)
+            {
+                var labels = cells.Select(c => (label: new XRLabel
+                {
+                    Text = c.text ?? "", ParentControl = this, Borders = BorderSide.Bottom, Padding = new PaddingInfo(2, 2, 1, 1, 100f),
+                    Font = bold ? new Drawing.DXFont(font.Name, font.Size, Drawing.DXFontStyle.Bold) : font, SizeF = new SizeF(c.width, 0),
+                }, c.left)).ToList();
+                float height = labels.Max(l => r.MeasureTextHeight(l.label, l.label.WidthF));
+                foreach (var (label, left) in labels) items.Add(DrawItem.ForText(label, new RectangleF(left, top, label.WidthF, height)));
+                return height;
+            }
+            IEnumerable<(string, float, float)> Cells(IList<string> texts)
+            {
+                float left = cellsLeft;
+                for (int i = 0; i < columns.Count; i++)
+                {
+                    float w = cellsWidth * Share(columns[i]) / total;
+                    yield return (texts[i], left, w);
+                    left += w;
+                }
+            }
+            top += Line(Cells(columns.Select(c => c.GetCaption()).ToList()), true);
+            foreach (var (level, groupText, texts) in view.PrintRows(columns))
+                top += groupText != null ? Line(new[] { (groupText, x + indent * level, x + width - (x + indent * level)) }, true) : Line(Cells(texts), false);
+            return top - y;
         }
     }
 

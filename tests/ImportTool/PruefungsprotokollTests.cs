@@ -109,7 +109,7 @@ namespace Dorrinex.Tests.ImportTool
         }
 
         /// <summary>The texts the PDF shows: the strings of its deflated page contents (WinAnsi).</summary>
-        private static List<string> PdfTexte(string pdf)
+        internal static List<string> PdfTexte(string pdf)
         {
             var bytes = File.ReadAllBytes(pdf);
             var ansi = Encoding.GetEncoding(1252);
