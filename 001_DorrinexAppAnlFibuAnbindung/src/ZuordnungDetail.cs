@@ -70,6 +70,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung
             _btnSpeichern.SetBounds(480, y, 90, 24);
             _btnAbbrechen.SetBounds(580, y, 90, 24);
             Controls.AddRange(new Control[] { _chkStandard, _lblInfo, _btnSpeichern, _btnAbbrechen });
+            _hoehe = _btnSpeichern.Bottom + 8;
 
             foreach (AnlEnums.Bewegung bewegung in AnlEnums.GetBewegungen(worker.Manager.GetWJVon()).Where(b => b != AnlEnums.Bewegung.Keine))
                 _cbBewegung.Properties.Items.Add(new BewegungItem(bewegung));
@@ -87,6 +88,26 @@ namespace Dorrinex.App.Anl.FibuAnbindung
             _btnAbbrechen.Click += (s, e) => Abbrechen();
 
             Laden();
+        }
+
+        /// <summary>Height of the editor's lines.</summary>
+        private readonly int _hoehe;
+
+        /// <summary>
+        /// The host sets its split from its own height less this one's, so this one is at least as high as the
+        /// lines and all of the host's height that is no split panel (tool bars, splitter): then the lines show whole.
+        /// </summary>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            Control split = Parent;
+            while (split != null && !(split is SplitContainerControl))
+                split = split.Parent;
+            if (split?.Parent is Control host)
+            {
+                var panels = (SplitContainerControl)split;
+                MinimumSize = new Size(0, _hoehe + host.Height - panels.Panel1.Height - panels.Panel2.Height);
+            }
         }
 
         /// <summary>Set after a save on closing, so that the view is not saved twice.</summary>

@@ -222,8 +222,9 @@ namespace DevExpress.XtraEditors
             int x = 0;
             foreach (var button in GetButtons())
             {
-                var b = new Button { Width = 20, Dock = DockStyle.Left, FlatStyle = FlatStyle.Flat, TabStop = false, Tag = button, Margin = Padding.Empty, Padding = Padding.Empty };
+                var b = new Button { Width = 20, Dock = DockStyle.Left, FlatStyle = FlatStyle.Flat, TabStop = false, Tag = button, Margin = Padding.Empty, Padding = Padding.Empty, Enabled = button.Enabled };
                 b.FlatAppearance.BorderSize = 1;
+                if (!string.IsNullOrEmpty(button.ToolTip)) new ToolTip { ShowAlways = true }.SetToolTip(b, button.ToolTip);
                 var captured = button;
                 b.Paint += (s, e) => DrawGlyph(e.Graphics, b.ClientRectangle, captured, b.Enabled);
                 b.Click += (s, e) => PerformClick(captured);
@@ -257,8 +258,9 @@ namespace DevExpress.XtraEditors
         {
             base.SyncProperties();
             var style = Properties.TextEditStyle;
-            Box.Visible = style != TextEditStyles.HideTextEditor;
-            if (style == TextEditStyles.DisableTextEditor) Box.ReadOnly = true;
+            // a drop-down editor without its text editor still shows its value (read-only; a click opens the list)
+            Box.Visible = style != TextEditStyles.HideTextEditor || this is PopupBaseEdit;
+            if (style != TextEditStyles.Standard) Box.ReadOnly = true;
             if (!Box.Visible) _buttonPanel.Dock = DockStyle.Fill;
         }
     }
@@ -316,6 +318,7 @@ namespace DevExpress.XtraEditors
             {
                 if (_dropDown == dropDown) _dropDown = null;
                 _closedDropDown = dropDown;
+                ReleaseKeyboard(dropDown);
             };
             Properties.RaisePopup(this);
             _dropDown.Show(this, new Point(0, Height));
@@ -323,6 +326,15 @@ namespace DevExpress.XtraEditors
         }
 
         internal void ClosePopup() { _dropDown?.Close(); }
+
+        /// <summary>Mono keeps a drop-down closed by a pick in its list as the keyboard's capture, so keys typed into the
+        /// next editor went to it: a closed drop-down lets the keyboard go.</summary>
+        static void ReleaseKeyboard(ToolStripDropDown dropDown)
+        {
+            var capture = typeof(Application).GetField("keyboard_capture", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            if (capture != null && capture.GetValue(null) == dropDown)
+                typeof(ToolStripManager).GetMethod("SetActiveToolStrip", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)?.Invoke(null, new object[] { null, false });
+        }
 
         protected override void Dispose(bool disposing)
         {

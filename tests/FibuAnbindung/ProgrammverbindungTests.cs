@@ -66,6 +66,13 @@ namespace Dorrinex.Tests.FibuAnbindung
         private static List<AnlFibuZuordnung> Zeilen(MainControl control) =>
             ((IEnumerable<AnlFibuZuordnung>)Feld<GridControl>(control, "gridBewegungen").DataSource).ToList();
 
+        /// <summary>The editor under the grid shows whole: its buttons lie inside the split's lower panel.</summary>
+        private static void GanzSichtbar(ZuordnungDetail detail)
+        {
+            var speichern = Feld<SimpleButton>(detail, "_btnSpeichern");
+            Assert.True(speichern.Bottom <= detail.Parent.ClientSize.Height, speichern.Bottom + " > " + detail.Parent.ClientSize.Height);
+        }
+
         [Fact]
         public void ZuordnungWirdAngelegtGespeichertUndGeloescht()
         {
@@ -77,6 +84,7 @@ namespace Dorrinex.Tests.FibuAnbindung
                 Feld<BarCheckItem>(control, "barCheckEditMode").Checked = true;
                 Aufruf(control, "OnNew");
                 var detail = Feld<ZuordnungDetail>(control, "_detailView");
+                GanzSichtbar(detail);
                 var bewegung = Feld<ComboBoxEdit>(detail, "_cbBewegung");
                 bewegung.EditValue = bewegung.Properties.Items.Cast<object>().Single(i => i.ToString() == "Sonderabschreibung");
                 Feld<CheckEdit>(detail, "_chkUebergreifend").Checked = false;
@@ -105,13 +113,15 @@ namespace Dorrinex.Tests.FibuAnbindung
                 view.FocusedRowHandle = view.GetRowHandle(Zeilen(control).IndexOf(neu));
                 Aufruf(control, "OnDelete");
                 Assert.DoesNotContain(Zeilen(control), z => z.Bewegung == AnlEnums.Bewegung.SAfA);
+                Aufruf(control, "OnNew");
+                GanzSichtbar(Feld<ZuordnungDetail>(control, "_detailView"));
                 control.TearDown();
             }
             Assert.DoesNotContain(XDocument.Load(Engine).Root.Elements("Satz"), s => (string)s.Attribute("Art") == "AnlFibuZuordnung" && (string)s.Attribute("Mandant") == "11");
         }
 
         /// <summary>Printing (toolbar "Drucken"): the report over the active grid with the current client's address and the
-        /// office stamp, written as a PDF preview holding the grid's picture.</summary>
+        /// office stamp, written as a PDF preview that lists the grid's mapping rows (groups expanded) and numbers its pages.</summary>
         [Fact]
         public void DruckZeigtMandantKanzleistempelUndRaster()
         {
@@ -125,10 +135,14 @@ namespace Dorrinex.Tests.FibuAnbindung
                     Feld<DevExpress.XtraReports.UI.XRLabel>(report, "lblMandant").Text);
                 Assert.StartsWith("Steuerkanzlei Beispiel", Feld<DevExpress.XtraReports.UI.XRLabel>(report, "lblKanzleiText").Text);
                 report.ShowPreviewDialog();
-                string pdf = File.ReadAllText(DevExpress.XtraReports.UI.XtraReport.LastPreviewFile, System.Text.Encoding.GetEncoding(28591));
+                var texte = Dorrinex.Tests.ImportTool.PruefungsprotokollTests.PdfTexte(DevExpress.XtraReports.UI.XtraReport.LastPreviewFile);
                 File.Delete(DevExpress.XtraReports.UI.XtraReport.LastPreviewFile);
-                Assert.StartsWith("%PDF", pdf);
-                Assert.Contains("/Width " + grid.Width + "/", pdf.Replace("\n", "/"));
+                // each mapping row: asset account (all: *), account, contra account, booking text, level
+                int zeile = texte.IndexOf("Sofortabschreibung GWG");
+                Assert.True(zeile >= 2, string.Join(" | ", texte));
+                Assert.Equal(new[] { "*", "4855", "*", "Sofortabschreibung GWG", "Standard" }, texte.Skip(zeile - 3).Take(5));
+                Assert.Contains("4830", texte);
+                Assert.Contains("Seite 1 von 1", texte);
                 control.TearDown();
             }
         }
