@@ -190,7 +190,26 @@ namespace DevExpress.XtraBars
 
     public partial class Bar
     {
-        public bool Visible { get; set; } = true;
+        bool _visible = true;
+        BarDockControl _hiddenFrom;
+
+        /// <summary>A hidden bar leaves its dock, which shrinks to the bars left, until it is shown again.</summary>
+        public bool Visible
+        {
+            get => _visible;
+            set
+            {
+                _visible = value;
+                var dock = value ? _hiddenFrom : Strip?.Parent as BarDockControl;
+                if (Strip == null || dock == null)
+                    return;
+                _hiddenFrom = value ? null : dock;
+                if (value) dock.Controls.Add(Strip);
+                else dock.Controls.Remove(Strip);
+                if (!(dock is StandaloneBarDockControl) && (dock.Dock == System.Windows.Forms.DockStyle.Top || dock.Dock == System.Windows.Forms.DockStyle.Bottom))
+                    dock.Height = dock.Controls.OfType<ToolStrip>().Sum(t => t.Height);
+            }
+        }
     }
 
     public partial class BarManager
@@ -231,7 +250,25 @@ namespace DevExpress.XtraGrid
         public GridLevelTree LevelTree { get; } = new GridLevelTree();
         public ToolTipController ToolTipController { get; set; }
         public ViewRepositoryCollection Views => ViewCollection;
-        public BaseView FocusedView => MainView;
+
+        BaseView _focusedView;
+
+        /// <summary>The view the user works in: the main view, or the detail view whose rows took the focus last
+        /// while it is shown.</summary>
+        public BaseView FocusedView
+        {
+            get => _focusedView?.GridControl is GridControl g && g != this && g.Visible ? _focusedView : MainView;
+            set => _focusedView = value;
+        }
+
+        /// <summary>The grid whose view the user works in: a detail grid's rows focused make its view the top grid's focused one.</summary>
+        internal void TrackFocusedView(GridControl detail)
+        {
+            GridControl top = this;
+            while (top.Parent is GridControl parent) top = parent;
+            detail.Grid.Enter += (s, e) => top.FocusedView = detail.MainView;
+            Grid.Enter += (s, e) => top.FocusedView = MainView;
+        }
     }
 }
 

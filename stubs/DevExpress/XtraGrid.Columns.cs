@@ -42,7 +42,9 @@ namespace DevExpress.XtraGrid.Columns
         ColumnSortOrder _sortOrder;
 
         public string FieldName { get; set; } = "";
-        public string Caption { get; set; } = "";
+        string _caption = "";
+        /// <summary>A new caption shows in the header at once.</summary>
+        public string Caption { get => _caption; set { if (_caption == (value ?? "")) return; _caption = value ?? ""; View?.OnColumnsChanged(); } }
         public string Name { get; set; } = "";
         public int Width { get; set; } = 75;
         public int MinWidth { get; set; } = 20;

@@ -215,8 +215,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>Re-reads the rows; while updates are locked only the row lists are rebuilt (no repaint).</summary>
         public override void RefreshData()
         {
-            int focusedList = GetDataSourceRowIndex(_focusedRowHandle);
+            int focusedList = GetDataSourceRowIndex(_focusedRowHandle), rows = _dataRows.Count;
             BuildRows();
+            // an editor whose row went away (a row action removed it) goes with it
+            if (ActiveEditor != null && (rows != _dataRows.Count || !IsDataRow(_editRow))) HideEditor();
             if (IsUpdateLocked) return;
             BuildColumns();
             var dgv = Dgv;
@@ -234,7 +236,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             int handle = focusedList >= 0 ? _dataRows.IndexOf(focusedList) : -1;
             if (handle < 0 && _focusedRowHandle >= 0 && _focusedRowHandle < _dataRows.Count) handle = _focusedRowHandle;
             if (handle < 0) handle = _visible.Count > 0 ? _visible[0] : GridControl.InvalidRowHandle;
+            int before = _focusedRowHandle;
             SetFocus(handle, _focusedColumn ?? _shownColumns.FirstOrDefault(), true);
+            // the focused row's detail shows the new data (a new focused row has shown its own)
+            if (_focusedRowHandle == before && GridControl?.MainView == this) GridControl.ShowDetail(this, before);
         }
 
         void BuildRows()
@@ -359,7 +364,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool IsGroupRow(int rowHandle) => GetGroup(rowHandle) != null;
         public bool IsDataRow(int rowHandle) => rowHandle >= 0 && rowHandle < _dataRows.Count;
         public int GetVisibleIndex(int rowHandle) => _visibleIndexOf.TryGetValue(rowHandle, out int i) ? i : -1;
-        public int GetDataSourceRowIndex(int rowHandle) => rowHandle >= 0 && rowHandle < _dataRows.Count ? _dataRows[rowHandle] : -1;
+        /// <summary>The row's index in the list; -1 also for a row the list no longer has (a plain list shrunk before RefreshData).</summary>
+        public int GetDataSourceRowIndex(int rowHandle) => rowHandle >= 0 && rowHandle < _dataRows.Count && _dataRows[rowHandle] < (_list?.Count ?? 0) ? _dataRows[rowHandle] : -1;
         public int GetRowHandle(int dataSourceIndex) { int h = _dataRows.IndexOf(dataSourceIndex); return h >= 0 ? h : GridControl.InvalidRowHandle; }
         public object GetRow(int rowHandle) { int i = GetDataSourceRowIndex(rowHandle); return i >= 0 ? _list[i] : null; }
         public object GetFocusedRow() => GetRow(_focusedRowHandle);
@@ -503,6 +509,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             var shown = VisibleColumns.Where(c => !groupColumns.Contains(c)).ToList();
             bool same = shown.Count == _shownColumns.Count && shown.SequenceEqual(_shownColumns) && dgv.Columns.Count == shown.Count;
             _shownColumns = shown;
+            // captions of more than one line make the headers as high as their lines
+            int lines = shown.Select(c => c.GetCaption().Split('\n').Length).DefaultIfEmpty(1).Max();
+            if (lines > 1)
+            {
+                dgv.ColumnHeadersDefaultCellStyle.WrapMode = DataGridViewTriState.True;
+                dgv.ColumnHeadersHeight = lines * (dgv.ColumnHeadersDefaultCellStyle.Font ?? dgv.Font).Height + 8;
+            }
             dgv.RowHeadersVisible = OptionsView.ShowIndicator;
             dgv.MultiSelect = OptionsSelection.MultiSelect;
             dgv.RowHeadersWidth = 24;
@@ -654,7 +667,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         string GetDisplayText(int rowHandle, int listIndex, GridColumn column, object value)
         {
             var item = rowHandle >= 0 ? GetCellItem(rowHandle, column) : column.ColumnEdit;
-            string text = item != null ? item.GetDisplayText(value) : column.DisplayFormat.Format(value);
+            // a date without a format of its own shows as a short date
+            string text = item != null ? item.GetDisplayText(value) : value is DateTime date && column.DisplayFormat.FormatType == FormatType.None ? date.ToString("d") : column.DisplayFormat.Format(value);
             if (CustomColumnDisplayText != null)
             {
                 var e = new CustomColumnDisplayTextEventArgs(column, value, text, listIndex);
@@ -855,7 +869,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             var item = GetCellItem(hit.RowHandle, hit.Column);
             var value = GetRowCellValue(hit.RowHandle, hit.Column);
             if (item is RepositoryItemCheckEdit || (item == null && value is bool)) { ShowEditor(); ToggleCheckEditor(); return; }
-            if (_cellWasFocused) ShowEditor();
+            // a cell of buttons only (row actions) shows them at the first click
+            if (_cellWasFocused || (item is RepositoryItemButtonEdit b && b.TextEditStyle == XtraEditors.Controls.TextEditStyles.HideTextEditor)) ShowEditor();
         }
 
         internal void OnGridMouseDoubleClick(MouseEventArgs e)
@@ -917,10 +932,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             var dgv = Dgv;
             if (ActiveEditor != null || dgv == null || _focusedColumn == null) return;
-            if (!OptionsBehavior.Editable || OptionsBehavior.ReadOnly || !_focusedColumn.OptionsColumn.AllowEdit || _focusedColumn.OptionsColumn.ReadOnly) return;
+            if (!OptionsBehavior.Editable || !_focusedColumn.OptionsColumn.AllowEdit) return;
+            // a read-only list or column opens its editors read-only: values stay, editor buttons still work
+            bool readOnly = OptionsBehavior.ReadOnly || _focusedColumn.OptionsColumn.ReadOnly;
             int handle = _focusedRowHandle;
             bool newRow = handle == GridControl.NewItemRowHandle;
-            if (!newRow && !IsDataRow(handle)) return;
+            if (newRow ? readOnly : !IsDataRow(handle)) return;
             var cancel = new CancelEventArgs();
             ShowingEditor?.Invoke(this, cancel);
             if (cancel.Cancel) return;
@@ -936,6 +953,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (item == null) item = value is bool ? (RepositoryItem)new RepositoryItemCheckEdit() : new RepositoryItemTextEdit();
             var editor = item.CreateEditor();
             if (editor == null) return;
+            if (readOnly) editor.PropertiesCore.ReadOnly = true;
             editor.SetEditValueSilently(value);
             int vi = GetVisibleIndex(handle), ci = _shownColumns.IndexOf(_focusedColumn);
             if (vi < 0 || ci < 0) return;
@@ -972,7 +990,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool PostEditor()
         {
             var editor = ActiveEditor;
-            if (editor == null) return true;
+            if (editor == null || editor.PropertiesCore.ReadOnly) return true;
             editor.CommitText();
             var current = GetRowCellValue(_editRow, _editColumn);
             if (!Equals(current, editor.EditValue)) SetRowCellValue(_editRow, _editColumn, editor.EditValue);

@@ -35,6 +35,7 @@ namespace DevExpress.XtraGrid
                     Controls.Add(_detailGrid);
                     _detailGrid.SendToBack();
                     _detailSplitter.SendToBack();
+                    TrackFocusedView(_detailGrid);
                 }
                 template.ParentView = master;
                 template.SourceRowHandle = rowHandle;

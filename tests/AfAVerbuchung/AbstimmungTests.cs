@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using Dorrinex.App.Anl.FibuAnbindung;
 using Dorrinex.App.Anl.FibuAnbindung.Tools;
 using Dorrinex.Business.Anl.Auswertungen;
@@ -20,8 +21,9 @@ namespace Dorrinex.Tests.AfAVerbuchung
     /// <summary>
     /// The reconciliation Anl&lt;-&gt;Fibu (001 AbstimmprogrammView) as the shell opens it for client 15
     /// ("#AnlFilterParams", year 2024), over a copy of the engine stand-in's seed data: an asset addition
-    /// not booked in the ledger is shown and removed by deleting the movement; the year's AfA is posted
-    /// through the AfA posting dialog (AfAVerbuchDlg) with OK, and then asset side and ledger agree.
+    /// not booked in the ledger is shown and removed by its row action "delete movement"; the year's AfA is posted
+    /// through the AfA posting dialog (AfAVerbuchDlg) with OK, and then asset side and ledger agree (the message of no
+    /// differences shows); posted AfA that differs is reset by its row action through the dialog.
     /// </summary>
     public class AbstimmungTests : IDisposable
     {
@@ -109,8 +111,12 @@ namespace Dorrinex.Tests.AfAVerbuchung
                 Assert.Equal(2400, kopierer.AnlBetrag);
                 Assert.Contains(kopierer.Aktionen, a => a.AktionTyp == FibuAbstimmAktion.eAktion.BewegungLoeschen);
 
-                // The row action "delete movement" as the view runs it, then a new analysis.
-                Assert.Equal(0, view.GetCurrentAuswertung().BewegungLoeschen(kopierer));
+                // The differences hide the message that there are none.
+                Assert.False(Meldung(view));
+
+                // The row action "delete movement" at the movement's line, then a new analysis.
+                Aktion(view, nurAnl, kopierer, FibuAbstimmAktion.eAktion.BewegungLoeschen);
+                Assert.DoesNotContain(XDocument.Load(Engine).Root.Elements("Satz"), s => (string)s.Attribute("Id") == "1528");
                 view.GetCurrentAuswertung().AnalyzeContent();
                 anl = view.GetCurrentAuswertung().Data.Single(z => z.Herkunft == "Anl");
                 Assert.DoesNotContain(anl.Ursachen, u => u.Details.Any(d => d.AnlWirtschaftsgut.Contains("Kopierer")));
@@ -127,6 +133,7 @@ namespace Dorrinex.Tests.AfAVerbuchung
                 Assert.All(gezeigt, b => Assert.Equal("4830", b.Konto));
 
                 Assert.DoesNotContain(Zeilen(view), z => z.HasDetails);
+                Assert.True(Meldung(view));
                 var auswertung = view.GetCurrentAuswertung();
                 auswertung.RepDescription.NurDifferenzen = false;
                 auswertung.AnalyzeContent();
@@ -135,11 +142,54 @@ namespace Dorrinex.Tests.AfAVerbuchung
                 Assert.False(anl.HasDetails);
                 Assert.Equal(2700 + 1200 - 633.33, fibu.BWEnde, 2);
                 Assert.Equal(anl.BWEnde, fibu.BWEnde, 2);
+                Assert.Equal(633.33m, AfABuchungen());
+
+                // The desk's useful life shortened in the asset register: the posted AfA differs; "AfA zurücksetzen" at its
+                // line lists the postings from that date in the posting dialog, OK resets them.
+                weldevia.Datenbestand.Oeffnen(Engine).Saetze.Single(s => s.Art == "WgVar" && s.Id == 1521)["Nutzdauer"] = "5";
+                Aufruf(view, "btnRefresh_ItemClick", (object)null);
+                Assert.False(Meldung(view));
+                var afaAlt = Zeilen(view).Single(z => z.Herkunft == "Anl").Ursachen.Single(u => u.Details.Any(d => d.Aktionen.Any(a => a.AktionTyp == FibuAbstimmAktion.eAktion.AfaZuruecksetzen)));
+                Assert.Empty(afaAlt.Aktionen);
+                int vorher = gezeigt.Count;
+                Aktion(view, afaAlt, afaAlt.Details.Single(), FibuAbstimmAktion.eAktion.AfaZuruecksetzen);
+                Warten(() => gezeigt.Count > vorher && !Application.OpenForms.OfType<AfAVerbuchDlg>().Any());
+                Assert.Equal(new[] { 300d, 333.33 }, gezeigt.Skip(vorher).Select(b => Math.Round(b.Betrag, 2)).OrderBy(b => b));
+                Assert.Equal(0m, AfABuchungen());
                 view.TearDown();
             }
-            var buchungen = XDocument.Load(Engine).Root.Elements("Satz").Where(s => (string)s.Attribute("Art") == "FibuBuchungsDetail" && (string)s.Attribute("Mandant") == "15"
-                && s.Elements("W").Any(w => (string)w.Attribute("k") == "KontoNr" && w.Value == "4830"));
-            Assert.Equal(633.33m, buchungen.Sum(s => decimal.Parse(s.Elements("W").Single(w => (string)w.Attribute("k") == "Betrag").Value, CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>The AfA booked on account 4830 in the saved data.</summary>
+        private decimal AfABuchungen() => XDocument.Load(Engine).Root.Elements("Satz").Where(s => (string)s.Attribute("Art") == "FibuBuchungsDetail" && (string)s.Attribute("Mandant") == "15"
+                && s.Elements("W").Any(w => (string)w.Attribute("k") == "KontoNr" && w.Value == "4830"))
+            .Sum(s => decimal.Parse(s.Elements("W").Single(w => (string)w.Attribute("k") == "Betrag").Value, CultureInfo.InvariantCulture));
+
+        /// <summary>Whether the bar "no differences" shows above the grid.</summary>
+        private static bool Meldung(AbstimmprogrammView view) =>
+            Feld<DevExpress.XtraBars.BarDockControl>(view, "barDockControlTop").Controls.OfType<ToolStrip>().Any(t => t.Text == "MessageBar");
+
+        /// <summary>
+        /// A row action as the user runs it: the account's line and the cause focused, the click into the cause's list of
+        /// lines (its focused view), the line's action cell opened and the action's button pressed (the view's handler).
+        /// </summary>
+        private static void Aktion(AbstimmprogrammView view, AbstimmProgrammFibuUrsache ursache, AbstimmProgrammFibuDetailLine zeile, FibuAbstimmAktion.eAktion aktion)
+        {
+            var main = Feld<GridView>(view, "gridViewMain");
+            main.FocusedRowHandle = main.GetRowHandle(Zeilen(view).FindIndex(z => z.Ursachen.Contains(ursache)));
+            var ursachen = Feld<GridView>(view, "gridViewUrsachen");
+            ursachen.FocusedRowHandle = ursachen.GetRowHandle(((List<AbstimmProgrammFibuUrsache>)ursachen.DataSource).IndexOf(ursache));
+            var liste = new[] { "gridViewDifferenzenAnl", "gridViewDifferenzenFibu", "gridViewDifferenzenFibuAnl", "gridViewDifferenzenAnlLevel2" }
+                .Select(name => Feld<GridView>(view, name)).Single(v => v.DataSource == ursache.Details);
+            liste.ExpandAllGroups();
+            liste.FocusedRowHandle = liste.GetRowHandle(ursache.Details.IndexOf(zeile));
+            liste.FocusedColumn = liste.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Single(c => c.Visible && c.Name.Contains("Aktionen"));
+            Feld<GridControl>(view, "gridMain").FocusedView = liste;
+            typeof(GridView).GetMethod("ShowEditor", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(liste, null);
+            var knopf = ((DevExpress.XtraEditors.ButtonEdit)liste.ActiveEditor).Properties.Buttons
+                .Single(b => ((FibuAbstimmAktion)b.Tag.GetType().GetProperty("AbstimmAktion").GetValue(b.Tag)).AktionTyp == aktion);
+            typeof(AbstimmprogrammView).GetMethod("btnEditAction_ButtonClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(view, new object[] { liste.ActiveEditor, new DevExpress.XtraEditors.Controls.ButtonPressedEventArgs(knopf) });
         }
         [Fact]
         public void EinstellungenPruefenDenZeitraumUndGeltenFuerDieNaechsteSicht()

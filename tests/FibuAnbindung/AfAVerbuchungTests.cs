@@ -65,6 +65,39 @@ namespace Dorrinex.Tests.FibuAnbindung
             Assert.Equal("Büroschrank", herkunft.Single().WGBezeichnung);
         }
 
+        /// <summary>
+        /// The year's AfA posted by the engine's run (the posting dialog confirmed), then the dialog as the shell opens it
+        /// by the README's link in reset mode: it lists the posted postings to reset.
+        /// </summary>
+        [Fact]
+        public void ZuruecksetzenZeigtDieVerbuchteAfA()
+        {
+            AbstimmProgrammFibu auswertung = null;
+            AuswertungsFactory.CreateAbstimmProgrammFibu(ref auswertung);
+            var gezeigt = new List<string>();
+            AfAVerbuchDlg zuruecksetzen = null;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<AfAVerbuchDlg>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null)
+                        return;
+                    var view = ProgrammverbindungTests.Feld<AfAVerbuchView>(dialog, "_verbuchViewMain");
+                    var liste = (List<AfAVerbuchBuchung>)ProgrammverbindungTests.Feld<DevExpress.XtraGrid.GridControl>(view, "gridControlBuchungen").DataSource;
+                    gezeigt.Add(dialog.Text + ": " + string.Join(", ", liste.Select(b => b.Konto + " " + b.GegenKonto + " " + b.Betrag)));
+                    zuruecksetzen = gezeigt.Count == 2 ? dialog : null;
+                    ProgrammverbindungTests.Feld<SimpleButton>(dialog, gezeigt.Count == 1 ? "btnVerbuchen" : "btnCancel").PerformClick();
+                };
+                timer.Start();
+                auswertung.StartAbschreibungBuchen(new DateTime(2024, 12, 31));
+                Dorrinex.Shell.Shell.HandleLink("dorrinex-net://App/Anl/FibuAnbindung/AfAVerbuchDlg?afaZuruecksetzen=1&verbuchFailed=0&message=Abschreibung%202024");
+            }
+            zuruecksetzen?.Dispose();
+            Assert.Equal(2, gezeigt.Count);
+            Assert.Equal("Abschreibung zurücksetzen: 4830 200 5000, 4830 420 152,56", gezeigt[1]);
+        }
+
         [Fact]
         public void OhneZuordnungSchlagenDieBuchungenFehl()
         {

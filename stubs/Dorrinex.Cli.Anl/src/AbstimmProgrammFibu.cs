@@ -147,7 +147,8 @@ namespace Dorrinex.Cli.Anl
             var betrag = Ursache("Verknüpfte Bewegungen und Buchungen mit abweichendem Betrag", ViewType.DifferenzFibuAnl);
             var periode = Ursache("Verknüpfte Bewegungen und Buchungen in abweichender Buchungsperiode", ViewType.DifferenzFibuAnl);
             var afa = Ursache("Abschreibung nicht an die Finanzbuchhaltung übergeben", ViewType.DifferenzNurAnl, Aktion.AfaVerbuchen);
-            var afaAlt = Ursache("Übergebene Abschreibung weicht von der Anlagenbuchhaltung ab", ViewType.DifferenzNurAnl, Aktion.AfaZuruecksetzen);
+            // zurückgesetzt wird ab dem Datum einer Buchung: die Aktion steht an den Einzelzeilen
+            var afaAlt = Ursache("Übergebene Abschreibung weicht von der Anlagenbuchhaltung ab", ViewType.DifferenzNurAnl);
             var offen = buchungen.ToList();
             foreach (var bew in bewegungen)
             {

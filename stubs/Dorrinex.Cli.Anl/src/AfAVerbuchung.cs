@@ -364,11 +364,16 @@ namespace Dorrinex.Cli.Anl
     }
 
     /// <summary>
-    /// Die Buchungen des Laufs, den der Dialog zeigt; ohne Lauf die noch nicht verbuchte AfA des aktuellen
-    /// Jahres des aktuellen Mandanten in seiner steuerrechtlichen Variante bis zum Jahresende.
+    /// Die Buchungen des Laufs, den der Dialog zeigt; ohne Lauf der Lauf des aktuellen Jahres des aktuellen
+    /// Mandanten in seiner steuerrechtlichen Variante im Modus des Verweises, mit dem das Rahmenprogramm den
+    /// Dialog öffnet: die noch nicht verbuchte AfA bis zum Jahresende, mit "afaZuruecksetzen=1" die verbuchte ab
+    /// dem Jahresbeginn.
     /// </summary>
     public class CliAfAVerbuchAnalyzer : AfAVerbuchAnalyzer
     {
+        /// <summary>Der Verweis, den das Rahmenprogramm gerade öffnet (Daten der AppDomain, gesetzt vom Rahmen).</summary>
+        internal const string Verweis = "dorrinex-net.link";
+
         private readonly CliAfAVerbuchLauf _lauf;
 
         public CliAfAVerbuchAnalyzer()
@@ -378,8 +383,10 @@ namespace Dorrinex.Cli.Anl
             {
                 var daten = AnlFibuDaten.Oeffnen();
                 var wj = daten?.AktuellesJahr;
+                bool zuruecksetzen = System.Text.RegularExpressions.Regex.IsMatch(AppDomain.CurrentDomain.GetData(Verweis) as string ?? "",
+                    @"[?&]afaZuruecksetzen=1(&|$)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 if (wj != null)
-                    _lauf = new CliAfAVerbuchLauf(daten, wj.Ende, daten.StandardVariante, false);
+                    _lauf = new CliAfAVerbuchLauf(daten, zuruecksetzen ? wj.Beginn : wj.Ende, daten.StandardVariante, zuruecksetzen);
             }
         }
 

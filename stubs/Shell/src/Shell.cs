@@ -24,6 +24,7 @@ namespace Dorrinex.Shell
     {
         public const string Scheme = "dorrinex-net://";
         public const string CppEventTopic = "event://Dorrinex.Framework.Base/HandleCppEvent";
+        public const string LinkData = "dorrinex-net.link";
         private static readonly string[] DialogViews = { ViewNames.Dialog, ViewNames.Secondary, ViewNames.ExtraView };
         private static readonly Dictionary<Type, object> Views = new Dictionary<Type, object>();
         private static List<Assembly> _parts;
@@ -100,10 +101,14 @@ namespace Dorrinex.Shell
                 Views[type] = view;
             }
             bool shownByMethod = false;
+            object outerLink = AppDomain.CurrentDomain.GetData(LinkData);
             if (view is Form form)
                 form.Shown += (s, e) => shownByMethod = true;
             try
             {
+                // while its method runs, the link is the AppDomain's data "dorrinex-net.link": the host's parts read
+                // the mode the view is opened in (the engine prepares the AfA run the posting dialog shows)
+                AppDomain.CurrentDomain.SetData(LinkData, link);
                 if (method != null)
                     Call(view, method, values);
             }
@@ -113,6 +118,10 @@ namespace Dorrinex.Shell
                 if (created && !(view is Control))
                     Views.Remove(type);
                 return false;
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.SetData(LinkData, outerLink);
             }
             if (!(view is Control control) || !created)
                 return true;
