@@ -135,10 +135,20 @@ namespace Dorrinex.Tests.ImportTool
                 // the dialogs DoConvert opens: the client selection, then the message after the last client
                 var bekannt = Application.OpenForms.Cast<Form>().ToList();
                 bool gewaehlt = false;
+                Form letzte = null;
                 var ende = DateTime.Now.AddMinutes(1);
                 var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += (s, e) =>
                 {
+                    // the message after the last client is shown by the conversion's thread and keeps MainForm disabled
+                    // until its thread has closed it: MainForm is closed once it is gone
+                    if (meldung != null)
+                    {
+                        if (Application.OpenForms.Cast<Form>().Contains(letzte)) return;
+                        timer.Dispose();
+                        Schliessen(form, worker);
+                        return;
+                    }
                     var neu = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !bekannt.Contains(f) && f.Visible);
                     if (neu != null) bekannt.Add(neu);
                     if (neu is DlgPreImport dlg)
@@ -160,11 +170,10 @@ namespace Dorrinex.Tests.ImportTool
                     else if (neu is ProtokollDlg && !gewaehlt) neu.Close();
                     else if (neu != null || DateTime.Now > ende)
                     {
-                        timer.Dispose();
-                        meldung = neu == null ? null : neu.GetType().Name + " " + neu.Text;
+                        meldung = neu == null ? "" : neu.GetType().Name + " " + neu.Text;
+                        letzte = neu;
                         neu?.Close();
                         filterDanach = worker.Configuration.MandantenFilter.Count;
-                        Schliessen(form, worker);
                     }
                 };
                 timer.Start();
@@ -194,7 +203,8 @@ namespace Dorrinex.Tests.ImportTool
             {
                 // as btnExportToDta_ItemClick after the file dialog
                 worker.ConvertDataToDorrinexDta(dta, Feld<BarEditItem>(form, "barProgress"), form, Feld<RepositoryItemProgressBar>(form, "repositoryItemProgressBar"));
-                Warten(form, worker, () => Geschrieben(dta));
+                // after the file the conversion's thread hides the progress bar through MainForm, which must still be open then
+                Warten(form, worker, () => Geschrieben(dta) && Feld<BarEditItem>(form, "barProgress").Visibility == BarItemVisibility.Never);
             });
 
             string text = File.ReadAllText(dta, Encoding.Default);
