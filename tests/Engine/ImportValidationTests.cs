@@ -120,11 +120,11 @@ namespace Dorrinex.Tests.Engine
             Konvertieren();
             Importieren();
 
-            // Unter IndividualSoftwareHacksBase.OverwriteDataIfImportDataIsEmpty() zählen auch Felder, die die
-            // Quelle leer lässt; je Wirtschaftsgut steht jede Abweichung als Unterzeile.
+            // Gleich importierte Werte und Felder, die die Quelle leer lässt, ergeben keine Abweichung; je
+            // Wirtschaftsgut steht jede Abweichung als Unterzeile.
             string bwEnde = _dataFields.SelectSingleNode("//DataField[DorrinexID='PER_BW_ENDE']/Caption").InnerText;
             var bericht = Pruefen();
-            Assert.DoesNotContain(bericht.GetDiffLines().SelectMany(d => d.SubLines), d => d.PruefFeld == bwEnde);
+            Assert.Empty(bericht.GetDiffLines());
             var jahr = bericht.WjList.Single(wj => wj.Beginn == new DateTime(2024, 1, 1));
             Assert.Equal(2ul, jahr.AnzahlWgFremdsystem);
             Assert.Equal(2ul, jahr.AnzahlWgSoftware);
@@ -133,9 +133,28 @@ namespace Dorrinex.Tests.Engine
             File.WriteAllText(csv, File.ReadAllText(csv, System.Text.Encoding.Default).Replace("12000,00;6000,00", "12000,00;5500,00"), System.Text.Encoding.Default);
             Konvertieren();
 
-            var abweichung = Assert.Single(Pruefen().GetDiffLines().SelectMany(d => d.SubLines), d => d.PruefFeld == bwEnde);
+            var abweichung = Assert.Single(Assert.Single(Pruefen().GetDiffLines()).SubLines);
+            Assert.Equal(bwEnde, abweichung.PruefFeld);
             Assert.Equal(5500m, System.Convert.ToDecimal(abweichung.ValueExtern));
             Assert.Equal(6000m, System.Convert.ToDecimal(abweichung.ValueSoftware));
+        }
+
+        /// <summary>Ein Wert mit Anzeigenamen im Datenfeld-Katalog (Zugangsart) steht unter ihm in der Abweichung.</summary>
+        [Fact]
+        public void ValidationShowsCodedValuesUnderTheirCatalogueNames()
+        {
+            var csv = Path.Combine(_dir, "csv", "anlagen.csv");
+            var zeilen = File.ReadAllLines(csv);
+            File.WriteAllLines(csv, zeilen.Select((z, i) => z + (i == 0 ? ";WG_ZUGANGSART" : ";WG_ZUGANGSART_KAUF")));
+            File.WriteAllText(KonfigurationsDatei, File.ReadAllText(KonfigurationsDatei).Replace("</DataFields>",
+                $"<DataField><DorrinexID>WG_ZUGANGSART</DorrinexID><Group>Wirtschaftsgut_Stammdaten</Group><AssignedColumnIndex>{zeilen[0].Split(';').Length}</AssignedColumnIndex></DataField></DataFields>"));
+            Konvertieren();
+            Importieren();
+            File.WriteAllText(csv, File.ReadAllText(csv).Replace("6000,00;1;Huber KG;7;WG_ZUGANGSART_KAUF", "6000,00;1;Huber KG;7;WG_ZUGANGSART_SCHENKUNG"));
+            Konvertieren();
+
+            var abweichung = Assert.Single(Assert.Single(Pruefen().GetDiffLines()).SubLines);
+            Assert.Equal(new[] { "Zugangsart", "Schenkung", "Kauf" }, new[] { abweichung.PruefFeld, abweichung.ValueExtern, abweichung.ValueSoftware });
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using Common.App.Anl.ImportTool.ProjektdatenImport;
 using Dorrinex.Framework.Base;
+using WeldeVia.Definitions.Anl;
 using Xunit;
 
 namespace Dorrinex.Tests.Shell
@@ -56,6 +57,50 @@ namespace Dorrinex.Tests.Shell
             Assert.Contains("SetParam = 0", ausgabe);
             Assert.Contains("2 Wirtschaftsgüter angelegt", ausgabe);
             Assert.Equal(2, XDocument.Load(Engine).Root.Elements("Satz").Count(s => (string)s.Attribute("Art") == "Wg" && (string)s.Attribute("Mandant") == "60"));
+        }
+
+        /// <summary>One .vdb5 with two fiscal years (HMD): each year of the asset gets its own period values.</summary>
+        [Fact]
+        public void ImportToSoftwareImportsEachFiscalYearOfTheVdb()
+        {
+            var csv = Path.Combine(Daten, "anlagen.csv");
+            var zeilen = File.ReadAllLines(csv).ToList();
+            zeilen.Insert(1, "1;2;01.01.2023;31.12.2023;420;6001;Transporter;01.03.2021;36000,00;0,00;24000,00;18000,00;1;Brenner Metallbau GmbH;7");
+            File.WriteAllLines(csv, zeilen);
+            Assert.True(Dorrinex.Shell.Shell.HandleLink("dorrinex-net://Common/ApplicationComponents/Anl/ImportTool/HmdPro/UebernahmeDefinitionPage#Initialize?binImportAnlPath="
+                + BinImportAnlPath + "&externalDataPath=" + Daten + "&configurationFile=hmdpro.xml&externeMandantenNummer=1&zielMandantenNr=60&wirtschaftsjahreAusFibu=1"));
+            var seite = Window<Common.App.Anl.ImportTool.ImportConfiguration.UebernahmeDefinitionPageBase>();
+            // "Quelldaten analysieren": the page reads the source again instead of the .vdb5 of the first OK
+            ((DevExpress.XtraEditors.SimpleButton)typeof(Common.App.Anl.ImportTool.ImportConfiguration.UebernahmeDefinitionPageBase)
+                .GetField("btnRefreshSourceData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(seite.View)).PerformClick();
+            seite.OkButton.PerformClick();
+
+            Links(Uri + "#ImportToSoftware?" + Parameter);
+
+            using (var engine = new Common.Business.Anl.ImportTool.WeldeViaHelper(60))
+            {
+                var projekt = engine.GetAnlProject();
+                foreach (var (jahr, beginn, ende) in new[] { (2023, 24000m, 18000m), (2024, 18000m, 12000m) })
+                {
+                    var wj = projekt.FindWJ(new DateTime(jahr, 1, 1));
+                    var transporter = wj.WirtschaftsgutVerwaltung.FindWirtschaftsgut(420, 6001, 0, 1);
+                    Assert.Equal(new[] { 36000m, beginn, ende }, new[] { AnlWert.AKHK_Beginn, AnlWert.BW_WJ, AnlWert.EndBuchwert }.Select(w => transporter.GetWert(w, wj)));
+                }
+            }
+        }
+
+        /// <summary>Right after the import the check finds the engine as the source has it: return code 0, no
+        /// difference report, only the check list.</summary>
+        [Fact]
+        public void ErzeugePruefungsprotokollFindsNoDifferencesRightAfterTheImport()
+        {
+            Links(Uri + "#ImportToSoftware?" + Parameter);
+
+            string ausgabe = Links(Uri + "#ErzeugePruefungsprotokoll?binImportAnlPath=" + BinImportAnlPath + "&externalDataPath=" + Daten
+                + "&configurationFile=hmdpro.xml&zielmandant=60&quellMandant=1&fremdSystemTyp=3");
+
+            Assert.Contains("ErzeugePruefungsprotokoll = 0", ausgabe);
+            Assert.Equal(new[] { "Checkliste Mnd. 1 Anl.pdf" }, Directory.GetFiles(Sample("hmdpro"), "*.pdf").Select(Path.GetFileName));
         }
 
         [Fact]

@@ -886,19 +886,17 @@ namespace Common.Business.Anl.ImportTool.Convert
                 }
                 else
                 {
-                    // A period matches by year id and variant, or by exact start and end dates. A
+                    // A period matches by year id and variant, or by exact start and end dates; a
+                    // period without a variant holds every variant's values (see the filter above). A
                     // single period with no matching dates is used only when its start is missing
                     // or equals the year start.
                     PeriodenDaten anlPeriodenDaten = periodenDaten.Find(perDatIter =>
                     {
-                        if (perDatIter.Variante.HasValue)
+                        if (perDatIter.Variante.GetValueOrDefault(importVariante.ExternalID) == importVariante.ExternalID)
                         {
                             if (perDatIter.WirtschaftsJahrID == wirtschaftsjahr.WjId)
                             {
-                                if (perDatIter.Variante.Value == importVariante.ExternalID)
-                                {
-                                    return true;
-                                }
+                                return true;
                             }
 
                             if (perDatIter.PeriodenBeginn.HasValue && perDatIter.PeriodenEnde.HasValue)

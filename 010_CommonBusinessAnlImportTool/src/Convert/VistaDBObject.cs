@@ -284,10 +284,16 @@ namespace Common.Business.Anl.ImportTool.Convert
                     continue;
                 }
                 var options = new CompareOptions { ValidationType = p.Key.ValidationType };
-                if ((own == null && !IndividualSoftwareHacksBase.Instance.OverwriteDataIfImportDataIsEmpty())
+                // Was die Quelle leer lässt (aus der .vdb5 gelesen: null oder ""), kann nicht abweichen: die Engine hält
+                // dafür ihren eigenen Wert, berechnet oder beim Import vorbelegt (OverwriteDataIfImportDataIsEmpty).
+                if (own == null || own as string == ""
                     || !GetValueFromSoftware(out object software, wj, wg, p.Key.DorrinexID, ref options) || IsEqual(own, software, options))
                     continue;
-                string caption = configuration?.DefaultDataFields?.FindDataFieldByDorrinexID(p.Key.DorrinexID)?.Caption ?? p.Key.DorrinexID;
+                DataField field = configuration?.DefaultDataFields?.FindDataFieldByDorrinexID(p.Key.DorrinexID);
+                string caption = field?.Caption ?? p.Key.DorrinexID;
+                // Werte mit Anzeigenamen im Datenfeld-Katalog (z.B. WG_ZUGANGSART_KEINE: "Keine") erscheinen unter ihm.
+                own = field?.AvailableValueMappings?.FindByDorrinexID(own as string)?.Caption ?? own;
+                software = field?.AvailableValueMappings?.FindByDorrinexID(software as string)?.Caption ?? software;
                 FormatDiffLineValues(ref caption, ref own, ref software);
                 switch (options.ValidationType)
                 {

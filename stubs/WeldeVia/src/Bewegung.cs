@@ -42,20 +42,18 @@ namespace weldevia
             foreach (var wj in projekt.Jahre.Where(w => w.Ende >= _von && w.Beginn <= _bis))
             {
                 var abgang = _wg.GetAbgangsDatum();
-                if (_wg.GetAnschaffungsDatum() >= wj.Beginn || (abgang.HasValue && abgang.Value < wj.Beginn)
+                // Ohne Vorjahr in der Engine gibt es nichts vorzutragen: die Werte des Jahres kommen dann allein vom Import.
+                var vorjahr = projekt.FindWJ(wj.Beginn.AddDays(-1));
+                if (vorjahr == null || _wg.GetAnschaffungsDatum() >= wj.Beginn || (abgang.HasValue && abgang.Value < wj.Beginn)
                     || Bestand.Kinder("Bew", _wg.Variante).Any(s => s.Get<BuchungTyp>("Typ") == BuchungTyp.Vortrag && s.Get<DateTime>("Datum") == wj.Beginn.AddDays(-1)))
                     continue;
                 var satz = Bestand.Neu("Bew", _wg.Variante.Mandant, _wg.Variante.Id);
                 satz.Set("Typ", BuchungTyp.Vortrag);
                 satz.Set("Datum", wj.Beginn.AddDays(-1));
-                var vorjahr = projekt.FindWJ(wj.Beginn.AddDays(-1));
-                if (vorjahr != null)
-                {
-                    var akhk = _wg.GetWert(Wirtschaftsgut.Wert("AKHK_WJ_ENDE", "AKHK_Ende"), vorjahr);
-                    satz.Set("BetragAKHK", akhk);
-                    satz.Set("BetragAfA", _wg.Variante[Satz.JeJahr("Wert." + Wirtschaftsgut.Wert("BUCHWERT", "Buchwert_Ende"), vorjahr.Beginn)] != null
-                        ? akhk - _wg.GetWert(Wirtschaftsgut.Wert("BUCHWERT", "Buchwert_Ende"), vorjahr) : _wg.GetWert(Wirtschaftsgut.Wert("AFA_BETRAG_WJ", "AfA_Ende"), vorjahr));
-                }
+                var akhk = _wg.GetWert(Wirtschaftsgut.Wert("AKHK_WJ_ENDE", "AKHK_Ende"), vorjahr);
+                satz.Set("BetragAKHK", akhk);
+                satz.Set("BetragAfA", _wg.Variante[Satz.JeJahr("Wert." + Wirtschaftsgut.Wert("BUCHWERT", "Buchwert_Ende"), vorjahr.Beginn)] != null
+                    ? akhk - _wg.GetWert(Wirtschaftsgut.Wert("BUCHWERT", "Buchwert_Ende"), vorjahr) : _wg.GetWert(Wirtschaftsgut.Wert("AFA_BETRAG_WJ", "AfA_Ende"), vorjahr));
             }
         }
 

@@ -52,7 +52,8 @@ namespace weldevia
         public int SetBezeichnung(string bezeichnung) => Stamm.Set("Bezeichnung", bezeichnung);
         public string GetBezeichnung() => Stamm["Bezeichnung"];
         public int SetKurzBezeichnung(string kurzBezeichnung) => Stamm.Set("KurzBezeichnung", kurzBezeichnung);
-        public string GetKurzBezeichnung() => Stamm["KurzBezeichnung"];
+        /// <summary>Ohne eigene Kurzbezeichnung gilt die Bezeichnung.</summary>
+        public string GetKurzBezeichnung() => Stamm["KurzBezeichnung"] ?? Stamm["Bezeichnung"];
 
         #region Einstellungen der Variante, je Jahr gültig bis zur nächsten Änderung
 
