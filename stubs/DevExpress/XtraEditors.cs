@@ -122,7 +122,7 @@ namespace DevExpress.XtraEditors
         {
             Box = CreateTextBox();
             Box.Dock = DockStyle.Fill;
-            Box.TextChanged += (s, e) => { if (!Updating && TextIsValue) SetEditValue(ParseText(Box.Text)); OnTextChanged(EventArgs.Empty); };
+            Box.TextChanged += (s, e) => { if (!Updating && TextIsValue) { _typing = true; try { SetEditValue(ParseText(Box.Text)); } finally { _typing = false; } } OnTextChanged(EventArgs.Empty); };
             Box.KeyPress += (s, e) => { if (!Properties.Mask.Accepts(e.KeyChar)) e.Handled = true; };
             Box.KeyDown += (s, e) => OnKeyDown(e);
             Box.Leave += (s, e) => SyncDisplay();
@@ -141,12 +141,17 @@ namespace DevExpress.XtraEditors
         /// <summary>Whether typed text is the value (false for lookups, whose value comes from the list).</summary>
         protected virtual bool TextIsValue => true;
 
+        /// <summary>Set while the typed text is taken: the box keeps it as typed, Enter and Leave show the value formatted.</summary>
+        bool _typing;
+
+        /// <summary>Text that does not parse into the type of a typed value (",", "2,5x") leaves the value as it is.</summary>
         object ParseText(string text)
         {
             object value = text;
             var old = EditValue;
-            if (old != null && !(old is string) && old is IConvertible && text.Length > 0)
+            if (old != null && !(old is string) && old is IConvertible)
             {
+                value = old;
                 try { value = Convert.ChangeType(text, old.GetType(), CultureInfo.CurrentCulture); } catch (FormatException) { } catch (OverflowException) { } catch (InvalidCastException) { }
             }
             else if (Properties.Mask.MaskType == Mask.MaskType.Numeric && decimal.TryParse(text, NumberStyles.Number, CultureInfo.CurrentCulture, out var d))
@@ -165,7 +170,7 @@ namespace DevExpress.XtraEditors
         protected override void SyncDisplay()
         {
             string text = GetDisplayText() ?? "";
-            if (Box.Text == text) return;
+            if (Box.Text == text || _typing) return;
             Updating = true;
             try { Box.Text = text; } finally { Updating = false; }
             OnTextChanged(EventArgs.Empty);

@@ -1,5 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using Common.App.Anl.ImportTool.ImportConfiguration;
 using Common.Business.Anl.ImportTool.Convert;
 using Xunit;
 
@@ -23,6 +26,57 @@ namespace Dorrinex.Tests.Shell
             var config = new VistaDBConverter(vdb).ReadConfigurationFromDb(DataFields(), null, true);
             Assert.Equal(new[] { 2024 }, config.ImportOptions.Wirtschaftsjahre.Where(w => w.TransferWj == true).Select(w => w.Von.Year));
             Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<Dorrinex.Shell.ShellWindow>());
+        }
+
+        /// <summary>Agenda: "Optionen ..." with a reminder value typed as a user types it ("2,50"), taken over into the
+        /// take-over; OK writes it into the variants of each year's .vdb5.</summary>
+        [Fact]
+        public void AgendaOkSavesTheVariantsAsTheOptionsSetThem()
+        {
+            string globaleOptionen = Path.Combine(Dorrinex.Configuration.ConfigValues.GetConfigValue(Dorrinex.Configuration.KnownConfigElement.DorrinexPruefverzeichnis), "anl", "agenda.xml");
+            File.Delete(globaleOptionen);
+            Assert.True(Dorrinex.Shell.Shell.HandleLink("dorrinex-net://Common/ApplicationComponents/Anl/ImportTool/Agenda/UebernahmeDefinitionPage#Initialize?binImportAnlPath="
+                + BinImportAnlPath + "&externalDataPath=" + Sample("agenda") + "&configurationFile=agenda.xml&externeMandantenNummer=1&zielMandantNr=60&wirtschaftsjahreAusFibu=1&fremdsystemTyp=7"));
+            var seite = Window<UebernahmeDefinitionPageBase>();
+            Exception fehler = null;
+            BeiJedemFenster(form =>
+            {
+                if (form is Common.App.Anl.ImportTool.ImportConfiguration.TorderelGDPdU.OptionsDialog optionen)
+                {
+                    var feld = Feld<DevExpress.XtraEditors.TextEdit>(optionen, "txtErinnerungswert").Controls.OfType<System.Windows.Forms.TextBox>().Single();
+                    feld.Focus();
+                    feld.SelectAll();
+                    try
+                    {
+                        foreach (char zeichen in "2,50")
+                            feld.SelectedText = zeichen.ToString();
+                    }
+                    catch (Exception e)
+                    {
+                        fehler = e;
+                    }
+                    Feld<DevExpress.XtraEditors.SimpleButton>(optionen, "btnOk").PerformClick();
+                }
+                else if (form.GetType().Name == "MessageBoxForm")
+                    form.DialogResult = System.Windows.Forms.DialogResult.Yes;
+            });
+
+            try
+            {
+                ((DevExpress.XtraEditors.SimpleButton)typeof(UebernahmeDefinitionPageBase).GetField("btnOptions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(seite.View)).PerformClick();
+                seite.OkButton.PerformClick();
+            }
+            finally
+            {
+                File.Delete(globaleOptionen);
+            }
+
+            Assert.Null(fehler);
+            foreach (var jahr in new[] { 2023, 2024 })
+            {
+                var config = new VistaDBConverter(Path.Combine(Sample("agenda"), "0101" + jahr, "agenda.vdb5")).ReadConfigurationFromDb(DataFields(), null, true);
+                Assert.Equal(2.5m, Assert.Single(config.ImportOptions.Variations).Erinnerungswert);
+            }
         }
 
         /// <summary>Agenda and Torderel GDPdU: one sub-folder per fiscal year, each gets its own .vdb5 with its year.</summary>

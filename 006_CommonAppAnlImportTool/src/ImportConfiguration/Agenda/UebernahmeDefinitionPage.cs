@@ -211,8 +211,9 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.Agenda
         {
             viewWirtschaftsjahre.RefreshView();
             // Unlike InitWorker, this binds the view to the main worker rather than to the first
-            // year's worker.
+            // year's worker; OK then saves the variants shown (those the options changed).
             viewAfAVarianten.Init(_worker, _externeMandantenNr, true, viewWirtschaftsjahre);
+            _afaVarianten = _worker.Configuration.ImportOptions.Variations;
             RefreshMessages();
         }
 
