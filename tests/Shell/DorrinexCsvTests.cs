@@ -63,6 +63,34 @@ namespace Dorrinex.Tests.Shell
             }
         }
 
+        /// <summary>Ein Ordner ohne Importdaten: der Dialog meldet, dass kein Wirtschaftsjahr hinterlegt ist, und bietet keine
+        /// Vorschau an (statt die Wirtschaftsjahre der Fibu als die der Importdaten zu nehmen).</summary>
+        [Fact]
+        public void LeererOrdnerMeldetDasFehlendeWirtschaftsjahr()
+        {
+            string leer = Path.Combine(Dir, "leer");
+            Directory.CreateDirectory(leer);
+            string hinweise = null;
+            bool vorschau = true;
+            BeiJedemFenster(form =>
+            {
+                if (form is UebernahmeDialog dialog)
+                {
+                    var ordner = Feld<ButtonEdit>(dialog, "buttonEditImportFile");
+                    ordner.Text = leer;
+                    ordner.DoValidate();
+                    hinweise = Feld<MemoEdit>(dialog, "txtHinweise").Text;
+                    vorschau = Feld<SimpleButton>(dialog, "btnImport").Enabled;
+                }
+                form.Close();
+            });
+
+            Assert.True(Dorrinex.Shell.Shell.HandleLink("dorrinex-net://Common.App.Anl.ImportTool.ImportConfiguration.DorrinexCSV.UebernahmeDialog#ShowDlg?currentMandant=61&aktWjBeginn=01.01.2024&aktWjEnde=31.12.2024&unencryptedMode=1"));
+
+            Assert.Contains("In den Importdaten ist kein Wirtschaftsjahr hinterlegt.", hinweise);
+            Assert.False(vorschau);
+        }
+
         [Fact]
         public void VariantenauswahlKonvertiertUndImportiertDenOrdner()
         {

@@ -820,7 +820,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
                         }
                     }
                 }
-                else if (ImportOptions.WirtschaftsjahreAusDorrinexFibu || ImportOptions.Wirtschaftsjahre.Count == 0)
+                // The ledger's years stand in where the configuration asks for them or the years are not read from
+                // the source (bUseExternalData false, as for years from the Fibu); a source that holds none has none.
+                else if (ImportOptions.WirtschaftsjahreAusDorrinexFibu || !bUseExternalData)
                 {
                     InitWirtschaftsjahreAusDorrinexFibu(zielMandantenNr, weldeviaHelper, wjCache);
                 }
