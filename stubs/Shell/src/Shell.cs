@@ -231,7 +231,7 @@ namespace Dorrinex.Shell
         {
             Text = "DORRINEX - " + view.GetType().Name;
             View = view;
-            ClientSize = new System.Drawing.Size(Math.Max(view.Width, 400), view.Height + 40);
+            var viewSize = view.Size;
             view.Dock = DockStyle.Fill;
             Controls.Add(view);
             // The host's client and fiscal-year selection, as far as the views see it: a change is raised to them.
@@ -253,6 +253,8 @@ namespace Dorrinex.Shell
                 buttons.Controls.Add(OkButton);
                 Controls.Add(buttons);
             }
+            // The view keeps its own height: the menu and the OK row come on top of it.
+            ClientSize = new System.Drawing.Size(Math.Max(viewSize.Width, 400), viewSize.Height + menu.PreferredSize.Height + (OkButton?.Parent.Height ?? 0));
         }
 
         public Control View { get; }
