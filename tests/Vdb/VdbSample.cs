@@ -41,10 +41,22 @@ namespace Dorrinex.Tests.Vdb
             Server = new global::Vdb.VdbServer(port);
             Server.Start();
             Settings["VdbBaseAddress"] = Server.BaseUrl;
-            // the view's awaits continue on this thread's message loop, not on one an earlier test left behind
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            // the view's awaits continue on this thread's message loop: Mono's WindowsFormsSynchronizationContext (which
+            // each new control installs) posts to the thread of the first one made, and after an async test xunit runs
+            // the next tests on another thread
             _halter.Show();
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new Fensterkontext(_halter));
             Application.DoEvents();
+        }
+
+        /// <summary>Posts to the message loop of the thread that owns the window.</summary>
+        private sealed class Fensterkontext : System.Threading.SynchronizationContext
+        {
+            private readonly Control _fenster;
+            public Fensterkontext(Control fenster) => _fenster = fenster;
+            public override void Post(System.Threading.SendOrPostCallback d, object state) => _fenster.BeginInvoke(d, state);
+            public override void Send(System.Threading.SendOrPostCallback d, object state) => _fenster.Invoke(d, state);
         }
 
         public new void Dispose()
@@ -53,6 +65,7 @@ namespace Dorrinex.Tests.Vdb
             foreach (var window in Application.OpenForms.OfType<Dorrinex.Shell.ShellWindow>().ToList())
                 window.Close();
             _halter.Dispose();
+            WindowsFormsSynchronizationContext.AutoInstall = true;
             Server.Dispose();
             base.Dispose();
         }
