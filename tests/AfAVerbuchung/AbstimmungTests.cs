@@ -38,7 +38,9 @@ namespace Dorrinex.Tests.AfAVerbuchung
             ResourceConnection.CurrentConnectionType = ResourceConnection.ConnectionType.DORRINEX;
             MandantFactory.CurrentMandantNr = 15;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-            // The view defers its actions through the UI context; here they run on the test's thread.
+            // The view defers its actions through the UI context; here they run on the test's thread (no control installs
+            // Mono's WindowsFormsSynchronizationContext instead, which posts to the thread of the first one made).
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             SynchronizationContext.SetSynchronizationContext(new Sofort());
         }
 
@@ -50,6 +52,7 @@ namespace Dorrinex.Tests.AfAVerbuchung
             // the settings the dialog accepted are taken by the next view, not by the next test's
             AuswertungsFactory.TemporaryRepDescCache = null;
             SynchronizationContext.SetSynchronizationContext(null);
+            WindowsFormsSynchronizationContext.AutoInstall = true;
             Directory.Delete(_dir, true);
         }
 
