@@ -659,7 +659,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung
             switch (_aufgliederungNach)
             {
                 case eAufgliederungNach.Herkunft:
-                    AfAVerbuchBuchung buchung = gridViewBuchungenMain.GetFocusedRow() as AfAVerbuchBuchung;
+                    AfAVerbuchBuchung buchung = GetBuchung(e.RowHandle);
                     if (buchung != null)
                     {
                         // The relation name selects the level template that renders the child
