@@ -492,6 +492,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung
 
         private void _MainControl_Disposed(object sender, EventArgs e)
         {
+            ApplicationFactory.Application.NumberChanged -= Application_NumberChanged;
             if (_worker != null)
             {
                 _worker.Dispose();

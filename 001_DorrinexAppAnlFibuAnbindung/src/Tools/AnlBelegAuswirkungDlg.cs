@@ -322,6 +322,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
 
         protected override void Dispose(bool disposing)
         {
+            ApplicationFactory.Application.NumberChanged -= new EventHandler<ChangeEventArgs<int>>(Application_NumberChanged);
             if (disposing && (components != null))
             {
                 components.Dispose();
