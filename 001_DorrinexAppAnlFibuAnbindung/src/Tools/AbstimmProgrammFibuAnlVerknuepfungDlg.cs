@@ -399,9 +399,9 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
 
         private void gridViewAnlBewegungen_CustomDrawGroupRow(object sender,RowObjectCustomDrawEventArgs e)
         {
-            // The group row handle is passed unchanged. The icon is drawn only when it resolves to
-            // a movement with NegativesAV set.
-            AnlBewegung anlBewegung = GetBewegung(e.RowHandle);
+            // The group row handle is mapped to the first data row of the group. The icon is drawn
+            // only when it resolves to a movement with NegativesAV set.
+            AnlBewegung anlBewegung = GetBewegung(gridViewAnlBewegungen.GetDataRowHandleByGroupRowHandle(e.RowHandle));
             if (anlBewegung != null && anlBewegung.NegativesAV)
             {
                 Image bmp = dorrinexImageCollection.Images[1588];

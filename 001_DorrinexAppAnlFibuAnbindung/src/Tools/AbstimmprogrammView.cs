@@ -818,7 +818,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
 
 		private void gridViewMain_CustomDrawGroupRow(object sender, DevExpress.XtraGrid.Views.Base.RowObjectCustomDrawEventArgs e)
 		{
-			AbstimmProgrammFibuLine line = GetSaldenDataRow(e.RowHandle);
+			AbstimmProgrammFibuLine line = GetSaldenDataRow(gridViewMain.GetDataRowHandleByGroupRowHandle(e.RowHandle));
 			if (line != null) 
 			{
 				if (line.Id % 2 == 0) 
@@ -1370,7 +1370,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
 			var gridView = sender as GridView;
 			if (gridView != null)
 			{
-				var sDifferenz = GetDifferenzRow(e.RowHandle, gridView);
+				var sDifferenz = GetDifferenzRow(gridView.GetDataRowHandleByGroupRowHandle(e.RowHandle), gridView);
 				if (sDifferenz != null)
 				{
 					if (sDifferenz.AnlIsNegativesAV == true)
