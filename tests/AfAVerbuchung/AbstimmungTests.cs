@@ -232,5 +232,21 @@ namespace Dorrinex.Tests.AfAVerbuchung
                 view.TearDown();
             }
         }
+
+        [Fact]
+        public void EinstellungenOhneAfAVarianteWerdenMitOkUebernommen()
+        {
+            var daten = XDocument.Load(Engine);
+            daten.Root.Elements("Satz").Where(s => (string)s.Attribute("Art") == "AfAVariante" && (string)s.Attribute("Mandant") == "15").Remove();
+            daten.Save(Engine);
+            AbstimmProgrammFibu auswertung = null;
+            Assert.Equal(0, AuswertungsFactory.CreateAbstimmProgrammFibu(ref auswertung));
+            using (var dialog = new AbstimmprogrammEinstellungenDlg(auswertung.RepDescription, auswertung))
+            {
+                Aufruf(dialog, "btnOk_Click", EventArgs.Empty);
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            }
+            auswertung.Dispose();
+        }
     }
 }

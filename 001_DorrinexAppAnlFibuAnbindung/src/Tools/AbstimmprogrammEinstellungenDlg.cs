@@ -512,12 +512,16 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
       /*************************************************************************************/
       // Variante
       /*************************************************************************************/
-      UInt64 newID = Convert.ToUInt64(this.GetSelectedAfAVariante().Nummer);
-      if (this._description.AfAVariante != newID)
+      AfAVariante selVariante = this.GetSelectedAfAVariante();
+      if (selVariante != null)
       {
-        this._requiresReload = true;
+        UInt64 newID = Convert.ToUInt64(selVariante.Nummer);
+        if (this._description.AfAVariante != newID)
+        {
+          this._requiresReload = true;
+        }
+        this._description.AfAVariante = newID;
       }
-      this._description.AfAVariante = newID;
       this.DialogResult = DialogResult.OK;
       this.Close();
     }
