@@ -752,6 +752,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
 			// cached evaluations are disposed here, not in Dispose.
 			Base.ApplicationFactory.Application.ExternalDataChanged -= new System.EventHandler<Base.ChangeEventArgs<string>>(Application_ExternalDataChanged);
 			Base.ApplicationFactory.Application.NumberChanged -= new System.EventHandler<Base.ChangeEventArgs<int>>(Application_NumberChanged);
+			Base.ApplicationFactory.Application.DateTimeChanged -= new System.EventHandler<Base.ChangeEventArgs<System.DateTime>>(Application_DateTimeChanged);
 			AuswertungsFactory.TemporaryRepDescCache = null;
 
 			foreach (AbstimmProgrammFibu aa in _auswertungen)
@@ -891,7 +892,7 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
 			if (index >= 0)
 			{
 				List<AbstimmProgrammFibuUrsache> lstDataRows = gridView.DataSource as List<AbstimmProgrammFibuUrsache>;
-				if (lstDataRows != null)
+				if (lstDataRows != null && index < lstDataRows.Count)
 				{
 					result = lstDataRows[index];
 				}
