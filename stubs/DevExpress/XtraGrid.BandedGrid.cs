@@ -104,6 +104,8 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
 
         protected override void InsertItem(int index, BandedGridColumn item)
         {
+            // a column added again to its own band moves to the new place
+            if (item.OwnerBand == _band && IndexOf(item) < index) index--;
             item.OwnerBand?.Columns.Remove(item);
             base.InsertItem(index, item);
             item.SetOwnerBand(_band);

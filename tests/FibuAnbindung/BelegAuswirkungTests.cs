@@ -62,5 +62,38 @@ namespace Dorrinex.Tests.FibuAnbindung
             }
             Assert.Equal("anl://wgut?konto=420&anlkonto=420&zusatznr=1&wgid=1001&afavar=2&von=01.01.2024&bis=31.12.2024&reiterbewegungen=1&bewegung=4&bewegungbuschl=1&bewegungdatum=15.03.2024", link);
         }
+
+        [Fact]
+        public void JaNeinAbfrageWaehrendDieListeOffenIst()
+        {
+            var key = Registrieren();
+            var statisch = new AnlBelegAuswirkungDlgStatic();
+            statisch.ShowDlg(key.ToString(), "2", "01.01.2024", "31.12.2024");
+            var liste = Application.OpenForms.OfType<AnlBelegAuswirkungDlg>().Single(f => f.Visible);
+            try
+            {
+                AnlBelegAuswirkungDlg frage = null;
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        frage = Application.OpenForms.OfType<AnlBelegAuswirkungDlg>().FirstOrDefault(f => f != liste && f.Visible);
+                        if (frage != null)
+                        {
+                            timer.Stop();
+                            ProgrammverbindungTests.Feld<SimpleButton>(frage, "btnYes").PerformClick();
+                        }
+                    };
+                    timer.Start();
+                    statisch.ShowDlg(key.ToString(), "1", "01.01.2024", "31.12.2024");
+                }
+                Assert.NotNull(frage);
+                Assert.True(liste.Visible);
+            }
+            finally
+            {
+                liste.Close();
+            }
+        }
     }
 }

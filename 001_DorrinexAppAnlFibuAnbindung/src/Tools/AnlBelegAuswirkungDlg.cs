@@ -508,6 +508,15 @@ namespace Dorrinex.App.Anl.FibuAnbindung.Tools
 
         public void ShowDlg(string dataSetGUID, string modus, string wjVon, string wjBis)
         {
+            if (!modus.Equals("2"))
+            {
+                using (AnlBelegAuswirkungDlg modalDialog = new AnlBelegAuswirkungDlg())
+                {
+                    modalDialog.ShowDlg(dataSetGUID, modus, wjVon, wjBis);
+                }
+                return;
+            }
+
             if (_dialog == null)
             {
                 _dialog = new AnlBelegAuswirkungDlg();
