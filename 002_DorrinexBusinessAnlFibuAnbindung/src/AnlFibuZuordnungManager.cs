@@ -297,8 +297,7 @@ namespace Dorrinex.Business.Anl.FibuAnbindung
             GetKontoTaxonomieID(zuordnungsKonto, ref sTaxonomie);
 
             // Taxonomy IDs for konto and gegenKonto are looked up only for the combined view. For
-            // other statuses they stay empty, so those filters match on the account number or on
-            // an entry whose tax ID is also empty.
+            // other statuses they stay empty, so those filters match on the account number only.
             if (status == AnlEnums.ZuordnungsStatus.Kombiniert)
             {
                 if (konto != null)
@@ -358,10 +357,8 @@ namespace Dorrinex.Business.Anl.FibuAnbindung
                             found = false;
                             double? dKonto = konto;
 
-                            // Matches on the account number or on the taxonomy ID. The ID is not
-                            // checked for being empty here, so an empty ID matches an entry with
-                            // an empty KontoTax.
-                            if (dKonto == itZuordnung.Konto || sTaxonomieKonto.Equals(itZuordnung.KontoTax))
+                            // Matches on the account number or on a non-empty taxonomy ID.
+                            if (dKonto == itZuordnung.Konto || (sTaxonomieKonto.Length > 0 && sTaxonomieKonto.Equals(itZuordnung.KontoTax)))
                             {
                                 found = true;
                             }
@@ -373,7 +370,7 @@ namespace Dorrinex.Business.Anl.FibuAnbindung
 
                             double? dGegenKonto = gegenKonto;
 
-                            if (dGegenKonto == itZuordnung.GegenKonto || sTaxonomieGegenKonto.Equals(itZuordnung.GegenKontoTax))
+                            if (dGegenKonto == itZuordnung.GegenKonto || (sTaxonomieGegenKonto.Length > 0 && sTaxonomieGegenKonto.Equals(itZuordnung.GegenKontoTax)))
                             {
                                 found = true;
                             }
@@ -491,7 +488,7 @@ namespace Dorrinex.Business.Anl.FibuAnbindung
                 {
                     ICollection<AnlFibuZuordnung> zuordnungen = null;
                     // Kombiniert or any other status leaves zuordnungen null, and the foreach
-                    // below then throws. Only the three concrete levels are handled.
+                    // below then has nothing to clear. Only the three concrete levels are handled.
                     switch (zuordnung.ZuordnungsStatus)
                     {
                         case AnlEnums.ZuordnungsStatus.Individuell:
@@ -504,7 +501,7 @@ namespace Dorrinex.Business.Anl.FibuAnbindung
                             zuordnungen = ZuordnungenStandard;
                             break;
                     }
-                    foreach (var itZuordnung in zuordnungen)
+                    foreach (var itZuordnung in zuordnungen ?? new List<AnlFibuZuordnung>())
                     {
                         // ReferenceEquals skips the mapping being saved, so it does not clear its
                         // own flag.
