@@ -40,6 +40,12 @@ namespace Dorrinex.Cli.Anl
 		private void ____DISPOSE_INTERN()
 		{
 			m_Connection.UnRegisterObject(this);
+			ANL.TAnlObject* pObject = m_pTAnlObject;
+			m_pTAnlObject = null;
+			if (pObject != null)
+			{
+				Module1.duf((TObject*)pObject);
+			}
 		}
 
 		public virtual unsafe int BeginUpdate(Dorrinex.BusinessModel.Anl.AnlConnect.IAnlTransactionContext context)
