@@ -390,8 +390,6 @@ namespace Common.App.Anl.ImportTool
             {
                 tabControlMain.SelectedTabPageIndex = nextVisibleTabPageIndex;
                 EnableDisable();
-                tabControlMain.SelectedTabPageIndex++;
-                EnableDisable();
             }
         }
         /// <summary>
