@@ -96,5 +96,20 @@ namespace Dorrinex.Tests.Shell
                 Assert.Equal(new[] { jahr }, config.ImportOptions.Wirtschaftsjahre.Select(w => w.Von.Year));
             }
         }
+
+        /// <summary>A sub-folder whose name is shorter than ddMMyyyy is skipped; the fiscal-year folders are listed.</summary>
+        [Theory]
+        [InlineData("Agenda", "agenda", "7")]
+        [InlineData("TorderelGDPdU", "torderel", "4")]
+        public void ShortSubFolderIsSkipped(string seite, string name, string fremdsystemTyp)
+        {
+            Directory.CreateDirectory(Path.Combine(Sample(name), "2023"));
+            Assert.True(Dorrinex.Shell.Shell.HandleLink("dorrinex-net://Common/ApplicationComponents/Anl/ImportTool/" + seite + "/UebernahmeDefinitionPage#Initialize?binImportAnlPath="
+                + BinImportAnlPath + "&externalDataPath=" + Sample(name) + "&configurationFile=" + name + ".xml&externeMandantenNummer=1&zielMandantNr=60&wirtschaftsjahreAusFibu=1&fremdsystemTyp=" + fremdsystemTyp));
+
+            Window<Common.App.Anl.ImportTool.ImportConfiguration.UebernahmeDefinitionPageBase>().OkButton.PerformClick();
+
+            Assert.True(File.Exists(Path.Combine(Sample(name), "01012024", name + ".vdb5")));
+        }
     }
 }

@@ -49,7 +49,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.BindImportLodas
                 // The subfolder name must begin with ddMMyyyy. Characters 0-1 are the day, 2-3 the
                 // month and 4-7 the year. Folders whose first eight characters are not digits are
                 // skipped silently.
-                if (int.TryParse(importFileName.Substring(0, 2), out tag) && int.TryParse(importFileName.Substring(2, 2), out monat) && int.TryParse(importFileName.Substring(4, 4), out jahr))
+                if (importFileName.Length >= 8 && int.TryParse(importFileName.Substring(0, 2), out tag) && int.TryParse(importFileName.Substring(2, 2), out monat) && int.TryParse(importFileName.Substring(4, 4), out jahr))
                 {
                     DateTime wjBeginn = new DateTime(jahr, monat, tag);
                     // Only an exact match on the begin date links a folder to a ledger year.
