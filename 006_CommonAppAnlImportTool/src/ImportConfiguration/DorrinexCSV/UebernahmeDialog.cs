@@ -361,8 +361,8 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.DorrinexCSV
             string currentImport = buttonEditImportFile.Text;
             // Folder mode puts the database in the folder, named after ConfigFile with ".xml"
             // removed. For example "dorrinexcsv_noencryption.xml" gives "dorrinexcsv_noencryption."
-            // plus the VistaDB extension. File mode swaps ".acf" in the chosen path for that
-            // extension.
+            // plus the VistaDB extension. File mode swaps the extension of the chosen path for
+            // that extension.
             if (_unencryptedMode)
             {
                 _vdbFilePath = Path.Combine(currentImport, ConfigFile.Replace(".xml", "") + "." + Worker.VistaDbFileExtension);
@@ -370,7 +370,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.DorrinexCSV
             else
             {
                 _vdbFilePath = currentImport;
-                _vdbFilePath = _vdbFilePath.Replace(".acf", "." + Worker.VistaDbFileExtension);
+                _vdbFilePath = Path.ChangeExtension(_vdbFilePath, "." + Worker.VistaDbFileExtension);
             }
 
             string binImportAnlPath = Path.Combine(uebernahmeDefinitionPage.BinImportAnlPath, @"ImportTool", ConfigFile);
