@@ -45,6 +45,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration
                     HasKontoMappingChanged = true;
                     importOptions.KontoMappingCsvFile = value;
                     OnPropertyChanged();
+                    OnPropertyChanged(nameof(EnableKontoMappingTable));
                 }
             }
         }
@@ -83,6 +84,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration
             {
                 importOptions.EnableKontoMapping = value;
                 OnPropertyChanged();
+                OnPropertyChanged(nameof(EnableKontoMappingTable));
             }
         }
 
@@ -153,7 +155,10 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 MappingCsvFileName = dlg.FileName;
-                OnMappingCsvPathChanged();
+                if (!saveFileDialog)
+                {
+                    OnMappingCsvPathChanged();
+                }
             }
         }
 
