@@ -284,14 +284,16 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration
             // Falls der Anwender Varianten-Nummern doppelt vergibt, darf jede Nummer nur einmal genommen werden,
             // außer sie wird erneut vergeben, dann sind die anderen Varianten mit dieser Nummer auf null zu setzen.
             List<BindAfAVarItem> allVariantList = GetBindAfAVarItemList();
-            // Grouping keeps list order. For each number, the first item in the list keeps it and
-            // every later one is reset to 0, whichever row was just edited. Items already at 0
-            // form their own group and are unaffected.
+            // Grouping keeps list order. For each number, the row just edited keeps it if it is in
+            // the group, otherwise the first item in the list keeps it; every other one is reset
+            // to 0. Items already at 0 form their own group and are unaffected.
+            BindAfAVarItem editedItem = e.Column == colDorrinexNumber ? GetAfAVarItem(e.RowHandle) : null;
             var groups = allVariantList.GroupBy(varItem => varItem.DorrinexNumber);
             groups.ToList().ForEach(varGrouped =>
             {
-                // Alle bis auf das erste rausgefilterte Item auf null setzen.
-                varGrouped.Skip(1).ToList().ForEach(duplicateItem =>
+                // Alle bis auf das behaltene Item auf null setzen.
+                BindAfAVarItem keptItem = editedItem != null && varGrouped.Contains(editedItem) ? editedItem : varGrouped.First();
+                varGrouped.Where(varItem => varItem != keptItem).ToList().ForEach(duplicateItem =>
                 {
                     duplicateItem.DorrinexNumber = 0;
                 });
@@ -395,16 +397,16 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration
                             afaAbschlBisNew = new DateTime(latestWj.Bis.Year, afa.AbschlBis.Date.Value.Month, 1);
                         }
 
-                        // Wenn altes Abschlussmonat vor von oder nach bis vom Dorrinex-Wj. liegt ...
-                        if (afa.AbschlBis.Date < latestWj.Von || afa.AbschlBis.Date > latestWj.Bis)
+                        // Wenn neues Abschlussmonat vor von oder nach bis vom Dorrinex-Wj. liegt ...
+                        if (afaAbschlBisNew < latestWj.Von || afaAbschlBisNew > latestWj.Bis)
                         {
                             // ... löschen.
                             afaAbschlBisNew = null;
                         }
 
-                        // The outside test above checks the old date, not the mapped one. So a
-                        // month survives only if the old date already lay within Von..Bis;
-                        // otherwise the cell gets a null month.
+                        // The outside test above checks the mapped date. So a month survives
+                        // only if the mapped date lies within Von..Bis; otherwise the cell gets
+                        // a null month.
                         afa.AbschlBis = new BindMonthItem(afaAbschlBisNew);
                     }
                     else
