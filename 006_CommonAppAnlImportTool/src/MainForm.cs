@@ -323,7 +323,7 @@ namespace Common.App.Anl.ImportTool
 					// Save current layout
 					MemoryStream memStream = new MemoryStream();
 					gridViewSourceDataMain.SaveLayoutToStream(memStream);
-					layout = memStream.GetBuffer();
+					layout = memStream.ToArray();
 				}
 				// Captured before DataSource changes, because rebinding and PopulateColumns
 				// rebuild the columns.
@@ -486,8 +486,8 @@ namespace Common.App.Anl.ImportTool
 
 		#region Save/Load Configuration
 		/// <summary>
-		/// Returns false only when no path was chosen; CanClose relies on that to keep the form
-		/// open when the file dialog is cancelled.
+		/// Returns false when no path was chosen or saving failed; CanClose relies on that to keep
+		/// the form open when the file dialog is cancelled.
 		/// </summary>
 		private bool SaveCurrentConfiguration(bool validate, bool forceChoosePath)
 		{
@@ -505,16 +505,22 @@ namespace Common.App.Anl.ImportTool
 			}
 			if (!string.IsNullOrEmpty(filePath))
 			{
-				ok = true;
 				try
 				{
-					_worker.SaveConfiguration(filePath);
+					ok = _worker.SaveConfiguration(filePath);
+					if (!ok)
+					{
+						System.Windows.Forms.MessageBox.Show(Resources.MSG_SAVE_FAILED, Resources.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					}
 				}
 				catch (Exception ex)
 				{
 					System.Windows.Forms.MessageBox.Show(ex.Message);
 				}
-				System.Windows.Forms.MessageBox.Show(Resources.MSG_SAVING_DONE, Resources.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				if (ok)
+				{
+					System.Windows.Forms.MessageBox.Show(Resources.MSG_SAVING_DONE, Resources.MSG_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				}
 				if (validate)
 				{
 					if (_worker.ValidateConfiguration() != 0)
@@ -557,8 +563,8 @@ namespace Common.App.Anl.ImportTool
 			}
 			else
 			{
-				var fehlerListe = _worker.GetFehlerProtokoll(true);
-				var warnungenListe = _worker.GetWarnungsProtokoll(true);
+				var fehlerListe = worker.GetFehlerProtokoll(true);
+				var warnungenListe = worker.GetWarnungsProtokoll(true);
 
                 ((TraceSource)Static.Trace).TraceEvent(TraceEventType.Error, 0, string.Format("Error loading Configuration: {0}, {1}", fehlerListe.Count, warnungenListe.Count));
 
