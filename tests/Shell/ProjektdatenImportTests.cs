@@ -89,6 +89,30 @@ namespace Dorrinex.Tests.Shell
             }
         }
 
+        /// <summary>Agenda (one folder per fiscal year): the import after the preview converts each folder, so each year
+        /// gets its own values.</summary>
+        [Fact]
+        public void ImportToSoftwareAfterThePreviewImportsEachFolder()
+        {
+            Assert.True(Dorrinex.Shell.Shell.HandleLink("dorrinex-net://Common/ApplicationComponents/Anl/ImportTool/Agenda/UebernahmeDefinitionPage#Initialize?binImportAnlPath="
+                + BinImportAnlPath + "&externalDataPath=" + Sample("agenda") + "&configurationFile=agenda.xml&externeMandantenNummer=1&zielMandantNr=60&wirtschaftsjahreAusFibu=1&fremdsystemTyp=7"));
+            Window<Common.App.Anl.ImportTool.ImportConfiguration.UebernahmeDefinitionPageBase>().OkButton.PerformClick();
+
+            Links(Uri + "#StarteVorschau?configFilePath=" + BinImportAnlPath + "\\ImportTool\\agenda.xml&importPath=" + Sample("agenda") + "&zielMandant=60&quellMandant=1&fremdSystemTyp=7",
+                Uri + "#ImportToSoftware?binImportAnlPath=" + BinImportAnlPath + "&externalDataPath=" + Sample("agenda") + "&configurationFile=agenda.xml&zielMandantNummer=60&quellMandantNummer=1&fremdsystemTyp=7");
+
+            using (var engine = new Common.Business.Anl.ImportTool.WeldeViaHelper(60))
+            {
+                var projekt = engine.GetAnlProject();
+                foreach (var (jahr, beginn, ende) in new[] { (2023, 24000m, 18000m), (2024, 18000m, 12000m) })
+                {
+                    var wj = projekt.FindWJ(new DateTime(jahr, 1, 1));
+                    var lieferwagen = wj.WirtschaftsgutVerwaltung.FindWirtschaftsgut(420, 6201, 0, 1);
+                    Assert.Equal(new[] { beginn, ende }, new[] { AnlWert.BW_WJ, AnlWert.EndBuchwert }.Select(w => lieferwagen.GetWert(w, wj)));
+                }
+            }
+        }
+
         /// <summary>Right after the import the check finds the engine as the source has it: return code 0, no
         /// difference report, only the check list.</summary>
         [Fact]

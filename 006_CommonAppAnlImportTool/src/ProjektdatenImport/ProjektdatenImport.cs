@@ -30,6 +30,7 @@ namespace Common.App.Anl.ImportTool.ProjektdatenImport
         private ulong _zielMandant;
         private VistaDBConverter _converter;
         private VistaDBConverter _vorschauConverter;
+        private string _vorschauVistaDBPath;
         private string _configurationFile;
         private bool? _nurNeueWgImportieren;
         private bool? _nurNeueStammdatenImportieren;
@@ -71,8 +72,7 @@ namespace Common.App.Anl.ImportTool.ProjektdatenImport
 
         /// <summary>
         /// Returns false when the path does not exist or a client number cannot be parsed. The
-        /// later steps assume _worker.Configuration is not null, because the AfA block dereferences
-        /// it without a check.
+        /// later steps assume _worker.Configuration is not null.
         /// </summary>
         private bool InitWorker(
             string binImportAnlPath,
@@ -139,7 +139,7 @@ namespace Common.App.Anl.ImportTool.ProjektdatenImport
             }
             // Only variants set through SetImportVariante are selected for transfer. All the
             // others are deselected first.
-            if (_afaVarianten != null)
+            if (_afaVarianten != null && _worker.Configuration != null)
             {
                 if (_worker.Configuration.ImportOptions.Variations == null)
                     _worker.Configuration.ImportOptions.Variations = new ConfigAfAVariantenList();
@@ -196,9 +196,9 @@ namespace Common.App.Anl.ImportTool.ProjektdatenImport
         {
             AddProgressbar progress = new AddProgressbar();
             // In the preview the converter is created here. During the import _vorschauConverter
-            // still holds the preview converter, and that converter is reused, so the data is not
-            // converted a second time.
-            VistaDBConverter vistaConverter = _vorschauConverter;
+            // still holds the preview converter, and that converter is reused for the preview's
+            // VistaDB file, so that data is not converted a second time.
+            VistaDBConverter vistaConverter = string.Equals(vistaDBPath, _vorschauVistaDBPath, StringComparison.OrdinalIgnoreCase) ? _vorschauConverter : null;
             bool useExistingVistaDB = false;
             // Damit Kunden (falls nötig) Skript austauschen können und dann die VistaDBdatei weiterverwendet
             // wird zugeschaltet mit Todebug.ini
@@ -383,19 +383,16 @@ namespace Common.App.Anl.ImportTool.ProjektdatenImport
         {
             Cursor.Current = Cursors.WaitCursor;
             _configurationFile = configurationFile;
+            if (String.IsNullOrEmpty(binImportAnlPath))
+            {
+                binImportAnlPath = GetBinImportPath();
+            }
             // A bare file name, with no backslash, is resolved under binImportAnlPath\ImportTool.
-            // This happens before the empty check below, so an empty bin path combines into a
-            // relative path.
             if (!_configurationFile.Contains(@"\"))
             {
                 _configurationFile = Path.Combine(binImportAnlPath, "ImportTool", _configurationFile);
             }
             protokoll = "";
-
-            if (String.IsNullOrEmpty(binImportAnlPath))
-            {
-                binImportAnlPath = GetBinImportPath();
-            }
             try
             {
                 // An existing worker is reused. Only the source system type is set again, and the
@@ -856,6 +853,7 @@ namespace Common.App.Anl.ImportTool.ProjektdatenImport
                 // characters in the short name is replaced, whatever it is.
                 string vistaDBFile = xmlRegEx.Replace(configShortName, "." + Worker.VistaDbFileExtension);
                 string vistaDBPath = Path.Combine(importPath, vistaDBFile);
+                _vorschauVistaDBPath = vistaDBPath;
 
                 if (_worker.Configuration.ConfigFremdsystemTyp == ImportConfigurationBase.FremdsystemTyp.MANAGEMENT_TOOL)
                 {
