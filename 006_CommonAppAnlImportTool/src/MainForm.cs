@@ -646,7 +646,7 @@ namespace Common.App.Anl.ImportTool
 				string xmlFileName = Path.GetFileName(_worker.Configuration!.ConfigFilePath);
                 // The output name follows the configuration file: a.xml becomes
                 // a.<VistaDbFileExtension> in the client directory.
-                xmlFileName = xmlFileName.Replace(".xml", "." + Worker.VistaDbFileExtension);
+                xmlFileName = Path.ChangeExtension(xmlFileName, "." + Worker.VistaDbFileExtension);
 				string targetPath = Path.Combine(mandantDirectory, xmlFileName);
 				// The filter is narrowed to exactly this client before each run, and IsStandalone
 				// stays set until the last client has finished.

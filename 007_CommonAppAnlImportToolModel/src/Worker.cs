@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -926,13 +925,9 @@ namespace Common.App.Anl.ImportTool.Model
             if (!String.IsNullOrEmpty(externalDataPath))
             {
                 retVal = Path.Combine(externalDataPath, configurationFileName);
-                // Matching ignores case, so ".XML" and ".Xml" are replaced too.
-                Regex regex = new Regex(".xml", RegexOptions.IgnoreCase);
-                // The pattern is a regular expression, so "." matches any character and the match
-                // is not anchored to the end: "AnlDataFields.xml" becomes "AnlDataFields.vdb5",
-                // but any other three characters ending in "xml" anywhere in the combined path are
-                // replaced as well.
-                retVal = regex.Replace(retVal, "." + VistaDbFileExtension);
+                // Only the extension of the file name is replaced, whatever its case:
+                // "AnlDataFields.xml" becomes "AnlDataFields.vdb5".
+                retVal = Path.ChangeExtension(retVal, "." + VistaDbFileExtension);
             }
             return retVal;
         }

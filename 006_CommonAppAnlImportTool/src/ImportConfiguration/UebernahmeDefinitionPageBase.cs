@@ -78,9 +78,9 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration
 
             _configurationFile = configurationFile;
             _mandantVistaDbFile = Path.Combine(_externalDataPath, _configurationFile);
-            // Every ".xml" in the combined path is swapped, so "Mandant.xml" becomes "Mandant."
+            // The extension of the file name is swapped, so "Mandant.xml" becomes "Mandant."
             // plus the VistaDB extension in the source directory.
-            _mandantVistaDbFile = _mandantVistaDbFile.Replace(".xml", "." + Worker.VistaDbFileExtension);
+            _mandantVistaDbFile = Path.ChangeExtension(_mandantVistaDbFile, "." + Worker.VistaDbFileExtension);
 
             string ddPath = ConfigValues.GetConfigValue(KnownConfigElement.DorrinexPruefverzeichnis);
             // Global options live in <Pruefverzeichnis>\anl\<configurationFile>, apart from the

@@ -34,9 +34,8 @@ namespace Common.App.Anl.ImportTool.ProjektdatenImport
 		{
 			_worker = worker;
 			_path = Path.Combine(dataDirectory, configFileName);
-			// Every ".xml" in the combined path is replaced, not only the extension; a name
-			// without ".xml" keeps its own extension.
-			_path = _path.Replace(".xml", "." + Worker.VistaDbFileExtension);
+			// Only the extension of the file name is replaced, whatever its case or text.
+			_path = Path.ChangeExtension(_path, "." + Worker.VistaDbFileExtension);
 			// Read before the configuration is saved to this path, so the branch below sees the
 			// file as it was before Init.
 			bool vistadbFileExists = false;

@@ -164,7 +164,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.Agenda
                 string configFileName = Path.Combine(_externalDataPath, key, _configurationFile);
                 // The VistaDB file takes the configuration file's name with .xml swapped for the
                 // VistaDB extension.
-                configFileName = configFileName.Replace(@".xml", @"." + Worker.VistaDbFileExtension);
+                configFileName = Path.ChangeExtension(configFileName, @"." + Worker.VistaDbFileExtension);
                 customWjWorker.SaveConfigurationToVistaDb(configFileName);
             }
         }
@@ -175,7 +175,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.Agenda
             // deleted before the rebuild.
             foreach (string importSubfolder in _customWjConfigurations.Keys)
             {
-                string sqlConfigFile = Path.Combine(_externalDataPath, importSubfolder, _configurationFile.Replace(".xml", "." + Worker.VistaDbFileExtension));
+                string sqlConfigFile = Path.Combine(_externalDataPath, importSubfolder, Path.ChangeExtension(_configurationFile, "." + Worker.VistaDbFileExtension));
 
                 try
                 {

@@ -90,7 +90,7 @@ namespace Common.App.Anl.ImportTool.ImportConfiguration.DorrinexCSV
 			// The configuration is stored beside the import file's location, named like
 			// configurationFile with .xml swapped for the VistaDB extension.
 			_mandantVistaDbFile = Path.Combine(_importFile, _configurationFile);
-			_mandantVistaDbFile = _mandantVistaDbFile.Replace(@".xml", @"." + Worker.VistaDbFileExtension );
+			_mandantVistaDbFile = Path.ChangeExtension(_mandantVistaDbFile, @"." + Worker.VistaDbFileExtension );
 			string anlPath = Dorrinex.Configuration.ConfigValues.GetConfigValue(Dorrinex.Configuration.KnownConfigElement.Common_AnlPaths_FirmenabhaengigePath);
 			_globalOptionsPath = Path.Combine(anlPath, "anl", configurationFile);
             // An unparsable zielMandantNr leaves _zielMandantNr at 0 instead of throwing.

@@ -73,9 +73,9 @@ internal class UebernahmeDefinitionPage : UebernahmeDefinitionPageBase
             customworker.AddWirtschaftsjahrManual(subwj);
 
             string customPath = System.IO.Path.Combine(_externalDataPath, subfoldername, _configurationFile);
-            // For example, "config.xml" becomes "config." plus the VistaDb extension. Every ".xml"
-            // in the combined path is replaced.
-            customPath = customPath.Replace(".xml", "." + Worker.VistaDbFileExtension);
+            // For example, "config.xml" becomes "config." plus the VistaDb extension. Only the
+            // extension of the file name is replaced.
+            customPath = System.IO.Path.ChangeExtension(customPath, "." + Worker.VistaDbFileExtension);
 
             customworker.SaveConfigurationToVistaDb(customPath);
         }
@@ -89,7 +89,7 @@ internal class UebernahmeDefinitionPage : UebernahmeDefinitionPageBase
     {
         foreach (var item in multiDirectoryWorkerLoader.CustomWjConfigurations.Keys)
         {
-            var folderPath = System.IO.Path.Combine(_externalDataPath, item, _configurationFile.Replace(".xml", "." + Worker.VistaDbFileExtension));
+            var folderPath = System.IO.Path.Combine(_externalDataPath, item, System.IO.Path.ChangeExtension(_configurationFile, "." + Worker.VistaDbFileExtension));
 
             try
             {
