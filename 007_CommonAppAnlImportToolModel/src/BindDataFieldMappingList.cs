@@ -65,6 +65,12 @@ namespace Common.App.Anl.ImportTool.Model
             {
                 _dataField.ValueMappings.Remove(mapping);
             }
+
+            ListChangedEventHandler handler = ListChanged;
+            if (handler != null)
+            {
+                handler(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
+            }
         }
 
         #region IBindingList Member
@@ -122,8 +128,8 @@ namespace Common.App.Anl.ImportTool.Model
         }
 
         /// <summary>
-        /// ListChanged is declared but never raised here, although change notification is reported
-        /// as supported.
+        /// ListChanged is raised as a reset after RemoveEmptyItems, since change notification is
+        /// reported as supported.
         /// </summary>
         public event ListChangedEventHandler ListChanged;
 
