@@ -58,6 +58,7 @@ namespace Common.App.Anl.ImportTool.Model
                 {
                     sourceFileCSV.SetNewSourceFileName(value);
                     this._dataTable = null;
+                    this._columnList = null;
                     return;
                 }
                 throw new System.Exception("Not allowed");
