@@ -217,9 +217,9 @@ namespace Common.App.Global.Elster.VastBRM
                 else if(antragsStatus == AntragsStatus.offen || antragsStatus == AntragsStatus.genehmigt)
                 {
                     IMandant mandant = null;
-                    // The xsi prefix is resolved from the element's own xmlns:xsi attribute, so an
-                    // item without that declaration makes Value throw on a null attribute.
-                    XNamespace xNamespace = XNamespace.Get(item.Attribute(XNamespace.Xmlns + "xsi").Value);
+                    // The xsi prefix is resolved from the namespaces in scope for the element,
+                    // including declarations on its ancestors.
+                    XNamespace xNamespace = item.GetNamespaceOfPrefix("xsi") ?? XNamespace.Get(System.Xml.Schema.XmlSchema.InstanceNamespace);
                     if (item.Attribute(xNamespace + "type").Value == "DateninhaberAntragCType")
                     {
                         Static.Trace.TraceInformation("DateninhaberAntrag in Rechteliste!");
