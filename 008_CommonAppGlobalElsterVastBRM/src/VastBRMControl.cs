@@ -574,6 +574,7 @@ namespace Common.App.Global.Elster.VastBRM
             try
             {
                 this.Enabled = false;
+                this._fehlerList.Clear();
                 var auftraege = GetSelectedAntraege().ToList();
                 // At least one approved right is required. Rows that are not approved are still
                 // passed on, and BelegAbruf filters them out.
@@ -1017,7 +1018,7 @@ namespace Common.App.Global.Elster.VastBRM
                 {
                     mandantNrList.Add(new MandantOrKanzlei(this._mandantNr, this._aktenType == AktenType.Kanzlei));
                 }
-                else if (this._Picker.ShowDialog(Handle) && this._Picker.GetSelectionCount() > 0)
+                else if (this._Picker != null && this._Picker.ShowDialog(Handle) && this._Picker.GetSelectionCount() > 0)
                 {
                     var mNrNodes = _Picker.GetMultiSelectionMember("mandantNr");
                     var mNyKz = _Picker.GetMultiSelectionMember("IsKanzlei");

@@ -537,7 +537,7 @@ namespace Common.App.Global.Elster.VdbVvw
 							this._mandantNr,
 							(this._aktenType == AktenType.Kanzlei)));
 				}
-				else if(this._Picker.ShowDialog(this.Handle))
+				else if(this._Picker != null && this._Picker.ShowDialog(this.Handle))
 				{
 					if(this._Picker.GetSelectionCount() > 0)
 					{
@@ -598,7 +598,7 @@ namespace Common.App.Global.Elster.VdbVvw
 							this._mandantNr,
 							(this._aktenType == AktenType.Kanzlei)));
 				}
-				else if(this._Picker.ShowDialog(this.Handle))
+				else if(this._Picker != null && this._Picker.ShowDialog(this.Handle))
 				{
 					if(this._Picker.GetSelectionCount() > 0)
 					{
