@@ -214,15 +214,15 @@ namespace Common.App.Global.Elster.VdbVvw
         // Lokale Berechtigungsliste aktualisieren!
         if (ResourceConnection.DetectConnectionType() == ResourceConnection.ConnectionType.ConnectionString)
         {
-          // The provider is replaced before reloading, and no variables are passed, so the reload
-          // is not limited to a single client.
+          // The provider is replaced before reloading, and the view model's variables are passed,
+          // so the reload keeps the same client filter.
           this.rechteDataProvider = new RechteDataProvider();
           Dictionary<String, String> dummyVariablen = new Dictionary<string, string>();
           var prevVdbVvwRechteListe = this.vdbVvwRechteListe;
 
           // After this line the field holds the freshly loaded list. The changes below are copied
           // onto the objects of the previous list, which the caller may still hold.
-          this.vdbVvwRechteListe = this.rechteDataProvider.LoadVdbVvwRechte(dummyVariablen);
+          this.vdbVvwRechteListe = this.rechteDataProvider.LoadVdbVvwRechte(this.variablen);
           // The returned list contains every loaded entry, not only the ones that changed.
           changedItems = this.vdbVvwRechteListe.ToList();
 
@@ -327,9 +327,9 @@ namespace Common.App.Global.Elster.VdbVvw
             //// Status des Antrags ist gültig aber das Recht ist nicht in der lokalen Liste:
 
             var mandant = default(WeldeVia.Definitions.IMandant);
-            // This needs an xmlns:xsi declaration on the Antrag element itself; the Value read
-            // throws if it is absent.
-            var xsi = XNamespace.Get(antrag.Attribute(XNamespace.Xmlns + "xsi").Value);
+            // The xsi prefix is resolved from the namespaces in scope for the Antrag element,
+            // including declarations on its ancestors.
+            var xsi = antrag.GetNamespaceOfPrefix("xsi") ?? XNamespace.Get(System.Xml.Schema.XmlSchema.InstanceNamespace);
             if (antrag.Attribute(xsi + "type").Value == "DateninhaberAntragCType")
             {
               // DateninhaberAntrag!!
