@@ -183,7 +183,7 @@ namespace Common.App.Global.Elster.VdbVvw
     /// </summary>
     /// <param name="sender">Element, welches den Event ausgelöst hat</param>
     /// <param name="e">Die Argumente die zu dem Event gesendet werden.</param>
-    private void barButtonItemAnzeigeAuthorisationPDF_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+    private async void barButtonItemAnzeigeAuthorisationPDF_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
     {
       this.Enabled = false;
       this.progressPanel1.Caption = "Vollmacht in PDF wandeln";
@@ -192,10 +192,9 @@ namespace Common.App.Global.Elster.VdbVvw
       {
         Static.Trace.TraceInformation("Vollmacht {0} in PDF wandeln - Start");
         IEnumerable<SteuernummerFinanzamtDaten> alleMandaten = new List<SteuernummerFinanzamtDaten>();
-        // This call is not awaited, so the catch blocks only see exceptions thrown before its
-        // first await, and the finally clears the progress panel while the conversion may still be
-        // running.
-        new VdbVvwAPIHelper().VDBLogInAsync(this.GetSelectedAntraegeMitStNrFAs(out alleMandaten).ToList(), "PostBerechtigungPDF");
+        // This call is awaited, so the catch blocks see login failures, and the finally clears the
+        // progress panel once the conversion has ended.
+        await new VdbVvwAPIHelper().VDBLogInAsync(this.GetSelectedAntraegeMitStNrFAs(out alleMandaten).ToList(), "PostBerechtigungPDF");
         Static.Trace.TraceInformation("Vollmacht {0} in PDF wandeln - Ende");
       }
       catch (TimeoutException)
@@ -232,9 +231,22 @@ namespace Common.App.Global.Elster.VdbVvw
         // This login takes no list; the announcement addresses it loads are then read from a
         // static field on VdbVvwAPIHelper, so the dialog relies on that field having been filled
         // by this call.
-        await new VdbVvwAPIHelper().VDBLogInAsync();
-        // Unlike the sync handlers, this call has no catch, so a login timeout or failure escapes
-        // this async void handler.
+        try
+        {
+          await new VdbVvwAPIHelper().VDBLogInAsync();
+        }
+        catch (TimeoutException)
+        {
+          MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", @"VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          return;
+        }
+        catch (System.InvalidOperationException)
+        {
+          MessageBox.Show("Beim Login ist ein Problem aufgetreten!  Die Aufgabe wird beendet.", @"VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          return;
+        }
+        // As in the sync handlers, a login timeout or failure shows a warning and ends this
+        // handler.
         List<Common.Business.Global.Elster.VdbVvw.Models.Announcement> result_getListeBekanntgabeadressen = VdbVvwAPIHelper.result_getListeBekanntgabeadressen;
         Static.Trace.TraceInformation("Vollmacht anzeigen - Liste Bekanntgabeadressen geholt für Anzeige im Dialog");
 
@@ -609,7 +621,20 @@ namespace Common.App.Global.Elster.VdbVvw
       }
       else
       {
-        await new VdbVvwAPIHelper().VDBLogInAsync();
+        try
+        {
+          await new VdbVvwAPIHelper().VDBLogInAsync();
+        }
+        catch (TimeoutException)
+        {
+          MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", @"VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          return;
+        }
+        catch (System.InvalidOperationException)
+        {
+          MessageBox.Show("Beim Login ist ein Problem aufgetreten!  Die Aufgabe wird beendet.", @"VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+          return;
+        }
         List<Common.Business.Global.Elster.VdbVvw.Models.Announcement> result_getListeBekanntgabeadressen = VdbVvwAPIHelper.result_getListeBekanntgabeadressen;
         Static.Trace.TraceInformation("Vollmacht anzeigen - Liste Bekanntgabeadressen geholt für Anzeige im Dialog");
 
@@ -678,7 +703,7 @@ namespace Common.App.Global.Elster.VdbVvw
     /// </summary>
     /// <param name="sender">Element, welches den Event ausgelöst hat</param>
     /// <param name="e">Die Argumente die zu dem Event gesendet werden.</param>
-    private void vollmachtPDFToolStripMenuItem1_Click(object sender, EventArgs e)
+    private async void vollmachtPDFToolStripMenuItem1_Click(object sender, EventArgs e)
     {
       this.Enabled = false;
 
@@ -688,9 +713,17 @@ namespace Common.App.Global.Elster.VdbVvw
       try
       {
         IEnumerable<SteuernummerFinanzamtDaten> alleMandaten = new List<SteuernummerFinanzamtDaten>();
-        // Not awaited as well, so the panel and Enabled are reset at once; with no catch here, a
-        // synchronous failure reaches the caller.
-        new VdbVvwAPIHelper().VDBLogInAsync(this.GetSelectedAntraegeMitStNrFAs(out alleMandaten).ToList(), "PostBerechtigungPDF");
+        // Awaited, so the panel and Enabled are reset once the conversion has ended, and login
+        // failures reach the catch blocks below.
+        await new VdbVvwAPIHelper().VDBLogInAsync(this.GetSelectedAntraegeMitStNrFAs(out alleMandaten).ToList(), "PostBerechtigungPDF");
+      }
+      catch (TimeoutException)
+      {
+        MessageBox.Show("Zeitüberschreitung beim Login! Die Aufgabe wird beendet.", @"VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+      }
+      catch (System.InvalidOperationException)
+      {
+        MessageBox.Show("Beim Login ist ein Problem aufgetreten!  Die Aufgabe wird beendet.", @"VDB Login", MessageBoxButtons.OK, MessageBoxIcon.Warning);
       }
       finally
       {

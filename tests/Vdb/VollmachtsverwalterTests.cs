@@ -210,5 +210,18 @@ namespace Dorrinex.Tests.Vdb
 
             Assert.Equal("VDB Login: Beim Login ist ein Problem aufgetreten!  Die Aufgabe wird beendet.", Assert.Single(Gesehen));
         }
+
+        [Fact]
+        public void FailedLoginWhenShowingAnAuthorisationShowsTheMessageOfTheView()
+        {
+            var view = Oeffnen("Vollmachtsverwalter", "28");
+            Auswaehlen(view, "28 ");
+            Server.Dispose();
+            Antworten(Ergebnis(DialogResult.OK));
+
+            Klicken(view, "barButtonItemAnzeigeAuthorisation");
+
+            Assert.Equal("VDB Login: Beim Login ist ein Problem aufgetreten!  Die Aufgabe wird beendet.", Assert.Single(Gesehen));
+        }
     }
 }

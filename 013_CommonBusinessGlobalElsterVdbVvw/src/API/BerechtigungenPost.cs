@@ -520,8 +520,16 @@ namespace Common.Business.Global.Elster.VdbVvw.API
                     string MyDocumentsFilename = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\" + Filename;
                     File.WriteAllBytes(MyDocumentsFilename, file);
                     // Opens the PDF with the shell's default handler for the file type. One viewer
-                    // is started for each successful item.
-                    Process.Start(MyDocumentsFilename);
+                    // is started for each successful item; if none can be started, the saved file
+                    // stays and the next item is still requested.
+                    try
+                    {
+                        Process.Start(MyDocumentsFilename);
+                    }
+                    catch (System.ComponentModel.Win32Exception ex)
+                    {
+                        Log.Information("PostBerechtigungPDFAsync - PDF nicht geöffnet: " + MyDocumentsFilename + " / " + ex.Message);
+                    }
                 }
                 else
                 {
