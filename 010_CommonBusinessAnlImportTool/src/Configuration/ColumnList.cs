@@ -67,7 +67,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                     this[index] = newCol;
                 }
             }
-            else
+            else if (foundCol == null)
             {
                 Add(newCol);
             }
@@ -121,7 +121,11 @@ namespace Common.Business.Anl.ImportTool.Configuration
                 if (!addedMap.ContainsKey(iter))
                 {
                     DataColumn cColumn = FindByExternalNameOrNumber(iter);
-                    retVal.Add( cColumn );
+                    if (cColumn != null)
+                    {
+                        retVal.Add( cColumn );
+                    }
+                    addedMap[iter] = true;
                 }
             }
 
