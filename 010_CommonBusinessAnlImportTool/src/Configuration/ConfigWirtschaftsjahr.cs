@@ -65,6 +65,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             this.Bis = copyFrom.Bis;
             this.TransferWj = copyFrom.TransferWj;
             this.State = copyFrom.State;
+            this.FibuAktuellePeriode = copyFrom.FibuAktuellePeriode;
         }
 
         /// <summary>
