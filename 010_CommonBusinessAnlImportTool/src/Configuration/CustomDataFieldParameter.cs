@@ -143,7 +143,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
 
                 foreach (ComboItem citemIter in copyFrom.ComboItems)
                 {
-                    this.ComboItems.Add(citemIter);
+                    this.ComboItems.Add(new ComboItem(citemIter.Caption, citemIter.DorrinexID) { Selected = citemIter.Selected });
                 }
             }
         }
