@@ -479,15 +479,18 @@ namespace Common.Business.Anl.ImportTool.Configuration
 			// reapplied on top, restoring caption, group and available mappings.
 			if (standardDataFields.Count > 0)
 			{
-				DataField standardDataField = standardDataFields.FindDataFieldByDorrinexID(DorrinexID);
+				DataField standardDataField = standardDataFields.Find(fieldIter => fieldIter.DorrinexID == DorrinexID && fieldIter.GroupName == GroupName)
+					?? standardDataFields.FindDataFieldByDorrinexID(DorrinexID);
 				if (standardDataField != null)
 					ReadStandardXML(standardDataField.StandardXMLDefinition);
 				else
 					TraceHelper.AddWarning(string.Format("Das Datenfeld {0} ist in der Standarddefinition nicht vorhanden.", Caption));
 			}
 			// Read after the standard XML, so saved flags take precedence; RequiredField is never
-			// saved and falls back to false here, not to the standard value.
+			// saved and keeps the standard value here.
+			bool isRequiredField = IsRequiredField;
 			LoadAttributes(dataFieldElement.Attributes);
+			IsRequiredField = ReadAttribute(dataFieldElement.Attributes, XML_ATT_REQUIREDFIELD, isRequiredField);
 
 			XmlNode optionsNode = dataFieldElement["Options"];
 			if (optionsNode != null)
