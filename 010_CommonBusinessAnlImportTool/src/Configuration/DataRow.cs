@@ -214,9 +214,15 @@ namespace Common.Business.Anl.ImportTool.Configuration
 			object value2 = GetValue(dorrinexID, 0uL);
 			if (value2 != null)
 			{
-				// Convert.ToInt32 throws on text that is not numeric instead of returning false.
-				value = global::System.Convert.ToInt32(value2);
-				result = true;
+				// Text that is not numeric leaves value at 0 and returns false.
+				try
+				{
+					value = global::System.Convert.ToInt32(value2);
+					result = true;
+				}
+				catch (FormatException)
+				{
+				}
 			}
 			return result;
 		}
@@ -330,8 +336,8 @@ namespace Common.Business.Anl.ImportTool.Configuration
 			}
 			if (dictionary.Count == 0)
 			{
-				// The explicit DataColumn cast throws if Columns contains any other IColumn type.
-				foreach (DataColumn column in Columns)
+				// Only DataColumn entries carry an assigned variant; other IColumn types are skipped.
+				foreach (DataColumn column in Columns.OfType<DataColumn>())
 				{
 					if (column.AssignedDataField == null)
 					{
