@@ -43,8 +43,13 @@ namespace Common.Business.Anl.ImportTool.Configuration
                 ICryptoTransform decryptor = _cryptoProvider.CreateDecryptor(_key, _initializationVector);
                 CryptoStream cryptStream = new CryptoStream(memStream, decryptor, CryptoStreamMode.Read);
                 Byte[] decoded = new Byte[cryptedTextData.Length];
-                cryptStream.Read(decoded, 0, decoded.Length);
-                return new ASCIIEncoding().GetString(decoded);
+                int total = 0;
+                int read;
+                while ((read = cryptStream.Read(decoded, total, decoded.Length - total)) > 0)
+                {
+                    total += read;
+                }
+                return new ASCIIEncoding().GetString(decoded, 0, total);
             }
             catch (CryptographicException ce)
             {
