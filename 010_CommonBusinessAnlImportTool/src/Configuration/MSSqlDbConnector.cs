@@ -409,17 +409,7 @@ namespace Common.Business.Anl.ImportTool.Configuration;
 
                         string valueString = "";
 
-                        if (item.ValueType == typeof(string))
-                        {
-                            valueString += "'";
-                        }
-
                         valueString += item.FilterValue.ToString();
-
-                        if (item.ValueType == typeof(string))
-                        {
-                            valueString += "'";
-                        }
 
                         command.Parameters.Add(new SqlParameter(parameterNameString, valueString));                        
                     }
@@ -453,10 +443,15 @@ namespace Common.Business.Anl.ImportTool.Configuration;
 
                 if (IsConnected())
                 {
-                    dataReader = ExecuteReader(schema, table, nCount, columnList, filterItems);
+                    int nLimit = (nCount > 0 && nStartPosition > 0) ? nStartPosition + nCount : nCount;
+                    dataReader = ExecuteReader(schema, table, nLimit, columnList, filterItems);
                     
+                    int nRow = 0;
                     while (dataReader.Read())
                     {
+                        if (nRow++ < nStartPosition)
+                            continue;
+
                         DataRow dataRow = new DataRow(columnList);
 
                         for (int i = 0; i < columnList.Count; i++)

@@ -569,8 +569,6 @@ namespace Common.Business.Anl.ImportTool.Configuration
     public List<DataRow> GetDataRows(string schema, string table, int nStartPosition, int nCount, ColumnList columnList,
                                      FilterItemList filterItems)
     {
-      // nStartPosition is not used when building the query, so reading always starts at the first
-      // row.
       if (_standalone) { return null; }
 
       List<DataRow> list = new List<DataRow>();
@@ -583,11 +581,16 @@ namespace Common.Business.Anl.ImportTool.Configuration
           ConnectToServer();
         if (IsConnected())
         {
-          odbcReader = ExecuteReader(schema, table, nCount, columnList, filterItems);
+          int nLimit = (nCount > 0 && nStartPosition > 0) ? nStartPosition + nCount : nCount;
+          odbcReader = ExecuteReader(schema, table, nLimit, columnList, filterItems);
 
+          int nRow = 0;
           int nRowCount = 0;
           while (odbcReader.Read())
           {
+            if (nRow++ < nStartPosition)
+              continue;
+
             DataRow dataRow = new DataRow(columnList);
 
             for (int iCol = 0; iCol < columnList.Count; iCol++)
