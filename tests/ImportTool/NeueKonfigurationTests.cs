@@ -161,6 +161,25 @@ namespace Dorrinex.Tests.ImportTool
         }
 
         [Fact]
+        public void OdbcFilterAufTextspalteFindetDieZeile()
+        {
+            // a text filter value, as a linked source gets it for a text key
+            string configFile = Path.Combine(_dir, "odbc.xml");
+            File.WriteAllText(configFile, "<DorrinexAnlImportConfiguration><SourceType>3</SourceType><FremdsystemTyp>Kein</FremdsystemTyp><ConfigType>1</ConfigType>"
+                + "<ODBCConfiguration><DSN>" + Dsn + "</DSN></ODBCConfiguration><SourceFiles><SourceFile><SchemaName>public</SchemaName><TableName>anlagen</TableName><DataFields>"
+                + "<DataField><DorrinexID>MDT_ID</DorrinexID><Group>Mandant</Group><AssignedColumnName>mdt_id</AssignedColumnName></DataField>"
+                + "<DataField><DorrinexID>WG_BEZEICHNUNG</DorrinexID><Group>Wirtschaftsgut_Stammdaten</Group><AssignedColumnName>wg_bezeichnung</AssignedColumnName></DataField>"
+                + "</DataFields></SourceFile></SourceFiles></DorrinexAnlImportConfiguration>");
+            var worker = Worker.CreateNewWorkerInstance(_xmlPath);
+            Assert.True(worker.LoadConfiguration(configFile, false));
+
+            var zeilen = worker.Configuration.GetExternalData("MDT_ID", "WG_BEZEICHNUNG", "Regal", new[] { "MDT_ID", "WG_BEZEICHNUNG" });
+
+            Assert.NotNull(zeilen);
+            Assert.Equal("1", Assert.Single(zeilen).Key);
+        }
+
+        [Fact]
         public void MsSqlOhneServerZeigtLeereListen()
         {
             var worker = Worker.CreateNewWorkerInstance(_xmlPath);

@@ -453,11 +453,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             filterPart.Append("?");
 
             string fParameterValue = "";
-            if (filterItem.ValueType == typeof(string))
-              fParameterValue += "'";
             fParameterValue += filterItem.FilterValue.ToString();
-            if (filterItem.ValueType == typeof(string))
-              fParameterValue += "'";
 
             odbcCommand.Parameters.Add(new OdbcParameter(fParameterName, fParameterValue));
           }
