@@ -24,6 +24,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
 
     protected ColumnList _dataColumns = null;
     protected List<DataRow> _dataRows = null;
+    private bool _inReferenceLookup = false;
 
     /// <summary>
     /// Definiert den Titel des Ressourcen-Namens, der in der Oberfläche der AnlImportTool angezeigt wird
@@ -198,9 +199,17 @@ namespace Common.Business.Anl.ImportTool.Configuration
                   return false;
                 });
 
-                if ((null != sf) && (!sf.NameID.Equals(NameID)))
+                if ((null != sf) && (!sf.NameID.Equals(NameID)) && !_inReferenceLookup)
                 {
-                  bRetVal = (null != sf.GetColByDorrinexID(dorrinexID, allowReferencedColumns, bTransferFieldsOnly, allSourceFiles));
+                  _inReferenceLookup = true;
+                  try
+                  {
+                    bRetVal = (null != sf.GetColByDorrinexID(dorrinexID, allowReferencedColumns, bTransferFieldsOnly, allSourceFiles));
+                  }
+                  finally
+                  {
+                    _inReferenceLookup = false;
+                  }
                 }
               }
             }
@@ -301,11 +310,11 @@ namespace Common.Business.Anl.ImportTool.Configuration
             zeilenIdxToRemove.Add(iI);
         }
       }
-      // Removal runs from the end of the queued list so that earlier indices stay valid while
+      // Removal runs from the highest distinct queued index so that earlier indices stay valid while
       // later ones are removed.
-      for (int iI = zeilenIdxToRemove.Count - 1; iI >= 0; iI--)
+      foreach (int idxToRemove in zeilenIdxToRemove.Distinct().OrderByDescending(idx => idx))
       {
-        relevantData.RemoveAt(zeilenIdxToRemove[iI]);
+        relevantData.RemoveAt(idxToRemove);
       }
 
       return relevantData;
@@ -336,6 +345,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
         for (int iZeile = iZeilen - 1; iZeile >= 0; iZeile--)
         {
           object oData = null;
+          zeileIrrelevant = false;
 
           if (null != progress)
           {
