@@ -78,6 +78,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             sNewPath = sNewPath + "\\" + sFileName;
             this._name = sFileName;
             this.FilePath = sNewPath;
+            this.sourceFileCsvReader = null;
         }
 
 
@@ -157,7 +158,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
         /// <summary>
         /// SourceFileCsvReader for data access
         /// </summary>
-        private SourceFileCsvReader sourceFileCsvReader = new SourceFileCsvReader();
+        private SourceFileCsvReader sourceFileCsvReader = null;
         #endregion
 
         #region SourceFile member
