@@ -116,5 +116,20 @@ namespace Dorrinex.Tests.ImportEngine
             Assert.Contains("Regal", File.ReadAllText(dta));
             Assert.DoesNotContain("Bagger", File.ReadAllText(dta));
         }
+
+        [Fact]
+        public void ConvertGoesOnWhenAFileHasNoClientColumn()
+        {
+            ImportConfigurationFileSystem configuration = CreateConfiguration();
+            // the values file without the client column: the client filter finds no column there
+            SourceFile werte = configuration.SourceFileList.Find(f => f.Title == "Werte.csv");
+            ((DataColumn)werte.DataColumns[0]).AssignedDataField = null;
+            configuration.MandantenFilter.Clear();
+            configuration.MandantenFilter.Add(new MandantenFilterItem(1, 1, null));
+            string vdb1 = Path.Combine(_dir, "mandant1.vdb5");
+            new VistaDBConverter(vdb1).Convert(configuration, new NoProgress());
+
+            Assert.Equal(new[] { "Drucker", "Regal" }, Query(vdb1, "SELECT WG_BEZEICHNUNG FROM WirtschaftsgutStamm ORDER BY WG_NUMMER"));
+        }
     }
 }

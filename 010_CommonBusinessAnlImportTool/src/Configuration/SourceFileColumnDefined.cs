@@ -266,7 +266,10 @@ namespace Common.Business.Anl.ImportTool.Configuration
             getDataColumns.AddRange(colList);
             foreach (FilterItem iFlItem in alternativeFilterItems)
             {
-                getDataColumns.Add(iFlItem.Column);
+                if (iFlItem.Column != null)
+                {
+                    getDataColumns.Add(iFlItem.Column);
+                }
             }
 
             List<DataRow> resultList = new List<DataRow>();
@@ -285,9 +288,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
                     }
 
                     bool isFilteredOut = false;
-                    // Only filters that already carry a column are applied here. A row is dropped
-                    // as soon as one of these filters differs from the row value.
-                    foreach (FilterItem iFilter in filterItems)
+                    // Only filters with a column, including those bound above, are applied here. A
+                    // row is dropped as soon as one of these filters differs from the row value.
+                    foreach (FilterItem iFilter in alternativeFilterItems)
                     {
                         // A filter whose column is absent from the row does not exclude the row.
                         if ((iFilter.Column != null) && (toBeAddedRow.TryGetValue(iFilter.Column, out object rowValue)))
@@ -469,8 +472,8 @@ namespace Common.Business.Anl.ImportTool.Configuration
                 }
             }
 
-            // The rows are fetched with the original filter list, so filters without a column are
-            // not applied here.
+            // The rows are fetched with the original filter list; GetData binds filters without a
+            // column to the requested columns itself.
             List<DataRow> dataRows = GetData(onlyAssignedColumns, filterItems);
 
             zeileIrrelevant = false;

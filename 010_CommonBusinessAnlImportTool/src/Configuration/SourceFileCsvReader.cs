@@ -154,7 +154,10 @@ namespace Common.Business.Anl.ImportTool.Configuration
             getDataColumns.AddRange(colList);
             foreach (FilterItem iFlItem in alternativeFilterItems)
             {
-                getDataColumns.Add(iFlItem.Column);
+                if (iFlItem.Column != null)
+                {
+                    getDataColumns.Add(iFlItem.Column);
+                }
             }
 
             List<DataRow> resultList = new List<DataRow>();
@@ -177,7 +180,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
                     bool isFilteredOut = false;
                     // Only filters with a column are compared. A row is excluded if any one of
                     // them differs from the row's value.
-                    foreach (FilterItem iFilter in filterItems)
+                    foreach (FilterItem iFilter in alternativeFilterItems)
                     {
                         if ((iFilter.Column != null) && (toBeAddedRow.TryGetValue(iFilter.Column, out object rowValue)))
                         {
@@ -302,8 +305,8 @@ namespace Common.Business.Anl.ImportTool.Configuration
                 }
             }
 
-            // The original filter list is passed on, so filters that had no column are not applied
-            // to the rows.
+            // The original filter list is passed on; GetData binds filters without a column to the
+            // requested columns itself.
             return GetData(onlyAssignedColumns, filterItems);
 
         }
