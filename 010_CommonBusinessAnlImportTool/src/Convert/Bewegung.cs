@@ -90,7 +90,7 @@ namespace Common.Business.Anl.ImportTool.Convert
             new VistaDBCol("BEW_UMBUCH_ZUSATZNUMMER", "UmbuchZusatznummer", "BigInt", 1),
 
             new VistaDBCol("BEW_UMBUCH_KONTO_ORIGINAL", "OriginalUmbuchKonto", "BigInt", 1),
-            new VistaDBCol("BEW_UMBUCH_ANLAGENNUMMER_ORIGINAL", "OriginalUmbuchAnlagennummer", "BigInt", 1),
+            new VistaDBCol("BEW_UMBUCH_ANLAGENNUMMER_ORIGINAL", "OriginalUmuchAnlagennummer", "BigInt", 1),
             new VistaDBCol("BEW_UMBUCH_ZUSATZNUMMER_ORIGINAL", "OriginalUmbuchZusatznummer", "BigInt", 1),
             new VistaDBCol("BEW_IAB_ID", "IABId", "Text", 1),
             new VistaDBCol("BEW_IAB_ANSCHAFFUNG_ID", "IABAnschaffungId", "BigInt", 1),
@@ -449,10 +449,10 @@ namespace Common.Business.Anl.ImportTool.Convert
                 }
             }
 
-            decimal iabAkHkBeginn = periodenDaten.IABAKHKBeginn.GetValueOrDefault();
-            decimal individuellerAkHkAbzugWgAkHk = periodenDaten.IndividuellerAKHKAbzugAKHKBeginn.GetValueOrDefault();
-            decimal stilleReservenAkHkAbzugWgAkHk = periodenDaten.StilleReservenAKHKBeginn.GetValueOrDefault();
-            decimal zuschussAkHkAbzugWgAkHk = periodenDaten.ZuschussAKHKBeginn.GetValueOrDefault();
+            decimal iabAkHkBeginn = periodenDaten != null ? periodenDaten.IABAKHKBeginn.GetValueOrDefault() : decimal.Zero;
+            decimal individuellerAkHkAbzugWgAkHk = periodenDaten != null ? periodenDaten.IndividuellerAKHKAbzugAKHKBeginn.GetValueOrDefault() : decimal.Zero;
+            decimal stilleReservenAkHkAbzugWgAkHk = periodenDaten != null ? periodenDaten.StilleReservenAKHKBeginn.GetValueOrDefault() : decimal.Zero;
+            decimal zuschussAkHkAbzugWgAkHk = periodenDaten != null ? periodenDaten.ZuschussAKHKBeginn.GetValueOrDefault() : decimal.Zero;
 
             bool iabFieldAssigned = sourceFileList.IsDataFieldAssigned("PER_IAB_AKHK_BEGINN");
             bool individuellerAkHkAbzugFieldAssigned = sourceFileList.IsDataFieldAssigned("PER_INDIVAKHKABZUG_AKHK_BEGINN");
@@ -514,10 +514,11 @@ namespace Common.Business.Anl.ImportTool.Convert
                 }
             }
 
-            // When the asset has no depreciation type, or its type is one of the two "none"
-            // values, no accumulated release is set. Only the carried-forward amount is kept.
+            // When there is no period data, the asset has no depreciation type, or its type is one
+            // of the two "none" values, no accumulated release is set. Only the carried-forward
+            // amount is kept.
             bool wirBetrachtenWertMitAbschreibung = true;
-            if (string.IsNullOrEmpty(periodenDaten.AfAArt) || periodenDaten.AfAArt.Equals("AFAART_KEINE") ||    periodenDaten.AfAArt.Equals("AFAART_KEINE_AFA"))
+            if (periodenDaten == null || string.IsNullOrEmpty(periodenDaten.AfAArt) || periodenDaten.AfAArt.Equals("AFAART_KEINE") ||    periodenDaten.AfAArt.Equals("AFAART_KEINE_AFA"))
             {
                 wirBetrachtenWertMitAbschreibung = false;
             }
@@ -711,9 +712,9 @@ namespace Common.Business.Anl.ImportTool.Convert
                 CreateVortragAKHKAbzuege(vortragsBewegung, bewegungen, periodenDaten, zuschussDarstellung, configuration.SourceFileList);
                 bewegungenVerwaltung.SaveBewegung(vortragsBewegung);
 
-                // periodenDaten is used here without a null check, although it is checked above.
-                // That makes a non-null value a precondition whenever deductions are added.
-                if (vortragsBewegung.AKHKAbzuege.Count > 0)
+                // The release of the special item needs period data, so it is skipped when there
+                // is none.
+                if (periodenDaten != null && vortragsBewegung.AKHKAbzuege.Count > 0)
                 {
                     // The release of the special item is imported only after the carry-forward
                     // with its deductions has been saved.
