@@ -59,7 +59,7 @@ namespace Common.Business.Anl.ImportTool.Convert
             VistaDBDataReader reader = command.ExecuteReader(CommandBehavior.SingleRow);
 
             int ret = 0;
-            if (reader.HasRows)
+            if (reader.Read())
             {
                 // Only the first matching row is read, so duplicate names return one arbitrary
                 // row.
@@ -106,7 +106,7 @@ namespace Common.Business.Anl.ImportTool.Convert
             command.Parameters.Add("@filename", fileName);
             VistaDBDataReader reader = command.ExecuteReader(CommandBehavior.SingleRow);
             DateTime? ret = null;
-            if (reader.HasRows)
+            if (reader.Read())
             {
                 ret = reader.GetDateTime(0);
             }
