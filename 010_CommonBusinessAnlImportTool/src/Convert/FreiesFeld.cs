@@ -162,7 +162,7 @@ namespace Common.Business.Anl.ImportTool.Convert
         {
             bool result = false;
             FreiesFeld field = compareItem as FreiesFeld;
-            if (field.Name.Equals(Name) && field.Kategorie.Equals(Kategorie))
+            if (field.Name != null && field.Name.Equals(Name) && field.Kategorie != null && field.Kategorie.Equals(Kategorie))
             {
                 result = true;
             }
