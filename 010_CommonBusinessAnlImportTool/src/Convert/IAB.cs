@@ -159,8 +159,8 @@ namespace Common.Business.Anl.ImportTool.Convert
 		/// <summary>
 		/// Writes the external values for one fiscal year into the IAB inside one update. The
 		/// update is committed only if every step returns 0, and aborted otherwise. Returns 0 on
-		/// success, or the first non-zero code. If BeginUpdate fails, nothing is written, and 0 is
-		/// still returned.
+		/// success, or the first non-zero code. If BeginUpdate fails, nothing is written, and its
+		/// code is returned.
 		/// </summary>
 		public int ImportToSoftware(IIab anlIAB, IAnlWirtschaftsjahr anlWirtschaftsjahr, WirtschaftsjahrVerwaltung wjVerwaltung, WirtschaftsgutVerwaltung wgVerwaltung, ImportConfigurationBase configuration)
 		{
@@ -175,7 +175,8 @@ namespace Common.Business.Anl.ImportTool.Convert
 			// value is read at its beginning.
 			anlIAB.GetWert(anlWirtschaftsjahr.Ende, IabWert.TransferAufloesungAKHK, out transferAufloesungAKHKAnf);
 
-			if (anlIAB.BeginUpdate(anlIAB.GetContext()) == 0)
+			iRC = anlIAB.BeginUpdate(anlIAB.GetContext());
+			if (iRC == 0)
 			{
 				decimal transferBildung = 0m;
 				decimal transferAKHK = 0m;
