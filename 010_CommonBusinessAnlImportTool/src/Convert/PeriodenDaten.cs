@@ -530,16 +530,20 @@ namespace Common.Business.Anl.ImportTool.Convert
                     bewegungenVerwaltung.SaveBewegung(bewVortrag);
                 }
 
-                // This runs after the deductions above have been added, so the carry-forward can
-                // end up with a second IAB entry. ImportSonderPosten later updates only the first
-                // one it finds.
+                // This runs after the deductions above have been added, so an IAB entry already
+                // on the carry-forward is reused instead of adding a second one.
                 if (IABAKHKBeginn.HasValue) {
                     // .IAB vorgesehen, ggf. ist IAB durch andere Module vorberechnet
                     if (IABAKHKBeginn.Value != 0.0m && bewVortrag != null) {
-                        VortragAKHKAbzug a = new VortragAKHKAbzug ();
+                        VortragAKHKAbzug a = bewVortrag.AKHKAbzuege.Find((abzug) => {
+                            return (abzug.Typ == AKHKAbzugArt.IAB);
+                        });
+                        if (a == null) {
+                            a = new VortragAKHKAbzug ();
+                            a.Typ = AKHKAbzugArt.IAB;
+                            bewVortrag.AKHKAbzuege.Add (a);
+                        }
                         a.BetragVortrag = IABAKHKBeginn.Value;
-                        a.Typ = AKHKAbzugArt.IAB;
-                        bewVortrag.AKHKAbzuege.Add (a);
 
                         bewegungenVerwaltung.SaveBewegung (bewVortrag);
                     }
