@@ -180,12 +180,12 @@ namespace Common.Business.Anl.ImportTool.Convert
 
                             // The period text for the report is set only when the end dates
                             // disagree, meaning one side has an end date and the other has none,
-                            // or both have one and the months differ.
+                            // or both have one and the month or year differs.
                             if (item.Bis.HasValue)
                             {
                                 if (Ende.HasValue)
                                 {
-                                    if (item.Bis.Value.Month != Ende.Value.Month)
+                                    if ((item.Bis.Value.Month != Ende.Value.Month) || (item.Bis.Value.Year != Ende.Value.Year))
                                     {
                                         isEqual = false;
                                         wjNutzung = $"{item.Von.ToString("MM.yyyy")} - {item.Bis.Value.ToString("MM.yyyy")}";
