@@ -566,7 +566,7 @@ namespace Common.Business.Anl.ImportTool.Convert
 
         public bool ImportFoerdergeber(List<Foerdergeber> foerdergeber)
         {
-            bool bSuccess = false;
+            bool bSuccess = true;
 
             if (_anlProject != null)
             {
@@ -824,7 +824,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                 }
                 else
                 {
-	                if (!iiab.FremdId.Equals(iab.Id.ToString()))
+	                if (!iiab.FremdId.Equals(iab.Id))
 						continue;
 
 					foundIAB = iiab;
@@ -840,7 +840,7 @@ namespace Common.Business.Anl.ImportTool.Convert
             List<PeriodenDaten> periodenDaten, Dictionary<Bewegung, BewegungAngelegt> anlBewegungen,
             List<Foerderung> foerderungen, Wirtschaftsjahr wirtschaftsjahr, bool wirtschaftsgutFestschreiben)
         {
-            bool bSuccess = false;
+            bool bSuccess = true;
 
             if (_anlProject != null)
             {
@@ -1655,8 +1655,8 @@ namespace Common.Business.Anl.ImportTool.Convert
         private void CalcManuelleBewegungen(VariantenStamm afaVarStamm, WirtschaftsgutStamm wgStamm, PeriodenDaten periodenDaten, List<Bewegung> bewegungen, IWirtschaftsgut anlWgut, IAnlWirtschaftsjahr wirtschaftsjahr)
         {
             bool bNewBew = false;
-            // Starting at 0.1 means the amount never falls below 0.1, so an AfA movement is always
-            // booked when none was supplied.
+            // Starting at 0.1 means the amount never falls below 0.1, so an AfA movement is booked
+            // only when a difference exceeds 0.1.
             decimal minDiffAfaAbschluss = 0.1M;
 
             // AFA
@@ -1678,7 +1678,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                     minDiffAfaAbschluss = Math.Max(minDiffAfaAbschluss, minimalAfAZugang.Value - anlWgut.GetWert(AnlWert.AfAZugang, wirtschaftsjahr));
                 }
 
-                if (minDiffAfaAbschluss > 0.0M)
+                if (minDiffAfaAbschluss > 0.1M)
                 {
                     IBewegung newManuelleBewegung = null;
                     CreateManuelleBewegung(afaVarStamm, wgStamm, periodenDaten, bewegungen, anlWgut, wirtschaftsjahr, minDiffAfaAbschluss, "BUSCHL_AFA", out newManuelleBewegung);
@@ -1700,7 +1700,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                     minDiffSAfAAbschluss = Math.Max(minDiffSAfAAbschluss, periodenDaten.SAfALfdWj.GetValueOrDefault() - anlWgut.GetWert(AnlWert.SAfALfdWjAbschluss, wirtschaftsjahr));
                 }
 
-                if (minDiffSAfAAbschluss > 0.0M)
+                if (minDiffSAfAAbschluss > 0.1M)
                 {
                     IBewegung newManuelleBewegung = null;
                     CreateManuelleBewegung(afaVarStamm, wgStamm, periodenDaten, bewegungen, anlWgut, wirtschaftsjahr, minDiffSAfAAbschluss, "BUSCHL_SAFA", out newManuelleBewegung);
@@ -1755,7 +1755,7 @@ namespace Common.Business.Anl.ImportTool.Convert
 
                 foreach (var bewegung in bewegungen.FindAll(
                                             bew => bew.Datum.GetValueOrDefault() >= wirtschaftsjahr.Beginn && bew.Datum.GetValueOrDefault() <= wirtschaftsjahr.Ende
-                                                && ("BUSCHL_VOLLABGANG".Equals(bew.BuSchl) || "BUSCHL_TEILABGANG".Equals(bew.BuSchl) || "BUSCHL_TEILUMBUCHAB".Equals(bew.BuSchl) || "BUSCHL_VOLLABGANG".Equals(bew.BuSchl))))
+                                                && ("BUSCHL_VOLLABGANG".Equals(bew.BuSchl) || "BUSCHL_TEILABGANG".Equals(bew.BuSchl) || "BUSCHL_TEILUMBUCHAB".Equals(bew.BuSchl) || "BUSCHL_VOLLUMBUCHAB".Equals(bew.BuSchl))))
                 {
                     IBewegung dummyBewegung = null;
 
