@@ -131,5 +131,18 @@ namespace Dorrinex.Tests.ImportEngine
 
             Assert.Equal(new[] { "Drucker", "Regal" }, Query(vdb1, "SELECT WG_BEZEICHNUNG FROM WirtschaftsgutStamm ORDER BY WG_NUMMER"));
         }
+
+        /// <summary>A .vdb5 written without a client filter holds no external client id; connecting to it again reads it back.</summary>
+        [Fact]
+        public void ReadVistaDBReadsAVdbWrittenWithoutClientFilter()
+        {
+            string vdb = Path.Combine(_dir, "alle.vdb5");
+            new VistaDBConverter(vdb).Convert(CreateConfiguration(), new NoProgress());
+
+            var converter = new VistaDBConverter(vdb);
+            Assert.True(converter.ReadVistaDB(_dataFields, new NoProgress(), null));
+            Assert.Null(converter.ExterneMandantId);
+            Assert.NotNull(converter.Configuration);
+        }
     }
 }

@@ -320,7 +320,7 @@ namespace Common.Business.Anl.ImportTool.Convert {
             VistaDBDataReader converterReader = converterCommand.ExecuteReader();
             // Only the first row of the configuration table is read; a value of 0 or less leaves
             // ExterneMandantId unchanged.
-            if (converterReader.Read())
+            if (converterReader.Read() && !converterReader.IsDBNull(0))
             {
                 long mandantId = converterReader.GetInt64(0);
                 if (mandantId > 0)
@@ -473,7 +473,7 @@ namespace Common.Business.Anl.ImportTool.Convert {
                     if (Directory.GetFiles(anlagenverzeichnisFolder).Length == 0 )
                     {
                         Directory.Delete(anlagenverzeichnisFolder);
-                        if (Directory.GetFiles(datenverzeichnisFolder).Length == 0)
+                        if (Directory.GetFiles(datenverzeichnisFolder).Length == 0 && Directory.GetDirectories(datenverzeichnisFolder).Length == 0)
                         {
                             Directory.Delete(datenverzeichnisFolder);
                         }
@@ -1231,7 +1231,7 @@ namespace Common.Business.Anl.ImportTool.Convert {
 					else
 					{
                         // Altering
-						tableCommand = tableCommand + " ADD '" + column.DorrinexID + "' " + column.Type;
+						tableCommand = tableCommand + (tableCommand.Length == ("ALTER TABLE " + tableName).Length ? " ADD '" : ", '") + column.DorrinexID + "' " + column.Type;
 					}
 				}
 			}
@@ -1259,7 +1259,7 @@ namespace Common.Business.Anl.ImportTool.Convert {
 				VistaDBTransaction transaction = _dbConnection.BeginTransaction ();
 				if (transaction != null)
 				{
-					VistaDBCommand addColumnCommand = new VistaDBCommand(tableCommand) { Transaction = transaction };
+					VistaDBCommand addColumnCommand = new VistaDBCommand(tableCommand, _dbConnection) { Transaction = transaction };
 					addColumnCommand.ExecuteScalar();
 					_dbInfo.SetTableVersion(tableName, nHighestVersion, transaction);
 					transaction.Commit();

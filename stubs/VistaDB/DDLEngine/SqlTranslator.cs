@@ -1,8 +1,9 @@
 // Stand-in for the VistaDB SQL engine: turns the VistaDB SQL forms the import tool emits into
 // SQLite statements (CREATE DATABASE, [database schema], IDENTITY columns, @@IDENTITY, several
-// ADD in one ALTER TABLE, several statements in one command text).
+// columns in one ALTER TABLE ... ADD, several statements in one command text).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -85,11 +86,11 @@ namespace VistaDB.DDLEngine
             return Regex.Replace(text, @",?\s*PRIMARY\s+KEY\s*\(\s*['""\[]?" + bare + @"['""\]]?\s*\)", "", RegexOptions.IgnoreCase);
         }
 
-        // "ADD 'a' BigInt ADD 'b' Text" -> "'a' BigInt", "'b' Text"
+        // "ADD 'a' BigInt, 'b' Text" (and "ADD 'a' BigInt ADD 'b' Text") -> "'a' BigInt", "'b' Text"
         private static IEnumerable<string> SplitAdd(string adds)
         {
             List<string> result = new List<string>();
-            foreach (string part in Split(adds, '\0'))
+            foreach (string part in Split(adds, '\0').SelectMany(add => Split(add, ',')))
             {
                 string column = part.Trim();
                 if (column.StartsWith("ADD", StringComparison.OrdinalIgnoreCase))
@@ -109,13 +110,14 @@ namespace VistaDB.DDLEngine
         }
 
         /// <summary>
-        /// Splits outside '...', "..." and [...]: at each ';' when separator is ';', before each
-        /// separate word ADD when separator is '\0'.
+        /// Splits outside '...', "..." and [...]: at each ';' when separator is ';', at each ','
+        /// outside (...) when separator is ',', before each separate word ADD when separator is '\0'.
         /// </summary>
         private static IEnumerable<string> Split(string text, char separator)
         {
             StringBuilder current = new StringBuilder();
             char quote = '\0';
+            int depth = 0;
             for (int i = 0; i < text.Length; i++)
             {
                 char c = text[i];
@@ -134,7 +136,11 @@ namespace VistaDB.DDLEngine
                 {
                     quote = ']';
                 }
-                else if (separator == ';' && c == ';')
+                else if (c == '(' || c == ')')
+                {
+                    depth += c == '(' ? 1 : -1;
+                }
+                else if ((separator == ';' || (separator == ',' && depth == 0)) && c == separator)
                 {
                     yield return current.ToString();
                     current.Clear();

@@ -39,8 +39,9 @@ namespace VistaDB.Provider
 
         public object this[int i] { get { return Value(i); } }
 
-        // An empty column (the configuration's client id when none is set) reads as 0.
-        public long GetInt64(int i) { return Value(i) is DBNull ? 0 : Convert.ToInt64(Value(i)); }
+        public long GetInt64(int i) { return Convert.ToInt64(Value(i)); }
+
+        public bool IsDBNull(int i) { return Value(i) is DBNull; }
 
         public int GetInt32(int i) { return Convert.ToInt32(Value(i)); }
 
