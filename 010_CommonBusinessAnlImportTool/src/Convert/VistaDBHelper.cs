@@ -119,10 +119,13 @@ namespace Common.Business.Anl.ImportTool.Convert
             command.CommandText = queryText;
             command.Connection = connection;
             command.Transaction = transaction;
-            VistaDBDataReader reader = command.ExecuteReader();
-            if (reader != null && reader.Read())
+            using (command)
+            using (VistaDBDataReader reader = command.ExecuteReader())
             {
-                rowId = reader.GetInt64(0);
+                if (reader != null && reader.Read())
+                {
+                    rowId = reader.GetInt64(0);
+                }
             }
 
             return true;
@@ -221,15 +224,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                         parameterName += pCounter.ToString();
                         queryText += parameterName;
                         string value = "";
-                        if (filter.ValueType == typeof(string))
-                        {
-                            value += "'";
-                        }
                         value += filter.FilterValue;
-                        if (filter.ValueType == typeof(string))
-                        {
-                            value += "'";
-                        }
 
                         command.Parameters.Add(new VistaDBParameter(parameterName, value));
                     }
@@ -259,7 +254,6 @@ namespace Common.Business.Anl.ImportTool.Convert
 
             try
             {
-                connection.Open();
                 VistaDBDataReader reader = ExecuteReader(connection, table, columnList, filterItems);
 
                 while (reader.Read())

@@ -8,7 +8,7 @@ using VistaDB.DDLEngine;
 
 namespace VistaDB.Provider
 {
-    public sealed class VistaDBCommand
+    public sealed class VistaDBCommand : IDisposable
     {
         public VistaDBCommand()
         {
@@ -32,6 +32,10 @@ namespace VistaDB.Provider
         public VistaDBTransaction Transaction { get; set; }
 
         public VistaDBParameterCollection Parameters { get; } = new VistaDBParameterCollection();
+
+        public void Dispose()
+        {
+        }
 
         public int ExecuteNonQuery()
         {

@@ -7,7 +7,7 @@ using Mono.Data.Sqlite;
 
 namespace VistaDB.Provider
 {
-    public sealed class VistaDBDataReader
+    public sealed class VistaDBDataReader : IDisposable
     {
         private readonly List<object[]> _rows = new List<object[]>();
         private int _index = -1;
@@ -42,6 +42,10 @@ namespace VistaDB.Provider
         public long GetInt64(int i) { return Convert.ToInt64(Value(i)); }
 
         public bool IsDBNull(int i) { return Value(i) is DBNull; }
+
+        public void Dispose()
+        {
+        }
 
         public int GetInt32(int i) { return Convert.ToInt32(Value(i)); }
 
