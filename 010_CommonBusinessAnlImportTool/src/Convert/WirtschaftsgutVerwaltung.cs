@@ -948,7 +948,7 @@ namespace Common.Business.Anl.ImportTool.Convert
     {
       List<Wirtschaftsjahr> wjList = converter.WirtschaftsjahrVerwaltung.GetWirtschaftsjahreCurrentMandant();
 
-      if (wjList != null)
+      if (wjList != null && wjList.Count > 0)
       {
         var wj = wjList.Last();
 
