@@ -106,7 +106,7 @@ namespace Common.Business.Anl.ImportTool
                             fieldValue = line.Substring(readStartIndex);
                         }
 
-                        if (index < 0)
+                        if (index < 0 || readStartIndex >= line.Length)
                             noField = true;
                     }
 

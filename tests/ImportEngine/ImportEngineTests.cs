@@ -144,5 +144,21 @@ namespace Dorrinex.Tests.ImportEngine
             Assert.Null(converter.ExterneMandantId);
             Assert.NotNull(converter.Configuration);
         }
+
+        [Fact]
+        public void CsvLineWhoseLastFieldOpensWithAQuoteIsRead()
+        {
+            string dir = Path.Combine(_dir, "zitat");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "Anlagen.csv"), "1;480;1;01.03.2020;\"Kleiner\" Drucker\n1;480;2;15.05.2020;Regal\n");
+            var configuration = new ImportConfigurationFileSystem(_dataFields) { SourcePath = dir };
+            SourceFile file = Assert.Single(configuration.SourceFileList);
+
+            var names = new List<object>();
+            foreach (DataRow row in file.GetData(file.DataColumns))
+                names.Add(row[file.DataColumns[4]]);
+
+            Assert.Equal(new object[] { "\"Kleiner\" Drucker", "Regal" }, names);
+        }
     }
 }
