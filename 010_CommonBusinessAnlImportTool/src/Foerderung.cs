@@ -22,7 +22,7 @@ namespace Common.Business.Anl.ImportTool
 			new VistaDBCol("FOERDERUNG_AUFLOESUNG_BEGINN", "AufloesungBeginn", VistaDBDataType.Money),
 			new VistaDBCol("FOERDERUNG_AUFLOESUNG_WJ", "AufloesungWj", VistaDBDataType.Money),
 			new VistaDBCol("FOERDERUNG_AUFLOESUNG_WJ_MANUELL", "AufloesungManuell", VistaDBDataType.Money),
-			new VistaDBCol("FOERDERUNG_ERLAUETERUNG", "Erlaueterung", VistaDBDataType.Text)
+			new VistaDBCol("FOERDERUNG_ERLAUETERUNG", "Erlaeuterung", VistaDBDataType.Text)
 		};
 
 		internal static string TABLE_NAME => _TABLE_NAME;

@@ -53,6 +53,7 @@ namespace Dorrinex.Tests.ImportEngine
             ["Bewegungen.csv"] = new[] { "MDT_ID", "WG_FIBUKONTO", "WG_NUMMER", "BEW_DATUM", "BEW_SCHLUESSEL", "BEW_BETRAG" },
             ["Werte.csv"] = new[] { "MDT_ID", "WG_FIBUKONTO", "WG_NUMMER", "PER_AKHK_BEGINN", "PER_NUTZUNGSDAUER_JAHRE", "PER_AFAART" },
             ["Wirtschaftsjahre.csv"] = new[] { "MDT_ID", "WJ_ID", "WJ_VON", "WJ_BIS" },
+            ["Foerderungen.csv"] = new[] { "MDT_ID", "WG_FIBUKONTO", "WG_NUMMER", "FOERDERGEBER_NUMMER", "FOERDERUNG_AKHK_BEGINN", "FOERDERUNG_ERLAUETERUNG" },
         };
 
         /// <summary>
@@ -132,19 +133,6 @@ namespace Dorrinex.Tests.ImportEngine
             Assert.Equal(new[] { "Drucker", "Regal" }, Query(vdb1, "SELECT WG_BEZEICHNUNG FROM WirtschaftsgutStamm ORDER BY WG_NUMMER"));
         }
 
-        /// <summary>A .vdb5 written without a client filter holds no external client id; connecting to it again reads it back.</summary>
-        [Fact]
-        public void ReadVistaDBReadsAVdbWrittenWithoutClientFilter()
-        {
-            string vdb = Path.Combine(_dir, "alle.vdb5");
-            new VistaDBConverter(vdb).Convert(CreateConfiguration(), new NoProgress());
-
-            var converter = new VistaDBConverter(vdb);
-            Assert.True(converter.ReadVistaDB(_dataFields, new NoProgress(), null));
-            Assert.Null(converter.ExterneMandantId);
-            Assert.NotNull(converter.Configuration);
-        }
-
         [Fact]
         public void CsvLineWhoseLastFieldOpensWithAQuoteIsRead()
         {
@@ -159,6 +147,32 @@ namespace Dorrinex.Tests.ImportEngine
                 names.Add(row[file.DataColumns[4]]);
 
             Assert.Equal(new object[] { "\"Kleiner\" Drucker", "Regal" }, names);
+        }
+
+        /// <summary>A .vdb5 written without a client filter holds no external client id; connecting to it again reads it back.</summary>
+        [Fact]
+        public void ReadVistaDBReadsAVdbWrittenWithoutClientFilter()
+        {
+            string vdb = Path.Combine(_dir, "alle.vdb5");
+            new VistaDBConverter(vdb).Convert(CreateConfiguration(), new NoProgress());
+
+            var converter = new VistaDBConverter(vdb);
+            Assert.True(converter.ReadVistaDB(_dataFields, new NoProgress(), null));
+            Assert.Null(converter.ExterneMandantId);
+            Assert.NotNull(converter.Configuration);
+        }
+
+        /// <summary>The explanation of a grant is written into the .vdb5 and read back from it.</summary>
+        [Fact]
+        public void ConvertKeepsTheExplanationOfAGrant()
+        {
+            File.WriteAllText(Path.Combine(_dir, "Foerderungen.csv"), "1;480;1;3;100,00;Landesprogramm Digitalisierung\n");
+            ImportConfigurationFileSystem configuration = CreateConfiguration();
+            configuration.MandantenFilter.Add(new MandantenFilterItem(1, 1, null));
+            string vdb = Path.Combine(_dir, "mandant1.vdb5");
+            new VistaDBConverter(vdb).Convert(configuration, new NoProgress());
+
+            Assert.Equal(new[] { "Landesprogramm Digitalisierung" }, Query(vdb, "SELECT FOERDERUNG_ERLAUETERUNG FROM Foerderung"));
         }
     }
 }
