@@ -38,8 +38,8 @@ namespace Common.Business.Anl.ImportTool.IndividualSoftwareHacks
             }
 			else
 			{
-				// With no variations list at all, the database is still queried; only a list
-				// without any selected variation ends the method early.
+				// With no variations list at all, no variation's bookings are read, so no year is
+				// switched off; only a list without any selected variation ends the method early.
 				if (configuration.ImportOptions.Variations != null)
 				{
 					ConfigAfAVariante variante = configuration.ImportOptions.Variations.Where(
@@ -99,7 +99,7 @@ namespace Common.Business.Anl.ImportTool.IndividualSoftwareHacks
 						// Variation 1 reads from afabuchung and variation 2 from afabuchungestg;
 						// each is queried only if that variation is selected, and the smaller date
 						// wins.
-						if (configuration.ImportOptions.Variations.Where(
+						if ((configuration.ImportOptions.Variations != null) && configuration.ImportOptions.Variations.Where(
 							(variation) =>
 							{ return ((variation.DorrinexNumber == 1) && variation.Uebernehmen); }).FirstOrDefault() != null)
 						{
@@ -157,7 +157,7 @@ namespace Common.Business.Anl.ImportTool.IndividualSoftwareHacks
 									@"Fehler in der Abfrage zum Auslesen des Datums der ältesten Bewegung aus HMD Rewe³.");
 							}
 						}
-						if (configuration.ImportOptions.Variations.Where(
+						if ((configuration.ImportOptions.Variations != null) && configuration.ImportOptions.Variations.Where(
 							(variation) =>
 							{ return ((variation.DorrinexNumber == 2) && variation.Uebernehmen); }).FirstOrDefault() != null)
 						{
@@ -249,9 +249,13 @@ namespace Common.Business.Anl.ImportTool.IndividualSoftwareHacks
 					@"SELECT MIN(BEW_DATUM) FROM "
 					+ Bewegung.TABLE_NAME,
 					tr.Connection);
-				// ExecuteScalar returns DBNull when the table is empty; that value becomes
-				// DateTime.MinValue, not MaxValue.
-				dAeltesteBewegung = System.Convert.ToDateTime(cmd.ExecuteScalar());
+				// ExecuteScalar returns DBNull when the table is empty; the date then stays at
+				// MaxValue.
+				object scalar = cmd.ExecuteScalar();
+				if ((scalar != null) && !(scalar is System.DBNull))
+				{
+					dAeltesteBewegung = System.Convert.ToDateTime(scalar);
+				}
 
 				converter.DisconnectFromVistaDb();
 			}
