@@ -56,7 +56,7 @@ namespace Common.Business.Anl.ImportTool.IndividualSoftwareHacks
                         // The carry-forward whose booking text is "DEM" is the old-currency
                         // reference; it is taken out of the 2002 candidates so the ratio never
                         // compares a posting with itself.
-                        Bewegung bewVortrag = bewList.Find(vortrag => vortrag.BuchungsText.Equals("DEM"));
+                        Bewegung bewVortrag = bewList.Find(vortrag => vortrag.BuSchl == "BUSCHL_VORTRAG" && "DEM".Equals(vortrag.BuchungsText));
                         pseudoVortraegeList.Remove(bewVortrag);
                         Bewegung pseudoVortrag = null;
                         if (pseudoVortraegeList.Count > 0)
@@ -232,8 +232,8 @@ namespace Common.Business.Anl.ImportTool.IndividualSoftwareHacks
                                                 // deduction, added equally to cost and depreciation
                                                 // so the book value stays unchanged, and leaves
                                                 // nothing behind for later postings in the period.
-                                                bewAbgang.AKHKBetrag = bewAbgang.AKHKBetrag + BetragAKHK;
-                                                bewAbgang.AfABetrag = bewAbgang.AfABetrag + BetragAKHK;
+                                                bewAbgang.AKHKBetrag = bewAbgang.AKHKBetrag + BetragAKHKZuschuss;
+                                                bewAbgang.AfABetrag = bewAbgang.AfABetrag + BetragAKHKZuschuss;
                                                 BetragAKHK = 0;
                                                 BetragAKHKZuschuss = 0;
                                                 break;
