@@ -466,7 +466,7 @@ namespace Common.Business.Anl.ImportTool.Validation
                                             }
                                         }
 
-                                        if (doIt)
+                                        if (doIt && valWjInfo != null)
                                         {
                                             IAnlWirtschaftsjahr weldeviaWj = weldeviaProject.FindWJ(jahr.Von);
                                             if (weldeviaWj != null)
@@ -888,7 +888,7 @@ namespace Common.Business.Anl.ImportTool.Validation
                             {
                                 umbuchWg = new WirtschaftsgutStamm(0) { Nummer = wgStamm.Nummer, ZusatzNummer = wgStamm.ZusatzNummer, AnschaffungsDatum = beweg.Datum.Value, FibuKonto = beweg.UmbuchKonto.Value, Bezeichnung = wgStamm.Bezeichnung, KurzBezeichnung = wgStamm.KurzBezeichnung };
                             }
-                            wjInfo.AddVirtualWgStamm(umbuchWg, beweg.UmbuchKonto.Value, System.Convert.ToUInt32(variantenDaten.Nummer ?? 0));
+                            wjInfo.AddVirtualWgStamm(umbuchWg, beweg.UmbuchKonto.Value, System.Convert.ToUInt32(variantenDaten?.Nummer ?? 0));
 
                             decimal akhkBetrag = 0;
                             decimal bwBetrag = 0;
@@ -903,11 +903,14 @@ namespace Common.Business.Anl.ImportTool.Validation
                                 bwBetrag = (decimal)beweg.BWBetrag;
                             }
 
-                            periodenDaten.AfAEnde = 0;
-                            periodenDaten.AKHKUmbuchAb = periodenDaten.AKHKUmbuchAb + akhkBetrag;
-                            periodenDaten.AKHKEnde = 0;
-                            periodenDaten.BWUmbuchAb = periodenDaten.BWUmbuchAb + bwBetrag;
-                            periodenDaten.BWEnde = 0;
+                            if (periodenDaten != null)
+                            {
+                                periodenDaten.AfAEnde = 0;
+                                periodenDaten.AKHKUmbuchAb = periodenDaten.AKHKUmbuchAb + akhkBetrag;
+                                periodenDaten.AKHKEnde = 0;
+                                periodenDaten.BWUmbuchAb = periodenDaten.BWUmbuchAb + bwBetrag;
+                                periodenDaten.BWEnde = 0;
+                            }
                             wgStamm.IsVirtuellesUmbuchungsWgTemp = true;
 
                             
@@ -917,7 +920,7 @@ namespace Common.Business.Anl.ImportTool.Validation
 
                         // Hier gibt es in der VistaDB keinen Umbuchungs-Eintrag weil das Umbuchungs-WG gar nicht in der VistaDB vorhanden ist
                         // und die Beschriftung mit dem virtuellen WG "(Umbuchung)/1018-1-0" wird überschrieben
-                        if (virtuellerUmbuchAbgangWegenBeschriftungEnthalten && !IndividualSoftwareHacksBase.Instance.HasVirtuelleUmbuchungsPeriodenDaten())
+                        if (virtuellerUmbuchAbgangWegenBeschriftungEnthalten && periodenDaten != null && !IndividualSoftwareHacksBase.Instance.HasVirtuelleUmbuchungsPeriodenDaten())
                         {
                             decimal virtualUmbuchAfaBetrag = 0;
                             decimal virtualUmbuchAkhkBetrag = 0;
