@@ -262,11 +262,20 @@ namespace Common.Business.Anl.ImportTool
 		{
 			bool result = true;
 
-			// Unless the hook allows overwriting with empty data, an empty list leaves the
-			// existing allocations untouched and returns false.
+			// Unless the hook allows overwriting with empty data, a list without items for this
+			// cost circle leaves the existing allocations untouched and returns false.
 			if(!IndividualSoftwareHacksBase.Instance.OverwriteDataIfImportDataIsEmpty())
 			{
-				if(this.KostAufteilungList == null || this.KostAufteilungList.Count == 0)
+				bool hasItemsForKostKreis = false;
+				if(this.KostAufteilungList != null)
+				{
+					foreach(KostAufteilungItem item in this.KostAufteilungList)
+					{
+						if(this.ConvertStringToKostKreis(item.KostKreis) == kostKreis)
+							hasItemsForKostKreis = true;
+					}
+				}
+				if(!hasItemsForKostKreis)
 				{
 					return false;
 				}
