@@ -270,7 +270,7 @@ namespace Common.Business.Anl.Inventur
                 ZugeordnetesWgId = entry.GetZugeordnetesWgId();
 
                 InventurInventarnummer = entry.GetInventarnummer();
-                if(InvStatus == InventurStatusEnum.WgOhneEtikett)
+                if(InvStatus == InventurStatusEnum.WgOhneEtikett && wg != null)
                 {
                     InventurInventarnummer = dorrinexOriginalInventarnummer = wg.StammDaten.GetInventarNummer();
                 }
