@@ -60,7 +60,7 @@ namespace Common.Business.Anl.Inventur
                         }
                         else
                         {
-                            int indexOfLastTextDelimiter = line.IndexOf(textDelimiter, readStartIndex);
+                            int indexOfLastTextDelimiter = fieldInfo.TextDelimiter ? line.IndexOf(textDelimiter, readStartIndex) : -1;
                             if (indexOfLastTextDelimiter >= 0)
                                 strField = line.Substring(readStartIndex, indexOfLastTextDelimiter - readStartIndex);
                             else
