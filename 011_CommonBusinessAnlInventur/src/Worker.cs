@@ -203,7 +203,7 @@ namespace Common.Business.Anl.Inventur
         }
 
         var rconnFibuProj = this.GetFibuProject();
-        if(rconnFibuProj != null)
+        if(rconnFibuProj != null && rconnFibuProj.AktuellesWJ != null)
         {
           var konto = rconnFibuProj.AktuellesWJ.GetKonto(fibuKonto);
           if(konto != null)
