@@ -127,7 +127,10 @@ namespace Common.Business.Global.Elster.VastBRM
             // Client numbers are wrapped with an empty tax ID, so every eligible taxpayer, spouse
             // and child of each client is collected.
             var personenListe = mandantenListe.Select(m => new PersonDataViewModel(m.MandantNr, "", "", null, 0));
-            // The IsKanzlei flag of the first entry applies to the whole list.
+            // The IsKanzlei flag of the first entry applies to the whole list. An empty list yields
+            // an empty result.
+            if (!mandantenListe.Any())
+                return new List<IVastRecht>();
             return AddNewVastRechte(personenListe, ignoreList, mandantenListe.FirstOrDefault().IsKanzlei);
         }
 

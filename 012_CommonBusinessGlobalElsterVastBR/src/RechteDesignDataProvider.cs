@@ -176,8 +176,10 @@ namespace Common.Business.Global.Elster.VastBRM
             // Only the number of each client or advisor is carried over; the other person fields
             // are left at placeholder values because only MandantNr is read further on.
             var personen = mandantNrListe.Select(s => new PersonDataViewModel(s.MandantNr, "", "", DateTime.MinValue, 0));
-            // The Kanzlei flag of the first entry applies to the whole list. An empty list makes
-            // FirstOrDefault return null, and reading IsKanzlei then throws.
+            // The Kanzlei flag of the first entry applies to the whole list. An empty list yields
+            // an empty result.
+            if (!mandantNrListe.Any())
+                return new List<IVastRecht>();
             return AddNewVastRechte(personen, ignoreList, mandantNrListe.FirstOrDefault().IsKanzlei);
         }
         /// <summary>

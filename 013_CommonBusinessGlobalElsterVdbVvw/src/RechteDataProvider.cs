@@ -154,9 +154,10 @@ namespace Common.Business.Global.Elster.VdbVvw
         {
             IEnumerable<PersonDataViewModel> personenListe = mandantenListe.Select(m => new PersonDataViewModel(m.MandantNr, "", "", "", null, 0));
             // The first entry decides IsKanzlei for the whole batch, so all entries must share the
-            // same Kanzlei flag. An empty list yields null from FirstOrDefault, so the list must
-            // not be empty. Only MandantNr is carried over; the empty SteuerIdentnummer means no
-            // per-person filter is applied later.
+            // same Kanzlei flag. An empty list yields an empty result. Only MandantNr is carried
+            // over; the empty SteuerIdentnummer means no per-person filter is applied later.
+            if (!mandantenListe.Any())
+                return new List<IVdbVvwRecht>();
             return AddNewVdbVvwRechte(personenListe, ignoreList, mandantenListe.FirstOrDefault().IsKanzlei);
         }
 

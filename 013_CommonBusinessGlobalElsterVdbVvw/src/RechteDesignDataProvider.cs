@@ -189,8 +189,9 @@ namespace Common.Business.Global.Elster.VdbVvw
             // placeholders that the overload below never reads.
             IEnumerable<PersonDataViewModel> personenListe = mandantNrListe.Select(m => new PersonDataViewModel(m.MandantNr, "", "", "", DateTime.MinValue, 0));
             // The first entry's IsKanzlei applies to every number in the list, so mixed client and
-            // firm numbers are all looked up the same way. An empty list makes FirstOrDefault
-            // return null, and reading IsKanzlei on it throws.
+            // firm numbers are all looked up the same way. An empty list yields an empty result.
+            if (!mandantNrListe.Any())
+                return new List<IVdbVvwRecht>();
             return AddNewVdbVvwRechte(personenListe, ignoreList, mandantNrListe.FirstOrDefault().IsKanzlei);
         }
         public IList<IVdbVvwRecht> AddNewVdbVvwRechte(IEnumerable<PersonDataViewModel> personenListe, IEnumerable<IVdbVvwRecht> ignoreList, bool isKanzlei)
