@@ -229,10 +229,10 @@ namespace Common.Business.Global.Elster.VastBRM {
                             // The scope test requires every flag in scope to be set on the
                             // certificate. A certificate with BBSSchutz 0 is offered to everyone;
                             // otherwise only to its owner or to an admin user.
-                            certificate = from c in boLib.GetGlobalDataFactory().GetCertInfos()
+                            certificate = (from c in boLib.GetGlobalDataFactory().GetCertInfos()
                                 where (c.Scope & scope)==scope 
                                 && (c.BBSSchutz == 0 || c.Owner == userName || ApplicationFactory.Application.IsUserAdmin)
-                                select c;
+                                select c).ToList();
                         }
                         finally {
                             boLib.UnLock();
@@ -241,7 +241,7 @@ namespace Common.Business.Global.Elster.VastBRM {
                 }
             }
 
-            return certificate.ToList();
+            return certificate?.ToList() ?? new List<CertInfo>();
         }
 
         /// <summary>

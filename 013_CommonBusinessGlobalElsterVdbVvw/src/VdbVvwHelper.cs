@@ -66,7 +66,7 @@ namespace Common.Business.Global.Elster.VdbVvw
         public IList<CertInfo> SelectCert(string userName, CertScope scope)
         {
             return Mit(boLib => boLib.GetGlobalDataFactory().GetCertInfos()
-                .Where(c => (c.Scope & scope) == scope && (c.BBSSchutz == 0 || c.Owner == userName || ApplicationFactory.Application.IsUserAdmin)).ToList());
+                .Where(c => (c.Scope & scope) == scope && (c.BBSSchutz == 0 || c.Owner == userName || ApplicationFactory.Application.IsUserAdmin)).ToList()) ?? new List<CertInfo>();
         }
 
         /// <summary>Tax-account request for the tax numbers of the authorisations (answer lines shown as errors).</summary>
