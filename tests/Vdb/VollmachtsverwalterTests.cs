@@ -73,6 +73,17 @@ namespace Dorrinex.Tests.Vdb
         }
 
         [Fact]
+        public void SyncAllTakesOverACompanyTheVdbHoldsWithoutTaxNumbers()
+        {
+            InVdbAnlegen("{\"person_type\":\"legal_person\",\"company_name\":\"Nordlicht Technik GmbH\",\"client_id\":26,\"tax_number\":[]}");
+            var view = Oeffnen("Vollmachtsverwalter", "");
+
+            Klicken(view, "barButtonItemVDBAbrufBerechtigungen");
+
+            Assert.Equal(Server.Vollmachten.Keys.Single(), Assert.Single(Gespeichert(26)).AuthorisationId);
+        }
+
+        [Fact]
         public void SyncSelectedReportsStaleIdsAndShowsTaxNumbersTheVdbHasBeyondTheClients()
         {
             var view = Oeffnen("Vollmachtsverwalter", "");

@@ -344,10 +344,10 @@ namespace Common.Business.Global.Elster.VdbVvw.API
                                 {
                                     Log.Information($"GetBerechtigungListeEinzelnAsync - Start vdbVvwRechtAbrufSyncAuthorisationMitVDB >> " + authorisation.Id + " / " + authorisation.ClientId.ToString());
                                     // The local record is looked up in the full vrliste by its id
-                                    // as text, so the batch response also updates records that
-                                    // were not matched above, as long as their id was in the
-                                    // request.
-                                    IVdbVvwRecht item = vrliste.Where(x => x.AuthorisationId.ToString() == authorisation.Id).FirstOrDefault();
+                                    // as text among the current organisation's records, so the
+                                    // batch response also updates records that were not matched
+                                    // above, as long as their id was in the request.
+                                    IVdbVvwRecht item = vrliste.Where(x => x.AuthorisationId.ToString() == authorisation.Id && x.OrganisationId.ToString() == organisationsID).FirstOrDefault();
 
                                     if (item != null)
                                     {
@@ -591,7 +591,7 @@ namespace Common.Business.Global.Elster.VdbVvw.API
                         Log.Information($"GetBerechtigungListeAsync - Ende 2. Suchkritertium");
                     }
                     else
-                    if (element.TaxNumber != null)
+                    if (element.TaxNumber != null && element.TaxNumber.Count() > 0)
                     {
                         ///3. Suchkriterium: Steuernummer wegen der Steuerberaterkanzleien
                         Log.Information($"GetBerechtigungListeAsync - Start 3. Suchkritertium Steuernummer");
@@ -765,10 +765,10 @@ namespace Common.Business.Global.Elster.VdbVvw.API
                         {
                             Log.Information($"GetBerechtigungListeAsync - - Zuordnung der Datensätze, else == Enums.MandantenType.TypPrivat");
 
-                            // A private client is matched only by TaxId. A new private record with
-                            // no SteuerId can still match an unassigned entry whose TaxId is also
-                            // null.
-                            AuthorisationOverview element = _nichtZugeordnet.FirstOrDefault(v => v.TaxId == vdbVvwRecht.SteuerId);
+                            // A private client is matched by TaxId. A new private record with no
+                            // SteuerId only matches an unassigned entry without TaxId that carries
+                            // its own client number.
+                            AuthorisationOverview element = _nichtZugeordnet.FirstOrDefault(v => v.TaxId == vdbVvwRecht.SteuerId && (!string.IsNullOrEmpty(vdbVvwRecht.SteuerId) || v.ClientId == Convert.ToInt64(vdbVvwRecht.MandantNr)));
                             if (element != null)
                             {
                                 var steuerNummerVerify = element.TaxId == null ? "keine TaxId" : element.TaxId;
@@ -858,8 +858,8 @@ namespace Common.Business.Global.Elster.VdbVvw.API
 
             List<IVdbVvwRecht> vrlisteError = new List<IVdbVvwRecht>();
 
-            // The batch result is applied to all records of vrliste, including records created
-            // above and records of other organisations with the same id.
+            // The batch result is applied to the records of vrliste that belong to the current
+            // organisation, including records created above.
             if (IsSuccessGetAuthorisationListeDetails)
             {
                 if (batchAuthorisation != null)
@@ -876,7 +876,7 @@ namespace Common.Business.Global.Elster.VdbVvw.API
                             Log.Information($"GetBerechtigungListeAsync - Start vdbVvwRechtAbrufSyncAuthorisationMitVDB >> " + authorisation.Id + " / " + authorisation.ClientId);
                             // Lookup is by AuthorisationId as text, so records reset to 0 or still
                             // unassigned are never touched here.
-                            IVdbVvwRecht item = vrliste.Where(x => x.AuthorisationId.ToString() == authorisation.Id).FirstOrDefault();
+                            IVdbVvwRecht item = vrliste.Where(x => x.AuthorisationId.ToString() == authorisation.Id && x.OrganisationId.ToString() == organisationsID).FirstOrDefault();
 
                             if (item != null)
                             {
@@ -909,12 +909,14 @@ namespace Common.Business.Global.Elster.VdbVvw.API
                         foreach (FailedResource authorisation in batchAuthorisation.Failed)
                         {
                             Log.Information($"GetBerechtigungListeAsync - >> " + authorisation.Id + " / " + authorisation.Reason.ErrorProperty + " / " + authorisation.Reason.ErrorDescription);
-                            // Failed ids are mapped back to local records by comparing
-                            // AuthorisationId as text. If no local record has that id, null is
-                            // added, and the dialog and the Yes/No handling below then act on that
-                            // null entry.
-                            IVdbVvwRecht item = vrliste.Where(x => x.AuthorisationId.ToString() == authorisation.Id.ToString()).FirstOrDefault();
-                            vrlisteError.Add(item);
+                            // Failed ids are mapped back to local records of the current
+                            // organisation by comparing AuthorisationId as text. If no such record
+                            // has that id, nothing is added.
+                            IVdbVvwRecht item = vrliste.Where(x => x.AuthorisationId.ToString() == authorisation.Id.ToString() && x.OrganisationId.ToString() == organisationsID).FirstOrDefault();
+                            if (item != null)
+                            {
+                                vrlisteError.Add(item);
+                            }
                         }
                         Log.Information($"GetBerechtigungListeAsync - Ende Error #10050 Liste zusammenstellen >>");
                     }
@@ -1203,9 +1205,10 @@ namespace Common.Business.Global.Elster.VdbVvw.API
                                     string clearSteuernummerVDBUnformated = string.Concat((steuernummerFinanzam.Steuernummer ?? string.Empty).Where(c => !Char.IsWhiteSpace(c))).Replace("/", "");
                                     Log.Information($"AbgleichListeSteuernummernAufNeueSteuernummern - " + "Aktuelle VVW-Steuernummer " + clearSteuernummerVDBUnformated + " unformatiert");
 
-                                    // A VDB number is collected as soon as it differs from at
-                                    // least one stored number. The pass over the client master
-                                    // below then removes numbers that are already stored there.
+                                    // A VDB number is collected while it differs from the stored
+                                    // numbers and dropped again as soon as one of them matches.
+                                    // The pass over the client master below then removes numbers
+                                    // that are already stored there.
                                     if (clearSteuernummerVDBUnformated != clearTaxNumberVDBUnformated)
                                     {
                                         // The Contains check keeps a number from being added once
@@ -1223,8 +1226,14 @@ namespace Common.Business.Global.Elster.VdbVvw.API
                                     else
                                     {
                                         Log.Information($"AbgleichListeSteuernummernAufNeueSteuernummern - " + "Die Steuernummer im VVW ist bereits vorhanden:" + taxNumberItem.TaxNumber);
+                                        ausgabeVollmacht.TaxNumber.Remove(taxNumberItem);
+                                        break;
                                     }
                                 } //foreach (SteuernummerFinanzamtDaten steuernummerFinanzam in vollmacht.SteuernummerFinanzamtListe)
+                                if (!vollmacht.SteuernummerFinanzamtListe.Any())
+                                {
+                                    ausgabeVollmacht.TaxNumber.Add(taxNumberItem);
+                                }
                             } // kein Match zur Listenzuordnung im VVW
                         }
                     } //taxNumberItem != null
@@ -1247,7 +1256,7 @@ namespace Common.Business.Global.Elster.VdbVvw.API
                             // Client master numbers are normalised the same way as the VDB
                             // numbers, without whitespace and slashes, so that both sides compare
                             // equal.
-                            var clearSteuernummerVDBUnformated = string.Concat(werte.Steuernummer.Where(c => !Char.IsWhiteSpace(c)));
+                            var clearSteuernummerVDBUnformated = string.Concat((werte.Steuernummer ?? string.Empty).Where(c => !Char.IsWhiteSpace(c)));
                             clearSteuernummerVDBUnformated = clearSteuernummerVDBUnformated.Replace("/", "");
                             steuernummernAusDatenbankOhneFormat.Add(clearSteuernummerVDBUnformated);
                         }
