@@ -508,11 +508,9 @@ namespace Common.Business.Global.Elster.VdbVvw.API
                     var file = apiResult.Content.ReadAsByteArrayAsync().Result;
                     //"\ \ / : * ? \" < > |"
                     string companyNameAPI = GetCompanyNameWithoutSpecialcharacter(item.CompanyName);
-                    // The file name depends on the Content-Disposition header. When the header is
-                    // present, the tax ID is used, which is empty for legal persons. When it is
-                    // absent, the cleaned company name is used, which is empty for private
-                    // persons.
-                    string Filename = apiResult.Content.Headers.ContentDisposition != null ? $"Standardvollmacht_{item.TaxId}.pdf" : $"Standardvollmacht_{companyNameAPI}.pdf";
+                    // The file name depends on the person type. Private persons are named by tax
+                    // ID, legal persons by the cleaned company name.
+                    string Filename = item.PersonType == "natural_person" ? $"Standardvollmacht_{item.TaxId}.pdf" : $"Standardvollmacht_{companyNameAPI}.pdf";
                     Log.Information("PostBerechtigungPDFAsync >> CliendID " + item.ClientId.ToString() + " / Datei " + Filename);
 
                     // The PDF goes straight into the user's documents folder and overwrites any
