@@ -50,8 +50,9 @@ public partial class OrganisationDialog : DevExpress.XtraEditors.XtraForm
             i++;
         }
 
-        // Preselecting the first entry ensures OK always finds a checked button.
-        buttonen[0].Checked = true; 
+        // Preselecting the first entry, if there is one, ensures OK finds a checked button.
+        if (buttonen.Length > 0)
+            buttonen[0].Checked = true; 
     }
 
     private void btnOrganisationOk_Click(object sender, System.EventArgs e)
