@@ -461,9 +461,9 @@ namespace Common.Business.Global.Elster.VdbVvw
                                                             if (string.IsNullOrEmpty(person.SteuerIdentnummer) ||
                                                                 kindPerson.SteuerIdentnummer == person.SteuerIdentnummer)
                                                             {
-                                                                if (!string.IsNullOrEmpty(kindPerson.SteuerIdentnummer) &&
-                                                                    kindPerson.Geburtstag.HasValue &&
-                                                                    kindPerson.Geburtstag > DateTime.MinValue)
+                                                                if (string.IsNullOrEmpty(kindPerson.SteuerIdentnummer) ||
+                                                                    !kindPerson.Geburtstag.HasValue ||
+                                                                    kindPerson.Geburtstag <= DateTime.MinValue)
                                                                 {
                                                                     //Kind übergangen
                                                                     continue;
