@@ -220,9 +220,9 @@ namespace Common.Business.Global.Elster.VdbVvw
                                 var kps = kontaktDaten.GetKontaktInterface(KontaktType.Stpfl).PersonDaten;
                                 r.Name = kps.Name;
                                 r.Vorname = kps.Vorname;
-                                // Value throws if the taxpayer has no birthday stored. The whole
-                                // batch then fails, not just this person.
-                                r.Geburtstag = kps.Geburtstag.Value;
+                                // A taxpayer with no birthday stored gets the default date, so
+                                // the rest of the batch is still built.
+                                r.Geburtstag = kps.Geburtstag.GetValueOrDefault();
                                 r.SteuerId = kps.SteuerIdentnummer;
                                 r.MandantNr = p.MandantNr;
                                 r.ArtdesRechts = "AbrufEBelegeStKto";
@@ -240,9 +240,9 @@ namespace Common.Business.Global.Elster.VdbVvw
                                     rolle = "Ehegatte";
                                     r2.Name = partner.PersonDaten.Name;
                                     r2.Vorname = partner.PersonDaten.Vorname;
-                                    // As with the taxpayer, a partner without a birthday makes
-                                    // this throw.
-                                    r2.Geburtstag = partner.PersonDaten.Geburtstag.Value;
+                                    // As with the taxpayer, a partner without a birthday
+                                    // gets the default date.
+                                    r2.Geburtstag = partner.PersonDaten.Geburtstag.GetValueOrDefault();
                                     r2.SteuerId = partner.PersonDaten.SteuerIdentnummer;
                                     r2.MandantNr = p.MandantNr;
                                     r2.ArtdesRechts = "AbrufEBelegeStKto";
