@@ -78,7 +78,20 @@ namespace Common.Business.ReWe.ML.Business
          }
       }
 
-      public bool PrintKontoNummer { get; set; }
+      public bool PrintKontoNummer
+      {
+         get { return _printKontoNummer; }
+         set
+         {
+            _printKontoNummer = value;
+            if (_fibuProject != null)
+            {
+               _buchungenConverter = BuchungenConverter.GetSuitableConverter(_boLibrary.SourceType, _officeClient, _clientNumber, _printKontoNummer, _target);
+            }
+         }
+      }
+
+      private bool _printKontoNummer;
 
       public void Dispose()
       {
@@ -211,7 +224,7 @@ namespace Common.Business.ReWe.ML.Business
       private IBOLibrary               _boLibrary;
       private IFibuProject             _fibuProject;
       private IFibuDokumentVerwaltung  _fibuDokumentVerwaltung;
-      private readonly BuchungenConverter _buchungenConverter;
+      private BuchungenConverter _buchungenConverter;
 
       /// <summary>
       /// Grows for the lifetime of the reader; one instance is meant for one client's run.
