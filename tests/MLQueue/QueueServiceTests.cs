@@ -9,6 +9,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Common.Business.ReWe.ML.Business.Download.Api;
 using Common.Business.ReWe.ML.Business.Statistic;
 using Common.Business.ReWe.ML.Business.Tools;
 using Coraixx;
@@ -155,6 +156,26 @@ namespace Dorrinex.Tests.MLQueue
                 MitStrg(() => typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(phase, new object[] { EventArgs.Empty }));
                 Assert.Equal(2u, StatisticAccess.ReadMandantStatistics(MachineLearningSystem.Coraixx, new MandantIdent(Mandant, false)).MonthlyQualities.Single().SuccessfullyValidatedMlBuchungen);
             }
+        }
+
+        [Fact]
+        public void Vorhersage_ohne_Bankverbindung_des_Kreditors_wird_validiert()
+        {
+            // The service's details of booking 4 (RE-2024-1307), its creditor recognised without a bank account.
+            string details = @"{""document"":{""doc_type"":[{""value"":""Rechnung"",""confidence"":""1.0""}],""doc_details"":{""extraction"":{
+                ""invoice_details"":{""invoice_number"":[{""value"":""RE-2024-1307"",""confidence"":""1.0""}],""invoice_date"":[{""value"":""2024-06-03"",""confidence"":""1.0""}],
+                    ""currency"":[{""value"":""EUR"",""confidence"":""1.0""}],""gross_total"":[{""value"":""357.00"",""confidence"":""1.0""}]},
+                ""creditor"":{""creditor_name"":[{""value"":""Bohnenhandel Süd GmbH"",""confidence"":""1.0""}],""creditor_vat_id"":[{""value"":""DE811234567"",""confidence"":""1.0""}]}},
+                ""prediction"":{""accounting"":[{""position"":[{""value"":""1"",""confidence"":""1.00""}],""amount"":[{""value"":""-357.00"",""confidence"":""1.00""}],
+                    ""account"":[{""value"":""Kreditor"",""confidence"":""1.00""}],""contra_account"":[{""value"":""AufwRHB.WarEK.5400@2"",""confidence"":""1.00""}]}]}}}}";
+            var mandant = new MandantIdent(Mandant, false);
+            using (var connection = DBConnection.GetInstance())
+            {
+                Assert.NotNull(connection.GetBOLibrary("DataPath=" + _dir, "dorrinex", true));
+                new PredictionsValidator(connection, MachineLearningSystem.Coraixx).Process(new Dictionary<MandantIdent, List<Tuple<Guid, string>>>
+                    { { mandant, new List<Tuple<Guid, string>> { Tuple.Create(BuchungsId(3019), details) } } });
+            }
+            Assert.Equal(1u, StatisticAccess.ReadMandantStatistics(MachineLearningSystem.Coraixx, mandant).MonthlyQualities.Single().SuccessfullyValidatedMlBuchungen);
         }
 
         /// <summary>Starts the service's exe (with its config file) in the given working folder.</summary>

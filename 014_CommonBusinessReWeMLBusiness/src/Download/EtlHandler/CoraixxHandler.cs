@@ -331,8 +331,12 @@ namespace Common.Business.ReWe.ML.Business.Download.EtlHandler
         {
             IList<string> result = new List<string>();
                 
-            // Bank accounts are enumerated without a null check, so a creditor without a
-            // bank-account array throws here.
+            // A creditor without a bank-account array gives an empty list.
+            if (creditor.creditor_bank_account == null)
+            {
+                return result;
+            }
+
             foreach (var creditorBankAccount in creditor.creditor_bank_account)
             {
                 if (creditorBankAccount.creditor_iban != null)
@@ -353,7 +357,12 @@ namespace Common.Business.ReWe.ML.Business.Download.EtlHandler
         {
             IList<string> result = new List<string>();
 
-            // As with creditors, a missing debtor bank-account array throws.
+            // As with creditors, a missing debtor bank-account array gives an empty list.
+            if (debtor.debtor_bank_account == null)
+            {
+                return result;
+            }
+
             foreach (var debtorBankAccount in debtor.debtor_bank_account)
             {
                 if (debtorBankAccount.debtor_iban != null)
