@@ -58,14 +58,14 @@ namespace Common.Business.ReWe.ML.Business.Download.Import
             {
                 Static.TraceError(ex);
                 // Failures are logged and turned into false. FileWriter then stays null, and
-                // Dispose would throw.
+                // Dispose skips closing it.
                 return false;
             }
         }
 
         public void Dispose()
         {
-            FileWriter.Close();
+            FileWriter?.Close();
         }
 
         internal abstract void WriteBuchungenHeaderLine();
