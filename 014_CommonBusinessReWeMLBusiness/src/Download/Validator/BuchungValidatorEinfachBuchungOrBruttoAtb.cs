@@ -197,7 +197,7 @@ namespace Common.Business.ReWe.ML.Business.Download.Validator
                                 if (existingStbKontierung.ValidationState != BuchungsdetailValidationState.ValidationStates.IsValid)
                                 {
                                     isValid = false;
-                                    AddValidationResult(string.Format("Die gebuchte Kontierung Konto: {0}, ", existingStbKontierung.Buchungsdetail?.Konto.KontoNr) +
+                                    AddValidationResult(string.Format("Die gebuchte Kontierung Konto: {0}, ", existingStbKontierung.Buchungsdetail?.Konto?.KontoNr) +
                                                          string.Format("Gegenkonto: {0}, ", existingStbKontierung.Buchungsdetail?.GegenKonto?.KontoNr) +
                                                          string.Format("Betrag: {0:F}, ", existingStbKontierung.Buchungsdetail?.Betrag) +
                                                          string.Format("SL: {0}, ", existingStbKontierung.Buchungsdetail?.SteuerschluesselNrTorderel) +
@@ -214,7 +214,7 @@ namespace Common.Business.ReWe.ML.Business.Download.Validator
                                 if (predictedKontierung.ValidationState != BuchungsdetailValidationState.ValidationStates.IsValid)
                                 {
                                     isValid = false;
-                                    AddValidationResult(string.Format("Die vorgeschlagene Kontierung Konto: {0}, ", predictedKontierung.Buchungsdetail?.Konto.KontoNr) +
+                                    AddValidationResult(string.Format("Die vorgeschlagene Kontierung Konto: {0}, ", predictedKontierung.Buchungsdetail?.Konto?.KontoNr) +
                                                          string.Format("Gegenkonto: {0}, ", predictedKontierung.Buchungsdetail?.GegenKonto?.KontoNr) +
                                                          string.Format("Betrag: {0:F}, ", predictedKontierung.Buchungsdetail?.Betrag) +
                                                          string.Format("SL: {0}, ", predictedKontierung.Buchungsdetail?.SteuerschluesselNrTorderel) +
