@@ -89,9 +89,9 @@ namespace Common.Business.ReWe.ML.Business.Journal
 						continue;
 					}
 
-					// Years starting before the earliest task's start are never read; each task
+					// Years ending before the earliest task's start are never read; each task
 					// filters again below against its own start.
-					if (minWjBeginn <= wirtschaftsjahr.Beginn)
+					if (minWjBeginn <= wirtschaftsjahr.Ende)
 					{
 						using (IBuchungen buchungen = wirtschaftsjahr.GetBuchungen())
 						{
