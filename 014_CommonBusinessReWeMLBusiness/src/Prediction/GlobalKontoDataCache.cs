@@ -67,9 +67,9 @@ namespace Common.Business.ReWe.ML.Business.Prediction
             var boLibrary = _dbConnection.GetBOLibrary();
             if (boLibrary != null)
             {
-                // mandant is used without a null check, unlike in KontoDataCache.
+                // mandant may be null for an unknown client; then project is null as well.
                 using (var mandant = boLibrary.GetMandant(mandantIdent.MandantenNr, mandantIdent.IsKanzleiMandant))
-                using (var project = mandant.GetProject(ProjektSachgebiet.Fibu, 0))
+                using (var project = mandant?.GetProject(ProjektSachgebiet.Fibu, 0))
                 {
                     if (project != null && !project.IsAbstract)
                     {
