@@ -31,6 +31,7 @@ namespace Common.Business.ReWe.ML.Business.Prediction
         internal bool TryResolve(List<Buchung> predictedBuchungen)
         {
             var success = false;
+            var failed = false;
             foreach (var buchung in predictedBuchungen)
             {
                 foreach (var buchungsdetail in buchung.Buchungsdetails)
@@ -39,7 +40,8 @@ namespace Common.Business.ReWe.ML.Business.Prediction
                     if (buchungsdetail.Konto.KontoNr == 0)
                     {
                         success = ResolveKonto(buchungsdetail);
-                        if (!success)
+                        failed = !success;
+                        if (failed)
                             break;
                     }
 
@@ -48,12 +50,13 @@ namespace Common.Business.ReWe.ML.Business.Prediction
                     if (buchungsdetail.GegenKonto.KontoNr == 0 && buchungsdetail.GegenKonto.BuchungskontoTyp != Buchungskonto.KontoTyp.Undefined)
                     {
                         success = ResolveGegenKonto(buchungsdetail);
-                        if (!success)
+                        failed = !success;
+                        if (failed)
                             break;
                     }
                 }
 
-                if (!success)
+                if (failed)
                     break;
             }
             return success;
