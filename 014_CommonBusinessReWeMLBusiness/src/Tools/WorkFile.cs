@@ -45,7 +45,8 @@ namespace Common.Business.ReWe.ML.Business.Tools
                 case State.ToDownload:
                 case State.Downloading:
                 case State.Downloaded:
-                    fileName = DownloadFileName.Replace(new FileInfo(DownloadFileName).Extension, "");
+                    var downloadExtension = new FileInfo(DownloadFileName).Extension;
+                    fileName = downloadExtension.Length > 0 ? DownloadFileName.Replace(downloadExtension, "") : DownloadFileName;
                     break;
                 default: throw new ArgumentException("Unexpected State: " + CurrentState);
             }
