@@ -30,9 +30,10 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx
 
 		/// <summary>
 		/// Creates the per-client state folders ToDownload, Downloading and Downloaded if
-		/// missing; a missing client folder leaves the previous client's folders in the fields.
+		/// missing; a missing client folder leaves the fields null.
 		/// </summary>
 		private void InitDirs(DirectoryInfo parentDir) {
+			_dirToDownload = _dirDownloading = _dirDownloaded = null;
 			if (parentDir.Exists) {
 				string path = Path.Combine(parentDir.FullName, WorkFile.State.ToDownload.ToString());
 				_dirToDownload = new DirectoryInfo(path);
@@ -97,7 +98,7 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx
 			}
 
 			InitDirs(dir);
-			if (InitDBConnection()) {
+			if (_dirToDownload != null && InitDBConnection()) {
 				InitWorkItems();
 				try {
 					foreach (FileInfo fileInfo in _dirToDownload.EnumerateFiles()) {
