@@ -46,6 +46,9 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx
       {
          // If the parent folder does not exist nothing is created and _dirToUpload stays null;
          // Start then fails when it enumerates the files, and the catch there logs it.
+         _dirToUpload = null;
+         _dirUploading = null;
+         _dirUploaded = null;
          if (parentDir.Exists)
          {
             // The state enum names are the folder names, so renaming an enum value moves the
