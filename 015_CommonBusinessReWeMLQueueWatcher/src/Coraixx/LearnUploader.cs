@@ -177,8 +177,7 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx
 
          try
          {
-            // The token is URL-encoded for the form body; the password is added to the body as it
-            // stands.
+            // The token and the password are URL-encoded for the form body.
             requesttoken = HttpUtility.UrlEncode(requesttoken);
             // These headers go on the client defaults, so they are sent with every later request
             // in this session as well; repeated logins in one session add them again.
@@ -187,7 +186,7 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx
             _client.DefaultRequestHeaders.Add("Sec-Fetch-Site", "same-origin");
             _client.DefaultRequestHeaders.Add("Sec-Fetch-User", "?1");
             _client.DefaultRequestHeaders.Add("Upgrade-Insecure-Requests", "1");
-            StringContent content = new StringContent("requesttoken=" + requesttoken + "&password=" + password, Encoding.UTF8, "application/x-www-form-urlencoded");
+            StringContent content = new StringContent("requesttoken=" + requesttoken + "&password=" + HttpUtility.UrlEncode(password), Encoding.UTF8, "application/x-www-form-urlencoded");
 
             using (HttpResponseMessage response = _client.PostAsync(url, content).Result)
             {
