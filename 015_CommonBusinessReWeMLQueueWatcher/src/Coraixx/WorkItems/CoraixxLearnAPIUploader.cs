@@ -29,6 +29,8 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx.WorkItems
 
         private Webservice _webservice;
 
+        private string _webserviceClient;
+
         public CoraixxLearnAPIUploader(IBOLibrary boLibrary)
         {
             this._boLibrary = boLibrary;
@@ -89,14 +91,20 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx.WorkItems
         }
 
         /// <summary>
-        /// Cached on the first call; later calls keep the first client's identity even if the
-        /// client changes.
+        /// Cached per client; it is recreated when the client changes.
         /// </summary>
         private Webservice GetWebservice(long clientNumber, bool officeClient)
         {
+            string client = $"{(officeClient ? "K" : "")}{clientNumber}";
+            if (this._webservice != null && this._webserviceClient != client)
+            {
+                this._webservice.Dispose();
+                this._webservice = null;
+            }
             if (this._webservice == null)
             {
-                this._webservice = new Webservice($"{(officeClient ? "K" : "")}{clientNumber}", this.GetType().Name);
+                this._webservice = new Webservice(client, this.GetType().Name);
+                this._webserviceClient = client;
             }
             return this._webservice;
         }
@@ -225,9 +233,13 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx.WorkItems
                 this._csvWriter.CloseFile();
             }            
 
-            // Count is read without the null guard used just above, so a writer that failed to
-            // open reaches here as null.
-            if (this._csvWriter.Count > 0)
+            // A writer that failed to open reaches here as null and is reported as a failure.
+            if (this._csvWriter == null)
+            {
+                Static.TraceError("CSVWriter is null");
+                result = false;
+            }
+            else if (this._csvWriter.Count > 0)
             {
                 // The webservice exists only if Process got as far as uploading a receipt.
                 if (this._webservice != null && !string.IsNullOrEmpty(this._csvWriter.FilePath))
