@@ -190,9 +190,13 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx.WorkItems
                 this._csvWriter.CloseFile();
             }            
 
-            // Count is read without the null guard used just above, so a writer that failed to
-            // open reaches here as null.
-            if(this._csvWriter.Count > 0)
+            // A writer that failed to open reaches here as null and is reported as a failure.
+            if (this._csvWriter == null)
+            {
+                Static.TraceError("CSVWriter is null");
+                result = false;
+            }
+            else if(this._csvWriter.Count > 0)
             {
                 // The uploader exists only if Process got as far as uploading a receipt.
                 if (this._uploader != null && !string.IsNullOrEmpty(this._csvWriter.FilePath))
