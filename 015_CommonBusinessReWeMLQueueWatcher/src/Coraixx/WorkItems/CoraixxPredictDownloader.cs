@@ -217,9 +217,12 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx.WorkItems
 
             Static.TraceInformation($"{this.GetType().Name} finished for {_predictionResults?.Count} entries with result '{ret}'");
 
-            // Results are cleared on success and on failure alike, while failed files stay in the
-            // work list.
-            this._predictionResults.Clear();
+            // Results are cleared once their files have left the work list; after a failure both
+            // stay for the next pass.
+            if (!this._workFiles.Any())
+            {
+                this._predictionResults.Clear();
+            }
 
             return ret;
         }
