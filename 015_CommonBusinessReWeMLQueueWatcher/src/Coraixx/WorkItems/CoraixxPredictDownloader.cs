@@ -21,6 +21,8 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx.WorkItems
 
         private Webservice _webservice;
 
+        private string _webserviceClient;
+
         private DBConnection _dBConnection;
 
         private Dictionary<MandantIdent, List<Tuple<Guid, string>>> _predictionResults = new Dictionary<MandantIdent, List<Tuple<Guid, string>>>();
@@ -64,14 +66,16 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx.WorkItems
         }
 
         /// <summary>
-        /// One instance is cached per item, so the client passed on the first call is the one used
-        /// for the rest of this item's life.
+        /// Cached per client; a new instance is created when the client changes.
         /// </summary>
         private Webservice GetWebservice(long clientNumber, bool officeClient)
         {
-            if (this._webservice == null)
+            string client = $"{(officeClient ? "K" : "")}{clientNumber}";
+            if (this._webservice == null || this._webserviceClient != client)
             {
-                this._webservice = new Webservice($"{(officeClient ? "K" : "")}{clientNumber}", this.GetType().Name);
+                this._webservice?.Dispose();
+                this._webservice = new Webservice(client, this.GetType().Name);
+                this._webserviceClient = client;
             }
             return this._webservice;
         }

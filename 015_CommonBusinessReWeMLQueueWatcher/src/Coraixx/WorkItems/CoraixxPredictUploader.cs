@@ -24,6 +24,8 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx.WorkItems
 
         private Webservice _webservice;
 
+        private string _webserviceClient;
+
         public CoraixxPredictUploader(IBOLibrary boLibrary)
         {
             this._boLibrary = boLibrary;
@@ -63,13 +65,16 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx.WorkItems
         }
 
         /// <summary>
-        /// Cached on the first call; the first client's identity is kept for every later call.
+        /// Cached per client; a new instance is created when the client changes.
         /// </summary>
         private Webservice GetWebservice(long clientNumber, bool officeClient)
         {
-            if (this._webservice == null)
+            string client = $"{(officeClient ? "K" : "")}{clientNumber}";
+            if (this._webservice == null || this._webserviceClient != client)
             {
-                this._webservice = new Webservice($"{(officeClient ? "K" : "")}{clientNumber}", this.GetType().Name);
+                this._webservice?.Dispose();
+                this._webservice = new Webservice(client, this.GetType().Name);
+                this._webserviceClient = client;
             }
             return this._webservice;
         }        
