@@ -5,20 +5,28 @@ namespace Common.Business.ReWe.ML.QueueWatcher
 
 	/// <summary>
 	/// Forces TLS 1.2 for the process while an instance lives and restores the previous global
-	/// setting on Dispose.
+	/// setting when the last live instance is disposed.
 	/// </summary>
 	public class SecurityProtocol : IDisposable
 	{
 		private SecurityProtocolType? _securityProtocolType = null;
 
+		private static readonly object _securityProtocolLock = new object();
+		private static int _securityProtocolUsers = 0;
+		private static SecurityProtocolType _savedSecurityProtocolType;
+
 		public SecurityProtocol()
 		{
 			// If reading the old value fails, nothing is saved and Dispose leaves the setting as
 			// it is.
+			lock (_securityProtocolLock)
 			try
 			{
 				// Save the old setting...
-				this._securityProtocolType = new SecurityProtocolType?(ServicePointManager.SecurityProtocol);
+				if (_securityProtocolUsers == 0)
+					_savedSecurityProtocolType = ServicePointManager.SecurityProtocol;
+				_securityProtocolUsers++;
+				this._securityProtocolType = new SecurityProtocolType?(_savedSecurityProtocolType);
 
 				// Use TLS 1.2 for the connections...
 				ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
@@ -34,8 +42,13 @@ namespace Common.Business.ReWe.ML.QueueWatcher
 			try
 			{
 				// Reset the value, if it was saved...
+				lock (_securityProtocolLock)
 				if (this._securityProtocolType.HasValue)
-					ServicePointManager.SecurityProtocol = this._securityProtocolType.Value;
+				{
+					this._securityProtocolType = null;
+					if (--_securityProtocolUsers == 0)
+						ServicePointManager.SecurityProtocol = _savedSecurityProtocolType;
+				}
 			}
 			catch (Exception ex)
 			{
