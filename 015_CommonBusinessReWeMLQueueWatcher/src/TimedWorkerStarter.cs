@@ -76,9 +76,9 @@ namespace Common.Business.ReWe.ML.QueueWatcher
 
 						if (busyCount < MAX_BUSY_COUNT) {
 							_dictBusyCount[queueWorker] = ++busyCount;
-							// Returning here skips all later workers in this tick, not only the
-							// busy one.
-							return;
+							// Continuing here skips only the busy worker in this tick, not the
+							// later ones.
+							continue;
 						} else {
 							Static.TraceError($"Busy count exeeded: Stopping QueueWorker for {queueWorker.WorkerName}");
 							queueWorker.Stop();
