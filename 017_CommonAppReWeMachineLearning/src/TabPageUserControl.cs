@@ -282,7 +282,7 @@ namespace Common.App.ReWe.MachineLearning
 				var phaseEnumeration = Tools.GetPossibleMandantPhases(state.MandantPhase);
 				// The index is only valid while the combo items keep the order used in
 				// RefreshMandantPhaseControl.
-				if (comboBoxMandantPhase.SelectedIndex < phaseEnumeration.Count)
+				if (comboBoxMandantPhase.SelectedIndex >= 0 && comboBoxMandantPhase.SelectedIndex < phaseEnumeration.Count)
 				{
 					// Write only on changed only.
 					if (state.MandantPhase != phaseEnumeration[comboBoxMandantPhase.SelectedIndex].Item1)
