@@ -16,10 +16,16 @@ namespace WeldeVia.Business.Rechnungswesen.OnlineFibu.Definitions
 
 			var sb = new StringBuilder();
 			// Iterates UTF-16 chars, so a char can never reach 0x10000 and the last range never
-			// matches; each half of a surrogate pair lands outside the allowed ranges and becomes
-			// U+FFFD.
-			foreach (var ch in textIn)
+			// matches; a well-formed surrogate pair is copied whole, while a lone surrogate half
+			// lands outside the allowed ranges and becomes U+FFFD.
+			for (var i = 0; i < textIn.Length; i++)
 			{
+				var ch = textIn[i];
+				if (char.IsHighSurrogate(ch) && i + 1 < textIn.Length && char.IsLowSurrogate(textIn[i + 1]))
+				{
+					sb.Append(ch).Append(textIn[++i]);
+					continue;
+				}
 				if (ch == '\x9' || ch == '\xA' || ch == '\xD' ||
 				    ch >= '\x20' && ch <= '\xD7FF' ||
 				    ch >= '\xE000' && ch <= '\xFFFD' ||
