@@ -74,8 +74,8 @@ namespace Common.Business.Anl.ImportTool.Configuration
     /// <summary>
     /// Baut die Verbindung mit einer ODBCDSN oder einem ODBCConnectionString auf
     /// </summary>
-    /// <param name="odbcDSNOweldeViaionString"></param>
-    public bool ConnectToServer(string odbcDSNOweldeViaionString)
+    /// <param name="odbcDSNOrConnectionString"></param>
+    public bool ConnectToServer(string odbcDSNOrConnectionString)
     {
       if (_standalone) { return false; }
 
@@ -85,7 +85,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
       {
         try
         {
-          _connection = new OdbcConnection(odbcDSNOweldeViaionString);
+          _connection = new OdbcConnection(odbcDSNOrConnectionString);
           _connection.Open();
         }
         catch (Exception ex)
@@ -107,7 +107,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             DisconnectFromServer();
             try
             {
-              _connection = new OdbcConnection(odbcDSNOweldeViaionString);
+              _connection = new OdbcConnection(odbcDSNOrConnectionString);
               _connection.Open();
             }
             catch (Exception ex)
