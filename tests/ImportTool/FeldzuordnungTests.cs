@@ -18,7 +18,7 @@ using Xunit;
 namespace Dorrinex.Tests.ImportTool
 {
     /// <summary>
-    /// Issue 6, item 3: data fields are assigned to the source columns in MainForm (lookup in the first row, drag and
+    /// Data fields are assigned to the source columns in MainForm (lookup in the first row, drag and
     /// drop, double-click, the dialog for a field in use, delete, move, row amount, refresh, another file, all file
     /// types) and set up in the field settings panel; each result is saved and read back from the configuration.
     /// The CSV folder of two clients is tests/Engine/data/csv, the configuration tests/Engine/data/Konfiguration.xml

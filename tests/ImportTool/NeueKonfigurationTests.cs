@@ -16,7 +16,7 @@ using Xunit;
 namespace Dorrinex.Tests.ImportTool
 {
     /// <summary>
-    /// Issue 6, item 1: the wizard "Neue Konfiguration" (DlgNewImportConfig) for a CSV folder, fixed-column files,
+    /// The wizard "Neue Konfiguration" (DlgNewImportConfig) for a CSV folder, fixed-column files,
     /// an ODBC source and MS SQL, and its edit mode "Einstellungen" with the AfA-variants page; the dialog is driven
     /// under Xvfb as a user would, with the worker MainForm hands it. The ODBC source is the PostgreSQL database of
     /// .ci/odbc-postgres.sh on this machine (DSN from ANL_ODBC_DSN, server from ANL_PG_HOST and ANL_PG_PORT).
