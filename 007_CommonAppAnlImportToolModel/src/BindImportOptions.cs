@@ -125,13 +125,13 @@ namespace Common.App.Anl.ImportTool.Model
             switch (this._configuration.ImportOptions.WgNummerVergabe)
             {
             case ImportOptions.WgNummerVergabeEnum.KontoTeil:
-                this.WgNummerVergabeIndex = 0;
+                this.WgNummerVergabeIndex = WgVergabeRadioIndexChangeKtoPart;
                 break;
             case ImportOptions.WgNummerVergabeEnum.HochzaehlendeNummer:
-                this.WgNummerVergabeIndex = 1;
+                this.WgNummerVergabeIndex = WgVergabeRadioIndexRenumber;
                 break;
             case ImportOptions.WgNummerVergabeEnum.DateiNummer:
-                this.WgNummerVergabeIndex = 2;
+                this.WgNummerVergabeIndex = WgVergabeRadioIndexKeep;
                 break;
             }
             this.EnableZusatzNummerVergabe = this._configuration.ImportOptions.EnableZusatzNummerVergabe;
@@ -214,13 +214,13 @@ namespace Common.App.Anl.ImportTool.Model
             this._configuration.ImportOptions.KontoMappingCsvFile = this.KontoMappingCsvFile;
             switch (this.WgNummerVergabeIndex)
             {
-            case 0:
+            case WgVergabeRadioIndexChangeKtoPart:
                 this._configuration.ImportOptions.WgNummerVergabe = ImportOptions.WgNummerVergabeEnum.KontoTeil;
                 break;
-            case 1:
+            case WgVergabeRadioIndexRenumber:
                 this._configuration.ImportOptions.WgNummerVergabe = ImportOptions.WgNummerVergabeEnum.HochzaehlendeNummer;
                 break;
-            case 2:
+            case WgVergabeRadioIndexKeep:
                 this._configuration.ImportOptions.WgNummerVergabe = ImportOptions.WgNummerVergabeEnum.DateiNummer;
                 break;
             // Only indices 0, 1 and 2 are valid; anything else throws after the earlier options
