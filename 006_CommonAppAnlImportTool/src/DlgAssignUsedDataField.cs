@@ -107,15 +107,15 @@ namespace Common.App.Anl.ImportTool
         private void RefreshExplanation()
         {
             // Only the third option uses the variant field, so it is disabled here and re-enabled
-            // in case 2.
+            // for OPTION_ASSIGN_DATAFIELD_AS_OTHER_AFA_VARIANTE.
             lblAfAVariante.Enabled =txtAfAVariante.Enabled = false;
 
             switch (radioOptions.SelectedIndex)
             {
-                case 1:
+                case BindDataFieldItem.OPTION_MOVE_DATAFIELD_SET:
                     lblExplanation.Text = Resources.OPTION_MOVE_DATAFIELD;
                     break;
-                case 2:
+                case BindDataFieldItem.OPTION_ASSIGN_DATAFIELD_AS_OTHER_AFA_VARIANTE:
                     lblAfAVariante.Enabled = txtAfAVariante.Enabled = true;
                     lblExplanation.Text = Resources.OPTION_ASSIGN_CHANGE_AFA_VAR;
                     break;
