@@ -367,7 +367,7 @@ namespace Common.App.Anl.ImportTool
 				if ((table != null) && (table.Rows.Count > 0)) // Auch keine Spaltenüberschriften?
 				{
 					// Find DataFieldItem of this column
-					var row = table.Rows[0]; // First are the DataFields
+					var row = table.Rows[ROW_DATAFIELDS]; // First are the DataFields
 					// Column AbsoluteIndex equals the table column index, so row 0's item at that
 					// index is the column's field.
 					if (row.ItemArray.Length > gridViewSourceDataMain.FocusedColumn.AbsoluteIndex)
@@ -401,7 +401,7 @@ namespace Common.App.Anl.ImportTool
 					if ((table != null) && (table.Rows.Count > 0)) // Auch keine Spaltenüberschriften?
 					{
 						// Find DataFieldItem of this column
-						var row = table.Rows[0]; // First are the DataFields
+						var row = table.Rows[ROW_DATAFIELDS]; // First are the DataFields
 						if (row.ItemArray.Length > gridViewSourceDataMain.FocusedColumn.AbsoluteIndex)
 						{
 							var dataField = row.ItemArray[gridViewSourceDataMain.FocusedColumn.AbsoluteIndex] as BindDataFieldItem;
@@ -793,7 +793,7 @@ namespace Common.App.Anl.ImportTool
 			DevExpress.XtraGrid.Views.Grid.GridView view = sender as GridView;
 			// Only the first screen row gets the field lookup editor, whichever data row is
 			// scrolled there.
-			if (view.GetVisibleIndex(e.RowHandle) - view.TopRowIndex == 0)
+			if (view.GetVisibleIndex(e.RowHandle) - view.TopRowIndex == ROW_DATAFIELDS)
 			{
 				DevExpress.XtraEditors.Repository.RepositoryItemGridLookUpEdit repositoryItemGridLookUpEdit = GetDataFieldLookUpEdit();
 				e.RepositoryItem = repositoryItemGridLookUpEdit;
@@ -802,7 +802,7 @@ namespace Common.App.Anl.ImportTool
 
 		private void lookUp_CustomDisplayText(object sender, CustomDisplayTextEventArgs e)
 		{
-			if (gridViewSourceDataMain.FocusedRowHandle - gridViewSourceDataMain.TopRowIndex == 0)
+			if (gridViewSourceDataMain.FocusedRowHandle - gridViewSourceDataMain.TopRowIndex == ROW_DATAFIELDS)
 			{
 				e.DisplayText = gridViewSourceDataMain.GetRow(ROW_DATAFIELDS).ToString();
 			}
@@ -896,7 +896,7 @@ namespace Common.App.Anl.ImportTool
 			bool bHandled = false;
 			// Case where the first screen row shows a scrolled-in data row: the editor then
 			// displays data row 0's field text, as the pinned header does.
-			if ((gridViewSourceDataMain.GetVisibleIndex(gridViewSourceDataMain.FocusedRowHandle) - gridViewSourceDataMain.TopRowIndex == 0) && 
+			if ((gridViewSourceDataMain.GetVisibleIndex(gridViewSourceDataMain.FocusedRowHandle) - gridViewSourceDataMain.TopRowIndex == ROW_DATAFIELDS) && 
 				(gridViewSourceDataMain.GetVisibleIndex(gridViewSourceDataMain.FocusedRowHandle) != 0))
 			{
 				GridColumn column = gridViewSourceDataMain.FocusedColumn;
