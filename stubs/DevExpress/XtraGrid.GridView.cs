@@ -782,7 +782,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             int handle = _visible[visibleIndex];
             var g = GetGroup(handle);
-            int indent = (Dgv.RowHeadersVisible ? Dgv.RowHeadersWidth : 0) - Dgv.HorizontalScrollingOffset + g.Level * 16;
+            int indent = (Dgv.RowHeadersVisible ? Dgv.RowHeadersWidth : 0) - Dgv.HorizontalScrollingOffset + g.Level * GridViewInfo.LevelIndent;
             var bounds = new Rectangle(rowBounds.Left + indent, rowBounds.Top, Math.Max(0, rowBounds.Width - indent), rowBounds.Height - 1);
             return new GridGroupRowInfo
             {
