@@ -161,7 +161,7 @@ namespace Common.Business.Anl.ImportTool
 				// These values are set on every import, including for an item just created from
 				// the booking, so the fiscal-year figures match the source. Null amounts are
 				// written as 0.
-				posten.SetWert(AnlWert.FoerderungAKHKBeginn, (decimal)(AKHKBeginn.HasValue == true ? (decimal)AKHKBeginn : System.Decimal.Zero), wj);
+				posten.SetWert(AnlWert.FoerderungAKHKBeginn, AKHKBeginn.HasValue == true ? (decimal)AKHKBeginn : System.Decimal.Zero, wj);
 				posten.SetWert(AnlWert.FoerderungAufloesungBeginn, AufloesungBeginn.HasValue == true ? (decimal)AufloesungBeginn : 0, wj);
 				posten.SetWert(AnlWert.FoerderungAufloesungWj, AufloesungWj.HasValue == true ? (decimal)AufloesungWj : System.Decimal.Zero, wj);
 				posten.SetWert(AnlWert.FoerderungManuelleAufloesungWj, AufloesungManuell.HasValue == true ? (decimal)AufloesungManuell : System.Decimal.Zero, wj);

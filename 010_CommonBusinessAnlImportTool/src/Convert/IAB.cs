@@ -145,12 +145,12 @@ namespace Common.Business.Anl.ImportTool.Convert
 				// is the opening transfer release plus the opening transfer build-up. Example:
 				// build-up 10000, purchase amount 4000, opening AKHK 25000 gives factor 0.4 and
 				// AKHK 10000.
-				decimal cFactorAufloesung = ((decimal) (BetragAnschaffung.Value/cBildungKumAufloesung));
+				decimal cFactorAufloesung = BetragAnschaffung.Value/cBildungKumAufloesung;
 				AKHKAnschaffung = cAKHKKumAnf*cFactorAufloesung;
 			}
 			if (BetragRueckgaengigMachung != null && AKHKRueckgaengigMachung == null)
 			{
-				decimal cFactorAufloesung = ((decimal)(BetragRueckgaengigMachung.Value / cBildungKumAufloesung));
+				decimal cFactorAufloesung = BetragRueckgaengigMachung.Value / cBildungKumAufloesung;
 				AKHKRueckgaengigMachung = cAKHKKumAnf * cFactorAufloesung;
 			}
 

@@ -2295,10 +2295,10 @@ namespace Common.Business.Anl.ImportTool.Convert
                             fibuKonto = wgRefStamm.FibuKonto.Value;
                         }
 
-                        wgNummer = wgRefStamm.Nummer != null ? wgRefStamm.Nummer.Value : ((ulong)0LU);
+                        wgNummer = wgRefStamm.Nummer != null ? wgRefStamm.Nummer.Value : 0LU;
                     }
 
-                    zusatzNummer = wgRefStamm.ZusatzNummer != null ? wgRefStamm.ZusatzNummer.Value : ((ulong)0LU);
+                    zusatzNummer = wgRefStamm.ZusatzNummer != null ? wgRefStamm.ZusatzNummer.Value : 0LU;
                 }
 
                 // The first account number seen for an external asset id in the current year is
