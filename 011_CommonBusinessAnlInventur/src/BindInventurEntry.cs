@@ -359,9 +359,9 @@ namespace Common.Business.Anl.Inventur
         public void RefreshDorrinexData(WeldeVia.Definitions.Anl.IWirtschaftsgut wg, WeldeVia.Definitions.Anl.IAnlWirtschaftsjahr wj, Worker worker)
         {
             DorrinexBezeichnung = wg?.GetBezeichnung();
-            DorrinexFibukonto = (ulong)(wg != null ? wg.FibuKonto : 0);
-            DorrinexAnlNummer = (ulong)(wg != null ? wg.Nummer : 0);
-            DorrinexZusatzNummer = (ulong)(wg != null ? wg.ZusatzNummer : 0);
+            DorrinexFibukonto = wg != null ? wg.FibuKonto : 0;
+            DorrinexAnlNummer = wg != null ? wg.Nummer : 0;
+            DorrinexZusatzNummer = wg != null ? wg.ZusatzNummer : 0;
             FibuKontoBezeichnung = worker.GetKontoBezeichnung(DorrinexFibukonto);
 
             dorrinexOriginalInventarnummer = wg?.StammDaten.GetInventarNummer();
