@@ -23,7 +23,7 @@ namespace Common.Business.ReWe.ML.QueueWatcher
 
 			if (workers.Any()) {
 				// QueueInterval is in seconds, e.g. 30 gives a 30000 ms timer.
-				_timer = new System.Timers.Timer((double)(num * 1000));
+				_timer = new System.Timers.Timer(num * 1000);
 				_timer.Elapsed += Timer_Elapsed;
 				_timer.AutoReset = true;
 				_queueWorkers = new List<QueueWorker>();
