@@ -72,8 +72,7 @@ namespace Common.Business.Anl.ImportTool
             // GetMandant may return null, and GetFibuProject does not check for it, so a missing
             // Mandant fails here.
             var fibuProject = GetFibuProject(GetMandant());
-            var fibuWJ = fibuProject.AktuellesWJ;
-            return fibuWJ;
+            return fibuProject.AktuellesWJ;
         }
 
         /// <summary>

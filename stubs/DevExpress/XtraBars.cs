@@ -157,8 +157,7 @@ namespace DevExpress.XtraBars
             BarManager.AddLinks(link.DropDownItems, LinksPersistInfo, true);
             if (!inMenu)
             {
-                var button = new ToolStripDropDownButton { DropDown = link.DropDown };
-                return button;
+                return new ToolStripDropDownButton { DropDown = link.DropDown };
             }
             return link;
         }

@@ -522,8 +522,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
 
       // The reader is returned open. The caller owns it and must close it, as GetDataRows does in
       // its finally block.
-      OdbcDataReader odbcReader = odbcCommand.ExecuteReader();
-      return odbcReader;
+      return odbcCommand.ExecuteReader();
     }
 
     /// <summary>

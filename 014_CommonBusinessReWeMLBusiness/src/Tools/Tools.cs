@@ -137,8 +137,7 @@ namespace Common.Business.ReWe.ML.Business.Tools
         {
             // Root profile for the whole installation; the number 0 and Context are the same as
             // for clients.
-            var context = new ProfileContext(ProfileType.Root, ModuleNumber.Fibu, 0, Context);
-            return context;
+            return new ProfileContext(ProfileType.Root, ModuleNumber.Fibu, 0, Context);
         }
 
         /// <summary>

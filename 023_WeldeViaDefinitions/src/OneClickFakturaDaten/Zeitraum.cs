@@ -156,8 +156,7 @@ namespace WeldeVia.Definitions.OneClickFakturaDaten
         /// </summary>
         public DateTime GetFirstTimestamp()
         {
-            DateTime a = new DateTime(Jahr, Monat, 1);
-            return a;
+            return new DateTime(Jahr, Monat, 1);
         }
 
 

@@ -11,8 +11,7 @@ namespace Common.Business.ReWe.ML.Business.Download.EtlHandler
 			// serializing.
 			var settings = new JsonSerializerSettings { DateFormatString = "dd.MM.yyyy", Formatting = Formatting.Indented };
 
-			var res = JsonConvert.DeserializeObject<Rootobject>(jsonResponsePerBuchung, settings);
-            return res;
+			return JsonConvert.DeserializeObject<Rootobject>(jsonResponsePerBuchung, settings);
 		}
 	}
 }
