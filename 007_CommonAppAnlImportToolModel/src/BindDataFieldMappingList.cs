@@ -36,32 +36,32 @@ namespace Common.App.Anl.ImportTool.Model
         {
             // Collected first, then removed, because the list cannot change while it is
             // enumerated.
-            List<BindDataFieldMapping> temp = new List<BindDataFieldMapping>();
+            List<BindDataFieldMapping> emptyMappings = new List<BindDataFieldMapping>();
             foreach (BindDataFieldMapping item in this)
             {
                 // A row counts as empty when it has no external value and its caption, and so also
                 // its DorrinexID, is empty.
                 if (string.IsNullOrEmpty(item.ExternalValue) && string.IsNullOrEmpty(item.ToString()))
                 {
-                    temp.Add(item);
+                    emptyMappings.Add(item);
                 }
             }
-            foreach (BindDataFieldMapping item in temp)
+            foreach (BindDataFieldMapping item in emptyMappings)
             {
                 this.Remove(item);
             }
 
             // The same cleanup is run on the data field's own collection so that rows and mappings
             // stay matched.
-            List<ValueMapping> temp2 = new List<ValueMapping>();
+            List<ValueMapping> emptyValueMappings = new List<ValueMapping>();
             foreach (ValueMapping mapping in _dataField.ValueMappings)
             {
                 if (string.IsNullOrEmpty(mapping.ExternalValue) && string.IsNullOrEmpty(mapping.DorrinexID))
                 {
-                    temp2.Add(mapping);
+                    emptyValueMappings.Add(mapping);
                 }
             }
-            foreach (ValueMapping mapping in temp2)
+            foreach (ValueMapping mapping in emptyValueMappings)
             {
                 _dataField.ValueMappings.Remove(mapping);
             }
