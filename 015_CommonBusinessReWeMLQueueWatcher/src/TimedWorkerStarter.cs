@@ -18,12 +18,12 @@ namespace Common.Business.ReWe.ML.QueueWatcher
 		private Dictionary<QueueWorker, int> _dictBusyCount = new Dictionary<QueueWorker, int>();
 
 		public TimedWorkerStarter(IEnumerable<IWorker> workers) {
-			int num = Properties.Settings.Default.QueueInterval;
+			int queueIntervalSeconds = Properties.Settings.Default.QueueInterval;
 			MAX_BUSY_COUNT = Properties.Settings.Default.MaxWorkerBusyCount;
 
 			if (workers.Any()) {
 				// QueueInterval is in seconds, e.g. 30 gives a 30000 ms timer.
-				_timer = new System.Timers.Timer(num * 1000);
+				_timer = new System.Timers.Timer(queueIntervalSeconds * 1000);
 				_timer.Elapsed += Timer_Elapsed;
 				_timer.AutoReset = true;
 				_queueWorkers = new List<QueueWorker>();
