@@ -205,11 +205,11 @@ namespace Common.App.Anl.ImportTool.ProjektdatenImport
             string todebugfile = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DORRINEX", "Todebug.ini");
             if (File.Exists(todebugfile))
             {
-                IniFile fifile = new IniFile(todebugfile);
+                IniFile todebugIni = new IniFile(todebugfile);
                 // Reusing the existing VistaDB file is enabled only when the ini value is non-zero
                 // and the file exists. Otherwise a reconversion happens, because
                 // useExistingVistaDB stays false.
-                if (fifile.ReadIniInt32("ANL", "BenutzeExistierendeVistaDB", 0) != 0 && (File.Exists(vistaDBPath)))
+                if (todebugIni.ReadIniInt32("ANL", "BenutzeExistierendeVistaDB", 0) != 0 && (File.Exists(vistaDBPath)))
                     useExistingVistaDB = true;
             }
 
