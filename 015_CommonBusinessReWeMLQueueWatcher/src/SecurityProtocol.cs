@@ -20,20 +20,22 @@ namespace Common.Business.ReWe.ML.QueueWatcher
 			// If reading the old value fails, nothing is saved and Dispose leaves the setting as
 			// it is.
 			lock (_securityProtocolLock)
-			try
 			{
-				// Save the old setting...
-				if (_securityProtocolUsers == 0)
-					_savedSecurityProtocolType = ServicePointManager.SecurityProtocol;
-				_securityProtocolUsers++;
-				this._securityProtocolType = new SecurityProtocolType?(_savedSecurityProtocolType);
+				try
+				{
+					// Save the old setting...
+					if (_securityProtocolUsers == 0)
+						_savedSecurityProtocolType = ServicePointManager.SecurityProtocol;
+					_securityProtocolUsers++;
+					this._securityProtocolType = new SecurityProtocolType?(_savedSecurityProtocolType);
 
-				// Use TLS 1.2 for the connections...
-				ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-			}
-			catch (Exception ex)
-			{
-				Static.TraceError(ex);
+					// Use TLS 1.2 for the connections...
+					ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+				}
+				catch (Exception ex)
+				{
+					Static.TraceError(ex);
+				}
 			}
 		}
 
@@ -43,11 +45,13 @@ namespace Common.Business.ReWe.ML.QueueWatcher
 			{
 				// Reset the value, if it was saved...
 				lock (_securityProtocolLock)
-				if (this._securityProtocolType.HasValue)
 				{
-					this._securityProtocolType = null;
-					if (--_securityProtocolUsers == 0)
-						ServicePointManager.SecurityProtocol = _savedSecurityProtocolType;
+					if (this._securityProtocolType.HasValue)
+					{
+						this._securityProtocolType = null;
+						if (--_securityProtocolUsers == 0)
+							ServicePointManager.SecurityProtocol = _savedSecurityProtocolType;
+					}
 				}
 			}
 			catch (Exception ex)
