@@ -26,8 +26,6 @@ namespace VistaDB.Provider
             }
         }
 
-        public bool HasRows { get { return _rows.Count > 0; } }
-
         public bool Read()
         {
             if (_index < _rows.Count)
@@ -53,18 +51,13 @@ namespace VistaDB.Provider
 
         public DateTime GetDateTime(int i) { return Convert.ToDateTime(Value(i)); }
 
-        /// <summary>
-        /// Before the first Read() the values of the first row are given, as the callers read a
-        /// single-row result right after HasRows.
-        /// </summary>
         private object Value(int i)
         {
-            int index = _index < 0 ? 0 : _index;
-            if (index >= _rows.Count)
+            if (_index < 0 || _index >= _rows.Count)
             {
                 throw new InvalidOperationException("Keine aktuelle Zeile.");
             }
-            return _rows[index][i];
+            return _rows[_index][i];
         }
     }
 }
