@@ -407,9 +407,7 @@ namespace Common.Business.Anl.ImportTool.Configuration;
                         parameterNameString += parameterNumber.ToString();
                         sqlQuery += parameterNameString;
 
-                        string valueString = "";
-
-                        valueString += item.FilterValue.ToString();
+                        string valueString = item.FilterValue.ToString();
 
                         command.Parameters.Add(new SqlParameter(parameterNameString, valueString));                        
                     }

@@ -452,8 +452,7 @@ namespace Common.Business.Anl.ImportTool.Configuration
             fParameterName += filterCnt.ToString();
             filterPart.Append("?");
 
-            string fParameterValue = "";
-            fParameterValue += filterItem.FilterValue.ToString();
+            string fParameterValue = filterItem.FilterValue.ToString();
 
             odbcCommand.Parameters.Add(new OdbcParameter(fParameterName, fParameterValue));
           }

@@ -223,8 +223,7 @@ namespace Common.Business.Anl.ImportTool.Convert
                         // column get different parameters, for example Konto1 and Konto2.
                         parameterName += pCounter.ToString();
                         queryText += parameterName;
-                        string value = "";
-                        value += filter.FilterValue;
+                        string value = "" + filter.FilterValue;
 
                         command.Parameters.Add(new VistaDBParameter(parameterName, value));
                     }
