@@ -214,7 +214,7 @@ namespace Common.Business.Global.Elster.VastBRM {
         /// <param name="scope">Projekt oder Programm</param>
         /// <returns></returns>
         public IList<CertInfo> SelectCert(string userName, CertScope scope) {
-            IEnumerable<CertInfo> certificate = null;
+            List<CertInfo> certificate = null;
             lock (_lockObject) {
                 using (IBOLibrary boLib = ResourceConnection.ConnectToLibrary(this._ConnectionType)) {
                     if (this._context == null) {
@@ -241,7 +241,7 @@ namespace Common.Business.Global.Elster.VastBRM {
                 }
             }
 
-            return certificate?.ToList() ?? new List<CertInfo>();
+            return certificate ?? new List<CertInfo>();
         }
 
         /// <summary>
