@@ -96,13 +96,9 @@ namespace Common.Business.ReWe.ML.QueueWatcher.Coraixx.WorkItems
         private Webservice GetWebservice(long clientNumber, bool officeClient)
         {
             string client = $"{(officeClient ? "K" : "")}{clientNumber}";
-            if (this._webservice != null && this._webserviceClient != client)
+            if (this._webservice == null || this._webserviceClient != client)
             {
-                this._webservice.Dispose();
-                this._webservice = null;
-            }
-            if (this._webservice == null)
-            {
+                this._webservice?.Dispose();
                 this._webservice = new Webservice(client, this.GetType().Name);
                 this._webserviceClient = client;
             }
