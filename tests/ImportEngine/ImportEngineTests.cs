@@ -149,6 +149,21 @@ namespace Dorrinex.Tests.ImportEngine
             Assert.Equal(new object[] { "\"Kleiner\" Drucker", "Regal" }, names);
         }
 
+        /// <summary>A level without a fiscal-year list, loaded after the client level, keeps the client level's "years from the ledger".</summary>
+        [Fact]
+        public void OptionsWithoutYearListKeepYearsFromLedger()
+        {
+            var mandant = new XmlDocument();
+            mandant.LoadXml("<Options><Wirtschaftsjahre><WirtschaftsjahreAusDorrinexFibu>true</WirtschaftsjahreAusDorrinexFibu></Wirtschaftsjahre></Options>");
+            var individuell = new XmlDocument();
+            individuell.LoadXml("<Options><AfABelegUebergabe>1</AfABelegUebergabe></Options>");
+            var options = new ImportOptions();
+            options.LoadFromXml(mandant.DocumentElement);
+            options.LoadFromXml(individuell.DocumentElement);
+
+            Assert.True(options.WirtschaftsjahreAusDorrinexFibu);
+        }
+
         /// <summary>A .vdb5 written without a client filter holds no external client id; connecting to it again reads it back.</summary>
         [Fact]
         public void ReadVistaDBReadsAVdbWrittenWithoutClientFilter()

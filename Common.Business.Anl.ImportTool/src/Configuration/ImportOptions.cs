@@ -143,11 +143,11 @@ namespace Common.Business.Anl.ImportTool.Configuration {
 				}
 			}
 
-			// Reset before parsing, so the flag ends up true only if the list node carries a child
-			// that says so.
-			_wirtschaftsjahreAusDorrinexFibu = false;
+			// A present list node resets the flag before parsing, so it ends up true only if the
+			// node carries a child that says so; a missing node keeps it.
 			var wjNode = element[XML_NODE_WJ_LIST];
 			if (wjNode != null) {
+				_wirtschaftsjahreAusDorrinexFibu = false;
 				if (_wirtschaftsjahre == null) {
 					_wirtschaftsjahre = new ConfigWirtschaftsjahrList();
 				}
