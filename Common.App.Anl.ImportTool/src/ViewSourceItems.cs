@@ -429,10 +429,10 @@ namespace Common.App.Anl.ImportTool
                 {
                     e.Handled = true;
                     BindSourceFile sourceFile = sourceFiles[e.ListSourceRow];
-                    // This is a case-sensitive substring test anywhere in the title, not an
-                    // extension check. "data.csv" and "csvlist.xls" pass, while "DATA.CSV" fails
-                    // and is then shown only if it has user data.
-                    if (sourceFile.Title.Contains("acf") || sourceFile.Title.Contains("csv"))
+                    // This is a substring test anywhere in the title, not an extension check, with
+                    // "csv" in any case. "data.csv", "DATA.CSV" and "csvlist.xls" pass; other titles
+                    // are shown only if they have user data.
+                    if (sourceFile.Title.Contains("acf") || sourceFile.Title.ToLowerInvariant().Contains("csv"))
                     {
                         e.Visible = true;
                     }

@@ -149,6 +149,17 @@ namespace Dorrinex.Tests.ImportEngine
             Assert.Equal(new object[] { "\"Kleiner\" Drucker", "Regal" }, names);
         }
 
+        [Fact]
+        public void CsvFileWithUpperCaseExtensionIsRead()
+        {
+            string dir = Path.Combine(_dir, "gross");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "ANLAGEN.CSV"), "1;480;1;Drucker\n1;480;2;Regal\n");
+            SourceFile file = Assert.Single(new ImportConfigurationFileSystem(_dataFields) { SourcePath = dir }.SourceFileList);
+
+            Assert.Equal(2, file.GetData(file.DataColumns).Count);
+        }
+
         /// <summary>A level without a fiscal-year list, loaded after the client level, keeps the client level's "years from the ledger".</summary>
         [Fact]
         public void OptionsWithoutYearListKeepYearsFromLedger()

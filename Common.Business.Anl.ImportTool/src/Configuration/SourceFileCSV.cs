@@ -124,9 +124,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
         private void InitCsvReader()
         {
             ReadingErrorMessage = string.Empty;
-            // Only files with the exact lowercase extension ".csv" get a reader. Any other
+            // Only files with the extension ".csv", in any case, get a reader. Any other
             // extension leaves the reader null with no error message.
-            if (Path.GetExtension(_filePath) != ".csv")
+            if (!string.Equals(Path.GetExtension(_filePath), ".csv", StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
