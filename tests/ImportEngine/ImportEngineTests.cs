@@ -160,6 +160,18 @@ namespace Dorrinex.Tests.ImportEngine
             Assert.Equal(2, file.GetData(file.DataColumns).Count);
         }
 
+        /// <summary>A fixed-width file whose second line is shorter than the first gives no rows, as in the preview.</summary>
+        [Fact]
+        public void FixedWidthFileWithALineOfAnotherLengthGivesNoRows()
+        {
+            string dir = Path.Combine(_dir, "fest");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "anlagen.txt"), "480 0001 Drucker\n480 02 Regal\n480 0003 Bagger \n");
+            SourceFile file = Assert.Single(new ImportConfigurationFileSystem_ColumnDefined(_dataFields) { SourcePath = dir }.SourceFileList);
+
+            Assert.Empty(file.GetData(file.DataColumns));
+        }
+
         /// <summary>A level without a fiscal-year list, loaded after the client level, keeps the client level's "years from the ledger".</summary>
         [Fact]
         public void OptionsWithoutYearListKeepYearsFromLedger()

@@ -275,8 +275,9 @@ namespace Common.Business.Anl.ImportTool.Configuration
             List<DataRow> resultList = new List<DataRow>();
             if (this.CsvReader != null)
             {
-                // Every line of the file is re-read on each call because refresh is forced.
-                foreach (DataRow sourceRow in GetDataRows(0, int.MaxValue, true))
+                // Every line of the file is re-read on each call because refresh is forced. A file
+                // whose line lengths differ gives no rows (GetDataRows returns null for it).
+                foreach (DataRow sourceRow in GetDataRows(0, int.MaxValue, true) ?? new List<DataRow>())
                 {
                     DataRow toBeAddedRow = new DataRow(getDataColumns);
 
