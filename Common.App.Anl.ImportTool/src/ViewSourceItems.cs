@@ -295,9 +295,9 @@ namespace Common.App.Anl.ImportTool
                     // the file list.
                     // First check that the source file is not the already bind file.
                     string newFileName = System.IO.Path.GetFileName(openFileDialog.FileName);
-                    // The match is exact and case-sensitive. An entry with that name but no user
-                    // data is removed so the renamed entry does not appear twice, while one with
-                    // user data blocks the change.
+                    // The match is exact and case-sensitive. Another entry with that name but no
+                    // user data is removed so the renamed entry does not appear twice, while one
+                    // with user data blocks the change.
                     BindSourceFile removeSourceItem = _worker.SourceFiles.Find(
                         delegate (BindSourceFile sourceFileIter)
                         {
@@ -320,7 +320,7 @@ namespace Common.App.Anl.ImportTool
                                 , MessageBoxIcon.Error);
                             bChangeFile = false;
                         }
-                        else
+                        else if (removeSourceItem != contextMenuFile)
                         {
                             // Remove the source item from the list, its possible that this may be 
                             // blank source file !

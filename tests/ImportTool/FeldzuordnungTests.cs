@@ -337,17 +337,7 @@ namespace Dorrinex.Tests.ImportTool
                     Assert.False(string.IsNullOrEmpty(alt.ErrorMessage));
                     // as the right click on the file: the menu holds the file
                     Feld<ContextMenu>(quellen, "contextMenuSourceItems").Tag = alt;
-                    var bekannt = Application.OpenForms.Cast<Form>().ToList();
-                    var timer = new Timer { Interval = 200 };
-                    timer.Tick += (t, a) =>
-                    {
-                        var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !bekannt.Contains(f) && f.Visible);
-                        if (dialog == null) return;
-                        timer.Dispose();
-                        Alle(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = neu;
-                        dialog.AcceptButton.PerformClick();
-                    };
-                    timer.Start();
+                    DateiImDialog(neu);
                     Rufe(quellen, "menuItemChooseOtherFile_Click", null, EventArgs.Empty);
                 }
                 catch (Exception ex) { fehler = ex; }
@@ -358,6 +348,38 @@ namespace Dorrinex.Tests.ImportTool
             if (fehler != null) throw new Exception(fehler.Message, fehler);
             var gelesen = Neu();
             Assert.Equal("WG_BEZEICHNUNG", gelesen.SourceFiles.Single(f => f.Title == "neu.csv").GetDataTable(gelesen, false).GetDataFieldItem(6).DorrinexID);
+        }
+
+        /// <summary>Answers the file dialog that opens next with the given file, as a user types it and clicks OK.</summary>
+        private static void DateiImDialog(string pfad)
+        {
+            var bekannt = Application.OpenForms.Cast<Form>().ToList();
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (t, a) =>
+            {
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !bekannt.Contains(f) && f.Visible);
+                if (dialog == null) return;
+                timer.Dispose();
+                Alle(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = pfad;
+                dialog.AcceptButton.PerformClick();
+            };
+            timer.Start();
+        }
+
+        /// <summary>"Andere Datei auswählen" on a file without assignments, choosing that same file: it stays in the list.</summary>
+        [Fact]
+        public void DieselbeDateiNochmalGewaehltBleibtInDerListe()
+        {
+            var titel = new List<string>();
+            MitMainForm((form, w, view) =>
+            {
+                var quellen = Feld<ViewSourceItems>(form, "viewSourceItems");
+                Feld<ContextMenu>(quellen, "contextMenuSourceItems").Tag = quellen.GetSourceFileList().Single(f => f.Title == "liesmich.txt");
+                DateiImDialog(Path.Combine(_dir, "csv", "liesmich.txt"));
+                Rufe(quellen, "menuItemChooseOtherFile_Click", null, EventArgs.Empty);
+                titel.AddRange(w.Configuration.SourceFileList.Select(f => f.Title));
+            });
+            Assert.Contains("liesmich.txt", titel);
         }
 
         private static DataFieldSettings Einstellungen(MainForm form, GridView view, int column)
