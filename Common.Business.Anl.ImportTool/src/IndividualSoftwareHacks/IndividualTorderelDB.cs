@@ -120,10 +120,9 @@ namespace Common.Business.Anl.ImportTool.IndividualSoftwareHacks
                             {
                                 if (iter.BuSchl.Equals("BUSCHL_AFA"))
                                 {
-                                    // Postings are matched by calendar date only, ignoring time.
-                                    // Datum is read with .Value, so a depreciation or release
-                                    // posting without a date throws here.
-                                    return iter.Datum.Value.Date == safaAuflBewegung.Datum.Value.Date;
+                                    // Postings are matched by calendar date only, ignoring time;
+                                    // two postings without a date count as the same day.
+                                    return iter.Datum?.Date == safaAuflBewegung.Datum?.Date;
                                 }
 
                                 return false;
