@@ -238,12 +238,12 @@ namespace Common.Business.Anl.ImportTool.Convert
 
             decimal diff2 = Math.Abs(
                 periodenDaten.AfAZugang.Value - wg.GetWert(AnlWert.AfAZugang, anlWj));
-            // The rate is restored on a strictly worse result, but the asset is not recalculated
-            // after that restore.
+            // The rate is restored on a strictly worse result, and the asset recalculated with it.
             if (diff1 < diff2)
             {
                 // zurück wenn die Abweichung vorher besser war
                 wg.SetAfASatz(val1, anlWj);
+                wg.BerechneNeu(anlWj.Beginn, anlWj.Ende);
             }
         }
 
