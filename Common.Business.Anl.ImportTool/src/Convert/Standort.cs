@@ -54,8 +54,8 @@ internal class Standort : VistaDBObject
 			switch(dorrinexID)
 			{
 				case "STANDORT_BEZEICHNUNG": val = _tmpStandort.GetBezeichnung(); break;
-				// Compares the parent location object with the imported level number. Nothing here
-				// turns the parent into a level first.
+				// The import stores the imported level as the parent location number
+				// (SetParentStandort), so that number is compared with it.
 				case "STANDORT_EBENE": val = _tmpStandort.GetParentStandort(); break;
 
 				default: retVal = false; break;
