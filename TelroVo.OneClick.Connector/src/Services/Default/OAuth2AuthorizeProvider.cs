@@ -89,7 +89,7 @@ namespace TelroVo.OneClick.Connector.Services.Default
             string requestUrl = string.Format(
                          "{0}?id_token_hint={1}&state={2}",
                          _configuration.EndSessionEndpoint(),
-                         memberToken.AccessToken,
+                         Uri.EscapeDataString(memberToken.AccessToken),
                          Guid.NewGuid());
             var signoutResult = await httpClient.GetAsync(requestUrl);
             if (!signoutResult.IsSuccessStatusCode)
