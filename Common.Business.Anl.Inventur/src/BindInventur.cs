@@ -195,45 +195,44 @@ namespace Common.Business.Anl.Inventur
 
 			//Nicht gefundene Wg-
 			// Without a stock-take manager there is no default stock-take to list them in.
-			if (inventurVerwaltung != null)
+			if (inventurVerwaltung == null)
+				return;
+			foreach (var wg in forFind_nummer_wg.Values)
 			{
-				foreach (var wg in forFind_nummer_wg.Values)
+				var inventureintrag = wj.GetInventurVerwaltung().DefaultInventur.Find(wg.FibuKonto, wg.Nummer, wg.ZusatzNummer);
+
+				var bindEntry = new BindInventurEntry(wj.GetInventurVerwaltung().DefaultInventur,
+					inventureintrag, wj, wg, null, worker);
+
+				//Inventurnotiz übernehmen.
+				List<BindInventurEntry> wgMehrfachZuordnungEntries = null;
+				if (wgMehrfachZuordnung != null &&
+					wgMehrfachZuordnung.TryGetValue(GenerateWgKey(wg.FibuKonto, wg.Nummer, wg.ZusatzNummer), out wgMehrfachZuordnungEntries))
 				{
-					var inventureintrag = wj.GetInventurVerwaltung().DefaultInventur.Find(wg.FibuKonto, wg.Nummer, wg.ZusatzNummer);
-
-					var bindEntry = new BindInventurEntry(wj.GetInventurVerwaltung().DefaultInventur,
-						inventureintrag, wj, wg, null, worker);
-
-					//Inventurnotiz übernehmen.
-					List<BindInventurEntry> wgMehrfachZuordnungEntries = null;
-					if (wgMehrfachZuordnung != null &&
-						wgMehrfachZuordnung.TryGetValue(GenerateWgKey(wg.FibuKonto, wg.Nummer, wg.ZusatzNummer), out wgMehrfachZuordnungEntries))
+					foreach (BindInventurEntry iterWgMehrfachZuordnungEntriy in wgMehrfachZuordnungEntries)
 					{
-						foreach (BindInventurEntry iterWgMehrfachZuordnungEntriy in wgMehrfachZuordnungEntries)
+						// Each merged note starts on a new line, and the staff name is prefixed
+						// only when both note and name are present. For example, existing "A" plus
+						// note "x" from "M" gives "A\r\nM: x".
+						if (!String.IsNullOrEmpty(bindEntry.InventurNotiz))
 						{
-							// Each merged note starts on a new line, and the staff name is prefixed
-							// only when both note and name are present. For example, existing "A" plus
-							// note "x" from "M" gives "A\r\nM: x".
-							if (!String.IsNullOrEmpty(bindEntry.InventurNotiz))
-							{
-								bindEntry.InventurNotiz += "\r\n";
-							}
-							if (!String.IsNullOrWhiteSpace(iterWgMehrfachZuordnungEntriy.InventurNotiz)
-								&& !String.IsNullOrWhiteSpace(iterWgMehrfachZuordnungEntriy.Mitarbeiter))
-							{
-								bindEntry.InventurNotiz += iterWgMehrfachZuordnungEntriy.Mitarbeiter;
-								bindEntry.InventurNotiz += ": ";
-							}
-							bindEntry.InventurNotiz += iterWgMehrfachZuordnungEntriy.InventurNotiz;
+							bindEntry.InventurNotiz += "\r\n";
 						}
+						if (!String.IsNullOrWhiteSpace(iterWgMehrfachZuordnungEntriy.InventurNotiz)
+							&& !String.IsNullOrWhiteSpace(iterWgMehrfachZuordnungEntriy.Mitarbeiter))
+						{
+							bindEntry.InventurNotiz += iterWgMehrfachZuordnungEntriy.Mitarbeiter;
+							bindEntry.InventurNotiz += ": ";
+						}
+						bindEntry.InventurNotiz += iterWgMehrfachZuordnungEntriy.InventurNotiz;
 					}
-
-					// Every asset still left in the lookup ends up here, whether or not the default
-					// stock-take holds an entry for it.
-					bindEntry.IsNichtInAppErfasst = true;
-					NichtErfassteWg.Add(bindEntry);
-					bindEntry.InvStatus = BindInventurEntry.InventurStatusEnum.NichtErfasst;
 				}
+
+				// Every asset still left in the lookup ends up here, whether or not the default
+				// stock-take holds an entry for it.
+				bindEntry.IsNichtInAppErfasst = true;
+				NichtErfassteWg.Add(bindEntry);
+				bindEntry.InvStatus = BindInventurEntry.InventurStatusEnum.NichtErfasst;
 			}
 		}
 
