@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -13,6 +14,7 @@ using System.Xml;
 using Common.Business.Anl.ImportTool;
 using Common.Business.Anl.ImportTool.Configuration;
 using Common.Business.Anl.ImportTool.Convert;
+using Common.Business.Anl.ImportTool.IndividualSoftwareHacks;
 using Xunit;
 
 namespace Dorrinex.Tests.ImportTool
@@ -43,6 +45,9 @@ namespace Dorrinex.Tests.ImportTool
             // The host's action log beside the data folder, read for the checklist.
             File.WriteAllText(Path.Combine(_dir, "daten", "AnlProt.csv"), "01.03.2025 10:00;01.03.2025 10:05;anwender;Übernahme Anlagen\r\n", Encoding.Default);
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            // The source-system instance is shared in the process, and for "Kein" CreateInstance keeps the one
+            // an earlier test made (an Agenda one would look for dated subfolders): start as a new host does.
+            typeof(IndividualSoftwareHacksBase).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         public void Dispose()
