@@ -78,6 +78,15 @@ namespace Dorrinex.Tests.ImportEngine
             return configuration;
         }
 
+        /// <summary>A folder of its own under the test folder, holding the one given file.</summary>
+        private string OrdnerMitDatei(string ordner, string datei, string inhalt)
+        {
+            string dir = Path.Combine(_dir, ordner);
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, datei), inhalt);
+            return dir;
+        }
+
         private static List<string> Query(string vdbFile, string sql)
         {
             var result = new List<string>();
@@ -136,9 +145,7 @@ namespace Dorrinex.Tests.ImportEngine
         [Fact]
         public void CsvLineWhoseLastFieldOpensWithAQuoteIsRead()
         {
-            string dir = Path.Combine(_dir, "zitat");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "Anlagen.csv"), "1;480;1;01.03.2020;\"Kleiner\" Drucker\n1;480;2;15.05.2020;Regal\n");
+            string dir = OrdnerMitDatei("zitat", "Anlagen.csv", "1;480;1;01.03.2020;\"Kleiner\" Drucker\n1;480;2;15.05.2020;Regal\n");
             var configuration = new ImportConfigurationFileSystem(_dataFields) { SourcePath = dir };
             SourceFile file = Assert.Single(configuration.SourceFileList);
 
@@ -152,9 +159,7 @@ namespace Dorrinex.Tests.ImportEngine
         [Fact]
         public void CsvFileWithUpperCaseExtensionIsRead()
         {
-            string dir = Path.Combine(_dir, "gross");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "ANLAGEN.CSV"), "1;480;1;Drucker\n1;480;2;Regal\n");
+            string dir = OrdnerMitDatei("gross", "ANLAGEN.CSV", "1;480;1;Drucker\n1;480;2;Regal\n");
             SourceFile file = Assert.Single(new ImportConfigurationFileSystem(_dataFields) { SourcePath = dir }.SourceFileList);
 
             Assert.Equal(2, file.GetData(file.DataColumns).Count);
@@ -164,9 +169,7 @@ namespace Dorrinex.Tests.ImportEngine
         [Fact]
         public void FixedWidthFileWithALineOfAnotherLengthGivesNoRows()
         {
-            string dir = Path.Combine(_dir, "fest");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "anlagen.txt"), "480 0001 Drucker\n480 02 Regal\n480 0003 Bagger \n");
+            string dir = OrdnerMitDatei("fest", "anlagen.txt", "480 0001 Drucker\n480 02 Regal\n480 0003 Bagger \n");
             SourceFile file = Assert.Single(new ImportConfigurationFileSystem_ColumnDefined(_dataFields) { SourcePath = dir }.SourceFileList);
 
             Assert.Empty(file.GetData(file.DataColumns));
